@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Windows;
+using System.Windows.Threading;
+
+namespace RalriNia
+{
+    /// <summary>
+    /// App.xaml 的交互逻辑
+    /// </summary>
+    public partial class App : Application
+    {
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+            // Covers only exceptions raised on the UI dispatcher thread.
+            this.DispatcherUnhandledException += App_DispatcherUnhandledException;
+        }
+
+        private void App_DispatcherUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
+        {
+            try
+            {
+                if (RalriNia.MainWindow.isDebug)
+                {
+                    System.Windows.MessageBox.Show("出现未知异常:\n" + e.Exception.Message);
+                }
+                SaveErrorInfo(System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + "\t" + e.Exception.Message);
+            }
+            catch
+            {
+
+            }
+            finally
+            {
+                // Set in finally so that even a failed log write still marks the exception handled
+                // and keeps the application running.
+                e.Handled = true;
+            }
+        }
+
+        /// <summary>
+        /// Appends to error.log under C:\Teldedor\G3-Series, creating each folder first. The file is
+        /// kept read-only between writes, so the attribute is cleared before opening for append and
+        /// set again afterwards.
+        /// </summary>
+        private void SaveErrorInfo(string msg)
+        {
+            string dirPath = @"C://Teldedor";
+            if (!Directory.Exists(dirPath))
+            {
+                Directory.CreateDirectory(dirPath);
+            }
+            dirPath = dirPath + "//G3-Series";
+            if (!Directory.Exists(dirPath))
+            {
+                Directory.CreateDirectory(dirPath);
+            }
+
+            string fileName = dirPath + @"//error.log";
+            if (File.Exists(fileName))
+            {
+                File.SetAttributes(fileName, FileAttributes.Normal);
+            }
+            StreamWriter sw = new StreamWriter(fileName, true);
+            sw.WriteLine(msg);
+            sw.Close();
+            File.SetAttributes(fileName, FileAttributes.ReadOnly);
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using DradaVan;
+using RalriNia.MyClass;
+using Microsoft.Win32;
+using System.Windows.Controls;
+
+namespace RalriNia.AppCtrl
+{
+    /// <summary>
+    /// Interaction logic for MyMonitor.xaml
+    /// </summary>
+    public partial class MyMonitor : UserControl
+    {
+        #region "Declare"
+        DradaVan FiberLaser;//宣告客製化函式庫
+        /// <summary>
+        /// Starts false, so the panel treats the laser as unconnected until this flag is set.
+        /// </summary>
+        bool connected = false;
+
+        /// <summary>
+        /// Dialog for choosing where the report is saved.
+        /// </summary>
+        SaveFileDialog dlgSave_Report;
+
+        MyReport myReport;
+        #endregion
+    }
+}
