@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 
 using System.Collections.Generic;
 using System.Linq;
@@ -792,31 +793,22 @@ namespace APP_Interface
 
             while (true)
             {
-                ListenClientDelegate listen = new ListenClientDelegate(ListenClient);
-                IAsyncResult iar = listen.BeginInvoke(out newClient, null, null);
-
-                while (!iar.IsCompleted)
-                {
-                    if (isExit)
-                    {
-                        break;
-                    }
-                    Thread.Sleep(250);
-                }
-                listen.EndInvoke(out newClient, iar);
+                // 阻塞等待；Stop_Server停止监听时返回null
+                ListenClient(out newClient);
 
                 if (newClient != null)
                 {
                     MySocket my = new MySocket(newClient);
 
-                    Thread receiveThread = new Thread(ReceiveData);
-                    receiveThread.Start(my);
-
                     socketList.Add(my);
                     packageBreaker breaker = new packageBreaker(newClient.Client.RemoteEndPoint.ToString());
-                    Thread.Sleep(1000);
                     breaker.PkgOut += Receive;
                     list_pkgBreaker.Add(breaker);
+
+                    // 封包切割器就绪后再开始接收，连接后立即发来的报文不会丢失
+                    Thread receiveThread = new Thread(ReceiveData);
+                    receiveThread.Start(my);
+                    Connected = true;
                     AddTcpLog(string.Format("[{0}]进入", newClient.Client.RemoteEndPoint));
                     AddTcpLog(string.Format("当前连接用户数：{0}", socketList.Count));
                     CallBack_Add_Socket?.Invoke(newClient.Client.RemoteEndPoint.ToString());
@@ -859,18 +851,7 @@ namespace APP_Interface
                 try
                 {
                     byte[] receiveMessage = null;
-                    ReceiveMessageDelegate receive = new ReceiveMessageDelegate(ReceiveMessage);
-
-                    IAsyncResult iar = receive.BeginInvoke(mySocket, out receiveMessage, null, null);
-                    while (!iar.IsCompleted)
-                    {
-                        if (isExit)
-                        {
-                            break;
-                        }
-                        Thread.Sleep(250);
-                    }
-                    receive.EndInvoke(out receiveMessage, iar);
+                    ReceiveMessage(mySocket, out receiveMessage);
 
                     if (receiveMessage == null)
                     {
@@ -887,6 +868,10 @@ namespace APP_Interface
                         string buf2 = Encoding.UTF8.GetString(receiveMessage);
                         AddTcpLog(string.Format("来自[{0}]:{1}", mySocket.client.Client.RemoteEndPoint, buf2));
                         ImportTcpData(mySocket.client.Client.RemoteEndPoint.ToString(), receiveMessage);
+                    }
+                    else
+                    {
+                        Thread.Sleep(1);
                     }
                 }
                 catch (Exception)
@@ -971,10 +956,9 @@ namespace APP_Interface
             if (socket != null)
             {
                 //异步调用向单个客户端发送消息
-                SendToClientDelegate stcd = new SendToClientDelegate(SendToClient);
-                IAsyncResult iar = stcd.BeginInvoke(socket, data, null, null);
+                Task task = Task.Run(() => SendToClient(socket, data));
 
-                while (!iar.IsCompleted)
+                while (!task.IsCompleted)
                 {
                     if (isExit)
                     {
@@ -982,7 +966,7 @@ namespace APP_Interface
                     }
                     Thread.Sleep(250);
                 }
-                stcd.EndInvoke(iar);
+                task.Wait();
             }
         }
 
@@ -996,8 +980,7 @@ namespace APP_Interface
             if (socket != null)
             {
                 //异步调用向单个客户端发送消息
-                SendToClientDelegate stcd = new SendToClientDelegate(SendToClient);
-                IAsyncResult iar = stcd.BeginInvoke(socket, data, null, null);
+                Task.Run(() => SendToClient(socket, data));
             }
         }
 
@@ -1056,10 +1039,10 @@ namespace APP_Interface
         private void RemoveSocket(MySocket socket)
         {
             CallBack_Remove_Socket?.Invoke(socket.client.Client.RemoteEndPoint.ToString());
-            socket.Close();
             socketList.Remove(socket);
             var subBreaker = from x in list_pkgBreaker where x.Port == socket.client.Client.RemoteEndPoint.ToString() select x;
             list_pkgBreaker.Remove(subBreaker.ElementAt(0));
+            socket.Close();
             AddTcpLog(string.Format("当前连接用户数：{0}", socketList.Count));
         }
         /// <summary>
@@ -1111,7 +1094,7 @@ namespace APP_Interface
         {
             if (thread_Client != null)
             {
-                thread_Client.Abort();
+                // 下面关闭套接字即结束接收线程
                 thread_Client = null;
             }
             if (clientScoket != null)
@@ -1138,6 +1121,7 @@ namespace APP_Interface
                 timeoutObject = new ManualResetEvent(false);
                 if (Connectttt(3000))
                 {
+                    Connected = true;
                     thread_Client = new Thread(ReceiveMessage);
                     thread_Client.Start();
                     Closing = false;
@@ -1211,7 +1195,7 @@ namespace APP_Interface
             {
                 if (thread_Client != null)
                 {
-                    thread_Client.Abort();
+                    // 下面关闭套接字即结束接收线程
                     thread_Client = null;
                 }
                 if (clientScoket != null)
@@ -1233,18 +1217,20 @@ namespace APP_Interface
         /// </summary>
         private void ReceiveMessage()
         {
+            // 本线程只读自己的套接字，套接字关闭后退出
+            Socket socket = clientScoket;
             try
             {
                 while (true)
                 {
-                    if (clientScoket.Connected)
+                    if (socket.Connected)
                     {
-                        int recv = clientScoket.Available;
+                        int recv = socket.Available;
                         if (recv > 0)
                         {
                             last_TimeStr_Receive_Unchecked = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + "\t" + recv.ToString() + " bytes";
                             byte[] data = new byte[recv];
-                            clientScoket.Receive(data);
+                            socket.Receive(data);
                             list_pkgBreaker[0].dataInport(data);
                             if (NullArray(data))
                             {
@@ -1260,13 +1246,17 @@ namespace APP_Interface
                             Thread.Sleep(1);
                         }
                     }
+                    else
+                    {
+                        break;
+                    }
                 }
             }
             catch (Exception)
             {
                 try
                 {
-                    if (clientScoket != null)
+                    if (clientScoket == socket)
                     {
                         clientScoket.Close();
                         clientScoket.Dispose();
