@@ -804,11 +804,11 @@ namespace APP_Interface
                     packageBreaker breaker = new packageBreaker(newClient.Client.RemoteEndPoint.ToString());
                     breaker.PkgOut += Receive;
                     list_pkgBreaker.Add(breaker);
+                    Connected = true;
 
                     // 封包切割器就绪后再开始接收，连接后立即发来的报文不会丢失
                     Thread receiveThread = new Thread(ReceiveData);
                     receiveThread.Start(my);
-                    Connected = true;
                     AddTcpLog(string.Format("[{0}]进入", newClient.Client.RemoteEndPoint));
                     AddTcpLog(string.Format("当前连接用户数：{0}", socketList.Count));
                     CallBack_Add_Socket?.Invoke(newClient.Client.RemoteEndPoint.ToString());
