@@ -298,6 +298,17 @@ namespace APP_Interface
 
 
         /// <summary>
+        /// 使本地IP和给定服务器IP设置在一个网段（所有适配器），并ping参考IP检查
+        /// </summary>
+        /// <param name="referIP">参考IP地址（参考IP：默认配置/匹配网段）</param>
+        /// <returns>null:无法确定 ;true 设置并ping成功; false ping失败，需要重试</returns>
+        public static bool? SetLocalToSameSegmentIP(string referIP)
+        {
+            return SetLocalToSameSegmentIP(null, referIP);
+        }
+
+
+        /// <summary>
         /// 使用推测的方案来设置本地IP：优先尾数200，否则依次尝试尾数2到253
         /// </summary>
         /// <param name="Tid"></param>
@@ -406,6 +417,22 @@ namespace APP_Interface
                 }
             }
             return ns;
+        }
+
+        /// <summary>
+        /// 获取本机IPv4地址（第一个已启用、非回路网卡的地址）
+        /// </summary>
+        /// <returns>IP文本；没有则为null</returns>
+        public static string GetLocalIP()
+        {
+            foreach (Network network in GetNetworkInformation())
+            {
+                if (network.Ip != null)
+                {
+                    return network.Ip.ToString();
+                }
+            }
+            return null;
         }
 
         public static List<TSAdapter> GetAdapters()
