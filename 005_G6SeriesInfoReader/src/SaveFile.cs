@@ -142,9 +142,9 @@ namespace G6SeriesInfoReader
                     if (System.Windows.Forms.MessageBox.Show("导出成功，是否立即打开？", "提示",
                     MessageBoxButtons.YesNo, MessageBoxIcon.Information) == System.Windows.Forms.DialogResult.Yes)
                     {
-                        // On .NET Framework Process.Start uses the shell, so the file opens in the
-                        // program associated with its extension.
-                        Process.Start(savePath);
+                        // Through the shell, so the file opens in the program associated with its
+                        // extension.
+                        Process.Start(new ProcessStartInfo(savePath) { UseShellExecute = true });
                     }
 
                     return (int)ExportExcelStatus.ExportOK;
