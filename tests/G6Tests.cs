@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Sockets;
 using G6SeriesInfoReader;
 using Stubs;
 using Xunit;
@@ -68,6 +70,23 @@ namespace Tests
             var (blocks, ok) = Read("Low");
             Assert.True(ok);
             Assert.Equal(new[] { 512, 512, 0 }, blocks.Select(b => b.Length));
+        }
+
+        [Fact]
+        public void Connect_by_IP_then_send_and_a_closed_port_gives_error_text()
+        {
+            var sent = new List<byte[]>();
+            g.CallBack_Send += (time, data) => sent.Add(data);
+
+            Assert.Null(g.ConnectToServer(gCommunication.Mode.IP, "127.0.0.1", stub.TcpPort.ToString()));
+            g.Send(new byte[] { 1, 2, 3 });
+            Assert.Equal(new byte[] { 1, 2, 3 }, Assert.Single(sent));
+
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            string port = ((IPEndPoint)l.LocalEndpoint).Port.ToString();
+            l.Stop();
+            Assert.NotNull(g.ConnectToServer(gCommunication.Mode.IP, "127.0.0.1", port));
         }
     }
 }
