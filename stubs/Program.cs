@@ -12,6 +12,8 @@ namespace Stubs
             {
                 case "waveboard":
                     return WaveBoardStub.Run(rest);
+                case "g6":
+                    return G6Stub.Run(rest);
                 default:
                     Console.WriteLine("usage: Stubs <device> [options]");
                     return 1;
