@@ -5,7 +5,6 @@ using System.Text;
 using System.IO.Ports;
 using System.Timers;
 using System.Management;
-using LS_PowerPack;
 
 namespace DradaVan
 {

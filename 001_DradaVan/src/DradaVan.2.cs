@@ -8,13 +8,9 @@ namespace DradaVan
       
        #region 成员变量
         //厂家总密码输入机会
-        private int?[] time_Limit_Manf;
-        private int?[] time_Limit_Agent;
-        private bool? accuracy_Agent;
        #endregion
        #region 公有属性
        //当前选择的设备类型（2个MC）
-        public ModuleEnum?               selectedMod                    { get; set; }
        #endregion
        #region 事件回调
 
@@ -87,16 +83,13 @@ namespace DradaVan
 
        public event dNoParam ChangeMachine_CallBack;
 
-        public Dictionary<ModuleEnum, VersionInfo> dic_Ver_MCU;
        #endregion
 
         #region 报警统计
 
         #region 主控
-        public MainBoard_AlarmTimes mainBoard_AlarmTimes;
         #endregion
         #region 其他模块
-        public Dictionary<ModuleEnum, AlarmTimes> alarmTimes;
         #endregion
         #endregion
         #region 公有方法
@@ -257,7 +250,7 @@ namespace DradaVan
         /// <summary>
         /// 是否匹配，左闭右闭函数
         /// </summary>
-        public bool Is_Version_Valid(VersionInfo info, int Ver_Major_Left,int Ver_Minor_Left, int Ver_Major_Right, int Ver_Minor_Right)
+        public bool Is_Version_Valid(VersionInfo info, int Ver_Major_Left,int Ver_Minor_Left, int Ver_Major_Right, int Ver_Minor_Right = int.MaxValue)
         {
             // Throws when the right bound is below the left bound, comparing major first and then
             // minor, so a reversed range fails loudly rather than silently matching nothing.

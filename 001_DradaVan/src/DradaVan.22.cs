@@ -249,14 +249,14 @@ namespace DradaVan
             // Machine date, time, expiry, language and reset go to ALL on low-power boards and
             // only to the main control board on high-power boards; any other combination sends
             // nothing.
-            if ((_myGroup == GroupEnum.LOW_功率 && mod == ModuleEnum.ALL) || (_myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
+            if ((_myGroup == GroupEnum.Mid_Power_中功率 && mod == ModuleEnum.ALL) || (_myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
             {
                 CombineCmd(mod, ReadWriteEnum.Read, CmmdEnum.CMD_Machine_Date, null);
             }
         }
         public void Write_Machine_Date(ModuleEnum mod, DateTime time)
         {
-            if ((_myGroup == GroupEnum.LOW_功率 && mod == ModuleEnum.ALL) || (_myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
+            if ((_myGroup == GroupEnum.Mid_Power_中功率 && mod == ModuleEnum.ALL) || (_myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
             {
                 byte lowHex = (byte)(time.Year % 256); byte heightHex = (byte)(time.Year / 256);
                 CombineCmd(mod, ReadWriteEnum.Write, CmmdEnum.CMD_Machine_Date, lowHex, heightHex, (byte)time.Month, (byte)time.Day);
@@ -265,14 +265,14 @@ namespace DradaVan
 
         public void Read_Machine_Time(ModuleEnum mod)
         {
-            if ((_myGroup == GroupEnum.LOW_功率 && mod == ModuleEnum.ALL) || (_myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
+            if ((_myGroup == GroupEnum.Mid_Power_中功率 && mod == ModuleEnum.ALL) || (_myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
             {
                 CombineCmd(mod, ReadWriteEnum.Read, CmmdEnum.CMD_Machine_Time, null);
             }
         }
         public void Write_Machine_Time(ModuleEnum mod, DateTime time)
         {
-            if ((_myGroup == GroupEnum.LOW_功率 && mod == ModuleEnum.ALL) || (_myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
+            if ((_myGroup == GroupEnum.Mid_Power_中功率 && mod == ModuleEnum.ALL) || (_myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
             {
                 // The time payload is hour, minute, second followed by a fixed zero pad byte.
                 CombineCmd(mod, ReadWriteEnum.Write, CmmdEnum.CMD_Machine_Time, (byte)time.Hour, (byte)time.Minute, (byte)time.Second, 0x00);
@@ -281,7 +281,7 @@ namespace DradaVan
 
         public void Read_Expiry_Date(ModuleEnum mod)
         {
-            if ((_myGroup == GroupEnum.LOW_功率 && mod == ModuleEnum.ALL) || (_myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
+            if ((_myGroup == GroupEnum.Mid_Power_中功率 && mod == ModuleEnum.ALL) || (_myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
             {
                 CombineCmd(mod, ReadWriteEnum.Read, CmmdEnum.CMD_ExpiryDate, null);
 
@@ -290,7 +290,7 @@ namespace DradaVan
 
         public void Read_Language(ModuleEnum mod)
         {
-            if ((_myGroup == GroupEnum.LOW_功率 && mod == ModuleEnum.ALL) || (_myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
+            if ((_myGroup == GroupEnum.Mid_Power_中功率 && mod == ModuleEnum.ALL) || (_myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
             {
                 CombineCmd(mod, ReadWriteEnum.Read, CmmdEnum.CMD_Language, null);
             }
@@ -299,7 +299,7 @@ namespace DradaVan
 
         public void Write_Language(ModuleEnum mod, LanguageEnum language)
         {
-            if ((_myGroup == GroupEnum.LOW_功率 && mod == ModuleEnum.ALL) || (_myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
+            if ((_myGroup == GroupEnum.Mid_Power_中功率 && mod == ModuleEnum.ALL) || (_myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
             {
                 CombineCmd(mod, ReadWriteEnum.Write, CmmdEnum.CMD_Language, (byte)language);
             }
@@ -307,7 +307,7 @@ namespace DradaVan
 
         public void Write_Reset(ModuleEnum mod)
         {
-            if ((_myGroup == GroupEnum.LOW_功率 && mod == ModuleEnum.ALL) || (_myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
+            if ((_myGroup == GroupEnum.Mid_Power_中功率 && mod == ModuleEnum.ALL) || (_myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
             {
                 // This overload always sends 0x5A, the same value as Write_Reset(mod, true), but
                 // it does not wait afterwards.
@@ -317,7 +317,7 @@ namespace DradaVan
 
         public void Write_Reset(ModuleEnum mod, bool all)
         {
-            if ((_myGroup == GroupEnum.LOW_功率 && mod == ModuleEnum.ALL) || (_myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
+            if ((_myGroup == GroupEnum.Mid_Power_中功率 && mod == ModuleEnum.ALL) || (_myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
             {
                 // 0x5A is sent when all is true and 0x55 when it is false.
                 if (all)
@@ -792,7 +792,7 @@ namespace DradaVan
             ModuleEnum mod;
             // This reads myGroup, while the date, language and reset methods read _myGroup and
             // test High_Power_高功率 instead of Mid_Power_中功率.
-            if (myGroup == GroupEnum.LOW_功率)
+            if (myGroup == GroupEnum.Mid_Power_中功率)
             {
                 mod = ModuleEnum.ALL;
             }

@@ -131,7 +131,7 @@ namespace DradaVan
         {
             if (_myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && mod == DradaVan.ModuleEnum.ALL || _myGroup == DradaVan.GroupEnum.High_Power_高功率 && mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
-                CmmdEnum cmd = CmmdEnum.CMD_Manufacturer_Timelimit_1 + (byte)row;
+                CmmdEnum cmd = CmmdEnum.CMD_Manufacturer_TimeLimit1 + (byte)row;
                 CombineCmd(mod, ReadWriteEnum.Read, cmd);
             }
         }
@@ -150,7 +150,7 @@ namespace DradaVan
                 {
                     months = 255;
                 }
-                CmmdEnum cmd = CmmdEnum.CMD_Manufacturer_Timelimit_1 + (byte)row;
+                CmmdEnum cmd = CmmdEnum.CMD_Manufacturer_TimeLimit1 + (byte)row;
                 CombineCmd(mod, ReadWriteEnum.Write, cmd, new byte[] { months });
                 Thread.Sleep(monthDelay);
             }
@@ -175,7 +175,7 @@ namespace DradaVan
         {
             if (_myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && mod == DradaVan.ModuleEnum.ALL || _myGroup == DradaVan.GroupEnum.High_Power_高功率 && mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
-                CmmdEnum cmd = CmmdEnum.CMD_Agent_Timelimit_1 + (byte)row;
+                CmmdEnum cmd = CmmdEnum.CMD_Agent_TimeLimit1 + (byte)row;
                 CombineCmd(mod, ReadWriteEnum.Read, cmd);
             }
         }
@@ -214,7 +214,7 @@ namespace DradaVan
                 {
                     months = 255;
                 }
-                CmmdEnum cmd = CmmdEnum.CMD_Agent_Timelimit_1 + (byte)row;
+                CmmdEnum cmd = CmmdEnum.CMD_Agent_TimeLimit1 + (byte)row;
                 CombineCmd(mod, ReadWriteEnum.Write, cmd, new byte[] { (byte)months });
                 Thread.Sleep(monthDelay);
             }
@@ -229,7 +229,7 @@ namespace DradaVan
                 {
                     days = 65535;
                 }
-                CmmdEnum cmd = CmmdEnum.CMD_Agent_Timelimit_1 + (byte)row;
+                CmmdEnum cmd = CmmdEnum.CMD_Agent_TimeLimit1 + (byte)row;
                 CombineCmd(mod, ReadWriteEnum.Write, cmd, new byte[] { (byte)(days), (byte)(days / 256) });
                 Thread.Sleep(monthDelay);
             }
@@ -252,7 +252,7 @@ namespace DradaVan
         {
             if (_myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && mod == DradaVan.ModuleEnum.ALL || _myGroup == DradaVan.GroupEnum.High_Power_高功率 && mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
-                CmmdEnum cmd = CmmdEnum.CMD_Manufacturer_Password_1 + (byte)row;
+                CmmdEnum cmd = CmmdEnum.CMD_Manufacturer_Password1 + (byte)row;
                 CombineCmd(mod, ReadWriteEnum.Read, cmd);
             }
         }
@@ -280,7 +280,7 @@ namespace DradaVan
                     return;
                 }
 
-                CmmdEnum cmd = CmmdEnum.CMD_Manufacturer_Password_1 + (byte)row;
+                CmmdEnum cmd = CmmdEnum.CMD_Manufacturer_Password1 + (byte)row;
                 CombineCmd(mod, ReadWriteEnum.Write, cmd, buf);
                 Thread.Sleep(pwdDelay);
             }
@@ -302,7 +302,7 @@ namespace DradaVan
         {
             if (_myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && mod == DradaVan.ModuleEnum.ALL || _myGroup == DradaVan.GroupEnum.High_Power_高功率 && mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
-                CmmdEnum cmd = CmmdEnum.CMD_Agent_Password_1 + (byte)row;
+                CmmdEnum cmd = CmmdEnum.CMD_Agent_Password1 + (byte)row;
                 CombineCmd(mod, ReadWriteEnum.Read, cmd);
             }
         }
@@ -329,7 +329,7 @@ namespace DradaVan
                 {
                     return;
                 }
-                CmmdEnum cmd = CmmdEnum.CMD_Agent_Password_1 + (byte)row;
+                CmmdEnum cmd = CmmdEnum.CMD_Agent_Password1 + (byte)row;
                 CombineCmd(mod, ReadWriteEnum.Write, cmd, buf);
                 Thread.Sleep(pwdDelay);
             }
@@ -747,6 +747,27 @@ namespace DradaVan
         public void Write_First_Leave_Factory_Unlock(ModuleEnum mod, string pwd)
         {
             Write_First_Leave_Factory_Unlock(mod, Convert.ToInt32(pwd));
+        }
+
+        public void Write_First_Leave_Factory_Unlock(ModuleEnum mod, int pwd)
+        {
+            // 解除出厂锁定：数字密码，4 字节小端
+            if ((_myGroup == DradaVan.GroupEnum.High_Power_高功率 && mod == DradaVan.ModuleEnum.MainCtrlBoard) ||
+                (_myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && mod == DradaVan.ModuleEnum.ALL))
+            {
+                CombineCmd(mod, ReadWriteEnum.Write, CmmdEnum.CMD_First_Leave_Factory_Unlock, BitConverter.GetBytes(pwd));
+            }
+        }
+
+        /// <summary>
+        /// 重启（清除锁光标志后），发往母模块1
+        /// </summary>
+        public void Write_Restart()
+        {
+            if (MainMod1 != null)
+            {
+                CombineCmd(MainMod1.Value, ReadWriteEnum.Write, CmmdEnum.CMD_Restart, 0x5A);
+            }
         }
 
         #endregion

@@ -9,23 +9,33 @@ namespace DradaVan
             // Which target is accepted depends on the group. An ordinary laser takes this only as
             // a broadcast to ALL, and a high-power laser only through the main control board. Any
             // other combination sends nothing, and the caller gets no signal.
-            if ((this._myGroup == GroupEnum.Ordinary_普通激光器 && mod == ModuleEnum.ALL) ||
+            if ((this._myGroup == GroupEnum.Mid_Power_中功率 && mod == ModuleEnum.ALL) ||
                 (this._myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
                 this.CombineCmd(mod, ReadWriteEnum.Write, CmmdEnum.CMD_SIM_Ctrl, new byte[] { (byte)ctrlMode });
         }
 
         public void Read_915nm_Switch(ModuleEnum mod)
         {
-            if ((this._myGroup == GroupEnum.Ordinary_普通激光器 && mod == ModuleEnum.ALL) ||
+            if ((this._myGroup == GroupEnum.Mid_Power_中功率 && mod == ModuleEnum.ALL) ||
                 (this._myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
                 this.CombineCmd(mod, ReadWriteEnum.Read, CmmdEnum.CMD_915nm_Switch, null);
         }
 
         public void Write_915nm_Switch(ModuleEnum mod, SwitchEnum ctrlMode)
         {
-            if ((this._myGroup == GroupEnum.Ordinary_普通激光器 && mod == ModuleEnum.ALL) ||
+            if ((this._myGroup == GroupEnum.Mid_Power_中功率 && mod == ModuleEnum.ALL) ||
                 (this._myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
                 this.CombineCmd(mod, ReadWriteEnum.Write, CmmdEnum.CMD_915nm_Switch, new byte[] { (byte)ctrlMode });
+        }
+
+        public void Read_Mode_Switch(ModuleEnum mod)
+        {
+            this.CombineCmd(mod, ReadWriteEnum.Read, CmmdEnum.CMD_Mode_Switch, null);
+        }
+
+        public void Read_Red_Switch(ModuleEnum mod)
+        {
+            this.CombineCmd(mod, ReadWriteEnum.Read, CmmdEnum.CMD_Red_Switch, null);
         }
 
         public void Read_Simulation_EN(ModuleEnum mod)
@@ -290,14 +300,14 @@ namespace DradaVan
         #region P24 CMD_Test_20us
         public void Read_Test_20us(ModuleEnum mod)
         {
-            if ((this._myGroup == GroupEnum.Ordinary_普通激光器 && mod == ModuleEnum.ALL) ||
+            if ((this._myGroup == GroupEnum.Mid_Power_中功率 && mod == ModuleEnum.ALL) ||
                 (this._myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
                 this.CombineCmd(mod, ReadWriteEnum.Read, CmmdEnum.CMD_Test_20us, null);
         }
 
         public void Write_Test_20us(ModuleEnum mod, int time_ms)
         {
-            if ((this._myGroup == GroupEnum.Ordinary_普通激光器 && mod == ModuleEnum.ALL) ||
+            if ((this._myGroup == GroupEnum.Mid_Power_中功率 && mod == ModuleEnum.ALL) ||
                 (this._myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
             {
                 // Only negative values are clamped. Values above 65535 lose their upper bits when
@@ -314,7 +324,7 @@ namespace DradaVan
 
         public void Write_Test_Shot_Constant(ModuleEnum mod, UInt32 time_us)
         {
-            if ((this._myGroup == GroupEnum.Ordinary_普通激光器 && mod == ModuleEnum.ALL))
+            if ((this._myGroup == GroupEnum.Mid_Power_中功率 && mod == ModuleEnum.ALL))
             {
                 if (IsFPGA_P24(mod))
                 {
@@ -341,7 +351,7 @@ namespace DradaVan
 
         public void Write_Test_Shot_Pulse_Singel(ModuleEnum mod, UInt32 time_us)
         {
-            if ((this._myGroup == GroupEnum.Ordinary_普通激光器 && mod == ModuleEnum.ALL))
+            if ((this._myGroup == GroupEnum.Mid_Power_中功率 && mod == ModuleEnum.ALL))
             {
                 if (IsFPGA_P24(mod))
                 {
@@ -370,7 +380,7 @@ namespace DradaVan
 
         public void Write_Test_Shot_Pulse_Multiple(ModuleEnum mod, uint count, uint PWM, uint time_us)
         {
-            if ((this._myGroup == GroupEnum.Ordinary_普通激光器 && mod == ModuleEnum.ALL))
+            if ((this._myGroup == GroupEnum.Mid_Power_中功率 && mod == ModuleEnum.ALL))
             {
                 if (IsFPGA_P24(mod))
                 {

@@ -482,7 +482,7 @@ namespace DradaVan
         /// int.MaxValue as the right minor to leave a major version's range open-ended, e.g. (6,
         /// 30, 6, int.MaxValue) means 6.30 and later within 6.x.
         /// </summary>
-        public bool MB_Version_Enable(ModuleEnum mod, int Ver_Major_Left, int Ver_Minor_Left, int Ver_Major_Right, int Ver_Minor_Right)
+        public bool MB_Version_Enable(ModuleEnum mod, int Ver_Major_Left, int Ver_Minor_Left, int Ver_Major_Right, int Ver_Minor_Right = int.MaxValue)
         {
             bool chk = false;
             if (mod == ModuleEnum.MainCtrlBoard)
@@ -721,7 +721,7 @@ namespace DradaVan
         {
             // PD gain commands are consecutive codes starting at CMD_PD1_Gain, so PD n maps to
             // CMD_PD1_Gain + n − 1. The read does not range-check pdNum, unlike the write.
-            CmmdEnum cmd = (CmmdEnum)((int)CmmdEnum.CMD_PD1_Gain + (pdNum - 1));
+            CmmdEnum cmd = (CmmdEnum)((int)CmmdEnum.CMD_MB_PD1_Gain + (pdNum - 1));
             Send_MB_FPGA(mod, ReadWriteEnum.Read, cmd, null);
         }
 
@@ -729,7 +729,7 @@ namespace DradaVan
         {
             if (pdNum >= 1 && pdNum <= 10)
             {
-                CmmdEnum cmd = (CmmdEnum)((int)CmmdEnum.CMD_PD1_Gain + (pdNum - 1));
+                CmmdEnum cmd = (CmmdEnum)((int)CmmdEnum.CMD_MB_PD1_Gain + (pdNum - 1));
                 // The gain goes out as a single byte, so only the low 8 bits of value are kept.
                 Send_MB_FPGA(mod, ReadWriteEnum.Write, cmd, (byte)value);
             }

@@ -788,7 +788,7 @@ namespace DradaVan
         /// <param name="rd"></param>
         /// <param name="cmd"></param>
         /// <param name="data"></param>
-        void Send_To_External_Device(ReadWriteEnum rd, CmmdEnum cmd, byte[] data)
+        void Send_To_External_Device(ReadWriteEnum rd, CmmdEnum cmd, params byte[] data)
         {
             // The gate is the main board's version, but the command is addressed to
             // External_Device_Addr.Device1.

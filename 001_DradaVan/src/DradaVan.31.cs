@@ -446,7 +446,7 @@ namespace DradaVan
 
         }
 
-        void CombineCmd(ModuleEnum mod, ReadWriteEnum cmdType, CmmdEnum cmd, byte[] dataToWrite)
+        void CombineCmd(ModuleEnum mod, ReadWriteEnum cmdType, CmmdEnum cmd, params byte[] dataToWrite)
         {
             // Each firmware version has a highest command number it accepts. Higher commands are
             // dropped here without sending anything. The checks use exact double equality, so a
@@ -803,12 +803,6 @@ namespace DradaVan
         /// </summary>
         public bool Closing { get { return closing; } set { closing = value; foreach (var item in list_pkgBreaker) { if (item != null) item.Closing = value; } } }
 
-        public void Stop_TCP()
-        {
-            userList.Clear();
-            if (myListener != null)
-                myListener.Stop();
-        }
 
         public event dMsg CallBack_OpenTcpFail;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Management;
 using System.Linq.Expressions;
-using System.Windows.Forms;
 using System.IO.Ports;
 using System.Net.Sockets;
 

@@ -1,5 +1,4 @@
 using System.Threading;
-using RCI;
 
 namespace DradaVan
 {
@@ -417,7 +416,7 @@ namespace DradaVan
         {
             // Gain commands are taken to be consecutive enum values starting at PD1, so pdNum 1–8
             // selects the nth command. This read does no range check, unlike the write below.
-            var cmd = (CmmdEnum)((int)CmmdEnum.CMD_PD1_GAIN + (pdNum - 1));
+            var cmd = (CmmdEnum)((int)CmmdEnum.CMD_3000B_PD1_Gain + (pdNum - 1));
 
             Send_3000B(mod, ReadWriteEnum.Read, cmd, null);
         }
@@ -433,7 +432,7 @@ namespace DradaVan
                 return ;
             }
 
-            var cmd = (CmmdEnum)((int)CmmdEnum.CMD_PD1_GAIN + (pdNum - 1));
+            var cmd = (CmmdEnum)((int)CmmdEnum.CMD_3000B_PD1_Gain + (pdNum - 1));
             // The gain is truncated to one byte without clamping.
             Send_3000B(mod, ReadWriteEnum.Write, cmd, new byte[] { (byte)value });
         }
@@ -571,7 +570,7 @@ namespace DradaVan
         private void Read_3000B_PD(ModuleEnum mod, int pdNum)
         {
             // Uses the same consecutive-enum rule as the gains, starting at CMD_PD1.
-            var cmd = (CmmdEnum)((int)CmmdEnum.CMD_PD1 + (pdNum - 1));
+            var cmd = (CmmdEnum)((int)CmmdEnum.CMD_3000B_PD1 + (pdNum - 1));
 
             Send_3000B(mod, ReadWriteEnum.Read, cmd, null);
         }

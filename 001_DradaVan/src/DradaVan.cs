@@ -20,15 +20,10 @@ namespace DradaVan
         /// process, not held per device.
         /// </summary>
         public static bool doubleWave_MFSC = false;                                                 //单卡双波长
-        public delegate void SaveWave(int num);                                                     //下载指令集
         public event SaveWave mSaveWave;
-        public delegate void WaveNo(int num);                                                       //发送波形号指令
         public event WaveNo mWaveNo;
-        public delegate void OutXml(int muc);                                                       //写入XML波形数据
         public event OutXml mOutXml;
-        public delegate void ShowWaveSaveFail();
         public event ShowWaveSaveFail mShowWaveSaveFail;                                            //显示写入失败
-        public delegate void ClearShowWaveSaveFail();
         public event ClearShowWaveSaveFail mClearShowWaveSaveFail;                                  //清空显示写入失败
 
         /// <summary>
@@ -109,10 +104,8 @@ namespace DradaVan
         /// subscribers is null, so it must be null-checked or copied to a local before it is
         /// raised.
         /// </summary>
-        public delegate void dReceive_BOOL(bool bData);
         public event dReceive_BOOL CallBack_Lease_Mode_Enable;
 
-        public delegate void dReceive_Str(string sData);
         public event dReceive_Str CallBack_Agent_User_Account_Day;
 
         public event dReceive_Str CallBack_Agent_User_Password_Day;
@@ -131,14 +124,12 @@ namespace DradaVan
         /// This is a separate bool delegate from dReceive_BOOL. Which of the two an event uses
         /// decides which handler type can be attached to it.
         /// </summary>
-        public delegate void dReceive_Bool(bool bOk);
         public event dReceive_Bool CallBack_Enable_BaseInfo;
 
         /// <summary>
         /// The module identifier comes as a single byte, range 0 to 255. CallBack_PS_Addr reuses
         /// this delegate, so that address has the same range.
         /// </summary>
-        public delegate void dReceive_Module(byte Data);
         public event dReceive_Module CallBack_ModuleID;
 
         public event dReceive_Str CallBack_PN;
@@ -147,9 +138,7 @@ namespace DradaVan
         /// This has the same shape as dReceive_Str, but it is kept as its own type for
         /// CallBack_Type, so handlers for the two are not interchangeable.
         /// </summary>
-        public delegate void dReceive_Type(string strData);
         public event dReceive_Type CallBack_Type;
-        public delegate void dReceive_NoParam();
         public event dReceive_NoParam CallBack_MCU_VersionChange;
         public event dReceive_Str CallBack_MCU_VersionStr;
         public event dReceive_Str CallBack_FPGA_VersionStr;
@@ -159,16 +148,13 @@ namespace DradaVan
         /// These events carry a DateTime. Date-only and time-only events share this type, so only
         /// part of the value may be meaningful for each one.
         /// </summary>
-        public delegate void dReceive_TIME(DateTime time);                                                  //日期 时间
         public event dReceive_TIME CallBack_Production_Date;
         public event dReceive_TIME CallBack_Machine_Date;
         public event dReceive_TIME CallBack_Machine_Time;
         public event dReceive_TIME CallBack_Expiry_Date;
 
-        public delegate void dReceive_Language(byte language);
         public event dReceive_Language CallBack_Language;
 
-        public delegate void dReceive_Double(double iValue);
         public event dReceive_Double CallBack_Run_Time_Total;
         public event dReceive_Double CallBack_Output_Time_Total;
         public event dReceive_Double CallBack_Run_Time_ThisTime;
@@ -178,14 +164,12 @@ namespace DradaVan
         /// The first argument is an index and the second is the value for that index. Handlers must
         /// not swap the two, since both are integers and the compiler will not catch it.
         /// </summary>
-        public delegate void dReceive_Int32_Num(int num, Int32 iValue);
         public event dReceive_Int32_Num CallBack_TimeLimit_Manf;
         public event dReceive_Int32_Num CallBack_TimeLimit_Agent;
         /// <summary>
         /// The index comes first, then the text for that index, so one event can serve several
         /// numbered entries.
         /// </summary>
-        public delegate void dReceive_Str_Num(int num, string str);
         public event dReceive_Str_Num CallBack_Password_Manf;
         public event dReceive_Str_Num CallBack_Password_Agent;
         public event dReceive_Str CallBack_Super_Password_Manf;
@@ -193,7 +177,6 @@ namespace DradaVan
         /// <summary>
         /// Duration and count events use Int32, so they range from about -2.1 to 2.1 billion.
         /// </summary>
-        public delegate void dReceive_Int32(Int32 iValue);
         public event dReceive_Int32 CallBack_Due_Manufacturer;
         public event dReceive_Int32 CallBack_Due_Agent;
 
@@ -222,7 +205,6 @@ namespace DradaVan
         public event dReceive_Int32 CallBack_Pout;
         public event dReceive_Int32 CallBack_Pout_915nm;
 
-        public delegate void dReceive_Mode(int mode);
         public event dReceive_Mode CallBack_Mode;
         public event dReceive_Int32 CallBack_EX_Pwr_Display_Calibration;
         public event dReceive_Int32 CallBack_Pwr_Calibration_Outer;
@@ -234,7 +216,6 @@ namespace DradaVan
         /// The arguments are value, success flag, count and mode, in that order. The last two are
         /// both int, so mixing them up compiles without error.
         /// </summary>
-        public delegate void dReceive_Int32_BOOL_Int32_Int32(Int32 iValue, bool bOk, int cmt, int mode);
         public event dReceive_Int32_BOOL_Int32_Int32 CallBack_Power_Linearity_Calibration;
         public event dReceive_Int32 CallBack_Pout_MO;
         public event dReceive_Int32 CallBack_Pout_MO_1080nm;
@@ -244,7 +225,6 @@ namespace DradaVan
         /// The first flag is the inner-control state. The other three are separate button flags and
         /// are passed in a fixed order.
         /// </summary>
-        public delegate void dReceive_CtrlMode(bool bInner, bool btn8, bool btn9, bool btnA);
         public event dReceive_CtrlMode CallBack_CtrlMode;
         public event dReceive_Bool CallBack_Red_Switch;
         public event dReceive_Bool CallBack_Mode_Lock;
@@ -265,7 +245,6 @@ namespace DradaVan
         /// The order is the test20us count, then the enable flag, then the current. The first and
         /// last are both int, so their order matters.
         /// </summary>
-        public delegate void dReceive_Optical_Damage_Test(int test20us, bool enable, int current);
         public event dReceive_Optical_Damage_Test CallBack_Test_20us_Optical_Damage_Test;
 
         public event dReceive_Int32 CallBack_Source_Open_Delay;
@@ -274,7 +253,6 @@ namespace DradaVan
         /// The bool tells the handler which mode the double value was read in. The same number can
         /// need different handling depending on that flag.
         /// </summary>
-        public delegate void dReceive_Double_Mod_IT(double iValue, bool IT_mode);
         public event dReceive_Double_Mod_IT CallBack_PD_Gain;
         public event dReceive_Int32 CallBack_PowerPD_Gain;
         public event dReceive_Int32 CallBack_PD1_Open_Delay;
@@ -289,7 +267,6 @@ namespace DradaVan
         /// <summary>
         /// The index comes first and the value second, both as int.
         /// </summary>
-        public delegate void dReceive_Num_Value(int num, int iValue);
         public event dReceive_Num_Value CallBack_Pump_Idle_Current;
         public event dReceive_Str CallBack_Bus_System;
         public event dReceive_Str CallBack_Bus_Mode;
@@ -312,7 +289,6 @@ namespace DradaVan
         public event dReceive_Double CallBack_MainBoard_Humi;
         public event dReceive_Double CallBack_K_value;
         public event dReceive_Double CallBack_B_value;
-        public delegate void dReceive_Float(float fValue);
         public event dReceive_Float CallBack_PowerA;
         public event dReceive_Float CallBack_PowerB;
         public event dReceive_Float CallBack_PowerC;
@@ -339,7 +315,6 @@ namespace DradaVan
         /// Each event of this type carries the temperature as a double together with an int
         /// companion value. The handler gets both in one call.
         /// </summary>
-        public delegate void dReceive_WBT(double temp, int wbt);
         public event dReceive_WBT CallBack_EWBT;
         public event dReceive_WBT CallBack_OWBT;
         public event dReceive_WBT CallBack_QBH_Temp;
@@ -404,7 +379,6 @@ namespace DradaVan
         /// <summary>
         /// The array and the Int16 count travel together. The count can hold at most 32767.
         /// </summary>
-        public delegate void dReceive_Queue(string[] mQueue, Int16 num);
         public event dReceive_Queue CallBack_Read_Data_Block;
         public event dReceive_Bool CallBack_Send_EOT;
 
@@ -413,7 +387,6 @@ namespace DradaVan
         /// A single array carries all the values, so handlers depend on the position of each
         /// element.
         /// </summary>
-        public delegate void dReceive_Array(Int64[] array);
         public event dReceive_Array CallBack_WaveProgram_No;
         public event dReceive_Array CallBack_WaveProgram_Param;
 
@@ -452,7 +425,6 @@ namespace DradaVan
         /// The lower bound comes first and the upper bound second. A handler that reads them the
         /// other way round inverts the range.
         /// </summary>
-        public delegate void dReceive_Double2(double low, double high);
         public event dReceive_Double2 CallBack_PS_Output_Voltage_Range;
         public event dReceive_Double CallBack_PS_Thr_Temp;
         public event dReceive_Double CallBack_PS_Thr_Output_OverVoltage;
@@ -550,14 +522,12 @@ namespace DradaVan
         /// same shape are not assignable to each other. A handler bound to one cannot be passed
         /// where the other is expected without wrapping it.
         /// </summary>
-        public delegate void dReceive_Bool_Pump(bool state, int num);
         public event dReceive_Bool_Pump CallBack_Alarm_I_Single;
         /// <summary>
         /// The state comes first and the index second, matching dReceive_Bool_Pump. Swapping the
         /// order in a new delegate would compile only if the types happened to line up, so keep the
         /// order the same.
         /// </summary>
-        public delegate void dReceive_Bool_Num(bool state, int num);
         public event dReceive_Bool_Num CallBack_Alarm_PD;
         public event dReceive_Bool CallBack_Alarm_CPST1;
         public event dReceive_Bool CallBack_Alarm_CPST2;
