@@ -12,12 +12,12 @@ using System.Timers;
 using System.IO.Ports;
 using System.Management;
 using DradaVan;
-using DradaVan.CommModule;
 using RalriNia.UserCtrl;
 
 
 namespace RalriNia
 {
+    using DradaVan = global::DradaVan.DradaVan;
     /// <summary>
     /// Window_LaserList.xaml 的交互逻辑
     /// </summary>

@@ -5,6 +5,7 @@ using System.Windows.Controls;
 
 namespace RalriNia
 {
+    using DradaVan = global::DradaVan.DradaVan;
     /// <summary>
     /// Window_Test.xaml 的交互逻辑
     /// </summary>

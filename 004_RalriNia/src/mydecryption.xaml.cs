@@ -9,9 +9,10 @@ using System.Windows.Input;
 
 namespace RalriNia
 {
+    using DradaVan = global::DradaVan.DradaVan;
     public partial class MyDecryption : System.Windows.Controls.UserControl
     {
-        private DradaVan.DradaVan FiberLaser = null;
+        private DradaVan FiberLaser = null;
         private BackgroundWorker BackgroundWorkerUpdate = null;
 
         public delegate void dLog(DradaVan.ModuleEnum mod, ExcelClass.logType type, string key, string value);
@@ -44,7 +45,7 @@ namespace RalriNia
             }
         }
 
-        public void Init(DradaVan.DradaVan fiberLaser)
+        public void Init(DradaVan fiberLaser)
         {
             FiberLaser = fiberLaser;            
         }

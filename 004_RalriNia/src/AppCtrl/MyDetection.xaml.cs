@@ -9,6 +9,7 @@ using RalriNia.UserCtrl;
 
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
     public partial class MyDetection : UserControl
     {
         class DetectionClass

@@ -10,12 +10,13 @@ using System.Timers;
 
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
     /// <summary>
     /// MyPowerTest.xaml 的交互逻辑
     /// </summary>
     public partial class MyPowerTest : UserControl
     {
-        private DradaVan.DradaVan FiberLaser;
+        private DradaVan FiberLaser;
         private DradaVan.ModuleEnum? mod = null;
         public Timer timer_Fast = new Timer(1000);
 

@@ -4,8 +4,6 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using RalriNia.MyMessageBox;
-using RalriNia.Utility;
 
 namespace RalriNia.UserCtrl
 {

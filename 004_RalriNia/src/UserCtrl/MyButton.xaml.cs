@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using RalriNia.Utility;
-using RalriNia.Window_Max;
 
 namespace RalriNia.UserCtrl
 {
