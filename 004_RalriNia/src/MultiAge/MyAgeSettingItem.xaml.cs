@@ -17,6 +17,10 @@ namespace RalriNia.MultiAge
         public MyAgeSettingItem()
         {
             InitializeComponent();
+            // 老化参数由用户直接输入, 没有设备刷新
+            myNumericUpDown_Power.Enable = true;
+            myNumericUpDown_Freq.Enable = true;
+            myNumericUpDown_PW.Enable = true;
         }
 
         /// <summary>
