@@ -439,14 +439,14 @@ namespace DradaVan
             }
         }
 
-        public void Write_K_Value(ModuleEnum mod, float value)
+        public void Write_K_Value(ModuleEnum mod, double value)
         {
             if (this.IsG3_25W_Simplify_PowerMonitor(mod) || IsG3_35W_Simplify_PowerMonitor(mod))
             {
                 // BitConverter emits the float in machine byte order, which is little-endian on
                 // the x86/x64 hosts .NET Framework runs on, so the device receives the 4 IEEE-754
                 // bytes lowest first.
-                var data = BitConverter.GetBytes(value);
+                var data = BitConverter.GetBytes((float)value);
                 this.CombineCmd(mod, ReadWriteEnum.Write, CmmdEnum.CMD_K, data);
             }
         }
@@ -459,11 +459,11 @@ namespace DradaVan
             }
         }
 
-        public void Write_B_Value(ModuleEnum mod, float value)
+        public void Write_B_Value(ModuleEnum mod, double value)
         {
             if (this.IsG3_25W_Simplify_PowerMonitor(mod) || IsG3_35W_Simplify_PowerMonitor(mod))
             {
-                var data = BitConverter.GetBytes(value);
+                var data = BitConverter.GetBytes((float)value);
                 this.CombineCmd(mod, ReadWriteEnum.Write, CmmdEnum.CMD_B, data);
             }
         }

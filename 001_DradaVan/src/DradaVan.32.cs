@@ -639,6 +639,10 @@ namespace DradaVan
             public bool? PumpT_Second_3000C = null;
             public bool? WBT_First_3000C = null;
             public bool? WBT_Second_3000C = null;
+            public bool? WBT_Inlet_3000A = null;
+            public bool? WBT_Outlet_3000A = null;
+            public bool? SeedWBT_Inlet_3000A = null;
+            public bool? SeedWBT_Outlet_3000A = null;
             public bool? BoxT_3000C = null;
             public bool? BoxH_3000C = null;
             public bool? Fwd_LockFlag = null;

@@ -90,6 +90,7 @@ namespace DradaVan
             public bool? MST_SafeLock1 = null; //MST1互锁信号
             public bool? MST_SafeLock2 = null; //MST2互锁信号
             public bool? Alarm_SafeLock = null; //两路安全锁为高报警
+            public bool? QBH_Continuous_High_Temp = null; //QBH持续高温报警
 
             public bool? WaterFlow = null;//水流报警
             public bool? E_Stop = null;  //急停报警

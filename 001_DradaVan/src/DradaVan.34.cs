@@ -1519,6 +1519,10 @@ namespace DradaVan
             /// casts between them are explicit.
             /// </summary>
             CMD_UnknownCmd = 0xff,
+            /// <summary>
+            /// TCP 服务器模式：读取 GPRS 模块信号强度（0~31），应答 1 字节
+            /// </summary>
+            CMD_GPRS_SignalStrength = 0x2f,
 
             /// <summary>
             /// 离心机PS序列号

@@ -119,6 +119,12 @@ namespace DradaVan
 
         public void Write_3000B_Bwd_no_load_Volt(ModuleEnum mod, double value)
         {
+            Write_Bwd_no_load_Volt(mod, value, true);
+        }
+
+        // isFPGA: FPGA 模块走 3000B 指令，否则主控/模块指令 CMD_Bwd_no_load_Volt
+        void Write_Bwd_no_load_Volt(ModuleEnum mod, double value, bool isFPGA)
+        {
             // Returns without sending anything until a reference voltage has been stored, because
             // the checks below compare against it.
             if (dic_Module[mod].Bwd_Ref == null) { return; }
@@ -148,7 +154,10 @@ namespace DradaVan
 
             byte hbyte = (byte)(value_2 / 256);
 
-            Send_3000B(mod, ReadWriteEnum.Write, CmmdEnum.CMD_3000B_Bwd_no_load_Volt, new byte[] { lbyte, hbyte });
+            if (isFPGA)
+                Send_3000B(mod, ReadWriteEnum.Write, CmmdEnum.CMD_3000B_Bwd_no_load_Volt, new byte[] { lbyte, hbyte });
+            else
+                CombineCmd(mod, ReadWriteEnum.Write, CmmdEnum.CMD_Bwd_no_load_Volt, lbyte, hbyte);
 
             // The value is cached only after the send, so Write_3000B_Back_VRef can check against
             // it. A call that returned early leaves the previous cache in place.
@@ -164,6 +173,12 @@ namespace DradaVan
             Send_3000B(mod, ReadWriteEnum.Read, CmmdEnum.CMD_TLD5, null);
 
         public void Write_3000B_Back_VRef(ModuleEnum mod, double value)
+        {
+            Write_Back_VRef(mod, value, true);
+        }
+
+        // isFPGA: FPGA 模块走 3000B 指令 CMD_TLD5，否则 CMD_BackLight_VRef
+        void Write_Back_VRef(ModuleEnum mod, double value, bool isFPGA)
         {
             double max = 4.5;
 
@@ -193,7 +208,10 @@ namespace DradaVan
 
             byte hbyte = (byte)(value_2 / 256);
 
-            Send_3000B(mod, ReadWriteEnum.Write, CmmdEnum.CMD_TLD5, new byte[] { lbyte, hbyte });
+            if (isFPGA)
+                Send_3000B(mod, ReadWriteEnum.Write, CmmdEnum.CMD_TLD5, new byte[] { lbyte, hbyte });
+            else
+                CombineCmd(mod, ReadWriteEnum.Write, CmmdEnum.CMD_BackLight_VRef, lbyte, hbyte);
 
             dic_Module[mod].Bwd_Ref = value;
 

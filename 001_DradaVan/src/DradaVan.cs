@@ -142,7 +142,7 @@ namespace DradaVan
         public event dReceive_NoParam CallBack_MCU_VersionChange;
         public event dReceive_Str CallBack_MCU_VersionStr;
         public event dReceive_Str CallBack_FPGA_VersionStr;
-        public event dReceive_Str CallBack_Hardware_Version;
+        public event dReceive_Double CallBack_Hardware_Version;
 
         /// <summary>
         /// These events carry a DateTime. Date-only and time-only events share this type, so only
