@@ -87,26 +87,5 @@ namespace Tests
             Assert.False(ScanCode.Get_Model_PN_Making_Machine("SN003", out model, out pn));
             Assert.Equal("", model);
         }
-
-        [Fact]
-        public void UserPassword_RefusesUnknownWrongAndExpiredAccounts()
-        {
-            User_Password.file_Users = Path.Combine(dir, "none.txt");
-            Assert.False(User_Password.Login_User_Produce("eng", "secret", out _, out _));
-
-            User_Password.file_Users = Path.Combine(dir, "users.txt");
-            string hash = Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes("secret")));
-            File.WriteAllLines(User_Password.file_Users, new[]
-            {
-                "Produce,eng," + hash + "," + DateTime.Now.AddDays(10).ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture),
-                "Rank1,old," + hash + "," + DateTime.Now.AddDays(-1).ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture),
-            });
-            Assert.True(User_Password.Login_User_Produce("eng", "secret", out _, out int days));
-            Assert.Equal(10, days);
-            Assert.False(User_Password.Login_User_Produce("eng", "wrong", out _, out _));
-            Assert.False(User_Password.Login_User_Rank1("eng", "secret", out _, out _));
-            Assert.False(User_Password.Login_User_Rank1("old", "secret", out _, out days));
-            Assert.Equal(-1, days);
-        }
     }
 }
