@@ -1,6 +1,5 @@
 using NPOI.SS.UserModel;
 using RalriNia.MyClass;
-using RalriNia.Tool;
 using Xunit;
 
 namespace Tests
