@@ -1,3 +1,4 @@
+using APP_Interface;
 using DradaVan;
 using Microsoft.Win32;
 using NPOI.HSSF.UserModel;
@@ -19,6 +20,8 @@ using System.Windows.Threading;
 
 namespace SD_Card_Reader
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     /// <summary>
     /// Interaction logic for MainWindow.xaml
     /// </summary>
@@ -634,17 +637,17 @@ namespace SD_Card_Reader
                 FiberLaser.CallBack_Read_Data_Block += new DradaVan.dReceive_Queue(FiberLaser_CallBack_Read_Data_Block);
                 FiberLaser.CallBack_Send_EOT += new DradaVan.dReceive_Bool(FiberLaser_CallBack_Send_EOT);
                 FiberLaser.CallBack_Firmware_Version += new DradaVan.dReceive_Double(FiberLaser_CallBack_Firmware_Version);
-                FiberLaser.CallBack_Firmware_VersionStr += new DradaVan.dReceive_Str(FiberLaser_CallBack_Firmware_VersionStr);
+                FiberLaser.CallBack_MCU_VersionStr += new DradaVan.dReceive_Str(FiberLaser_CallBack_Firmware_VersionStr);
                 FiberLaser.CallBack_SN += new DradaVan.dReceive_Str(FiberLaser_CallBack_SN);
                 // Each version query is sent three times to each of the two modules. The replies
                 // only update mcuVer and mcuVerStr, so duplicate answers do no harm.
                 for (int i = 0; i < 3; i++)
                 {
                     //查询MCU版本  254：R2主控板 
-                    FiberLaser.Read_FirmwareVersion(DradaVan.ModuleEnum.Three);
+                    FiberLaser.Read_FirmwareVersion(DradaVan.ModuleEnum.MainCtrlBoard);
 
                     //查询MCU版本  255：MCU板 
-                    FiberLaser.Read_FirmwareVersion(DradaVan.ModuleEnum.Two);
+                    FiberLaser.Read_FirmwareVersion(DradaVan.ModuleEnum.ALL);
                 }
 
                 FiberLaser.TestConnect();
@@ -877,7 +880,7 @@ namespace SD_Card_Reader
                 FiberLaser.CallBack_Read_Data_Block -= new DradaVan.dReceive_Queue(FiberLaser_CallBack_Read_Data_Block);
                 FiberLaser.CallBack_Send_EOT -= new DradaVan.dReceive_Bool(FiberLaser_CallBack_Send_EOT);
                 FiberLaser.CallBack_Firmware_Version -= new DradaVan.dReceive_Double(FiberLaser_CallBack_Firmware_Version);
-                FiberLaser.CallBack_Firmware_VersionStr -= new DradaVan.dReceive_Str(FiberLaser_CallBack_Firmware_VersionStr);
+                FiberLaser.CallBack_MCU_VersionStr -= new DradaVan.dReceive_Str(FiberLaser_CallBack_Firmware_VersionStr);
                 FiberLaser.CallBack_SN -= new DradaVan.dReceive_Str(FiberLaser_CallBack_SN);
             }
         }
@@ -1575,7 +1578,7 @@ namespace SD_Card_Reader
         private void btn_File_Click(object sender, RoutedEventArgs e)
         {
             //打开
-            System.Diagnostics.Process.Start(fileName);
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(fileName) { UseShellExecute = true });
         }
 
         #endregion 路径选择
