@@ -10,6 +10,8 @@ namespace Stubs
             string[] rest = args.Skip(1).ToArray();
             switch (device)
             {
+                case "laser":
+                    return LaserStub.Run(rest);
                 default:
                     Console.WriteLine("usage: Stubs <device> [options]");
                     return 1;

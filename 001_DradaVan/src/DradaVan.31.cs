@@ -761,7 +761,7 @@ namespace DradaVan
                 }
                 Stop_TCP();//TCP关闭                
                 if (thread_Client != null)
-                    thread_Client.Abort();//强制关闭监听客户端线程
+                    Stop_Socket();//强制关闭监听客户端线程
             }
             catch (Exception ex) { }
 

@@ -50,10 +50,7 @@ namespace DradaVan
             {
                 if(thread_Client != null)
                 {
-                    // Thread.Abort raises ThreadAbortException in ReceiveMessage. Its catch block
-                    // then closes clientScoket too, so the close below can race with it; the
-                    // surrounding catch swallows any resulting error.
-                    thread_Client.Abort();
+                    End_Thread_Client();
                     thread_Client = null;
                 }
                 if (clientScoket != null)
@@ -176,11 +173,11 @@ namespace DradaVan
         {
             try
             {
-                // The receive thread is stopped before the socket is closed so it does not keep
-                // polling a disposed socket.
+                // The receive thread is stopped before a new socket is made so it does not
+                // poll the new one.
                 if(thread_Client != null) 
                 {
-                    thread_Client.Abort();
+                    End_Thread_Client();
                     thread_Client = null;
                 }
                 if (clientScoket != null)
@@ -199,6 +196,18 @@ namespace DradaVan
             return ConnectToServer(remoteTcpServerIP);
         }
         /// <summary>
+        /// 结束接收线程：关闭并清空 clientScoket 后 ReceiveMessage 抛出异常而退出（.NET 10 不支持 Thread.Abort）
+        /// </summary>
+        private void End_Thread_Client()
+        {
+            Socket s = clientScoket;
+            clientScoket = null;
+            if (s != null)
+                s.Close();
+            if (Thread.CurrentThread != thread_Client)
+                thread_Client.Join(1000);
+        }
+        /// <summary>
         /// Receive Message
         /// </summary>
         private void ReceiveMessage()
@@ -207,8 +216,8 @@ namespace DradaVan
             {
 
                 // Polls the socket with no blocking read. The loop has no exit of its own; it ends
-                // when an exception is thrown, for example through Thread.Abort from Stop_Socket
-                // or ReconnectToServer, or when a socket call fails.
+                // when an exception is thrown, for example when Stop_Socket or ReconnectToServer
+                // closes and clears clientScoket, or when a socket call fails.
                 while (true)
                 {
 

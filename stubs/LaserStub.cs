@@ -1,0 +1,332 @@
+// Stand-in for the fiber laser that the DradaVan library talks to (README "Stand-ins").
+// It parses DradaVan's request frames (AB CD LEN ADDR RW CMD DATA SUM) and answers with reply
+// frames (EF EF LEN ADDR CMD DATA SUM), over TCP on 127.0.0.1 (port 4196 unless told otherwise)
+// and over a serial pseudo-terminal linked as ./COMn. Per address it keeps what was written for
+// each command and answers a read with it, or with the value it starts with. Reply data has the
+// layout of the library's write for that command. The SD card holds one log text per day.
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.InteropServices;
+using System.Text;
+
+namespace Stubs
+{
+    public class LaserStub
+    {
+        public const byte ALL = 0xFF, MainCtrlBoard = 0xFE, Module_1 = 0x65;
+        const byte CMD_PN = 0x03, CMD_SN = 0x04, CMD_Type = 0x05, CMD_Firmware_Version = 0x06, CMD_Hardware_Version = 0x07;
+        const byte CMD_Mode_Switch = 0x3a;
+
+        readonly object sync = new object();
+        readonly Dictionary<byte, Dictionary<byte, byte[]>> state = new Dictionary<byte, Dictionary<byte, byte[]>>();
+
+        /// <summary>Log text of each day on the SD card (GB2312 bytes, as the laser writes it).</summary>
+        public Dictionary<DateTime, byte[]> SdLogs = new Dictionary<DateTime, byte[]>();
+        /// <summary>Bytes per SD data block (a reply frame carries at most 252 data bytes).</summary>
+        public int BlockSize = 128;
+        bool sdMode;
+        byte[] sdFile;
+
+        TcpListener listener;
+        readonly List<TcpClient> clients = new List<TcpClient>();
+        Pty pty;
+        volatile bool stopping;
+
+        /// <summary>TCP port listened on (after StartTcp).</summary>
+        public int Port { get; private set; }
+
+        /// <summary>
+        /// highPower: a main control board (address 0xFE) answers; otherwise the whole laser
+        /// answers at 0xFF. modules: numbered modules 0x65.. that answer too.
+        /// </summary>
+        public LaserStub(bool highPower = true, int modules = 0)
+        {
+            var addrs = new List<byte> { highPower ? MainCtrlBoard : ALL };
+            for (int i = 0; i < modules; i++)
+                addrs.Add((byte)(Module_1 + i));
+            foreach (byte a in addrs)
+            {
+                state[a] = new Dictionary<byte, byte[]>();
+                SetText(a, CMD_PN, "PN-" + a.ToString("X2"));
+                SetText(a, CMD_SN, "SN" + a.ToString("X2") + "0001");
+                Set(a, CMD_Type, 4);
+                SetVersion(a, CMD_Firmware_Version, "6.20");
+                SetVersion(a, CMD_Hardware_Version, "1.00");
+            }
+        }
+
+        public void Set(byte addr, byte cmd, params byte[] data)
+        {
+            lock (sync) { state[addr][cmd] = data; }
+        }
+
+        public byte[] Get(byte addr, byte cmd)
+        {
+            lock (sync) { return state[addr].TryGetValue(cmd, out var d) ? d : null; }
+        }
+
+        /// <summary>ASCII text of 14 bytes filled with '#', as Write_PN/Write_SN send it.</summary>
+        public void SetText(byte addr, byte cmd, string text)
+        {
+            Set(addr, cmd, Encoding.ASCII.GetBytes(text.PadRight(14, '#').Substring(0, 14)));
+        }
+
+        /// <summary>"6.20" as two bytes (version x 100, low byte first); a text such as
+        /// "10.01.02 20220815" (new format) as ASCII.</summary>
+        public void SetVersion(byte addr, byte cmd, string version)
+        {
+            if (version.Contains(' ') || version.Split('.').Length > 2)
+                Set(addr, cmd, Encoding.ASCII.GetBytes(version));
+            else
+            {
+                int v = (int)Math.Round(double.Parse(version, System.Globalization.CultureInfo.InvariantCulture) * 100);
+                Set(addr, cmd, (byte)v, (byte)(v >> 8));
+            }
+        }
+
+        /// <summary>Cuts the complete request frames out of buf (leaving an incomplete tail) and
+        /// returns the replies to them, one after the other.</summary>
+        public byte[] Feed(List<byte> buf)
+        {
+            var output = new List<byte>();
+            while (buf.Count >= 7)
+            {
+                if (buf[0] != 0xAB || buf[1] != 0xCD) { buf.RemoveAt(0); continue; }
+                int total = buf[2] + 3;
+                if (buf.Count < total) break;
+                int sum = 0;
+                for (int i = 0; i < total - 1; i++) sum += buf[i];
+                if ((byte)sum != buf[total - 1]) { buf.RemoveAt(0); continue; }
+                byte addr = buf[3], rw = buf[4], cmd = buf[5];
+                byte[] data = buf.GetRange(6, total - 7).ToArray();
+                buf.RemoveRange(0, total);
+                byte[] reply;
+                lock (sync) { reply = Answer(addr, rw == 0x01, cmd, data); }
+                if (reply != null)
+                    output.AddRange(Frame(addr, cmd, reply));
+            }
+            return output.ToArray();
+        }
+
+        public static byte[] Frame(byte addr, byte cmd, byte[] data)
+        {
+            var f = new List<byte> { 0xEF, 0xEF, (byte)(data.Length + 3), addr, cmd };
+            f.AddRange(data);
+            int sum = 0;
+            foreach (byte b in f) sum += b;
+            f.Add((byte)sum);
+            return f.ToArray();
+        }
+
+        /// <summary>Reply data for one request; null = no answer (an address nobody has).</summary>
+        byte[] Answer(byte addr, bool read, byte cmd, byte[] data)
+        {
+            if (!state.TryGetValue(addr, out var regs))
+                return null;
+            switch (cmd)
+            {
+                case 0x90: // enter SD-card reading; refused while emitting
+                    if (regs.TryGetValue(CMD_Mode_Switch, out var mode) && mode[0] == 0xAA)
+                        return new byte[] { 0x55 };
+                    sdMode = true;
+                    return new byte[] { 0xAA };
+                case 0x91:
+                case 0x94: // open a day {yy, mm, dd, 0}: number of blocks, -1 = not in SD mode
+                    {
+                        int n = -1;
+                        if (sdMode)
+                        {
+                            SdLogs.TryGetValue(new DateTime(2000 + data[0], data[1], data[2]), out sdFile);
+                            n = sdFile == null ? 0 : (sdFile.Length + BlockSize - 1) / BlockSize;
+                        }
+                        return cmd == 0x94 ? new byte[] { (byte)n, (byte)(n >> 8) } : new byte[] { (byte)n };
+                    }
+                case 0x92:
+                case 0x95: // one block: block number echoed, then the bytes (none = error)
+                    {
+                        int hdr = cmd == 0x95 ? 2 : 1;
+                        int no = cmd == 0x95 ? data[0] + data[1] * 256 : data[0];
+                        var r = new List<byte>(data.Take(hdr));
+                        if (sdMode && sdFile != null && no * BlockSize < sdFile.Length)
+                            r.AddRange(sdFile.Skip(no * BlockSize).Take(BlockSize));
+                        return r.ToArray();
+                    }
+                case 0x93: // end of reading
+                    sdMode = false;
+                    sdFile = null;
+                    return new byte[] { 0xAA };
+                case 0x96: // clear the card
+                    SdLogs.Clear();
+                    return new byte[] { 0x5A };
+            }
+            if (read)
+                return regs.TryGetValue(cmd, out var value) ? value : new byte[] { 0x00 };
+            if (data.Length == 0)
+                return new byte[] { 0xAA };
+            regs[cmd] = data;
+            return data;
+        }
+
+        public void StartTcp(int port = 4196)
+        {
+            listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Start();
+            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            new Thread(() =>
+            {
+                try
+                {
+                    while (!stopping)
+                    {
+                        TcpClient c = listener.AcceptTcpClient();
+                        lock (clients) clients.Add(c);
+                        new Thread(() => Serve(c)) { IsBackground = true }.Start();
+                    }
+                }
+                catch (Exception) { }
+            }) { IsBackground = true }.Start();
+        }
+
+        void Serve(TcpClient c)
+        {
+            var buf = new List<byte>();
+            var chunk = new byte[4096];
+            try
+            {
+                NetworkStream ns = c.GetStream();
+                int n;
+                while ((n = ns.Read(chunk, 0, chunk.Length)) > 0)
+                {
+                    buf.AddRange(chunk.Take(n));
+                    byte[] reply = Feed(buf);
+                    if (reply.Length > 0) ns.Write(reply, 0, reply.Length);
+                }
+            }
+            catch (Exception) { }
+            c.Close();
+        }
+
+        /// <summary>Opens a pseudo-terminal and links it as ./comName, so that a serial port of
+        /// that name reaches the stand-in. Returns the terminal's path.</summary>
+        public string StartSerial(string comName)
+        {
+            pty = new Pty(comName);
+            new Thread(() =>
+            {
+                var buf = new List<byte>();
+                while (!stopping)
+                {
+                    byte[] chunk = pty.Read(200);
+                    if (chunk == null) continue;
+                    buf.AddRange(chunk);
+                    byte[] reply = Feed(buf);
+                    if (reply.Length > 0) pty.Write(reply);
+                }
+            }) { IsBackground = true }.Start();
+            return pty.SlaveName;
+        }
+
+        public void Stop()
+        {
+            stopping = true;
+            listener?.Stop();
+            lock (clients) { foreach (var c in clients) c.Close(); }
+            pty?.Close();
+        }
+
+        /// <summary>Command line: laser [--port N] [--com COMn] [--group high|mid] [--modules N]
+        /// [--pn X] [--sn X] [--type N] [--version V] [--hardware V] [--sd yyyy-MM-dd=TEXT]...</summary>
+        public static int Run(string[] args)
+        {
+            var opt = new Dictionary<string, string>();
+            var sd = new List<string>();
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                if (args[i] == "--sd") sd.Add(args[i + 1]);
+                else opt[args[i]] = args[i + 1];
+            }
+            bool high = !opt.TryGetValue("--group", out var g) || g != "mid";
+            var laser = new LaserStub(high, opt.TryGetValue("--modules", out var m) ? int.Parse(m) : 0);
+            byte main = high ? MainCtrlBoard : ALL;
+            if (opt.TryGetValue("--pn", out var pn)) laser.SetText(main, CMD_PN, pn);
+            if (opt.TryGetValue("--sn", out var sn)) laser.SetText(main, CMD_SN, sn);
+            if (opt.TryGetValue("--type", out var type)) laser.Set(main, CMD_Type, byte.Parse(type));
+            if (opt.TryGetValue("--version", out var ver)) laser.SetVersion(main, CMD_Firmware_Version, ver);
+            if (opt.TryGetValue("--hardware", out var hw)) laser.SetVersion(main, CMD_Hardware_Version, hw);
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            foreach (string day in sd)
+            {
+                string[] kv = day.Split('=', 2);
+                laser.SdLogs[DateTime.Parse(kv[0])] = Encoding.GetEncoding("GB2312").GetBytes(kv[1]);
+            }
+            laser.StartTcp(opt.TryGetValue("--port", out var port) ? int.Parse(port) : 4196);
+            Console.WriteLine("laser stand-in: TCP 127.0.0.1:" + laser.Port);
+            if (opt.TryGetValue("--com", out var com))
+                Console.WriteLine("laser stand-in: serial ./" + com + " -> " + laser.StartSerial(com));
+            var done = new ManualResetEvent(false);
+            using var sigint = PosixSignalRegistration.Create(PosixSignal.SIGINT, c => { c.Cancel = true; done.Set(); });
+            using var sigterm = PosixSignalRegistration.Create(PosixSignal.SIGTERM, c => { c.Cancel = true; done.Set(); });
+            done.WaitOne();
+            laser.Stop();
+            return 0;
+        }
+    }
+
+    /// <summary>A pseudo-terminal whose slave side is linked as ./name (Linux).</summary>
+    public class Pty
+    {
+        [DllImport("libc", SetLastError = true)] static extern int posix_openpt(int flags);
+        [DllImport("libc", SetLastError = true)] static extern int grantpt(int fd);
+        [DllImport("libc", SetLastError = true)] static extern int unlockpt(int fd);
+        [DllImport("libc")] static extern IntPtr ptsname(int fd);
+        [DllImport("libc", SetLastError = true)] static extern int read(int fd, byte[] buf, IntPtr count);
+        [DllImport("libc", SetLastError = true)] static extern int write(int fd, byte[] buf, IntPtr count);
+        [DllImport("libc", SetLastError = true)] static extern int poll([In, Out] PollFd[] fds, uint nfds, int timeout);
+        [DllImport("libc")] static extern int close(int fd);
+
+        [StructLayout(LayoutKind.Sequential)]
+        struct PollFd { public int fd; public short events; public short revents; }
+
+        const int O_RDWR = 2, O_NOCTTY = 0x100;
+        readonly int fd;
+        readonly string link;
+        public string SlaveName { get; }
+
+        public Pty(string name)
+        {
+            fd = posix_openpt(O_RDWR | O_NOCTTY);
+            if (fd < 0 || grantpt(fd) != 0 || unlockpt(fd) != 0)
+                throw new IOException("no pseudo-terminal");
+            SlaveName = Marshal.PtrToStringAnsi(ptsname(fd));
+            link = Path.GetFullPath(name);
+            File.Delete(link);
+            File.CreateSymbolicLink(link, SlaveName);
+        }
+
+        /// <summary>Bytes that arrived within timeout ms, or null.</summary>
+        public byte[] Read(int timeout)
+        {
+            var p = new[] { new PollFd { fd = fd, events = 1 } };
+            if (poll(p, 1, timeout) > 0 && (p[0].revents & 1) != 0)
+            {
+                var buf = new byte[4096];
+                int n = read(fd, buf, (IntPtr)buf.Length);
+                if (n > 0)
+                    return buf.Take(n).ToArray();
+            }
+            Thread.Sleep(20); // nobody has the terminal open (read fails): wait for it to be opened
+            return null;
+        }
+
+        public void Write(byte[] data)
+        {
+            write(fd, data, (IntPtr)data.Length);
+        }
+
+        public void Close()
+        {
+            File.Delete(link);
+            close(fd);
+        }
+    }
+}

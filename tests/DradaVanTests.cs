@@ -1,0 +1,218 @@
+using System.Text;
+using Stubs;
+using Xunit;
+using static DradaVan.DradaVan;
+
+namespace Tests
+{
+    /// <summary>DradaVan against the laser stand-in, over a pseudo-terminal (./COMn) or TCP.</summary>
+    public class DradaVanTests
+    {
+        static int comNo = new Random().Next(1000, 9000);
+
+        static string NewCom() => "COM" + Interlocked.Increment(ref comNo);
+
+        internal static bool WaitFor(Func<bool> done, int ms = 3000)
+        {
+            for (int t = 0; t < ms && !done(); t += 20)
+                Thread.Sleep(20);
+            return done();
+        }
+
+        /// <summary>A laser on a pseudo-terminal and the library connected to it, detected as
+        /// the program does it (firmware versions first, then TestConnect).</summary>
+        internal static (LaserStub, global::DradaVan.DradaVan) Connect(LaserStub stub)
+        {
+            string com = NewCom();
+            stub.StartSerial(com);
+            var laser = new global::DradaVan.DradaVan();
+            Assert.True(laser.Open(com));
+            laser.Read_FirmwareVersion(ModuleEnum.MainCtrlBoard);
+            laser.Read_FirmwareVersion(ModuleEnum.ALL);
+            laser.TestConnect();
+            Assert.True(WaitFor(() => laser.selectedMod != null));
+            return (stub, laser);
+        }
+
+        static byte[] ReadFrame(Pty pty, int len)
+        {
+            var got = new List<byte>();
+            for (int i = 0; i < 20 && got.Count < len; i++)
+                got.AddRange(pty.Read(100) ?? new byte[0]);
+            return got.ToArray();
+        }
+
+        [Fact]
+        public void Request_frames_carry_length_read_write_byte_data_and_checksum()
+        {
+            string com = NewCom();
+            var pty = new Pty(com);
+            var laser = new global::DradaVan.DradaVan();
+            try
+            {
+                Assert.True(laser.Open(com));
+                laser.Read_FirmwareVersion(ModuleEnum.ALL);
+                Assert.Equal("abcd04ff010682", Convert.ToHexString(ReadFrame(pty, 7)).ToLower());
+                laser.Write_Production_Date(ModuleEnum.Module_1, new DateTime(2023, 5, 6));
+                Assert.Equal("abcd08650008e7070506e6", Convert.ToHexString(ReadFrame(pty, 11)).ToLower());
+            }
+            finally
+            {
+                laser.Close();
+                pty.Close();
+            }
+        }
+
+        [Fact]
+        public void Reply_cutter_joins_split_frames_and_skips_corrupted_ones()
+        {
+            var got = new List<(byte, byte, byte[])>();
+            var pb = new global::DradaVan.packageBreaker(null);
+            pb.PkgOut += (p, a, c, d) => got.Add((a, c, d));
+            byte[] f = LaserStub.Frame(0xFE, 0x06, new byte[] { 0x6C, 0x02 });
+            byte[] bad = LaserStub.Frame(0xFF, 0x05, new byte[] { 0x04 });
+            bad[bad.Length - 1]++;
+            pb.dataInport(new byte[] { 0x12, 0x34 }.Concat(bad).Concat(f.Take(4)).ToArray());
+            Assert.Empty(got);
+            pb.dataInport(f.Skip(4).ToArray());
+            Assert.Single(got);
+            Assert.Equal((0xFE, 0x06), (got[0].Item1, got[0].Item2));
+            Assert.Equal(new byte[] { 0x6C, 0x02 }, got[0].Item3);
+        }
+
+        [Theory]
+        [InlineData(true, ModuleEnum.MainCtrlBoard, GroupEnum.High_Power_高功率)]
+        [InlineData(false, ModuleEnum.ALL, GroupEnum.Mid_Power_中功率)]
+        public void Connect_detects_the_group_and_selects_the_main_module(bool highPower, ModuleEnum main, GroupEnum group)
+        {
+            var (stub, laser) = Connect(new LaserStub(highPower));
+            try
+            {
+                Assert.True(laser.Connected);
+                Assert.Equal(group, laser.myGroup);
+                Assert.Equal(main, laser.selectedMod);
+                Assert.NotNull(laser.dic_Ver_MCU[main]);
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+
+        /// <summary>Reads one SD-card day as the SD-card reader does: request, open the day,
+        /// each block, end. Returns the day's text, or null when the laser has no log for it.</summary>
+        static string ReadSdDay(global::DradaVan.DradaVan laser, DateTime day)
+        {
+            ModuleEnum mod = laser.selectedMod.Value;
+            var log = new List<byte>();
+            var done = new ManualResetEvent(false);
+            int blocks = 0, next = 0;
+            bool noLog = false;
+            laser.CallBack_Request_Read_SD_Card += (m, ok) => laser.Read_SD_File(m, day);
+            laser.CallBack_Read_SD_File += (m, n) =>
+            {
+                if (n > 0) { blocks = n; laser.Read_Data_Block(m, 0); }
+                else { noLog = n == 0; laser.Send_EOT(m); }
+            };
+            laser.CallBack_Read_Data_Block += (m, q) =>
+            {
+                log.AddRange(q);
+                if (++next < blocks) laser.Read_Data_Block(m, next);
+                else laser.Send_EOT(m);
+            };
+            laser.CallBack_Send_EOT += (m, ok) => done.Set();
+            laser.Request_Read_SD_Card(mod);
+            Assert.True(done.WaitOne(10000));
+            return noLog ? null : Encoding.GetEncoding("GB2312").GetString(log.ToArray());
+        }
+
+        [Theory]
+        [InlineData("6.20")]  // large card: 2-byte counts and block numbers
+        [InlineData("1.10")]  // small card: 1-byte counts and block numbers
+        public void SD_log_day_is_read_block_by_block_into_text(string version)
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            var stub = new LaserStub(true);
+            stub.SetVersion(LaserStub.MainCtrlBoard, 0x06, version);
+            string text = "08:01:02 上电\r\n08:05:00 出光\r\n" + new string('x', 300);
+            stub.SdLogs[new DateTime(2026, 12, 1)] = Encoding.GetEncoding("GB2312").GetBytes(text);
+            var (_, laser) = Connect(stub);
+            try
+            {
+                Assert.Equal(version == "6.20", laser.IsBigSD(ModuleEnum.MainCtrlBoard));
+                Assert.Equal(text, ReadSdDay(laser, new DateTime(2026, 12, 1)));
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+
+        [Fact]
+        public void SD_day_without_log_is_reported_as_such()
+        {
+            var stub = new LaserStub(false);
+            stub.SdLogs[new DateTime(2026, 12, 1)] = new byte[] { 0x41 };
+            var (_, laser) = Connect(stub);
+            try
+            {
+                Assert.Null(ReadSdDay(laser, new DateTime(2026, 12, 2)));
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+    }
+
+    /// <summary>DradaVan's TCP client connects to the fixed port 4196.</summary>
+    [Collection("FixedPorts")]
+    public class DradaVanTcpTests
+    {
+        [Fact]
+        public void Identity_and_versions_are_read_over_tcp()
+        {
+            var stub = new LaserStub(true, 1);
+            stub.SetText(LaserStub.MainCtrlBoard, 0x04, "SN-TEST-42");
+            stub.Set(LaserStub.MainCtrlBoard, 0x05, 5);
+            stub.SetVersion(LaserStub.MainCtrlBoard, 0x06, "10.01.02 20220815");
+            stub.SetVersion(LaserStub.Module_1, 0x07, "9.07");
+            stub.StartTcp();
+            var laser = new global::DradaVan.DradaVan();
+            var events = new List<string>();
+            laser.CallBack_SN += (m, v) => { lock (events) events.Add("SN " + v); };
+            laser.CallBack_MCU_VersionStr += (m, v) => { lock (events) events.Add("MCU " + v); };
+            try
+            {
+                Assert.Null(laser.ConnectToServer("127.0.0.1"));
+                laser.TestConnect();
+                laser.Read_SN(ModuleEnum.MainCtrlBoard);
+                laser.Read_HardwareVersion(ModuleEnum.Module_1);
+                Assert.True(DradaVanTests.WaitFor(() => laser.dic_Module[ModuleEnum.MainCtrlBoard].SN != null && laser.dic_Ver_Hardware[ModuleEnum.Module_1] != null));
+                Assert.Equal(ModuleEnum.MainCtrlBoard, laser.selectedMod);
+                Assert.Equal("PN-FE", laser.dic_Module[ModuleEnum.MainCtrlBoard].PN);
+                Assert.Equal("SN-TEST-42", laser.dic_Module[ModuleEnum.MainCtrlBoard].SN);
+                Assert.Equal(TypeEnum.MFSC_2000W, laser.dic_MachineType[ModuleEnum.MainCtrlBoard]);
+                global::DradaVan.VersionInfo mcu = laser.dic_Ver_MCU[ModuleEnum.MainCtrlBoard];
+                Assert.True(mcu.IsNewFormat());
+                Assert.Equal((10, 1, "2022-08-15"), (mcu.Ver_Major, mcu.Ver_Minor, mcu.Get_DateStr()));
+                Assert.Equal("9.07", laser.dic_Ver_Hardware[ModuleEnum.Module_1].ToString());
+                Assert.True(laser.dic_InitMod[ModuleEnum.Module_1]);
+                lock (events)
+                {
+                    Assert.Contains("SN SN-TEST-42", events);
+                    Assert.Contains("MCU 10.01.02", events);
+                }
+            }
+            finally
+            {
+                laser.Stop_Socket();
+                laser.Close();
+                stub.Stop();
+            }
+        }
+    }
+}
