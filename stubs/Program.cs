@@ -14,6 +14,8 @@ namespace Stubs
                     return WaveBoardStub.Run(rest);
                 case "g6":
                     return G6Stub.Run(rest);
+                case "laser":
+                    return LaserStub.Run(rest);
                 default:
                     Console.WriteLine("usage: Stubs <device> [options]");
                     return 1;
