@@ -51,12 +51,20 @@ namespace DradaVan
             {
                 VersionInfo ver = new VersionInfo(data);
                 dic_Ver_FPGA[mod] = ver;
-                if (mod == ModuleEnum.MainCtrlBoard)
+                Receive_Version(mod, 1, ver);
+                if (mod == ModuleEnum.MainCtrlBoard && !init_FPGA_MB)
+                {
                     init_FPGA_MB = true;
+                    if (Init_FPGA_MB_CallBack != null)
+                        Init_FPGA_MB_CallBack();
+                }
                 if (CallBack_FPGA_VersionStr != null)
                     CallBack_FPGA_VersionStr(mod, ver.ToString());
                 return;
             }
+
+            if (Receive_Members(port, mod, cmd, data))
+                return;
 
             switch ((CmmdEnum)cmd)
             {
@@ -87,6 +95,7 @@ namespace DradaVan
                         VersionInfo ver = new VersionInfo(data);
                         bool changed = dic_Ver_MCU[mod] == null || dic_Ver_MCU[mod].ToString() != ver.ToString();
                         dic_Ver_MCU[mod] = ver;
+                        Receive_Version(mod, 2, ver);
                         // 指令上限按主控/整机的版本判断（CombineCmd）
                         if (mod == ModuleEnum.ALL || mod == ModuleEnum.MainCtrlBoard)
                             dMucVersion = Convert.ToDouble(ver.Ver_Major + "." + ver.Ver_Minor.ToString("00"), CultureInfo.InvariantCulture);
@@ -99,7 +108,7 @@ namespace DradaVan
                 case CmmdEnum.CMD_Hardware_Version:
                     dic_Ver_Hardware[mod] = new VersionInfo(data);
                     if (CallBack_Hardware_Version != null)
-                        CallBack_Hardware_Version(mod, dic_Ver_Hardware[mod].ToString());
+                        CallBack_Hardware_Version(mod, Ver_Double(dic_Ver_Hardware[mod]));
                     break;
 
                 #region SD卡

@@ -1,0 +1,171 @@
+using Stubs;
+using Xunit;
+using static DradaVan.DradaVan;
+using static Tests.DradaVanTests;
+
+namespace Tests
+{
+    /// <summary>The members the programs call on DradaVan (issue 7), through the library against
+    /// the laser stand-in: what each send puts on the wire (the stand-in stores it) and the reply
+    /// read back.</summary>
+    public class DradaVanMembersTests
+    {
+        const byte MB = LaserStub.MainCtrlBoard;
+
+        static bool Stored(LaserStub stub, byte addr, byte cmd, params byte[] data) =>
+            WaitFor(() => stub.Get(addr, cmd) is byte[] d && d.SequenceEqual(data));
+
+        [Fact]
+        public void Set_power_is_clamped_to_0_100_and_read_back()
+        {
+            var (stub, laser) = Connect(new LaserStub());
+            try
+            {
+                laser.Write_Pout(ModuleEnum.MainCtrlBoard, 57);
+                Assert.True(Stored(stub, MB, 0x37, 57));
+                laser.Write_Pout(ModuleEnum.MainCtrlBoard, 150);
+                Assert.True(Stored(stub, MB, 0x37, 100));
+
+                int? pout = null;
+                laser.CallBack_Pout += (m, v) => pout = v;
+                stub.Set(MB, 0x37, 80);
+                laser.Read_Pout(ModuleEnum.MainCtrlBoard);
+                Assert.True(WaitFor(() => pout == 80));
+                Assert.Equal((byte?)80, laser.dic_Module[ModuleEnum.MainCtrlBoard].Pout);
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+
+        [Fact]
+        public void Control_mode_red_light_and_switch_flag_are_switched_and_read_back()
+        {
+            var (stub, laser) = Connect(new LaserStub());
+            try
+            {
+                bool? inner = null, red = null, start = null;
+                laser.CallBack_InnerCtrl += (m, v) => inner = v;
+                laser.CallBack_Red_Switch += (m, v) => red = v;
+                laser.CallBack_SIM_Ctrl += (m, v) => start = v;
+
+                laser.Write_Mode_Switch(ModuleEnum.MainCtrlBoard, SwitchEnum.OFF);
+                laser.Write_Red_Switch(ModuleEnum.MainCtrlBoard, SwitchEnum.ON);
+                laser.Write_Simulation_Ctrl(ModuleEnum.MainCtrlBoard, SwitchEnum.ON);
+                Assert.True(Stored(stub, MB, 0x3a, 0x55) && Stored(stub, MB, 0x3b, 0xAA) && Stored(stub, MB, 0x3d, 0xAA));
+
+                stub.Set(MB, 0x3a, 0xAA);
+                stub.Set(MB, 0x3b, 0x55);
+                stub.Set(MB, 0x3d, 0x55);
+                laser.Read_Mode_Switch(ModuleEnum.MainCtrlBoard);
+                laser.Read_Red_Switch(ModuleEnum.MainCtrlBoard);
+                laser.Read_Switch_Flag(ModuleEnum.MainCtrlBoard);
+                Assert.True(WaitFor(() => inner == true && red == false && start == false));
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+
+        [Fact]
+        public void VRef_is_sent_in_12_bit_and_only_a_requested_reply_is_taken_as_VRef()
+        {
+            var (stub, laser) = Connect(new LaserStub());
+            try
+            {
+                var vref3 = new List<double>();
+                laser.CallBack_Forward_VRef3 += (m, v) => vref3.Add(v);
+
+                // 1.23 V * 4095 / 5 = 1007 = 0x03EF; the write's echo (0x46, also a PD-gain code) is no VRef reply
+                laser.Write_Forward_VRef(ModuleEnum.MainCtrlBoard, 3, 1.23);
+                Assert.True(Stored(stub, MB, 0x46, 0xEF, 0x03));
+                laser.Read_Forward_VRef(ModuleEnum.MainCtrlBoard, 3);
+                Assert.True(WaitFor(() => vref3.Count > 0));
+                Assert.Equal(new[] { 1.23 }, vref3);
+
+                // the no-load volt is sent only below the back-light reference, which must be known
+                laser.Write_Bwd_no_load_Volt(ModuleEnum.MainCtrlBoard, 1.0);
+                laser.Write_Back_VRef(ModuleEnum.MainCtrlBoard, 2.0);
+                laser.Write_Bwd_no_load_Volt(ModuleEnum.MainCtrlBoard, 2.5);
+                laser.Write_Pout(ModuleEnum.MainCtrlBoard, 1);
+                Assert.True(Stored(stub, MB, 0x49, 0x66, 0x06) && Stored(stub, MB, 0x37, 1));
+                Assert.Null(stub.Get(MB, 0x53));
+                laser.Write_Bwd_no_load_Volt(ModuleEnum.MainCtrlBoard, 1.0);
+                Assert.True(Stored(stub, MB, 0x53, 0x33, 0x03));
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+
+        [Fact]
+        public void Version_replies_fill_the_version_tables_and_raise_the_number_events()
+        {
+            var stub = new LaserStub();
+            stub.SetVersion(MB, 0x06, "10.01");
+            stub.SetVersion(MB, 0x41, "2.03");
+            stub.SetVersion(MB, 0x07, "1.50");
+            var (_, laser) = Connect(stub);
+            try
+            {
+                double? firmware = null, fpga = null, hardware = null;
+                int init = 0;
+                laser.CallBack_Firmware_Version += (m, v) => firmware = v;
+                laser.CallBack_FPGA_Version += (m, v) => fpga = v;
+                laser.CallBack_Hardware_Version += (m, v) => hardware = v;
+                laser.Init_FPGA_MB_CallBack += () => init++;
+
+                laser.Read_FirmwareVersion(ModuleEnum.MainCtrlBoard);
+                Assert.True(WaitFor(() => firmware == 10.01));
+                Assert.Equal(10.01, laser.dic_Version[ModuleEnum.MainCtrlBoard][2]);
+                Assert.Null(laser.dic_VersionStr[ModuleEnum.MainCtrlBoard][2]);
+                Assert.True(laser.MB_Version_Enable(ModuleEnum.MainCtrlBoard, 10.01, 10.99));
+                Assert.False(laser.MB_Version_Enable(ModuleEnum.MainCtrlBoard, 10.02, 10.99));
+
+                laser.Read_MB_FPGA_Ver(ModuleEnum.MainCtrlBoard);
+                laser.Read_MB_FPGA_Ver(ModuleEnum.MainCtrlBoard);
+                laser.Read_HardwareVersion(ModuleEnum.MainCtrlBoard);
+                Assert.True(WaitFor(() => fpga == 2.03 && hardware == 1.5));
+                Assert.Equal(2.03, laser.dic_Version[ModuleEnum.MainCtrlBoard][1]);
+                Assert.Equal(1, init);
+
+                stub.SetVersion(MB, 0x06, "10.02.07 20240105");
+                laser.Read_FirmwareVersion(ModuleEnum.MainCtrlBoard);
+                Assert.True(WaitFor(() => firmware == 10.02));
+                Assert.Equal("10.02.07", laser.dic_VersionStr[ModuleEnum.MainCtrlBoard][2]);
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+
+        [Fact]
+        public void G3_or_G4_is_told_by_the_module_type_read_first()
+        {
+            var stub = new LaserStub(true, 1);
+            stub.Set(LaserStub.Module_1, 0x05, (byte)TypeEnum.MFSC_1000X_G4_0);
+            var (_, laser) = Connect(stub);
+            try
+            {
+                laser.Get_G3_or_G4(ModuleEnum.Module_1);
+                Assert.Null(laser.dic_G4_Flag[ModuleEnum.Module_1]);
+                Assert.True(WaitFor(() => laser.dic_MachineType[ModuleEnum.Module_1] != null));
+                laser.Get_G3_or_G4(ModuleEnum.Module_1);
+                Assert.Equal(true, laser.dic_G4_Flag[ModuleEnum.Module_1]);
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+    }
+}
