@@ -1,7 +1,8 @@
 // Stand-in for the fiber laser that the DradaVan library talks to (README "Stand-ins").
 // It parses DradaVan's request frames (AB CD LEN ADDR RW CMD DATA SUM) and answers with reply
 // frames (EF EF LEN ADDR CMD DATA SUM), over TCP on 127.0.0.1 (port 4196 unless told otherwise)
-// and over a serial pseudo-terminal linked as ./COMn. Per address it keeps what was written for
+// and over a serial pseudo-terminal linked as ./COMn, or, as a laser behind a network module,
+// connects to DradaVan's TCP server (port 8889) and speaks hex-ASCII frames. Per address it keeps what was written for
 // each command and answers a read with it, or with the value it starts with. Reply data has the
 // layout of the library's write for that command. The SD card holds one log text per day.
 using System.Net;
@@ -187,18 +188,39 @@ namespace Stubs
             }) { IsBackground = true }.Start();
         }
 
-        void Serve(TcpClient c)
+        /// <summary>Connects to DradaVan's TCP server mode; frames travel as hex-ASCII text
+        /// ("ABCD04FF010682"). Returns this side's endpoint, the name the server lists it by.</summary>
+        public string StartClient(string host, int port = 8889)
+        {
+            var c = new TcpClient(AddressFamily.InterNetwork);
+            c.Connect(host, port);
+            lock (clients) clients.Add(c);
+            new Thread(() => Serve(c, true)) { IsBackground = true }.Start();
+            return c.Client.LocalEndPoint.ToString();
+        }
+
+        void Serve(TcpClient c, bool hex = false)
         {
             var buf = new List<byte>();
             var chunk = new byte[4096];
+            string text = "";
             try
             {
                 NetworkStream ns = c.GetStream();
                 int n;
                 while ((n = ns.Read(chunk, 0, chunk.Length)) > 0)
                 {
-                    buf.AddRange(chunk.Take(n));
+                    if (hex)
+                    {
+                        text += Encoding.ASCII.GetString(chunk, 0, n);
+                        int even = text.Length & ~1;
+                        buf.AddRange(Convert.FromHexString(text.Substring(0, even)));
+                        text = text.Substring(even);
+                    }
+                    else
+                        buf.AddRange(chunk.Take(n));
                     byte[] reply = Feed(buf);
+                    if (hex) reply = Encoding.ASCII.GetBytes(Convert.ToHexString(reply));
                     if (reply.Length > 0) ns.Write(reply, 0, reply.Length);
                 }
             }
@@ -235,7 +257,8 @@ namespace Stubs
         }
 
         /// <summary>Command line: laser [--port N] [--com COMn] [--group high|mid] [--modules N]
-        /// [--pn X] [--sn X] [--type N] [--version V] [--hardware V] [--sd yyyy-MM-dd=TEXT]...</summary>
+        /// [--pn X] [--sn X] [--type N] [--version V] [--hardware V] [--sd yyyy-MM-dd=TEXT]...
+        /// [--connect HOST]: also connect to DradaVan's TCP server at HOST:8889.</summary>
         public static int Run(string[] args)
         {
             var opt = new Dictionary<string, string>();
@@ -261,6 +284,8 @@ namespace Stubs
             }
             laser.StartTcp(opt.TryGetValue("--port", out var port) ? int.Parse(port) : 4196);
             Console.WriteLine("laser stand-in: TCP 127.0.0.1:" + laser.Port);
+            if (opt.TryGetValue("--connect", out var host))
+                Console.WriteLine("laser stand-in: connected to " + host + ":8889 as " + laser.StartClient(host));
             if (opt.TryGetValue("--com", out var com))
                 Console.WriteLine("laser stand-in: serial ./" + com + " -> " + laser.StartSerial(com));
             var done = new ManualResetEvent(false);

@@ -215,4 +215,50 @@ namespace Tests
             }
         }
     }
+
+    /// <summary>DradaVan's TCP server mode listens on the fixed port 8889.</summary>
+    [Collection("FixedPorts")]
+    public class DradaVanServerTests
+    {
+        [Fact]
+        public void Server_mode_commands_only_the_selected_laser_and_restarts_after_stop()
+        {
+            var laser = new global::DradaVan.DradaVan { singleServer = false };
+            var users = new List<string>();
+            laser.CallBack_Add_User += u => { lock (users) users.Add(u); };
+            var a = new LaserStub(true);
+            var b = new LaserStub(true);
+            a.SetText(LaserStub.MainCtrlBoard, 0x04, "SN-A");
+            b.SetText(LaserStub.MainCtrlBoard, 0x04, "SN-B");
+            var c = new LaserStub(true);
+            try
+            {
+                laser.Start_TCP();
+                string ip = global::DradaVan.DradaVan.GetLocalIp();
+                string nameA = a.StartClient(ip), nameB = b.StartClient(ip);
+                Assert.True(DradaVanTests.WaitFor(() => { lock (users) return users.Count == 2; }, 5000));
+                Assert.Contains(nameA, users);
+                laser.SelectedUser = nameA;
+                laser.Read_SN(ModuleEnum.MainCtrlBoard);
+                Assert.True(DradaVanTests.WaitFor(() => laser.dic_Module[ModuleEnum.MainCtrlBoard].SN == "SN-A"));
+                Assert.Equal(ModuleEnum.MainCtrlBoard, laser.selectedMod);
+                Assert.False(laser.isExistSendBuf());   // the reply acknowledged the request
+                laser.Write_SN(ModuleEnum.MainCtrlBoard, "SN-NEW");
+                Assert.True(DradaVanTests.WaitFor(() => laser.dic_Module[ModuleEnum.MainCtrlBoard].SN == "SN-NEW"));
+                Assert.Equal("SN-B", Encoding.ASCII.GetString(b.Get(LaserStub.MainCtrlBoard, 0x04)).TrimEnd('#'));
+
+                laser.Stop_TCP();
+                laser.Start_TCP();
+                c.StartClient(ip);
+                Assert.True(DradaVanTests.WaitFor(() => { lock (users) return users.Count == 3; }, 5000));
+            }
+            finally
+            {
+                laser.Stop_TCP();
+                a.Stop();
+                b.Stop();
+                c.Stop();
+            }
+        }
+    }
 }

@@ -8,6 +8,7 @@ using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 
 namespace DradaVan
 {
@@ -697,7 +698,15 @@ namespace DradaVan
                     Write_CallBack();
             }
             //*
-            if (!IsTcpClient) //串口
+            if (port != null || selectedUser != null) //TCP服务器: 发给指定端口的用户, 否则发给选中的用户
+            {
+                User user = port == null ? selectedUser : userList.FirstOrDefault(u => u.userName == port);
+                if (user == selectedUser)
+                    AsyncSendToClient(user, dataWrite);
+                else if (user != null)
+                    SendToClient(user, Instr_To_GPRS(dataWrite));
+            }
+            else if (!IsTcpClient) //串口
             {
                 try
                 {
@@ -846,6 +855,7 @@ namespace DradaVan
                     myAddress = new IPAddress(ipLong);
                 }
                 maxAlarmTimes = 1;
+                isExit = false;
                 myListener = new TcpListener(myAddress, port);//注意这里IP地址应该使用本机地址
                 myListener.Start();
 
@@ -1027,8 +1037,7 @@ namespace DradaVan
             while (true)
             {
 
-                ListenClientDelegate myListenClientDelegate = new ListenClientDelegate(ListenClient);
-                IAsyncResult iar = myListenClientDelegate.BeginInvoke(out newClient, null, null); //开始监听客户端的连接请求  
+                Task<TcpClient> iar = Task.Run(() => { TcpClient c; ListenClient(out c); return c; }); //开始监听客户端的连接请求  
                 // The loop polls every 250 ms so that isExit can stop the wait.
                 while (!iar.IsCompleted)//监听等待过程中, 可主动取消....
                 {
@@ -1038,7 +1047,7 @@ namespace DradaVan
                     }
                     Thread.Sleep(250);
                 }
-                myListenClientDelegate.EndInvoke(out newClient, iar);
+                newClient = iar.Result;
 
                 // A null client means AcceptTcpClient threw, usually because the listener was
                 // stopped. That ends this listening thread.
@@ -1086,16 +1095,14 @@ namespace DradaVan
                     //这里准备用一个回调的方法处理接收，而主线程继续监听其他客户端的连接
 
                     byte[] receiveData = null;
-                    ReceiveMessageDelegate myReceiveMessageDelegate = new ReceiveMessageDelegate(ReceiveMessage);
-
-                    IAsyncResult iar = myReceiveMessageDelegate.BeginInvoke(user, out receiveData, null, null);
+                    Task<byte[]> iar = Task.Run(() => { byte[] d; ReceiveMessage(user, out d); return d; });
                     while (!iar.IsCompleted)//监听等待过程中, 可主动取消....
                     {
                         if (isExit)
                             break;
                         Thread.Sleep(250);
                     }
-                    myReceiveMessageDelegate.EndInvoke(out receiveData, iar);
+                    receiveData = iar.Result;
 
                     // Null means the socket was disconnected or the receive failed, and the user
                     // is removed. An empty array only means no data was waiting, and the loop goes
@@ -1137,8 +1144,7 @@ namespace DradaVan
                 // The hex-text frame is queued before sending. It stays at the head until
                 // CheckCmdNo sees a reply to its command, or until isExistSendBuf gives up on it.
                 queue_Pkg.Enqueue(sData);
-                SendToClientDelegate mySendToClientDelegate = new SendToClientDelegate(SendToClient);
-                IAsyncResult iar = mySendToClientDelegate.BeginInvoke(user, sData, null, null);
+                Task iar = Task.Run(() => SendToClient(user, sData));
                 while (!iar.IsCompleted)//监听等待过程中, 可主动取消....
                 {
                     if (isExit)
@@ -1147,7 +1153,7 @@ namespace DradaVan
                     }
                     Thread.Sleep(250);
                 }
-                mySendToClientDelegate.EndInvoke(iar);
+                iar.Wait();
 
 
 
@@ -1208,8 +1214,8 @@ namespace DradaVan
                 if (queue_Pkg.Count > 0)
                 {
                     byte[] message = queue_Pkg.ElementAt(0);
-                    SendToClientDelegate mySendToClientDelegate = new SendToClientDelegate(SendToClient);
-                    IAsyncResult iar = mySendToClientDelegate.BeginInvoke(selectedUser, message, null, null);
+                    User user = selectedUser;
+                    Task iar = Task.Run(() => SendToClient(user, message));
                     while (!iar.IsCompleted)//监听等待过程中, 可主动取消....
                     {
                         if (isExit)
@@ -1218,7 +1224,7 @@ namespace DradaVan
                         }
                         Thread.Sleep(250);
                     }
-                    mySendToClientDelegate.EndInvoke(iar);
+                    iar.Wait();
 
 
 
@@ -1279,9 +1285,9 @@ namespace DradaVan
             user.Close();
             userList.Remove(user);
 
-            // The breaker to remove is found by endpoint string. This reads the endpoint after
-            // user.Close().
-            var n = list_pkgBreaker.Where(x => x.Port == user.client.Client.RemoteEndPoint.ToString());
+            // The breaker to remove is found by endpoint string, the user's name (the socket's
+            // endpoint can no longer be read after user.Close()).
+            var n = list_pkgBreaker.Where(x => x.Port == user.userName);
             list_pkgBreaker.Remove(n.ElementAt(0));
             AddTcpLog(String.Format("当前连接用户数：{0}", userList.Count));
         }

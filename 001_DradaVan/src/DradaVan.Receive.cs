@@ -16,13 +16,20 @@ namespace DradaVan
         void Receive(string port, byte addr, byte cmd, byte[] data)
         {
             // 通讯计时：收到应答即为连接正常
-            Connected = true;
             packageBreaker pkg = list_pkgBreaker.FirstOrDefault(p => p != null && p.Port == port);
             if (pkg != null)
             {
                 pkg.time_Last = DateTime.Now;
                 pkg.miss_Times = 0;
             }
+            // TCP服务器模式: 只处理选中用户的应答, 并确认重发队列
+            if (port != null)
+            {
+                if (port != SelectedUser)
+                    return;
+                CheckCmdNo(cmd);
+            }
+            Connected = true;
             if (cmd < times_Receive.Length)
                 times_Receive[cmd]++;
             last_TimeStr_Receive_Checked = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + "\t" + (data.Length + 6).ToString() + " bytes";
