@@ -168,4 +168,50 @@ namespace Tests
             }
         }
     }
+
+    /// <summary>TCP server mode listens on the fixed port 8889.</summary>
+    [Collection("FixedPorts")]
+    public class DradaVanMembersServerTests
+    {
+        [Fact]
+        public void Server_mode_reports_signal_strength_and_alarm_state_of_each_laser()
+        {
+            var laser = new global::DradaVan.DradaVan { singleServer = false };
+            var users = new List<string>();
+            var signal = new Dictionary<string, int>();
+            var alarming = new Dictionary<string, bool>();
+            laser.CallBack_Add_User += u => { lock (users) users.Add(u); };
+            laser.CallBack_Signal_Strength += (p, v) => { lock (signal) signal[p] = v; };
+            laser.CallBack_TCP_Alarming += (p, v) => { lock (alarming) alarming[p] = v; };
+            var a = new LaserStub(true);
+            var b = new LaserStub(true);
+            a.Set(LaserStub.MainCtrlBoard, 0x2f, 23);
+            b.Set(LaserStub.MainCtrlBoard, 0x2f, 12);
+            a.Set(LaserStub.MainCtrlBoard, 0x7C, 0, 0, 0, 0, 0x01, 0, 0, 0);
+            try
+            {
+                laser.Start_TCP();
+                string ip = global::DradaVan.DradaVan.GetLocalIp();
+                string nameA = a.StartClient(ip), nameB = b.StartClient(ip);
+                Assert.True(WaitFor(() => { lock (users) return users.Count == 2; }, 5000));
+                laser.SelectedUser = nameA;
+
+                laser.Read_GPRS_SignalStrength(nameA, ModuleEnum.MainCtrlBoard);
+                laser.Read_GPRS_SignalStrength(nameB, ModuleEnum.MainCtrlBoard);
+                Assert.True(WaitFor(() => { lock (signal) return signal.Count == 2; }));
+                Assert.Equal(23, signal[nameA]);
+                Assert.Equal(12, signal[nameB]);
+
+                laser.Read_Alarm_Value();
+                Assert.True(WaitFor(() => { lock (alarming) return alarming.ContainsKey(nameA); }));
+                Assert.True(alarming[nameA]);
+            }
+            finally
+            {
+                laser.Stop_TCP();
+                a.Stop();
+                b.Stop();
+            }
+        }
+    }
 }

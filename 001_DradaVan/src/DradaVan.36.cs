@@ -347,22 +347,25 @@ namespace DradaVan
 
         #region 应答
         /// <summary>
+        /// TCP 服务器模式：每个连接（选中与否）的信号强度和报警状态
+        /// </summary>
+        void Receive_TCP_User(string port, byte cmd, byte[] data)
+        {
+            if (data.Length == 0)
+                return;
+            if (cmd == (byte)CmmdEnum.CMD_GPRS_SignalStrength && CallBack_Signal_Strength != null)
+                CallBack_Signal_Strength(port, data[0]);
+            if ((cmd == (byte)CmmdEnum.CMD_Alarm || cmd == (byte)CmmdEnum.CMD_MainCtrlBoard_Alarm) && CallBack_TCP_Alarming != null)
+                CallBack_TCP_Alarming(port, data.Any(b => b != 0));
+        }
+
+        /// <summary>
         /// 本文件各读指令的应答；已处理返回 true
         /// </summary>
-        bool Receive_Members(string port, ModuleEnum mod, byte cmd, byte[] data)
+        bool Receive_Members(ModuleEnum mod, byte cmd, byte[] data)
         {
-            if (port != null && CallBack_TCP_Alarming != null &&
-                (cmd == (byte)CmmdEnum.CMD_Alarm || cmd == (byte)CmmdEnum.CMD_MainCtrlBoard_Alarm))
-            {
-                CallBack_TCP_Alarming(port, data.Any(b => b != 0));
-            }
-
             switch ((CmmdEnum)cmd)
             {
-                case CmmdEnum.CMD_GPRS_SignalStrength:
-                    if (CallBack_Signal_Strength != null)
-                        CallBack_Signal_Strength(port, data[0]);
-                    return true;
                 case CmmdEnum.CMD_Pout:
                     dic_Module[mod].Pout = data[0];
                     if (CallBack_Pout != null)

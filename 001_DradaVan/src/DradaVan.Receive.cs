@@ -25,6 +25,7 @@ namespace DradaVan
             // TCP服务器模式: 只处理选中用户的应答, 并确认重发队列
             if (port != null)
             {
+                Receive_TCP_User(port, cmd, data);
                 if (port != SelectedUser)
                     return;
                 CheckCmdNo(cmd);
@@ -70,7 +71,7 @@ namespace DradaVan
                 return;
             }
 
-            if (Receive_Members(port, mod, cmd, data))
+            if (Receive_Members(mod, cmd, data))
                 return;
 
             switch ((CmmdEnum)cmd)
