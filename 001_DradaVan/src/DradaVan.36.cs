@@ -213,7 +213,10 @@ namespace DradaVan
 
         public void Read_Forward_VRef(ModuleEnum mod, int refNo = 1)
         {
-            Read_Pending(mod, Forward_VRef_Cmd(refNo));
+            if (refNo <= 1)
+                CombineCmd(mod, ReadWriteEnum.Read, CmmdEnum.CMD_Forward_VRef);
+            else
+                Read_Pending(mod, Forward_VRef_Cmd(refNo));
         }
 
         public void Write_Forward_VRef(ModuleEnum mod, double value)
