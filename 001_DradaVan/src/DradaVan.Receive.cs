@@ -16,13 +16,21 @@ namespace DradaVan
         void Receive(string port, byte addr, byte cmd, byte[] data)
         {
             // 通讯计时：收到应答即为连接正常
-            Connected = true;
             packageBreaker pkg = list_pkgBreaker.FirstOrDefault(p => p != null && p.Port == port);
             if (pkg != null)
             {
                 pkg.time_Last = DateTime.Now;
                 pkg.miss_Times = 0;
             }
+            // TCP服务器模式: 只处理选中用户的应答, 并确认重发队列
+            if (port != null)
+            {
+                Receive_TCP_User(port, cmd, data);
+                if (port != SelectedUser)
+                    return;
+                CheckCmdNo(cmd);
+            }
+            Connected = true;
             if (cmd < times_Receive.Length)
                 times_Receive[cmd]++;
             last_TimeStr_Receive_Checked = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + "\t" + (data.Length + 6).ToString() + " bytes";
@@ -51,12 +59,20 @@ namespace DradaVan
             {
                 VersionInfo ver = new VersionInfo(data);
                 dic_Ver_FPGA[mod] = ver;
-                if (mod == ModuleEnum.MainCtrlBoard)
+                Receive_Version(mod, 1, ver);
+                if (mod == ModuleEnum.MainCtrlBoard && !init_FPGA_MB)
+                {
                     init_FPGA_MB = true;
+                    if (Init_FPGA_MB_CallBack != null)
+                        Init_FPGA_MB_CallBack();
+                }
                 if (CallBack_FPGA_VersionStr != null)
                     CallBack_FPGA_VersionStr(mod, ver.ToString());
                 return;
             }
+
+            if (Receive_Members(mod, cmd, data))
+                return;
 
             switch ((CmmdEnum)cmd)
             {
@@ -87,6 +103,7 @@ namespace DradaVan
                         VersionInfo ver = new VersionInfo(data);
                         bool changed = dic_Ver_MCU[mod] == null || dic_Ver_MCU[mod].ToString() != ver.ToString();
                         dic_Ver_MCU[mod] = ver;
+                        Receive_Version(mod, 2, ver);
                         // 指令上限按主控/整机的版本判断（CombineCmd）
                         if (mod == ModuleEnum.ALL || mod == ModuleEnum.MainCtrlBoard)
                             dMucVersion = Convert.ToDouble(ver.Ver_Major + "." + ver.Ver_Minor.ToString("00"), CultureInfo.InvariantCulture);
@@ -99,7 +116,7 @@ namespace DradaVan
                 case CmmdEnum.CMD_Hardware_Version:
                     dic_Ver_Hardware[mod] = new VersionInfo(data);
                     if (CallBack_Hardware_Version != null)
-                        CallBack_Hardware_Version(mod, dic_Ver_Hardware[mod].Ver_Major + dic_Ver_Hardware[mod].Ver_Minor / 100.0);
+                        CallBack_Hardware_Version(mod, Ver_Double(dic_Ver_Hardware[mod]));
                     break;
 
                 #region SD卡
