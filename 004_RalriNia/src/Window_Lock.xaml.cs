@@ -1,10 +1,11 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
-using DradaVan = global::DradaVan.DradaVan;
 
 namespace RalriNia
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     /// <summary>
     /// Window_Lock.xaml 的交互逻辑：锁定报警后的解锁确认窗口
     /// </summary>

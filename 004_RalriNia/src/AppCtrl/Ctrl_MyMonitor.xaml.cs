@@ -6,6 +6,8 @@ using System.Windows.Input;
 
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     /// <summary>
     /// Ctrl_MyMonitor.xaml 的交互逻辑
     /// </summary>
@@ -16,12 +18,12 @@ namespace RalriNia.AppCtrl
             // With a single module selected, only that module's pump temperature drives
             // myLED_Temp. With the main board (STM) selected, every module gets its own text box
             // and myLED_Temp_Avg summarises them.
-            if (FiberLaser.selectedMod != DradaVan.DradaVan.ModuleEnum.STM)
+            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.STM)
             {
                 bool isAlarm = false;
                 // Only a strict true turns the LED red; a null (unknown) pump temperature shows
                 // green, the same as a normal reading.
-                if (FiberLaser.alarmTimes[(DradaVan.DradaVan.ModuleEnum)FiberLaser.selectedMod].Pump_T == true)
+                if (FiberLaser.alarmTimes[(DradaVan.ModuleEnum)FiberLaser.selectedMod].Pump_T == true)
                 {
                     isAlarm = true;
                 }
@@ -48,8 +50,8 @@ namespace RalriNia.AppCtrl
                 // other key must have a matching named TextBox in grid_IT_Avg.
                 foreach(var alarm in FiberLaser.alarmTimes)
                 {
-                    if (alarm.Key != DradaVan.DradaVan.ModuleEnum.STM
-                        && alarm.Key != DradaVan.DradaVan.ModuleEnum.UNKNOW)
+                    if (alarm.Key != DradaVan.ModuleEnum.STM
+                        && alarm.Key != DradaVan.ModuleEnum.UNKNOW)
                     {
                         // Builds the control name from the enum name. For example, Module_03
                         // becomes "03", and the lookup is "txt_T03_Avg".
@@ -138,7 +140,7 @@ namespace RalriNia.AppCtrl
         private void Refresh_Alarm_RedSwitch()
         {
             bool isOpen = false;
-            if (FiberLaser.selectedMod == DradaVan.DradaVan.ModuleEnum.STM)
+            if (FiberLaser.selectedMod == DradaVan.ModuleEnum.STM)
             {
                 // Only a strict true counts; both false and null leave the indicator off.
                 if (FiberLaser.mainBoard_AlarmTimes.RedSwitch == true)
@@ -149,7 +151,7 @@ namespace RalriNia.AppCtrl
             else
             {
                 //选择模块
-                if (FiberLaser.alarmTimes[(DradaVan.DradaVan.ModuleEnum)FiberLaser.selectedMod].RedSwitch == true)
+                if (FiberLaser.alarmTimes[(DradaVan.ModuleEnum)FiberLaser.selectedMod].RedSwitch == true)
                 {
                     isOpen = true;
                 }
@@ -174,10 +176,10 @@ namespace RalriNia.AppCtrl
         private void Refresh_Alarm_Laser()
         {
             bool isOpen = false;
-            if (FiberLaser.selectedMod != DradaVan.DradaVan.ModuleEnum.STM)
+            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.STM)
             {
                 // As with the red switch, only a strict true lights the emission LED.
-                if (FiberLaser.alarmTimes[(DradaVan.DradaVan.ModuleEnum)FiberLaser.selectedMod].Laser == true)
+                if (FiberLaser.alarmTimes[(DradaVan.ModuleEnum)FiberLaser.selectedMod].Laser == true)
                 {
                     isOpen = true;
                 }
@@ -210,9 +212,9 @@ namespace RalriNia.AppCtrl
 
             // The main board has no PowerRun flag here, so with STM selected this LED is always
             // off.
-            if (FiberLaser.selectedMod != DradaVan.DradaVan.ModuleEnum.STM)
+            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.STM)
             {
-                if (FiberLaser.alarmTimes[(DradaVan.DradaVan.ModuleEnum)FiberLaser.selectedMod].PowerRun == true)
+                if (FiberLaser.alarmTimes[(DradaVan.ModuleEnum)FiberLaser.selectedMod].PowerRun == true)
                 {
                     isOpen = true;
                 }
@@ -285,66 +287,66 @@ namespace RalriNia.AppCtrl
                 // names the main board.
                 int alarmNum = -1;//-1不存在报警；0主控板发生报警；1模块1；2模块2；3模块3……
                               //如果选择的是模块
-                if (FiberLaser.selectedMod != DradaVan.DradaVan.ModuleEnum.STM)
+                if (FiberLaser.selectedMod != DradaVan.ModuleEnum.STM)
                 {
                     // With a single module selected, its IsAlarming result is used directly and
                     // the label stays plain.
-                    isAlarm = FiberLaser.IsAlarming((DradaVan.DradaVan.ModuleEnum)FiberLaser.selectedMod);
+                    isAlarm = FiberLaser.IsAlarming((DradaVan.ModuleEnum)FiberLaser.selectedMod);
                 }
                 else
                 {
                     // The scan order is modules 1 to 12 and then the main board. The first module
                     // with a definite alarm wins. For example, if modules 3 and 7 both alarm, the
                     // label names module 3.
-                    if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_01) == true)
+                    if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_01) == true)
                     {
                         alarmNum = 1;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_02) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_02) == true)
                     {
                         alarmNum = 2;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_03) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_03) == true)
                     {
                         alarmNum = 3;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_04) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_04) == true)
                     {
                         alarmNum = 4;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_05) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_05) == true)
                     {
                         alarmNum = 5;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_06) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_06) == true)
                     {
                         alarmNum = 6;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_07) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_07) == true)
                     {
                         alarmNum = 7;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_08) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_08) == true)
                     {
                         alarmNum = 8;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_09) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_09) == true)
                     {
                         alarmNum = 9;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_10) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_10) == true)
                     {
                         alarmNum = 10;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_11) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_11) == true)
                     {
                         alarmNum = 11;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_12) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_12) == true)
                     {
                         alarmNum = 12;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.STM) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.STM) == true)
                     {
                         alarmNum = 0;
                     }
@@ -353,55 +355,55 @@ namespace RalriNia.AppCtrl
                     {
                         isAlarm = true;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_01) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_01) == false)
                     {
                         alarmNum = 1;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_02) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_02) == false)
                     {
                         alarmNum = 2;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_03) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_03) == false)
                     {
                         alarmNum = 3;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_04) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_04) == false)
                     {
                         alarmNum = 4;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_05) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_05) == false)
                     {
                         alarmNum = 5;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_06) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_06) == false)
                     {
                         alarmNum = 6;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_07) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_07) == false)
                     {
                         alarmNum = 7;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_08) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_08) == false)
                     {
                         alarmNum = 8;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_09) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_09) == false)
                     {
                         alarmNum = 9;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_10) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_10) == false)
                     {
                         alarmNum = 10;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_11) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_11) == false)
                     {
                         alarmNum = 11;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.Module_12) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_12) == false)
                     {
                         alarmNum = 12;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.DradaVan.ModuleEnum.STM) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.STM) == false)
                     {
                         alarmNum = 0;
                     }
@@ -471,56 +473,56 @@ namespace RalriNia.AppCtrl
                 // In a single-module group the per-module communication flags are not used.
                 // Because this branch only runs while Connected is true, the result here is always
                 // false, which shows green.
-                if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Single)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.Single)
                 {
                     isAlarm = !FiberLaser.Connected;
                 }
-                else if(FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Multi)
+                else if(FiberLaser.myGroup == DradaVan.GroupEnum.Multi)
                 {
                     switch (FiberLaser.selectedMod)
                     {
-                        case DradaVan.DradaVan.ModuleEnum.Module_01:
+                        case DradaVan.ModuleEnum.Module_01:
                             // Each module's communication state is read from the main board's
                             // flags and passed through unchanged, so null shows the LED off.
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod1;
                             break;
-                        case DradaVan.DradaVan.ModuleEnum.Module_02:
+                        case DradaVan.ModuleEnum.Module_02:
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod2;
                             break;
-                        case DradaVan.DradaVan.ModuleEnum.Module_03:
+                        case DradaVan.ModuleEnum.Module_03:
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod3;
                             break;
-                        case DradaVan.DradaVan.ModuleEnum.Module_04:
+                        case DradaVan.ModuleEnum.Module_04:
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod4;
                             break;
-                        case DradaVan.DradaVan.ModuleEnum.Module_05:
+                        case DradaVan.ModuleEnum.Module_05:
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod5;
                             break;
-                        case DradaVan.DradaVan.ModuleEnum.Module_06:
+                        case DradaVan.ModuleEnum.Module_06:
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod6;
                             break;
-                        case DradaVan.DradaVan.ModuleEnum.Module_07:
+                        case DradaVan.ModuleEnum.Module_07:
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod7;
                             break;
-                        case DradaVan.DradaVan.ModuleEnum.Module_08:
+                        case DradaVan.ModuleEnum.Module_08:
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod8;
                             break;
-                        case DradaVan.DradaVan.ModuleEnum.Module_09:
+                        case DradaVan.ModuleEnum.Module_09:
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod9;
                             break;
-                        case DradaVan.DradaVan.ModuleEnum.Module_10:
+                        case DradaVan.ModuleEnum.Module_10:
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod10;
                             break;
-                        case DradaVan.DradaVan.ModuleEnum.Module_11:
+                        case DradaVan.ModuleEnum.Module_11:
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod11;
                             break; 
-                        case DradaVan.DradaVan.ModuleEnum.Module_12:
+                        case DradaVan.ModuleEnum.Module_12:
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod12;
                             break;
                         // For the main board, the scan goes over modules 1 to 12 and the first
                         // module with a lost link is named. If none reports true, the result is
                         // false (green), even when some flags are null.
-                        case DradaVan.DradaVan.ModuleEnum.STM:
+                        case DradaVan.ModuleEnum.STM:
 
                             int alarmNum = 0;
                             if (FiberLaser.mainBoard_AlarmTimes.Communication_Mod1 == true)

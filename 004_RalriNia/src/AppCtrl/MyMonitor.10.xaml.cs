@@ -3,15 +3,15 @@ using RalriNia.UserCtrl;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using RalriNia.MyLanguage;
 using RalriNia.MyClass;
 using NPOI.HSSF.UserModel;
 using NPOI.HPSF;
 using NPOI.SS.Formula.Functions;
-using DevExpress.Xpf.Charts;
 
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     /// <summary>
     /// MyMonitor.xaml 的交互逻辑
     /// </summary>

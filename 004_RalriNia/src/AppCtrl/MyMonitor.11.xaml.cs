@@ -7,6 +7,8 @@ using System.Windows.Media;
 
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     /// <summary>
     /// MyMonitor.xaml 的交互逻辑
     /// </summary>

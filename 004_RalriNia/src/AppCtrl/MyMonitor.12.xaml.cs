@@ -7,10 +7,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using static DradaVan.DradaVan;
-using static RalriNia.AppCtrl.MyTreeMonitor;
 
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     /// <summary>
     /// MyMonitor.xaml 的交互逻辑
     /// </summary>
@@ -569,7 +570,7 @@ namespace RalriNia.AppCtrl
         public void ShowSDWindow()
         {
             // Only user type B may clear the SD card. Other users get no feedback at all.
-            if (MainWindow.userType!= DradaVan.DradaVan.UserType.B)
+            if (MainWindow.userType!= DradaVan.UserType.B)
             {
                 return; 
             }
@@ -605,7 +606,7 @@ namespace RalriNia.AppCtrl
         private void ShowUnlockWindow(ModuleEnum mod, int index = 0)
         {
             // Only user type B may unlock alarms. Other users return silently.
-            if (MainWindow.userType != DradaVan.DradaVan.UserType.B)
+            if (MainWindow.userType != DradaVan.UserType.B)
             {
                 return;
             }
@@ -674,7 +675,7 @@ namespace RalriNia.AppCtrl
         {
             // Users other than type B get a visible refusal here. The SD and unlock paths return
             // silently instead.
-            if (MainWindow.userType != DradaVan.DradaVan.UserType.B)
+            if (MainWindow.userType != DradaVan.UserType.B)
             {
                 if (MainWindow.isEnglish)
                 {

@@ -1,6 +1,4 @@
 using DradaVan;
-using LiveCharts;
-using LiveCharts.Wpf;
 using RalriNia.MyClass;
 using RalriNia.UserCtrl;
 using System;
@@ -10,6 +8,8 @@ using System.Windows.Controls;
 
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     /// <summary>
     /// MyMonitor.xaml 的交互逻辑
     /// </summary>

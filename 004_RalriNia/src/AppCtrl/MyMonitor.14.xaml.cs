@@ -5,6 +5,8 @@ using System.Windows.Threading;
 
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     public partial class MyMonitor
     {
         private void Write_Report_BaseInfo()

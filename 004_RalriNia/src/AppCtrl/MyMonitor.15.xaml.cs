@@ -2,11 +2,12 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using RalriNia.ConfigSpace;
 using static DradaVan.DradaVan;
 
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     /// <summary>
     /// MyMonitor.xaml 的交互逻辑
     /// </summary>
@@ -16,6 +17,7 @@ namespace RalriNia.AppCtrl
 
 
 
+#if MONITOR_WIDGET // 另一个监控控件(MonitorObj/MonitorType)的成员，MyMonitor 不用
         #region 報警參數
 
         SolidColorBrush redColor;
@@ -27,13 +29,15 @@ namespace RalriNia.AppCtrl
         private bool _alarmStatus = false;
 
         #endregion
+#endif
 
 
 
         #region 通訊/文件 方法
 
-
+#if MONITOR_WIDGET
         public MonitorObj monitorObj { get; set; }
+#endif
 
         /// <summary>
         /// A null isAlarm lets a callback report a state that is neither alarm nor normal.
@@ -50,6 +54,7 @@ namespace RalriNia.AppCtrl
             BarAndLabel = 1,
         }
 
+#if MONITOR_WIDGET
         public MonitorType _type;
 
         /// <summary>
@@ -103,5 +108,6 @@ namespace RalriNia.AppCtrl
                 }
             }
         }
+#endif
     }
 }

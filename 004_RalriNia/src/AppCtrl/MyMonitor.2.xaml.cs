@@ -1,7 +1,4 @@
 using DradaVan;
-using FennoTix.Common;
-using RalriNia.Com;
-using RalriNia.Config;
 using RalriNia.Tool;
 using System;
 using System.ComponentModel;
@@ -11,7 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
-using WPF_LiveChart;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
@@ -21,6 +17,8 @@ using NPOI.SS.Util;
 
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     /// <summary>
     /// MyMonitor.xaml 的交互逻辑
     /// </summary>
@@ -304,14 +302,14 @@ namespace RalriNia.AppCtrl
             if (this.FiberLaser.selectedMod == null)
                 return;
 
-            if (this.FiberLaser.selectedMod.Value != DradaVan.DradaVan.ModuleEnum.MC)
+            if (this.FiberLaser.selectedMod.Value != DradaVan.ModuleEnum.MC)
                 return;
 
             // Set when the MC version string at index 2 exists, or when the numeric MC version at
             // index 2 is at least 6.19 (6.18 leaves it false, 6.19 sets it). A present string wins
             // without any numeric check.
             bool mcVersionEnable = false;  //满足条件表示满足大于等于V6.19
-            DradaVan.DradaVan.ModuleEnum mod = DradaVan.DradaVan.ModuleEnum.MC;
+            DradaVan.ModuleEnum mod = DradaVan.ModuleEnum.MC;
             if (this.FiberLaser.dic_VersionStr[mod][2] != null)
             {
                 mcVersionEnable = true;

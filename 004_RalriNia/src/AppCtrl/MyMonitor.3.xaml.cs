@@ -2,6 +2,8 @@ using DradaVan;
 using System.Windows.Controls;
 
 namespace RalriNia.AppCtrl {
+    using DradaVan = global::DradaVan.DradaVan;
+
 
 
     public partial class MyMonitor : UserControl {
@@ -9,14 +11,14 @@ namespace RalriNia.AppCtrl {
         /// Assigned only in Init. Every subscription below goes through it, so Init must be called
         /// before the panel can show any controller data.
         /// </summary>
-        private DradaVan.DradaVan FiberLaser;
+        private DradaVan FiberLaser;
         /// <summary>
         /// Wires this panel to one laser controller and must run once per instance. Every line adds
         /// handlers with +=, so a second call would subscribe them all again and each notification
         /// would then be handled twice. The helper windows are set up before any subscription, so a
         /// callback that arrives during wiring finds them already built.
         /// </summary>
-        public void Init(DradaVan.DradaVan fiberLaser) {
+        public void Init(DradaVan fiberLaser) {
             FiberLaser = fiberLaser;
             Init_UI();
             InitLockWindow();

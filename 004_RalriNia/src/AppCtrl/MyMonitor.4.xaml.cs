@@ -3,6 +3,8 @@ using System.Windows.Controls;
 
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     public partial class MyMonitor : UserControl
     {
         /// <summary>

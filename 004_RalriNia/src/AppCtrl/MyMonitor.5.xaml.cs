@@ -1,13 +1,13 @@
 using DradaVan;
-using G3_Series;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using static G3_Series.MyPub;
 using static DradaVan.DradaVan;
 
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     /// <summary>
     /// MyMonitor.xaml 的交互逻辑
     /// </summary>

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using DradaVan;
 using RalriNia.UserCtrl;
-using RalriNia.Util;
 using NPOI.SS.Formula.Functions;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
@@ -11,6 +10,8 @@ using GroupEnum = DradaVan.DradaVan.GroupEnum;
 
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     /// <summary>
     /// MyMonitor.xaml 的交互逻辑
     /// </summary>

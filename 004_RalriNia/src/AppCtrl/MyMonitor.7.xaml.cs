@@ -3,6 +3,8 @@ using System.Windows;
 using System.Windows.Controls;
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     /// <summary>
     /// MyMonitor.xaml 的交互逻辑
     /// </summary>
@@ -24,16 +26,16 @@ namespace RalriNia.AppCtrl
             }
             if (FiberLaser.Connected)
             {
-                if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Single)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.Single)
                 {
-                    ret = FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Unknown].SD_Card;
+                    ret = FiberLaser.alarmTimes[DradaVan.ModuleEnum.Unknown].SD_Card;
                 }
-                else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Multi)
+                else if (FiberLaser.myGroup == DradaVan.GroupEnum.Multi)
                 {
                     // In a Multi group with the main board selected, the board's own flag is shown
                     // unless a module reports false, in which case that module's fault overrides
                     // it.
-                    if (FiberLaser.selectedMod == DradaVan.DradaVan.ModuleEnum.Main_Board)
+                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Main_Board)
                     {
                         ret = FiberLaser.mainBoard_AlarmTimes.SD_Card;
                         // Modules are only scanned when the main board reads true; a false or null
@@ -44,29 +46,29 @@ namespace RalriNia.AppCtrl
                             // example, Mod3 and Mod7 both false gives "SD卡(模块3)" or
                             // "SD-Card(mod3)". Zero means no module reported false.
                             int errorIndex = 0;
-                            if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod1].SD_Card == false)
+                            if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod1].SD_Card == false)
                             { errorIndex = 1; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod2].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod2].SD_Card == false)
                             { errorIndex = 2; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod3].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod3].SD_Card == false)
                             { errorIndex = 3; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod4].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod4].SD_Card == false)
                             { errorIndex = 4; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod5].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod5].SD_Card == false)
                             { errorIndex = 5; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod6].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod6].SD_Card == false)
                             { errorIndex = 6; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod7].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod7].SD_Card == false)
                             { errorIndex = 7; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod8].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod8].SD_Card == false)
                             { errorIndex = 8; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod9].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod9].SD_Card == false)
                             { errorIndex = 9; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod10].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod10].SD_Card == false)
                             { errorIndex = 10; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod11].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod11].SD_Card == false)
                             { errorIndex = 11; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod12].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod12].SD_Card == false)
                             { errorIndex = 12; }
                             if (errorIndex > 0)
                             {
@@ -97,11 +99,11 @@ namespace RalriNia.AppCtrl
         /// <summary>
         /// SafeLock状态-CallBack_1
         /// </summary>
-        private void FiberLaser_CallBack_Alarm_SafeLock(DradaVan.DradaVan.ModuleEnum mod, bool isOn)
+        private void FiberLaser_CallBack_Alarm_SafeLock(DradaVan.ModuleEnum mod, bool isOn)
         {
             // Only the single-laser entry (Unknown) and the main board are tracked, unless
             // IsMFMC_DW() is true, in which case every module's lock state is recorded too.
-            if (mod == DradaVan.DradaVan.ModuleEnum.Unknown || mod == DradaVan.DradaVan.ModuleEnum.Main_Board ||
+            if (mod == DradaVan.ModuleEnum.Unknown || mod == DradaVan.ModuleEnum.Main_Board ||
                 FiberLaser.IsMFMC_DW())
             {
                 string obj = "互锁";
@@ -113,7 +115,7 @@ namespace RalriNia.AppCtrl
                 // Each source keeps its last state so that only changes are logged. The first
                 // report (null) is logged only when the lock is on, so startup does not write an
                 // "off" entry.
-                if (mod == DradaVan.DradaVan.ModuleEnum.Main_Board)
+                if (mod == DradaVan.ModuleEnum.Main_Board)
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.SafeLock == null)
                     {
@@ -163,11 +165,11 @@ namespace RalriNia.AppCtrl
         /// <summary>
         /// SafeLock状态-CallBack_2
         /// </summary>
-        private void FiberLaser_CallBack_Alarm_SafeLock2(DradaVan.DradaVan.ModuleEnum mod, bool isOn)
+        private void FiberLaser_CallBack_Alarm_SafeLock2(DradaVan.ModuleEnum mod, bool isOn)
         {
             // Same change-only logging as the first lock callback, but for the second lock input
             // stored in SafeLock2.
-            if (mod == DradaVan.DradaVan.ModuleEnum.Unknown || mod == DradaVan.DradaVan.ModuleEnum.Main_Board ||
+            if (mod == DradaVan.ModuleEnum.Unknown || mod == DradaVan.ModuleEnum.Main_Board ||
                 FiberLaser.IsMFMC_DW())
             {
                 string obj = "互锁2";
@@ -175,7 +177,7 @@ namespace RalriNia.AppCtrl
                 {
                     obj = "EX LOCK2";
                 }
-                if (mod == DradaVan.DradaVan.ModuleEnum.Main_Board)
+                if (mod == DradaVan.ModuleEnum.Main_Board)
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.SafeLock2 == null)
                     {
@@ -235,9 +237,9 @@ namespace RalriNia.AppCtrl
                     row_Expire.Height = new GridLength(33);
                     row_SafeLock.Height = new GridLength(33);
                 }
-                if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Single)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.Single)
                 {
-                    if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Unknown].SafeLock == true)
+                    if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Unknown].SafeLock == true)
                     {
                         myLED_SafeLock.Red();
                     }
@@ -295,13 +297,13 @@ namespace RalriNia.AppCtrl
                 {
                     txt = "EX LOCK";
                 }
-                if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Single)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.Single)
                 {
-                    if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Unknown].SafeLock == true)
+                    if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Unknown].SafeLock == true)
                     {
                         isAlarm = true;
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Unknown].SafeLock2 == true)
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Unknown].SafeLock2 == true)
                     {
                         isAlarm = true;
                         txt = txt + "2";
@@ -361,13 +363,13 @@ namespace RalriNia.AppCtrl
                 {
                     txt = "EX LOCK";
                 }
-                if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Single)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.Single)
                 {
-                    if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Unknown].SafeLock == true)
+                    if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Unknown].SafeLock == true)
                     {
                         isAlarm = true;
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Unknown].SafeLock2 == true)
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Unknown].SafeLock2 == true)
                     {
                         isAlarm = true;
                         txt = txt + "2";
@@ -397,22 +399,22 @@ namespace RalriNia.AppCtrl
                     // wins: "EX LOCK(Mod2-1)" means module 2, input 1.
                     if (isAlarm == false && FiberLaser.IsMFMC_DW())
                     {
-                        if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod1].SafeLock == true)
+                        if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod1].SafeLock == true)
                         {
                             isAlarm = true;
                             txt = txt + "(Mod1-1)";
                         }
-                        else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod1].SafeLock2 == true)
+                        else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod1].SafeLock2 == true)
                         {
                             isAlarm = true;
                             txt = txt + "(Mod1-2)";
                         }
-                        else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod2].SafeLock == true)
+                        else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod2].SafeLock == true)
                         {
                             isAlarm = true;
                             txt = txt + "(Mod2-1)";
                         }
-                        else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod2].SafeLock2 == true)
+                        else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod2].SafeLock2 == true)
                         {
                             isAlarm = true;
                             txt = txt + "(Mod2-2)";
@@ -438,11 +440,11 @@ namespace RalriNia.AppCtrl
         /// <summary>
         /// Dewed
         /// </summary>
-        private void FiberLaser_CallBack_Dewed(DradaVan.DradaVan.ModuleEnum mod, bool isOn)
+        private void FiberLaser_CallBack_Dewed(DradaVan.ModuleEnum mod, bool isOn)
         {
             // Only main-board reports are handled; other modules' condensation reports are
             // ignored.
-            if (mod == DradaVan.DradaVan.ModuleEnum.Main_Board)
+            if (mod == DradaVan.ModuleEnum.Main_Board)
             {
                 string record = "结露";
                 if (MainWindow.isEnglish)
@@ -490,9 +492,9 @@ namespace RalriNia.AppCtrl
         /// Variant driving myLED_Dewed, with the same logging as FiberLaser_CallBack_Dewed. Both
         /// write mainBoard_AlarmTimes.Dewed, so with both attached only the first logs a change.
         /// </summary>
-        private void FiberLaser_CallBack_Dewed3(DradaVan.DradaVan.ModuleEnum mod, bool isOn)
+        private void FiberLaser_CallBack_Dewed3(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod == DradaVan.DradaVan.ModuleEnum.Main_Board)
+            if (mod == DradaVan.ModuleEnum.Main_Board)
             {
                 string record = "结露";
                 if (MainWindow.isEnglish)
@@ -593,7 +595,7 @@ namespace RalriNia.AppCtrl
         /// Called for manufacturer expiry. The panel is refreshed on every call, but obj at or
         /// below zero raises no dialog and writes no record.
         /// </summary>
-        private void FiberLaser_CallBack_Due_Manufacturer(DradaVan.DradaVan.ModuleEnum mod, int obj)
+        private void FiberLaser_CallBack_Due_Manufacturer(DradaVan.ModuleEnum mod, int obj)
         {
             Refresh_Expire();
             if (obj > 0)
@@ -630,7 +632,7 @@ namespace RalriNia.AppCtrl
         /// <summary>
         /// Same as the manufacturer callback, but for the agent expiry and with agent wording.
         /// </summary>
-        private void FiberLaser_CallBack_Due_Agent(DradaVan.DradaVan.ModuleEnum mod, int obj)
+        private void FiberLaser_CallBack_Due_Agent(DradaVan.ModuleEnum mod, int obj)
         {
             Refresh_Expire();
             if (obj > 0)
@@ -663,14 +665,14 @@ namespace RalriNia.AppCtrl
         /// <summary>
         /// 锁机
         /// </summary>
-        private void FiberLaser_CallBack_Alarm_Lock_Old(DradaVan.DradaVan.ModuleEnum mod, bool isOn)
+        private void FiberLaser_CallBack_Alarm_Lock_Old(DradaVan.ModuleEnum mod, bool isOn)
         {
         }
         /// <summary>
         /// Forward-light lock: every module except the main board has its own entry in alarmTimes;
         /// the main board uses mainBoard_AlarmTimes.
         /// </summary>
-        private void FiberLaser_CallBack_Alarm_Lock(DradaVan.DradaVan.ModuleEnum mod, bool isOn)
+        private void FiberLaser_CallBack_Alarm_Lock(DradaVan.ModuleEnum mod, bool isOn)
         {
             string record = "锁机：连续前向光报警";
             if (MainWindow.isEnglish)
@@ -679,7 +681,7 @@ namespace RalriNia.AppCtrl
             }
             // Any module other than Main_Board indexes alarmTimes directly, so a module without an
             // entry would throw here.
-            if (mod != DradaVan.DradaVan.ModuleEnum.Main_Board)
+            if (mod != DradaVan.ModuleEnum.Main_Board)
             {
                 if (FiberLaser.alarmTimes[mod].Fwd_LockFlag == null)
                 {
@@ -718,7 +720,7 @@ namespace RalriNia.AppCtrl
         /// <summary>
         /// 背光锁机
         /// </summary>
-        private void FiberLaser_CallBack_Alarm_Bwd_Lock(DradaVan.DradaVan.ModuleEnum mod, bool isOn)
+        private void FiberLaser_CallBack_Alarm_Bwd_Lock(DradaVan.ModuleEnum mod, bool isOn)
         {
             string record = "锁机：连续回光报警";
             if (MainWindow.isEnglish)
@@ -727,7 +729,7 @@ namespace RalriNia.AppCtrl
             }
             // Back-light lock is tracked only for Unknown and Main_Board; reports from other
             // modules change nothing but still trigger the refresh.
-            if (mod == DradaVan.DradaVan.ModuleEnum.Unknown)
+            if (mod == DradaVan.ModuleEnum.Unknown)
             {
                 if (FiberLaser.alarmTimes[mod].Bwd_LockFlag == null)
                 {
@@ -743,7 +745,7 @@ namespace RalriNia.AppCtrl
                     FiberLaser.alarmTimes[mod].Bwd_LockFlag = isOn;
                 }
             }
-            else if (mod == DradaVan.DradaVan.ModuleEnum.Main_Board)
+            else if (mod == DradaVan.ModuleEnum.Main_Board)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.Bwd_LockFlag == null)
                 {
@@ -765,7 +767,7 @@ namespace RalriNia.AppCtrl
         /// <summary>
         /// QBH温度锁机
         /// </summary>
-        private void FiberLaser_CallBack_Alarm_QBHT_Lock(DradaVan.DradaVan.ModuleEnum mod, bool isOn)
+        private void FiberLaser_CallBack_Alarm_QBHT_Lock(DradaVan.ModuleEnum mod, bool isOn)
         {
             string record = "锁机：连续QBH温度报警";
             if (MainWindow.isEnglish)
@@ -776,7 +778,7 @@ namespace RalriNia.AppCtrl
             // reports are dropped; otherwise only Unknown and Main_Board are tracked.
             if (FiberLaser.IsMFMC_DW())
             {
-                if (mod == DradaVan.DradaVan.ModuleEnum.Mod2)
+                if (mod == DradaVan.ModuleEnum.Mod2)
                 {
                     if (FiberLaser.alarmTimes[mod].QBHT_LockFlag == null)
                     {
@@ -795,7 +797,7 @@ namespace RalriNia.AppCtrl
             }
             else
             {
-                if (mod == DradaVan.DradaVan.ModuleEnum.Unknown)
+                if (mod == DradaVan.ModuleEnum.Unknown)
                 {
                     if (FiberLaser.alarmTimes[mod].QBHT_LockFlag == null)
                     {
@@ -811,7 +813,7 @@ namespace RalriNia.AppCtrl
                         FiberLaser.alarmTimes[mod].QBHT_LockFlag = isOn;
                     }
                 }
-                else if (mod == DradaVan.DradaVan.ModuleEnum.Main_Board)
+                else if (mod == DradaVan.ModuleEnum.Main_Board)
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.QBHT_LockFlag == null)
                     {

@@ -5,13 +5,14 @@ using System.Windows.Controls;
 
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     /// <summary>
     /// Interaction logic for MyMonitor.xaml
     /// </summary>
     public partial class MyMonitor : UserControl
     {
         #region "Declare"
-        DradaVan FiberLaser;//宣告客製化函式庫
         /// <summary>
         /// Starts false, so the panel treats the laser as unconnected until this flag is set.
         /// </summary>

@@ -4,6 +4,8 @@ using static DradaVan.DradaVan;
 
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     public partial class MyMonitor : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector
     {
         /// <summary>
