@@ -18,7 +18,7 @@ namespace RalriNia.AppCtrl
             // With a single module selected, only that module's pump temperature drives
             // myLED_Temp. With the main board (STM) selected, every module gets its own text box
             // and myLED_Temp_Avg summarises them.
-            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.STM)
+            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 bool isAlarm = false;
                 // Only a strict true turns the LED red; a null (unknown) pump temperature shows
@@ -50,8 +50,8 @@ namespace RalriNia.AppCtrl
                 // other key must have a matching named TextBox in grid_IT_Avg.
                 foreach(var alarm in FiberLaser.alarmTimes)
                 {
-                    if (alarm.Key != DradaVan.ModuleEnum.STM
-                        && alarm.Key != DradaVan.ModuleEnum.UNKNOW)
+                    if (alarm.Key != DradaVan.ModuleEnum.MainCtrlBoard
+                        && alarm.Key != DradaVan.ModuleEnum.ALL)
                     {
                         // Builds the control name from the enum name. For example, Module_03
                         // becomes "03", and the lookup is "txt_T03_Avg".
@@ -140,7 +140,7 @@ namespace RalriNia.AppCtrl
         private void Refresh_Alarm_RedSwitch()
         {
             bool isOpen = false;
-            if (FiberLaser.selectedMod == DradaVan.ModuleEnum.STM)
+            if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 // Only a strict true counts; both false and null leave the indicator off.
                 if (FiberLaser.mainBoard_AlarmTimes.RedSwitch == true)
@@ -176,7 +176,7 @@ namespace RalriNia.AppCtrl
         private void Refresh_Alarm_Laser()
         {
             bool isOpen = false;
-            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.STM)
+            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 // As with the red switch, only a strict true lights the emission LED.
                 if (FiberLaser.alarmTimes[(DradaVan.ModuleEnum)FiberLaser.selectedMod].Laser == true)
@@ -212,7 +212,7 @@ namespace RalriNia.AppCtrl
 
             // The main board has no PowerRun flag here, so with STM selected this LED is always
             // off.
-            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.STM)
+            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[(DradaVan.ModuleEnum)FiberLaser.selectedMod].PowerRun == true)
                 {
@@ -287,7 +287,7 @@ namespace RalriNia.AppCtrl
                 // names the main board.
                 int alarmNum = -1;//-1不存在报警；0主控板发生报警；1模块1；2模块2；3模块3……
                               //如果选择的是模块
-                if (FiberLaser.selectedMod != DradaVan.ModuleEnum.STM)
+                if (FiberLaser.selectedMod != DradaVan.ModuleEnum.MainCtrlBoard)
                 {
                     // With a single module selected, its IsAlarming result is used directly and
                     // the label stays plain.
@@ -298,39 +298,39 @@ namespace RalriNia.AppCtrl
                     // The scan order is modules 1 to 12 and then the main board. The first module
                     // with a definite alarm wins. For example, if modules 3 and 7 both alarm, the
                     // label names module 3.
-                    if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_01) == true)
+                    if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_1) == true)
                     {
                         alarmNum = 1;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_02) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_2) == true)
                     {
                         alarmNum = 2;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_03) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_3) == true)
                     {
                         alarmNum = 3;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_04) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_4) == true)
                     {
                         alarmNum = 4;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_05) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_5) == true)
                     {
                         alarmNum = 5;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_06) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_6) == true)
                     {
                         alarmNum = 6;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_07) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_7) == true)
                     {
                         alarmNum = 7;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_08) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_8) == true)
                     {
                         alarmNum = 8;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_09) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_9) == true)
                     {
                         alarmNum = 9;
                     }
@@ -346,7 +346,7 @@ namespace RalriNia.AppCtrl
                     {
                         alarmNum = 12;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.STM) == true)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.MainCtrlBoard) == true)
                     {
                         alarmNum = 0;
                     }
@@ -355,39 +355,39 @@ namespace RalriNia.AppCtrl
                     {
                         isAlarm = true;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_01) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_1) == false)
                     {
                         alarmNum = 1;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_02) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_2) == false)
                     {
                         alarmNum = 2;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_03) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_3) == false)
                     {
                         alarmNum = 3;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_04) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_4) == false)
                     {
                         alarmNum = 4;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_05) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_5) == false)
                     {
                         alarmNum = 5;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_06) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_6) == false)
                     {
                         alarmNum = 6;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_07) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_7) == false)
                     {
                         alarmNum = 7;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_08) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_8) == false)
                     {
                         alarmNum = 8;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_09) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.Module_9) == false)
                     {
                         alarmNum = 9;
                     }
@@ -403,7 +403,7 @@ namespace RalriNia.AppCtrl
                     {
                         alarmNum = 12;
                     }
-                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.STM) == false)
+                    else if (FiberLaser.IsAlarming(DradaVan.ModuleEnum.MainCtrlBoard) == false)
                     {
                         alarmNum = 0;
                     }
@@ -473,41 +473,41 @@ namespace RalriNia.AppCtrl
                 // In a single-module group the per-module communication flags are not used.
                 // Because this branch only runs while Connected is true, the result here is always
                 // false, which shows green.
-                if (FiberLaser.myGroup == DradaVan.GroupEnum.Single)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
                 {
                     isAlarm = !FiberLaser.Connected;
                 }
-                else if(FiberLaser.myGroup == DradaVan.GroupEnum.Multi)
+                else if(FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                 {
                     switch (FiberLaser.selectedMod)
                     {
-                        case DradaVan.ModuleEnum.Module_01:
+                        case DradaVan.ModuleEnum.Module_1:
                             // Each module's communication state is read from the main board's
                             // flags and passed through unchanged, so null shows the LED off.
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod1;
                             break;
-                        case DradaVan.ModuleEnum.Module_02:
+                        case DradaVan.ModuleEnum.Module_2:
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod2;
                             break;
-                        case DradaVan.ModuleEnum.Module_03:
+                        case DradaVan.ModuleEnum.Module_3:
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod3;
                             break;
-                        case DradaVan.ModuleEnum.Module_04:
+                        case DradaVan.ModuleEnum.Module_4:
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod4;
                             break;
-                        case DradaVan.ModuleEnum.Module_05:
+                        case DradaVan.ModuleEnum.Module_5:
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod5;
                             break;
-                        case DradaVan.ModuleEnum.Module_06:
+                        case DradaVan.ModuleEnum.Module_6:
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod6;
                             break;
-                        case DradaVan.ModuleEnum.Module_07:
+                        case DradaVan.ModuleEnum.Module_7:
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod7;
                             break;
-                        case DradaVan.ModuleEnum.Module_08:
+                        case DradaVan.ModuleEnum.Module_8:
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod8;
                             break;
-                        case DradaVan.ModuleEnum.Module_09:
+                        case DradaVan.ModuleEnum.Module_9:
                             isAlarm = FiberLaser.mainBoard_AlarmTimes.Communication_Mod9;
                             break;
                         case DradaVan.ModuleEnum.Module_10:
@@ -522,7 +522,7 @@ namespace RalriNia.AppCtrl
                         // For the main board, the scan goes over modules 1 to 12 and the first
                         // module with a lost link is named. If none reports true, the result is
                         // false (green), even when some flags are null.
-                        case DradaVan.ModuleEnum.STM:
+                        case DradaVan.ModuleEnum.MainCtrlBoard:
 
                             int alarmNum = 0;
                             if (FiberLaser.mainBoard_AlarmTimes.Communication_Mod1 == true)

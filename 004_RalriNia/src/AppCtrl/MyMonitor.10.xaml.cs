@@ -44,7 +44,7 @@ namespace RalriNia.AppCtrl
             // Channel numbers are shifted by one from the enum: 主板 maps to 1, 模块1 to 2, and so on
             // up to 模块11, which maps to 12. The ForwardLightN field follows that shifted number,
             // not the enum name.
-            if (mod == DradaVan.ModuleEnum.主板)
+            if (mod == DradaVan.ModuleEnum.Module_1)
             {
                 // A null state means this channel has not reported yet. That lets the first report
                 // be handled differently from a real change.
@@ -55,7 +55,7 @@ namespace RalriNia.AppCtrl
                     {
                         // Every forward-light record is filed under 总模块, not under the reporting
                         // module. The channel can only be identified from the label suffix.
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "1)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "1)"), value);
                     }
                     // The state is stored even when the first report is false. Without it, a later
                     // false would compare against null again, and the first true would still be
@@ -71,20 +71,20 @@ namespace RalriNia.AppCtrl
                         // The record is written before the stored state changes. If saving throws,
                         // the state stays old and the same change is tried again on the next
                         // report.
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "1)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "1)"), value);
                         FiberLaser.mainBoard_AlarmTimes.ForwardLight1 = value;
                     }
                 }
             }
             // 模块1 uses channel 2 and the ForwardLight2 field, following the shift noted above.
-            if (mod == DradaVan.ModuleEnum.模块1)
+            if (mod == DradaVan.ModuleEnum.Module_2)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.ForwardLight2 == null)
                 {
                     //报警时添加记录
                     if (value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "2)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "2)"), value);
                     }
                     FiberLaser.mainBoard_AlarmTimes.ForwardLight2 = value;
                 }
@@ -92,19 +92,19 @@ namespace RalriNia.AppCtrl
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.ForwardLight2.Value != value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "2)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "2)"), value);
                         FiberLaser.mainBoard_AlarmTimes.ForwardLight2 = value;
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块2)
+            if (mod == DradaVan.ModuleEnum.Module_3)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.ForwardLight3 == null)
                 {
                     //报警时添加记录
                     if (value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "3)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "3)"), value);
                     }
                     FiberLaser.mainBoard_AlarmTimes.ForwardLight3 = value;
                 }
@@ -112,19 +112,19 @@ namespace RalriNia.AppCtrl
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.ForwardLight3.Value != value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "3)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "3)"), value);
                         FiberLaser.mainBoard_AlarmTimes.ForwardLight3 = value;
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块3)
+            if (mod == DradaVan.ModuleEnum.Module_4)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.ForwardLight4 == null)
                 {
                     //报警时添加记录
                     if (value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "4)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "4)"), value);
                     }
                     FiberLaser.mainBoard_AlarmTimes.ForwardLight4 = value;
                 }
@@ -132,19 +132,19 @@ namespace RalriNia.AppCtrl
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.ForwardLight4.Value != value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "4)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "4)"), value);
                         FiberLaser.mainBoard_AlarmTimes.ForwardLight4 = value;
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块4)
+            if (mod == DradaVan.ModuleEnum.Module_5)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.ForwardLight5 == null)
                 {
                     //报警时添加记录
                     if (value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "5)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "5)"), value);
                     }
                     FiberLaser.mainBoard_AlarmTimes.ForwardLight5 = value;
                 }
@@ -152,19 +152,19 @@ namespace RalriNia.AppCtrl
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.ForwardLight5.Value != value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "5)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "5)"), value);
                         FiberLaser.mainBoard_AlarmTimes.ForwardLight5 = value;
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块5)
+            if (mod == DradaVan.ModuleEnum.Module_6)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.ForwardLight6 == null)
                 {
                     //报警时添加记录
                     if (value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "6)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "6)"), value);
                     }
                     FiberLaser.mainBoard_AlarmTimes.ForwardLight6 = value;
                 }
@@ -172,19 +172,19 @@ namespace RalriNia.AppCtrl
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.ForwardLight6.Value != value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "6)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "6)"), value);
                         FiberLaser.mainBoard_AlarmTimes.ForwardLight6 = value;
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块6)
+            if (mod == DradaVan.ModuleEnum.Module_7)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.ForwardLight7 == null)
                 {
                     //报警时添加记录
                     if (value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "7)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "7)"), value);
                     }
                     FiberLaser.mainBoard_AlarmTimes.ForwardLight7 = value;
                 }
@@ -192,19 +192,19 @@ namespace RalriNia.AppCtrl
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.ForwardLight7.Value != value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "7)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "7)"), value);
                         FiberLaser.mainBoard_AlarmTimes.ForwardLight7 = value;
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块7)
+            if (mod == DradaVan.ModuleEnum.Module_8)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.ForwardLight8 == null)
                 {
                     //报警时添加记录
                     if (value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "8)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "8)"), value);
                     }
                     FiberLaser.mainBoard_AlarmTimes.ForwardLight8 = value;
                 }
@@ -212,19 +212,19 @@ namespace RalriNia.AppCtrl
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.ForwardLight8.Value != value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "8)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "8)"), value);
                         FiberLaser.mainBoard_AlarmTimes.ForwardLight8 = value;
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块8)
+            if (mod == DradaVan.ModuleEnum.Module_9)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.ForwardLight9 == null)
                 {
                     //报警时添加记录
                     if (value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "9)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "9)"), value);
                     }
                     FiberLaser.mainBoard_AlarmTimes.ForwardLight9 = value;
                 }
@@ -232,19 +232,19 @@ namespace RalriNia.AppCtrl
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.ForwardLight9.Value != value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "9)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "9)"), value);
                         FiberLaser.mainBoard_AlarmTimes.ForwardLight9 = value;
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块9)
+            if (mod == DradaVan.ModuleEnum.Module_10)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.ForwardLight10 == null)
                 {
                     //报警时添加记录
                     if (value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "10)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "10)"), value);
                     }
                     FiberLaser.mainBoard_AlarmTimes.ForwardLight10 = value;
                 }
@@ -252,19 +252,19 @@ namespace RalriNia.AppCtrl
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.ForwardLight10.Value != value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "10)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "10)"), value);
                         FiberLaser.mainBoard_AlarmTimes.ForwardLight10 = value;
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块10)
+            if (mod == DradaVan.ModuleEnum.Module_11)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.ForwardLight11 == null)
                 {
                     //报警时添加记录
                     if (value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "11)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "11)"), value);
                     }
                     FiberLaser.mainBoard_AlarmTimes.ForwardLight11 = value;
                 }
@@ -272,19 +272,19 @@ namespace RalriNia.AppCtrl
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.ForwardLight11.Value != value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "11)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "11)"), value);
                         FiberLaser.mainBoard_AlarmTimes.ForwardLight11 = value;
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块11)
+            if (mod == DradaVan.ModuleEnum.Module_12)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.ForwardLight12 == null)
                 {
                     //报警时添加记录
                     if (value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "12)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "12)"), value);
                     }
                     FiberLaser.mainBoard_AlarmTimes.ForwardLight12 = value;
                 }
@@ -292,7 +292,7 @@ namespace RalriNia.AppCtrl
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.ForwardLight12.Value != value)
                     {
-                        SaveRecord_Alarm(DradaVan.ModuleEnum.总模块, (str_specificName + "12)"), value);
+                        SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "12)"), value);
                         FiberLaser.mainBoard_AlarmTimes.ForwardLight12 = value;
                     }
                 }
@@ -308,7 +308,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_Combiner_PD(DradaVan.ModuleEnum mod, bool value)
         {
-            if (mod == DradaVan.ModuleEnum.总模块)
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
 
                 string str_specificName = "合束器前向光PD电压(总)";
@@ -356,7 +356,7 @@ namespace RalriNia.AppCtrl
             }
             // The index is shifted here as well: 主板 is stored in Communication_Mod1 and 模块N in
             // Communication_Mod(N+1).
-            if (mod == DradaVan.ModuleEnum.主板)
+            if (mod == DradaVan.ModuleEnum.Module_1)
             {
                 // On the first report, only a raised fault is logged, but the state is always
                 // stored. Later reports are logged only when the value changes.
@@ -380,7 +380,7 @@ namespace RalriNia.AppCtrl
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块1)
+            if (mod == DradaVan.ModuleEnum.Module_2)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.Communication_Mod2 == null)
                 {
@@ -400,7 +400,7 @@ namespace RalriNia.AppCtrl
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块2)
+            if (mod == DradaVan.ModuleEnum.Module_3)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.Communication_Mod3 == null)
                 {
@@ -420,7 +420,7 @@ namespace RalriNia.AppCtrl
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块3)
+            if (mod == DradaVan.ModuleEnum.Module_4)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.Communication_Mod4 == null)
                 {
@@ -440,7 +440,7 @@ namespace RalriNia.AppCtrl
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块4)
+            if (mod == DradaVan.ModuleEnum.Module_5)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.Communication_Mod5 == null)
                 {
@@ -460,7 +460,7 @@ namespace RalriNia.AppCtrl
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块5)
+            if (mod == DradaVan.ModuleEnum.Module_6)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.Communication_Mod6 == null)
                 {
@@ -480,7 +480,7 @@ namespace RalriNia.AppCtrl
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块6)
+            if (mod == DradaVan.ModuleEnum.Module_7)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.Communication_Mod7 == null)
                 {
@@ -500,7 +500,7 @@ namespace RalriNia.AppCtrl
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块7)
+            if (mod == DradaVan.ModuleEnum.Module_8)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.Communication_Mod8 == null)
                 {
@@ -520,7 +520,7 @@ namespace RalriNia.AppCtrl
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块8)
+            if (mod == DradaVan.ModuleEnum.Module_9)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.Communication_Mod9 == null)
                 {
@@ -540,7 +540,7 @@ namespace RalriNia.AppCtrl
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块9)
+            if (mod == DradaVan.ModuleEnum.Module_10)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.Communication_Mod10 == null)
                 {
@@ -560,7 +560,7 @@ namespace RalriNia.AppCtrl
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块10)
+            if (mod == DradaVan.ModuleEnum.Module_11)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.Communication_Mod11 == null)
                 {
@@ -580,7 +580,7 @@ namespace RalriNia.AppCtrl
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块11)
+            if (mod == DradaVan.ModuleEnum.Module_12)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.Communication_Mod12 == null)
                 {
@@ -617,7 +617,7 @@ namespace RalriNia.AppCtrl
                 str_specificName = "Abnormal light emission";
             }
             // 主板 is stored in Laser_Error_Mod1, and 模块N in Laser_Error_Mod(N+1).
-            if (mod == DradaVan.ModuleEnum.主板)
+            if (mod == DradaVan.ModuleEnum.Module_1)
             {
                 // If the first report is false, it is stored silently, so a module that starts
                 // healthy adds no record.
@@ -640,7 +640,7 @@ namespace RalriNia.AppCtrl
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块1)
+            if (mod == DradaVan.ModuleEnum.Module_2)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.Laser_Error_Mod2 == null)
                 {
@@ -660,7 +660,7 @@ namespace RalriNia.AppCtrl
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块2)
+            if (mod == DradaVan.ModuleEnum.Module_3)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.Laser_Error_Mod3 == null)
                 {
@@ -680,7 +680,7 @@ namespace RalriNia.AppCtrl
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块3)
+            if (mod == DradaVan.ModuleEnum.Module_4)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.Laser_Error_Mod4 == null)
                 {
@@ -700,7 +700,7 @@ namespace RalriNia.AppCtrl
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块4)
+            if (mod == DradaVan.ModuleEnum.Module_5)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.Laser_Error_Mod5 == null)
                 {
@@ -720,7 +720,7 @@ namespace RalriNia.AppCtrl
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块5)
+            if (mod == DradaVan.ModuleEnum.Module_6)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.Laser_Error_Mod6 == null)
                 {
@@ -740,7 +740,7 @@ namespace RalriNia.AppCtrl
                     }
                 }
             }
-            if (mod == DradaVan.ModuleEnum.模块6)
+            if (mod == DradaVan.ModuleEnum.Module_7)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.Laser_Error_Mod7 == null)
                 {
@@ -771,7 +771,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_Combiner_WBT(DradaVan.ModuleEnum mod, bool value)
         {
-            if (mod == DradaVan.ModuleEnum.总模块)
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 // Invoke is synchronous and runs on the UI thread, so the LED and bar can be set
                 // from the callback's thread. The colours are set before the record is saved.
@@ -818,7 +818,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_CombinerT1(DradaVan.ModuleEnum mod, bool value)
         {
-            if (mod == DradaVan.ModuleEnum.总模块)
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 // The callback may arrive off the UI thread, so the colour change goes through the
                 // Dispatcher and blocks until it has been applied.
@@ -861,7 +861,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_CombinerT2(DradaVan.ModuleEnum mod, bool value)
         {
-            if (mod == DradaVan.ModuleEnum.总模块)
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 this.Dispatcher.Invoke(new Action(() =>
                 {
@@ -903,7 +903,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_CPST(DradaVan.ModuleEnum mod, bool value)
         {
-            if (mod == DradaVan.ModuleEnum.总模块)
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 this.Dispatcher.Invoke(new Action(() =>
                 {
@@ -946,7 +946,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_Combiner_OMH(DradaVan.ModuleEnum mod, bool value)
         {
-            if (mod == DradaVan.ModuleEnum.总模块)
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 // The colour is applied synchronously on the UI thread before the warning record
                 // is written.

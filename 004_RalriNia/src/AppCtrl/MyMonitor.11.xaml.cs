@@ -22,7 +22,7 @@ namespace RalriNia.AppCtrl
             // For a single module, load failure takes precedence over handshake failure; for All
             // only the main board's handshake flag is consulted, as the main board has no load
             // flag here.
-            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.All)
+            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].FPGA_LoadFailed_3000B == true)
                 {
@@ -110,7 +110,7 @@ namespace RalriNia.AppCtrl
 
         private void Refresh_Alarm_PD1(int num)
         {
-            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.All)
+            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 bool isAlarm = false;
                 if (FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].PD_3000B[num - 1] == true)
@@ -140,7 +140,7 @@ namespace RalriNia.AppCtrl
         {
             // With All selected nothing is repainted, so the single-module LEDs keep their last
             // colours.
-            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.All)
+            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 bool isAlarm = false;
                 // Comparing against true lets a null flag count as no alarm.
@@ -189,7 +189,7 @@ namespace RalriNia.AppCtrl
             DradaVan.ModuleEnum? moduleEnum = FiberLaser.selectedMod;
             if (!moduleEnum.HasValue)
                 return;
-            if (FiberLaser.selectedMod == DradaVan.ModuleEnum.All)
+            if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
                 return;
 
             // The module's FPGA type picks which grid is painted: 12 pumps in grid_IT or 24 in
@@ -256,7 +256,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void Refresh_Alarm_BoxT()
         {
-            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.All)
+            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 bool? isAlarm = null;
                 if (FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].BoxT_3000C == true)
@@ -293,7 +293,7 @@ namespace RalriNia.AppCtrl
 
         private void Refresh_Alarm_BoxH()
         {
-            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.All)
+            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 bool? isAlarm = null;
                 if (FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].BoxH_3000C == true)
@@ -331,7 +331,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void Refresh_Alarm_CPST1()
         {
-            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.All)
+            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 bool? isAlarm = null;
                 if (FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].CPST1_3000C == true)
@@ -366,7 +366,7 @@ namespace RalriNia.AppCtrl
 
         private void Refresh_Alarm_CPST2()
         {
-            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.All)
+            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 bool? isAlarm = null;
                 if (FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].CPST2_3000C == true)
@@ -405,7 +405,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void Refresh_Alarm_PumpT_Second()
         {
-            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.All)
+            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 bool? isAlarm = null;
                 if (FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].PumpT_Second_3000C == true)
@@ -443,7 +443,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void Refresh_Alarm_WBT_First()
         {
-            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.All)
+            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 bool? isAlarm = null;
                 if (FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].WBT_First_3000C == true)
@@ -478,7 +478,7 @@ namespace RalriNia.AppCtrl
 
         private void Refresh_Alarm_WBT_Second()
         {
-            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.All)
+            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 bool? isAlarm = null;
                 if (FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].WBT_Second_3000C == true)
@@ -546,7 +546,7 @@ namespace RalriNia.AppCtrl
             if (!moduleEnum.HasValue)
                 return;
 
-            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.All)
+            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 bool isAlarm = false;
 
@@ -571,7 +571,7 @@ namespace RalriNia.AppCtrl
                 {
                     // All and Local_F3000 are skipped because they are not numbered modules; the
                     // remaining keys must be named Module_N with N in 1..12 to find a box.
-                    if ((alarm.Key != DradaVan.ModuleEnum.All) && (alarm.Key != DradaVan.ModuleEnum.Local_F3000))
+                    if ((alarm.Key != DradaVan.ModuleEnum.MainCtrlBoard) && (alarm.Key != DradaVan.ModuleEnum.ALL))
                     {
                         // For example Module_3 becomes "3" and selects txt_I3_Avg.
                         string strNum = alarm.Key.ToString().Replace("Module_", "");

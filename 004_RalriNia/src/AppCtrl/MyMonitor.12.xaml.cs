@@ -30,7 +30,7 @@ namespace RalriNia.AppCtrl
             }
             // Air and dehumidifier readings are shown only when the Manager module is selected.
             // The per-module callbacks below do the opposite and skip the Manager.
-            if (mod == ModuleEnum.Manager)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 Update_Humidity(bar_Air_Humi, value, lb_Air_Humi);
             }
@@ -42,7 +42,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod == ModuleEnum.Manager)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 Update_Temperature(bar_Air_Temp, value, lb_Air_Temp);
             }
@@ -54,7 +54,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod == ModuleEnum.Manager)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 Update_Humidity(bar_Dehumidifier_Humi, value, lb_Dehumidifier_Humi);
             }
@@ -66,7 +66,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod == ModuleEnum.Manager)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 Update_Temperature(bar_Dehumidifier_Temp, value, lb_Dehumidifier_Temp);
             }
@@ -78,7 +78,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 UpdateValue_N2(txt_V4, value);
             }
@@ -90,7 +90,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 UpdateValue_N2(txt_V3, value);
             }
@@ -102,7 +102,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 UpdateValue_N2(txt_V2, value);
             }
@@ -114,7 +114,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 UpdateValue_N2(txt_V1, value);
             }
@@ -126,7 +126,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_SeedWBT_Outlet, isNormal, value, lb_SeedWBT_Outlet);
             }
@@ -138,7 +138,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_SeedWBT_Inlet, isNormal, value, lb_SeedWBT_Inlet);
             }
@@ -150,7 +150,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_WBT_Outlet, isNormal, value, lb_WBT_Outlet);
             }
@@ -162,7 +162,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_WBT_Inlet, isNormal, value, lb_WBT_Inlet);
             }
@@ -174,7 +174,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_CombinerT_Single, isNormal, value, lb_CombinerT_Single);
             }
@@ -186,7 +186,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 // FindName and the TextBox updates must run on the UI thread. Invoke is
                 // synchronous, so the calling thread waits until the UI has handled the reading.
@@ -267,7 +267,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_Humidity(bar_BoxH, value, lb_BoxH);
             }
@@ -279,7 +279,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_Temperature(bar_BoxT, value, lb_BoxT);
             }
@@ -291,7 +291,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_CPST1, isNormal, value, lb_CPST1);
             }
@@ -307,7 +307,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_CPST2, isNormal, value, lb_CPST2);
             }
@@ -319,7 +319,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_WBT_First, isNormal, value, lb_WBT_First);
             }
@@ -331,7 +331,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_WBT_Second, isNormal, value, lb_WBT_Second);
             }
@@ -343,7 +343,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_PumpT_Second, isNormal, value, lb_PumpT_Second);
             }
@@ -539,7 +539,7 @@ namespace RalriNia.AppCtrl
         {
             if (FiberLaser != null)
             {
-                if (FiberLaser.myGroup == GroupEnum.Group_I)
+                if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                 {
                     // Group_I sends the simulation control to all modules, and Group_M sends it to
                     // the Manager only. In both cases the switch flags are read back right after
@@ -547,10 +547,10 @@ namespace RalriNia.AppCtrl
                     FiberLaser.Write_Simulation_Ctrl(ModuleEnum.ALL, SwitchEnum.ON);
                     FiberLaser.Read_Switch_Flag(ModuleEnum.ALL);
                 }
-                else if (FiberLaser.myGroup == GroupEnum.Group_M)
+                else if (FiberLaser.myGroup == GroupEnum.High_Power_高功率)
                 {
-                    FiberLaser.Write_Simulation_Ctrl(ModuleEnum.Manager, SwitchEnum.ON);
-                    FiberLaser.Read_Switch_Flag(ModuleEnum.Manager);
+                    FiberLaser.Write_Simulation_Ctrl(ModuleEnum.MainCtrlBoard, SwitchEnum.ON);
+                    FiberLaser.Read_Switch_Flag(ModuleEnum.MainCtrlBoard);
                 }
             }
 
@@ -570,7 +570,7 @@ namespace RalriNia.AppCtrl
         public void ShowSDWindow()
         {
             // Only user type B may clear the SD card. Other users get no feedback at all.
-            if (MainWindow.userType!= DradaVan.UserType.B)
+            if (MainWindow.userType!= DradaVan.UserType.Manufacturer)
             {
                 return; 
             }
@@ -585,9 +585,9 @@ namespace RalriNia.AppCtrl
                 // Group_M clears data through the Manager, and every other group addresses ALL
                 // modules.
                 ModuleEnum mod = ModuleEnum.ALL;
-                if (FiberLaser.myGroup == GroupEnum.Group_M)
+                if (FiberLaser.myGroup == GroupEnum.High_Power_高功率)
                 {
-                    mod = ModuleEnum.Manager;
+                    mod = ModuleEnum.MainCtrlBoard;
                 }
                 FiberLaser.Clear_SD_Data(mod);
                 if (log_CallBack != null)
@@ -606,7 +606,7 @@ namespace RalriNia.AppCtrl
         private void ShowUnlockWindow(ModuleEnum mod, int index = 0)
         {
             // Only user type B may unlock alarms. Other users return silently.
-            if (MainWindow.userType != DradaVan.UserType.B)
+            if (MainWindow.userType != DradaVan.UserType.Manufacturer)
             {
                 return;
             }
@@ -675,7 +675,7 @@ namespace RalriNia.AppCtrl
         {
             // Users other than type B get a visible refusal here. The SD and unlock paths return
             // silently instead.
-            if (MainWindow.userType != DradaVan.UserType.B)
+            if (MainWindow.userType != DradaVan.UserType.Manufacturer)
             {
                 if (MainWindow.isEnglish)
                 {
@@ -758,7 +758,7 @@ namespace RalriNia.AppCtrl
                 {
                     // Switch actions are logged under the Manager, with the target module's name
                     // as the item and ON/OFF as the value.
-                    log_CallBack.Invoke(ModuleEnum.Manager, ExcelClass.logType.Setting, mod_Enum.ToString(), swtStr);
+                    log_CallBack.Invoke(ModuleEnum.MainCtrlBoard, ExcelClass.logType.Setting, mod_Enum.ToString(), swtStr);
                 }
                 // Focus is moved back to this control after the dialog closes.
                 this.Focus();

@@ -33,7 +33,7 @@ namespace RalriNia.AppCtrl
             DradaVan.ModuleEnum mod = FiberLaser.selectedMod.Value;
             // Signals are written only when the selection is the group's own main entry: MF in
             // group MF, or NO in group NO.
-            if ((FiberLaser.myGroup == DradaVan.GroupEnum.MF && mod == DradaVan.ModuleEnum.MF) || (FiberLaser.myGroup == DradaVan.GroupEnum.NO && mod == DradaVan.ModuleEnum.NO))
+            if ((FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && mod == DradaVan.ModuleEnum.ALL) || (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率 && mod == DradaVan.ModuleEnum.MainCtrlBoard))
             {
                 if (MainWindow.isEnglish)
                 {
@@ -69,14 +69,14 @@ namespace RalriNia.AppCtrl
             // Write_Report_External_Signal_Common.
             if (FiberLaser.IsMFMC_DW())
             {
-                if (mod != DradaVan.ModuleEnum.NO)
+                if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
                 {
                     isAdd = true;
                 }
             }
             else
             {
-                if ((FiberLaser.myGroup == DradaVan.GroupEnum.MF && mod == DradaVan.ModuleEnum.MF) || (FiberLaser.myGroup == DradaVan.GroupEnum.NO && mod == DradaVan.ModuleEnum.NO))
+                if ((FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && mod == DradaVan.ModuleEnum.ALL) || (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率 && mod == DradaVan.ModuleEnum.MainCtrlBoard))
                 {
                     isAdd = true;
                 }
@@ -126,7 +126,7 @@ namespace RalriNia.AppCtrl
             myReport.Add_Row(mod, myLED_SD.Text, myLED_SD.Status, true);
             // E-stop, lock, expiry and the optional lights belong to the main unit only: MF in
             // group MF, or NO in group NO.
-            if ((FiberLaser.myGroup == DradaVan.GroupEnum.MF && mod == DradaVan.ModuleEnum.MF) || (FiberLaser.myGroup == DradaVan.GroupEnum.NO && mod == DradaVan.ModuleEnum.NO))
+            if ((FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && mod == DradaVan.ModuleEnum.ALL) || (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率 && mod == DradaVan.ModuleEnum.MainCtrlBoard))
             {
                 myReport.Add_Row(mod, myLED_E_Stop.Text, myLED_E_Stop.Status, true);
                 myReport.Add_Row(mod, myLED_Locked.Text, myLED_Locked.Status, true);
@@ -167,7 +167,7 @@ namespace RalriNia.AppCtrl
             DradaVan.ModuleEnum mod = FiberLaser.selectedMod.Value;
             // Module switches exist only on the main board, so they are written only when NO is
             // selected in group NO.
-            if (FiberLaser.myGroup == DradaVan.GroupEnum.NO && mod == DradaVan.ModuleEnum.NO)
+            if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率 && mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (MainWindow.isEnglish)
                 {
@@ -215,7 +215,7 @@ namespace RalriNia.AppCtrl
             }
             DradaVan.ModuleEnum mod = FiberLaser.selectedMod.Value;
             // Main-board supplies are written only when NO is selected in group NO.
-            if (FiberLaser.myGroup == DradaVan.GroupEnum.NO && mod == DradaVan.ModuleEnum.NO)
+            if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率 && mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (MainWindow.isEnglish)
                 {
@@ -255,7 +255,7 @@ namespace RalriNia.AppCtrl
             }
             DradaVan.ModuleEnum mod = FiberLaser.selectedMod.Value;
             // Main-board PDs are written only when NO is selected in group NO.
-            if (FiberLaser.myGroup == DradaVan.GroupEnum.NO && mod == DradaVan.ModuleEnum.NO)
+            if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率 && mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (MainWindow.isEnglish)
                 {
@@ -322,7 +322,7 @@ namespace RalriNia.AppCtrl
             // Row for one combiner forward PD with the main-board module fixed. num 0 is the total
             // (Fwd_PD with the Combiner_PD alarm) and 1–7 read PDs_Volt at the same index, so num
             // 3 gives "BC-Forward Volt(3)" from PDs_Volt[3] with ForwardLight3.
-            DradaVan.ModuleEnum mod = DradaVan.ModuleEnum.NO;
+            DradaVan.ModuleEnum mod = DradaVan.ModuleEnum.MainCtrlBoard;
             string strTitle;
             if (num == 0)
             {
@@ -413,7 +413,7 @@ namespace RalriNia.AppCtrl
             // PDs_Volt[num + 1] and are titled num + 1, so num 2 gives "BC-Forward Volt(3)" from
             // PDs_Volt[3] with ForwardLight3. num 7 is the total, from Fwd_PD with the Combiner_PD
             // alarm.
-            DradaVan.ModuleEnum mod = DradaVan.ModuleEnum.NO;
+            DradaVan.ModuleEnum mod = DradaVan.ModuleEnum.MainCtrlBoard;
             string strTitle = $"合束器前向光PD电压({num + 1})";
             if (num == 7)
             {
@@ -508,7 +508,7 @@ namespace RalriNia.AppCtrl
             }
             DradaVan.ModuleEnum mod = FiberLaser.selectedMod.Value;
             // Main-board alarm part 3 is written only when NO is selected in group NO.
-            if (FiberLaser.myGroup == DradaVan.GroupEnum.NO && mod == DradaVan.ModuleEnum.NO)
+            if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率 && mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (MainWindow.isEnglish)
                 {
@@ -569,7 +569,7 @@ namespace RalriNia.AppCtrl
             }
             DradaVan.ModuleEnum mod = FiberLaser.selectedMod.Value;
             // Pump data exists per module, so the main-board entry NO is excluded.
-            if (mod != DradaVan.ModuleEnum.NO)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (MainWindow.isEnglish)
                 {
@@ -620,7 +620,7 @@ namespace RalriNia.AppCtrl
                 return;
             }
             DradaVan.ModuleEnum mod = FiberLaser.selectedMod.Value;
-            if (mod != DradaVan.ModuleEnum.NO)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 // Row 1 of the header grid is the pump-current row. A zero height means it is
                 // hidden for this module, and the whole section is left out.
@@ -660,7 +660,7 @@ namespace RalriNia.AppCtrl
                     // enum value minus 100, so a module with value 103 reads row 3. The byte cast
                     // keeps only the low 8 bits of the enum value.
                     int ban_index = 0;
-                    if (mod == DradaVan.ModuleEnum.MF)
+                    if (mod == DradaVan.ModuleEnum.ALL)
                     {
                         ban_index = 0;
                     }
@@ -706,7 +706,7 @@ namespace RalriNia.AppCtrl
                 return;
             }
             DradaVan.ModuleEnum mod = FiberLaser.selectedMod.Value;
-            if (mod != DradaVan.ModuleEnum.NO)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 // Row 2 of the header grid is the pump-temperature row. A zero height means it is
                 // hidden, and the section is left out.
@@ -736,7 +736,7 @@ namespace RalriNia.AppCtrl
                     // Same row mapping as the pump currents: MF is row 0, and others use their
                     // enum value minus 100.
                     int ban_index = 0;
-                    if (mod == DradaVan.ModuleEnum.MF)
+                    if (mod == DradaVan.ModuleEnum.ALL)
                     {
                         ban_index = 0;
                     }
@@ -769,7 +769,7 @@ namespace RalriNia.AppCtrl
                 return;
             }
             DradaVan.ModuleEnum mod = FiberLaser.selectedMod.Value;
-            if (mod != DradaVan.ModuleEnum.NO)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (MainWindow.isEnglish)
                 {
@@ -880,7 +880,7 @@ namespace RalriNia.AppCtrl
             }
             DradaVan.ModuleEnum mod = FiberLaser.selectedMod.Value;
             // Module PDs are written for any selection except the main board NO.
-            if (mod != DradaVan.ModuleEnum.NO)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (MainWindow.isEnglish)
                 {
@@ -935,7 +935,7 @@ namespace RalriNia.AppCtrl
             DradaVan.ModuleEnum mod = FiberLaser.selectedMod.Value;
             // Module temperature and humidity are written for any selection except the main board
             // NO.
-            if (mod != DradaVan.ModuleEnum.NO)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (MainWindow.isEnglish)
                 {

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using RalriNia.UserCtrl;
 using static DradaVan.DradaVan;
 
 namespace RalriNia.AppCtrl
@@ -15,7 +16,7 @@ namespace RalriNia.AppCtrl
     {
         private void Refresh_Alarm_EWBT()
         {
-            if(FiberLaser.selectedMod!= ModuleEnum.Module_ALL)
+            if(FiberLaser.selectedMod!= ModuleEnum.MainCtrlBoard)
             {
                 bool isAlarm = false;
                 // selectedMod must have a value here. If it is null, the comparison with
@@ -55,9 +56,9 @@ namespace RalriNia.AppCtrl
                 // "E-Cooling Temp (Mod3)". Other alarming modules are not reported.
                 foreach (var key in FiberLaser.alarmTimes.Keys)
                 {
-                    if (key == ModuleEnum.Module_ALL)
+                    if (key == ModuleEnum.MainCtrlBoard)
                         continue;
-                    else if (key == ModuleEnum.Module_None)
+                    else if (key == ModuleEnum.ALL)
                         continue;
                     else
                     {
@@ -100,12 +101,12 @@ namespace RalriNia.AppCtrl
             if (MainWindow.isEnglish)
                 head2 = "QBH Continued 45℃";
             string QBH_center = "";
-            if(FiberLaser.dic_Module[ModuleEnum.Module_ALL].QBHT_Thr.HasValue)
+            if(FiberLaser.dic_Module[ModuleEnum.MainCtrlBoard].QBHT_Thr.HasValue)
             {
                 // The warning label shows the threshold minus 10. For example, QBHT_Thr = 75 gives
                 // "QBH65℃预警" or "QBH 65℃ Warning". If no threshold is set, the number part is left
                 // empty.
-                QBH_center =(FiberLaser.dic_Module[ModuleEnum.Module_ALL].QBHT_Thr.Value-10).ToString();
+                QBH_center =(FiberLaser.dic_Module[ModuleEnum.MainCtrlBoard].QBHT_Thr.Value-10).ToString();
             }
 
             string head3 = "QBH"+ QBH_center+"℃预警";
@@ -113,7 +114,7 @@ namespace RalriNia.AppCtrl
                 head3 = "QBH "+ QBH_center + "℃ Warning";
 
 
-            if (FiberLaser.selectedMod!= ModuleEnum.Module_ALL)
+            if (FiberLaser.selectedMod!= ModuleEnum.MainCtrlBoard)
             {
                 string str = head;
                 bool isAlarm = false;
@@ -203,7 +204,7 @@ namespace RalriNia.AppCtrl
 
         private void Refresh_Alarm_RedCurr()
         {
-            if (FiberLaser.selectedMod!= ModuleEnum.Module_ALL)
+            if (FiberLaser.selectedMod!= ModuleEnum.MainCtrlBoard)
             {
                 bool isAlarm = false;
                 if (FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].RedCurr == true)
@@ -248,7 +249,7 @@ namespace RalriNia.AppCtrl
 
         private void Refresh_Alarm_WaterFlow()
         {
-            if(FiberLaser.selectedMod!= ModuleEnum.Module_ALL)
+            if(FiberLaser.selectedMod!= ModuleEnum.MainCtrlBoard)
             {
                 bool isAlarm = false;
                 if (FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].WaterFlow == true)
@@ -287,9 +288,9 @@ namespace RalriNia.AppCtrl
                 {
                     foreach (var key in FiberLaser.alarmTimes.Keys)
                     {
-                        if (key == ModuleEnum.Module_ALL)
+                        if (key == ModuleEnum.MainCtrlBoard)
                             continue;
-                        else if (key == ModuleEnum.Module_None)
+                        else if (key == ModuleEnum.ALL)
                             continue;
                         else
                         {
@@ -323,7 +324,7 @@ namespace RalriNia.AppCtrl
 
         private void Refresh_Alarm_ReturnLight()
         {
-            if (FiberLaser.selectedMod != ModuleEnum.Module_ALL)
+            if (FiberLaser.selectedMod != ModuleEnum.MainCtrlBoard)
             {
                 bool isAlarm = false;
                 if (FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].ReturnLight == true)
@@ -398,7 +399,7 @@ namespace RalriNia.AppCtrl
 
         private void Refresh_Alarm_ForwardLight()
         {
-            if (FiberLaser.selectedMod != ModuleEnum.Module_ALL)
+            if (FiberLaser.selectedMod != ModuleEnum.MainCtrlBoard)
             {
                 bool isAlarm = false;
                 if (FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].ForwardLight == true)
@@ -429,9 +430,9 @@ namespace RalriNia.AppCtrl
                 bool isAlarm = false;
                 foreach (var key in FiberLaser.alarmTimes.Keys)
                 {
-                    if (key == ModuleEnum.Module_ALL)
+                    if (key == ModuleEnum.MainCtrlBoard)
                         continue;
-                    else if (key == ModuleEnum.Module_None)
+                    else if (key == ModuleEnum.ALL)
                         continue;
                     else
                     {
@@ -489,7 +490,7 @@ namespace RalriNia.AppCtrl
         {
             // This indicator only exists in single-module view. With Module_ALL selected, nothing
             // is updated and the LED keeps its last color.
-            if (FiberLaser.selectedMod!= ModuleEnum.Module_ALL)
+            if (FiberLaser.selectedMod!= ModuleEnum.MainCtrlBoard)
             {
                 bool isAlarm = false;
                 if (FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].CouplerT_3000A == true)
@@ -514,7 +515,7 @@ namespace RalriNia.AppCtrl
         {
             // Only updated in single-module view. In whole-laser view the LED keeps its previous
             // state.
-            if (FiberLaser.selectedMod!= ModuleEnum.Module_ALL)
+            if (FiberLaser.selectedMod!= ModuleEnum.MainCtrlBoard)
             {
                 bool isAlarm = false;
                 if (FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].WBT_Inlet_3000A == true)
@@ -539,7 +540,7 @@ namespace RalriNia.AppCtrl
         {
             // Only updated in single-module view. In whole-laser view the LED keeps its previous
             // state.
-            if (FiberLaser.selectedMod != ModuleEnum.Module_ALL)
+            if (FiberLaser.selectedMod != ModuleEnum.MainCtrlBoard)
             {
                 bool isAlarm = false;
                 if (FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].WBT_Outlet_3000A == true)
@@ -564,7 +565,7 @@ namespace RalriNia.AppCtrl
         {
             // Only updated in single-module view. In whole-laser view the LED keeps its previous
             // state.
-            if (FiberLaser.selectedMod != ModuleEnum.Module_ALL)
+            if (FiberLaser.selectedMod != ModuleEnum.MainCtrlBoard)
             {
                 bool isAlarm = false;
                 if (FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].SeedWBT_Inlet_3000A == true)
@@ -589,7 +590,7 @@ namespace RalriNia.AppCtrl
         {
             // Only updated in single-module view. In whole-laser view the LED keeps its previous
             // state.
-            if (FiberLaser.selectedMod != ModuleEnum.Module_ALL)
+            if (FiberLaser.selectedMod != ModuleEnum.MainCtrlBoard)
             {
                 bool isAlarm = false;
                 if (FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].SeedWBT_Outlet_3000A == true)
@@ -727,7 +728,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_CPST2(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.Module_ALL)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[mod].CPST2_3000C == null)
                 {
@@ -751,7 +752,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_PumpT_Second(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.Module_ALL)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[mod].PumpT_Second_3000C == null)
                 {
@@ -778,7 +779,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_WBT_First(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.Module_ALL)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[mod].WBT_First_3000C == null)
                 {
@@ -802,7 +803,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_WBT_Second(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.Module_ALL)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[mod].WBT_Second_3000C == null)
                 {
@@ -829,7 +830,7 @@ namespace RalriNia.AppCtrl
             // No module has been selected yet, so there is nothing to show in the per-module
             // voltage fields.
             if (FiberLaser.selectedMod == null) { return; }
-            if (FiberLaser.selectedMod != ModuleEnum.Module_ALL)
+            if (FiberLaser.selectedMod != ModuleEnum.MainCtrlBoard)
             {
                 // The callbacks may arrive off the UI thread, and brushes on controls must be set
                 // on the dispatcher thread. Invoke blocks the caller until the UI update is done.
@@ -901,7 +902,7 @@ namespace RalriNia.AppCtrl
             bool isAlarm = false;
             // Only one cause is shown. The priority is outage, then over-voltage, then AC, then
             // DC. Over-voltage sets the alarm but adds no suffix to the label.
-            if (FiberLaser.selectedMod != ModuleEnum.Module_ALL)
+            if (FiberLaser.selectedMod != ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[(ModuleEnum)FiberLaser.selectedMod].Outage_3000B == true)
                 {
@@ -939,8 +940,8 @@ namespace RalriNia.AppCtrl
                 // skipped because they are not physical modules.
                 foreach (var item in FiberLaser.alarmTimes)
                 {
-                    if (item.Key == ModuleEnum.Module_ALL) { continue; }
-                    if (item.Key == ModuleEnum.Module_Unknown) { continue; }
+                    if (item.Key == ModuleEnum.MainCtrlBoard) { continue; }
+                    if (item.Key == ModuleEnum.ALL) { continue; }
                     if (item.Value.Outage_3000B == true || item.Value.OverVoltage == true || item.Value.Power_AC_3000B == true || item.Value.Power_DC_3000B == true)
                     {
                         // The module is named by its enum name with the "Module_" prefix removed.
@@ -957,7 +958,7 @@ namespace RalriNia.AppCtrl
                 // The summary view and the single-module view use different LEDs. The one chosen
                 // here must match the view the current selection shows.
                 MyLED myLED = myLED_MainValtage_Single;
-                if (FiberLaser.selectedMod == ModuleEnum.Module_ALL) { myLED = myLED_MainValtage; }
+                if (FiberLaser.selectedMod == ModuleEnum.MainCtrlBoard) { myLED = myLED_MainValtage; }
                 myLED.Text = str;
                 if (isAlarm)
                 {
@@ -974,7 +975,7 @@ namespace RalriNia.AppCtrl
         {
             bool isAlarm = false;
             // Humidity over the limit is shown in orange, as a warning, not red.
-            if (FiberLaser.selectedMod != ModuleEnum.Module_ALL)
+            if (FiberLaser.selectedMod != ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[(ModuleEnum)FiberLaser.selectedMod].OMH_Over == true)
                 {
@@ -1009,8 +1010,8 @@ namespace RalriNia.AppCtrl
                 // order is named, for example "OMH (Mod 2)".
                 foreach (var item in FiberLaser.alarmTimes)
                 {
-                    if (item.Key == ModuleEnum.Module_ALL) { continue; }
-                    if (item.Key == ModuleEnum.Module_Unknown) { continue; }
+                    if (item.Key == ModuleEnum.MainCtrlBoard) { continue; }
+                    if (item.Key == ModuleEnum.ALL) { continue; }
                     if (item.Value.OMH_Over == true)
                     {
                         str = end + (item.Key + "").Replace("Module_", "") + ")";
@@ -1038,7 +1039,7 @@ namespace RalriNia.AppCtrl
             bool isAlarm = false;
             // Only the single-module LED is updated here. In the Module_ALL view, this refresh
             // changes nothing.
-            if (FiberLaser.selectedMod != ModuleEnum.Module_ALL)
+            if (FiberLaser.selectedMod != ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[(ModuleEnum)FiberLaser.selectedMod].OMT_Over == true)
                 {
@@ -1061,7 +1062,7 @@ namespace RalriNia.AppCtrl
         private void Refresh_Alarm_OWBT()
         {
             bool isAlarm = false;
-            if (FiberLaser.selectedMod != ModuleEnum.Module_ALL)
+            if (FiberLaser.selectedMod != ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[(ModuleEnum)FiberLaser.selectedMod].OWBT_Over == true)
                 {
@@ -1097,8 +1098,8 @@ namespace RalriNia.AppCtrl
                 // (Mod5)". The text stays at the "(Mod)" default when none is set.
                 foreach (var item in FiberLaser.alarmTimes)
                 {
-                    if (item.Key == ModuleEnum.Module_ALL) { continue; }
-                    if (item.Key == ModuleEnum.Module_Unknown) { continue; }
+                    if (item.Key == ModuleEnum.MainCtrlBoard) { continue; }
+                    if (item.Key == ModuleEnum.ALL) { continue; }
                     if (item.Value.OWBT_Over == true)
                     {
                         str = end + (item.Key + "").Replace("Module_", "") + ")";

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using RalriNia.UserCtrl;
 using static DradaVan.DradaVan;
 
 namespace RalriNia.AppCtrl
@@ -13,6 +14,12 @@ namespace RalriNia.AppCtrl
     /// </summary>
     public partial class MyMonitor : UserControl
     {
+        /// <summary>
+        /// Raised with true only while the expiry date is between 0 and 15 days after the machine
+        /// date, so the main window can warn. In every other case it is raised with false.
+        /// </summary>
+        public event dReceive_Bool CallBack_Expiry;
+
         private void FiberLaser_CallBack_Expiry_Date(DradaVan.ModuleEnum mod, DateTime? obj)
         {
             // Callbacks for modules other than the current selection are ignored, so values from
@@ -20,7 +27,7 @@ namespace RalriNia.AppCtrl
             if (mod != FiberLaser.selectedMod) return;
 
             //主页面平板也出现
-            if (mod == DradaVan.ModuleEnum.MB ||
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard ||
                 mod == DradaVan.ModuleEnum.ALL)
             {
                 // Null means no expiry. The normal look is restored and any pending warning is
@@ -126,7 +133,7 @@ namespace RalriNia.AppCtrl
             // Per-module selections leave these fields as they were.
             if (mod != FiberLaser.selectedMod) return;
             //主页面平板也出现
-            if (mod == DradaVan.ModuleEnum.MB ||
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard ||
                 mod == DradaVan.ModuleEnum.ALL)
             {
                 if (obj == null)
@@ -155,7 +162,7 @@ namespace RalriNia.AppCtrl
         {
             if (obj != FiberLaser.selectedMod) return;
             //主页面平板也出现
-            if (obj == DradaVan.ModuleEnum.MB ||
+            if (obj == DradaVan.ModuleEnum.MainCtrlBoard ||
                 obj == DradaVan.ModuleEnum.ALL)
             {
                 if (value == null)
@@ -199,19 +206,10 @@ namespace RalriNia.AppCtrl
             }
         }
 
-        private void FiberLaser_CallBack_Hardware_Version(DradaVan.ModuleEnum mod, double obj)
+        private void FiberLaser_CallBack_Hardware_Version(DradaVan.ModuleEnum mod, string obj)
         {
             if (mod != FiberLaser.selectedMod) return;
-            // NaN is shown as literal text, because ToString("N2") would otherwise give the
-            // culture's NaN symbol. Example: 1.5 shows as "1.50".
-            if (Double.IsNaN(obj))
-            {
-                UpdateValue(txt_VerHard, "NaN");
-            }
-            else
-            {
-                UpdateValue(txt_VerHard, obj.ToString("N2"));
-            }
+            UpdateValue(txt_VerHard, obj);
         }
 
         /// <summary>
@@ -254,14 +252,14 @@ namespace RalriNia.AppCtrl
         {
             if (mod != FiberLaser.selectedMod) return;//只刷新当前Mod
             // The module ID box is filled only in Single mode.
-            if (mod == ModuleEnum.Single) UpdateValue(txt_ID, obj);
+            if (mod == ModuleEnum.ALL) UpdateValue(txt_ID, obj);
         }
 
         public void FiberLaser_CallBack_TLD(ModuleEnum mod, int pumpNum, double value)
         {
             if (mod != FiberLaser.selectedMod) return;//只刷新当前Mod
             // The combiner has no per-pump temperatures on this screen.
-            if (mod == ModuleEnum.IPGMO) return;//Mod不计入更新
+            if (mod == ModuleEnum.MainCtrlBoard) return;//Mod不计入更新
             this.Dispatcher.Invoke(new Action(() =>
             {
                 //根据Name反射获取Control的值
@@ -273,7 +271,7 @@ namespace RalriNia.AppCtrl
         public void FiberLaser_CallBack_ILD(ModuleEnum mod, int pumpNum, double value)
         {
             if (mod != FiberLaser.selectedMod) return;//只刷新当前Mod
-            if (mod == ModuleEnum.IPGMO) return;//Mod不计入更新
+            if (mod == ModuleEnum.MainCtrlBoard) return;//Mod不计入更新
             // P24 hardware shows its currents in the separate 24-pump grid rather than grid_IT.
             if (FiberLaser.IsFPGA_P24(mod))
             {
@@ -323,7 +321,7 @@ namespace RalriNia.AppCtrl
         private void FiberLaser_CallBack_Pump_Select(ModuleEnum mod, long value)
         {
             if (mod != FiberLaser.selectedMod) return;//只刷新当前Mod
-            if (mod == ModuleEnum.IPGMO) return;//Mod不计入更新
+            if (mod == ModuleEnum.MainCtrlBoard) return;//Mod不计入更新
             this.Dispatcher.Invoke(new Action(() =>
             {
                 int pumpCount = 0;
@@ -404,7 +402,7 @@ namespace RalriNia.AppCtrl
         {
             // Module switch states are only reported by the IPGMO combiner, regardless of which
             // module is selected.
-            if (sendMod != ModuleEnum.IPGMO) return;
+            if (sendMod != ModuleEnum.MainCtrlBoard) return;
             this.Dispatcher.Invoke(new Action(() =>
             {
                 // Bit i maps to switch_Mod(i+1) and to Module_(i+1); the names switch_ModN,
@@ -454,7 +452,7 @@ namespace RalriNia.AppCtrl
             if (mod != FiberLaser.selectedMod) return;//只刷新当前Mod
 
             // The combiner and a single module have separate back photodiode boxes.
-            if (mod == ModuleEnum.IPGMO)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 UpdateValue_N2(txt_Back, obj);
             }
@@ -468,7 +466,7 @@ namespace RalriNia.AppCtrl
         private void FiberLaser_CallBack_Fwd_PD(ModuleEnum mod, double obj)
         {
             if (mod != FiberLaser.selectedMod) return;//只刷新当前Mod
-            if (mod == ModuleEnum.IPGMO) return;//Mod不计入更新
+            if (mod == ModuleEnum.MainCtrlBoard) return;//Mod不计入更新
 
             UpdateValue_N2(txt_Forward_Single, obj);
         }
@@ -478,7 +476,7 @@ namespace RalriNia.AppCtrl
             if (mod != FiberLaser.selectedMod) return;//只刷新当前Mod
 
             // The combiner and a single module have separate water flow boxes.
-            if (mod == ModuleEnum.IPGMO)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 UpdateValue_N2(txt_WaterFlow, obj);
             }
@@ -494,7 +492,7 @@ namespace RalriNia.AppCtrl
             if (mod != FiberLaser.selectedMod) return;//只刷新当前Mod
 
             // Red current is shown unformatted, unlike most readings which use two decimals.
-            if (mod == ModuleEnum.IPGMO)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 UpdateValue(txt_Red, obj);
             }
@@ -511,7 +509,7 @@ namespace RalriNia.AppCtrl
 
             // The combiner writes its humidity to the combiner bar, any other module to the
             // single-module bar.
-            if (mod == ModuleEnum.IPGMO)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 Update_Humidity(bar_CombinerH, obj, lb_CombinerH);
             }
@@ -526,7 +524,7 @@ namespace RalriNia.AppCtrl
         {
             if (mod != FiberLaser.selectedMod) return;//只刷新当前Mod
 
-            if (mod == ModuleEnum.IPGMO)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 Update_Temperature(bar_CombinerT, obj, lb_CombinerT);
             }
@@ -543,7 +541,7 @@ namespace RalriNia.AppCtrl
 
             // Main board humidity is only shown for the combiner; readings for other modules are
             // dropped.
-            if (mod == ModuleEnum.IPGMO)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 Update_Humidity(bar_MBH, value, lb_MBH);
             }
@@ -554,7 +552,7 @@ namespace RalriNia.AppCtrl
             if (mod != FiberLaser.selectedMod) return;//只刷新当前Mod
 
             // Main board temperature is only shown for the combiner.
-            if (mod == ModuleEnum.IPGMO)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 Update_Temperature(bar_MBT, value, lb_MBT);
             }
@@ -566,7 +564,7 @@ namespace RalriNia.AppCtrl
 
             // isNormal and value are passed through as is, so a null reading is left to
             // Update_WBT.
-            if (mod == ModuleEnum.IPGMO)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_CombinerWBT, isNormal, value, lb_CombinerWBT);
             }
@@ -581,7 +579,7 @@ namespace RalriNia.AppCtrl
             if (mod != FiberLaser.selectedMod) return;//只刷新当前Mod
 
             // The combiner has no electrical water block temperature on this screen.
-            if (mod == ModuleEnum.IPGMO) return;
+            if (mod == ModuleEnum.MainCtrlBoard) return;
             else
             {
                 Update_WBT(bar_EWBT_Single, isNormal, value, lb_EWBT_Single);
@@ -594,11 +592,11 @@ namespace RalriNia.AppCtrl
 
             // QBH temperature has a bar for Single and one for the combiner; other modules are
             // ignored.
-            if (mod == ModuleEnum.Single)
+            if (mod == ModuleEnum.ALL)
             {
                 Update_WBT(bar_QBHT_Single, isNormal, value, lb_QBHT_Single);
             }
-            else if (mod == ModuleEnum.IPGMO)
+            else if (mod == ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_QBHT, isNormal, value, lb_QBHT);
             }
@@ -609,7 +607,7 @@ namespace RalriNia.AppCtrl
             if (mod != FiberLaser.selectedMod) return;//只刷新当前Mod
 
             // Combiner temperatures 1 and 2 exist only on the combiner view.
-            if (mod == ModuleEnum.IPGMO)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_CombinerTemp1, isNormal, value, lb_CombinerTemp1);
             }
@@ -619,44 +617,36 @@ namespace RalriNia.AppCtrl
         {
             if (mod != FiberLaser.selectedMod) return;//只刷新当前Mod
 
-            if (mod == ModuleEnum.IPGMO)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_CombinerTemp2, isNormal, value, lb_CombinerTemp2);
             }
         }
 
-        /// <summary>
-        /// The total is cleared when another module reports it, so ShowTimeTotal cannot mix one
-        /// module's emission hours with another module's run hours.
-        /// </summary>
-        void FiberLaser_CallBack_Output_Time_Total(DradaVan.ModuleEnum mod, double value)
-        {
-            if (mod != FiberLaser.selectedMod)
-            {
-                accEmit = null;
-                return; 
-            }
-
-            accEmit = value;
-
-            ShowTimeTotal();
-        }
-
-        /// <summary>
-        /// This mirrors the emission handler. Both totals must come from the selected module before
-        /// anything is shown.
-        /// </summary>
-        void FiberLaser_CallBack_Run_Time_Total(DradaVan.ModuleEnum mod, double value)
-        {
-            if (mod != FiberLaser.selectedMod)
-            {
-                accRun = null;
-                return; 
-            }
-                
-            accRun = value;
-
-            ShowTimeTotal();
-        }
+		private void Refresh_Version()
+		{
+			// With no module selected there is nothing to show; otherwise the selected module must
+			// already have an entry in dic_Version.
+			if (FiberLaser.selectedMod == null) return;
+			var ret1 = FiberLaser.dic_Version[(ModuleEnum)FiberLaser.selectedMod][1];//固件Ver
+			var ret2 = FiberLaser.dic_Version[(ModuleEnum)FiberLaser.selectedMod][2];//硬件Ver
+			string str_ret1 = "";
+			if (ret1 != null)
+			{
+				// NaN is shown as text rather than through number formatting.
+				if (double.IsNaN((double)ret1)) str_ret1 = "NaN";
+				else str_ret1 = ((double)ret1).ToString("N2");
+			}
+			string str_ret2 = "";
+			if (ret2 != null)
+			{
+				if (double.IsNaN((double)ret2)) str_ret2 = "NaN";
+				else str_ret2 = ((double)ret2).ToString("N2");
+			}
+			// With no firmware value only the hardware version is shown; otherwise both, e.g.
+			// hardware 1.2 and firmware 3.05 give "M1.20 + F3.05".
+			if (str_ret1.Length == 0) UpdateValue(txt_VerMCU, str_ret2);
+			else UpdateValue(txt_VerMCU, "M" + str_ret2 + " + F" + str_ret1);
+		}
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using RalriNia.UserCtrl;
 using System.IO;
 using System.Text;
 using RalriNia.MyClass;
@@ -23,7 +24,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         public void Recording_Sampled_Data(ModuleEnum mod)
         {
-            if (MainWindow.userType != userType_Enum.Technicist) return;
+            if (MainWindow.userType != UserType.Manufacturer) return;
             try
             {
                 if (FiberLaser == null) return;
@@ -36,7 +37,7 @@ namespace RalriNia.AppCtrl
                 data_Buf.Append(FiberLaser.dic_Module[mod].Power_AD + ",");
                 data_Buf.Append(FiberLaser.dic_Module[mod].Power_W + ",");
 
-                if (FiberLaser.myGroup == GroupEnum.MFSC)
+                if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                 {
                     if (FiberLaser.IsFPGA(mod))
                     {
@@ -104,8 +105,8 @@ namespace RalriNia.AppCtrl
                 {
                     // Outside the MFSC group, the Max module adds nothing here and returns before
                     // the line break is appended.
-                    if (mod == ModuleEnum.Max) return;
-                    if (mod == ModuleEnum.MFMC)
+                    if (mod == ModuleEnum.ALL) return;
+                    if (mod == ModuleEnum.MainCtrlBoard)
                     {
                         this.Dispatcher.Invoke(() =>
                         {
@@ -151,17 +152,44 @@ namespace RalriNia.AppCtrl
         {
             // Picks the writer that fits the laser group. Any other group writes nothing and
             // leaves data_Buf as it is.
-            if (FiberLaser.myGroup == GroupEnum.MFSC)
+            if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
             {
                 Action action = Save_Sampled_Data_MFSC_FPGA;
                 // BeginInvoke runs the save on a thread-pool thread, so the file I/O does not
                 // block the caller. The method returns before the file is written.
                 action.BeginInvoke(null, null);
             }
-            else if (FiberLaser.myGroup == GroupEnum.MFMC)
+            else if (FiberLaser.myGroup == GroupEnum.High_Power_高功率)
             {
                 Action action = Save_Sampled_Data_MFMC;
                 action.BeginInvoke(null, null);
+            }
+        }
+
+        /// <summary>
+        /// 获取lb值
+        /// </summary>
+        /// <param name="lb"></param>
+        /// <returns></returns>
+        private string GetLabelValue(Label lb)
+        {
+            // A missing label gives an empty cell, so the row keeps its column count.
+            if (lb != null)
+            {
+                string _v = lb.Content.ToString();
+                // The NaN and N/A markers pass through unchanged.
+                if (_v == "NaN" || _v == "N/A")
+                {
+                    return _v;
+                }
+                // Strips the unit signs so the cell holds a bare number, for example "25.3℃"
+                // becomes "25.3" and "40%" becomes "40".
+                string v = _v.Replace("℃", "").Replace("%", "");
+                return v;
+            }
+            else
+            {
+                return "";
             }
         }
 
@@ -187,15 +215,15 @@ namespace RalriNia.AppCtrl
                 if (!Directory.Exists(myPath)) Directory.CreateDirectory(myPath);
 
                 string sn = null;
-                if (FiberLaser.myGroup == GroupEnum.MFSC)
+                if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                 {
                     // In the MFSC group, the Max entry's SN serves as the laser's serial number
                     // and names the folder.
-                    sn = FiberLaser.dic_Module[ModuleEnum.Max].SN;
+                    sn = FiberLaser.dic_Module[ModuleEnum.ALL].SN;
                 }
-                else if (FiberLaser.myGroup == GroupEnum.MFMC)
+                else if (FiberLaser.myGroup == GroupEnum.High_Power_高功率)
                 {
-                    sn = FiberLaser.dic_Module[ModuleEnum.MFMC].SN;
+                    sn = FiberLaser.dic_Module[ModuleEnum.MainCtrlBoard].SN;
                 }
 
                 // When no serial is found, nothing is written and data_Buf keeps its rows for the
@@ -281,13 +309,13 @@ namespace RalriNia.AppCtrl
                 if (!Directory.Exists(myPath)) Directory.CreateDirectory(myPath);
 
                 string sn = null;
-                if (FiberLaser.myGroup == GroupEnum.MFSC)
+                if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                 {
-                    sn = FiberLaser.dic_Module[ModuleEnum.Max].SN;
+                    sn = FiberLaser.dic_Module[ModuleEnum.ALL].SN;
                 }
-                else if (FiberLaser.myGroup == GroupEnum.MFMC)
+                else if (FiberLaser.myGroup == GroupEnum.High_Power_高功率)
                 {
-                    sn = FiberLaser.dic_Module[ModuleEnum.MFMC].SN;
+                    sn = FiberLaser.dic_Module[ModuleEnum.MainCtrlBoard].SN;
                 }
 
                 if (sn != null)
@@ -322,18 +350,6 @@ namespace RalriNia.AppCtrl
                     data_Buf.Clear();
                 }
             }
-        }
-
-        /// <summary>
-        /// The three sections are written in this order. Each adds its own heading through
-        /// Add_Sort, so this order is the order in the report.
-        /// </summary>
-        public void Write_Report(MyReport _myReport)
-        {
-            this.myReport = _myReport;
-            this.Write_Report_BaseInfo();
-            this.Write_Report_Ref();
-            this.Write_Report_Thr();
         }
     }
 }

@@ -302,14 +302,14 @@ namespace RalriNia.AppCtrl
             if (this.FiberLaser.selectedMod == null)
                 return;
 
-            if (this.FiberLaser.selectedMod.Value != DradaVan.ModuleEnum.MC)
+            if (this.FiberLaser.selectedMod.Value != DradaVan.ModuleEnum.MainCtrlBoard)
                 return;
 
             // Set when the MC version string at index 2 exists, or when the numeric MC version at
             // index 2 is at least 6.19 (6.18 leaves it false, 6.19 sets it). A present string wins
             // without any numeric check.
             bool mcVersionEnable = false;  //满足条件表示满足大于等于V6.19
-            DradaVan.ModuleEnum mod = DradaVan.ModuleEnum.MC;
+            DradaVan.ModuleEnum mod = DradaVan.ModuleEnum.MainCtrlBoard;
             if (this.FiberLaser.dic_VersionStr[mod][2] != null)
             {
                 mcVersionEnable = true;

@@ -35,7 +35,7 @@ namespace RalriNia.AppCtrl
                 {
                     // Single-module family. It hides the main column and row grids and shows the
                     // single-module grid instead.
-                    case ModuleEnum.MFSC_3000W:
+                    case ModuleEnum.ALL:
                         //Adapt
                         grid_Main_Column.Visibility = Visibility.Hidden;
                         grid_Main_Row.Visibility = Visibility.Hidden;
@@ -710,7 +710,7 @@ namespace RalriNia.AppCtrl
                     // Multi-module view. The power-run and red-light LEDs are collapsed, and the
                     // emergency-stop, lock and expiry LEDs take their place. The default case
                     // reverses this.
-                    case ModuleEnum.MFSC_ALL:
+                    case ModuleEnum.MainCtrlBoard:
                         ///////////////////////////////////////////
                         //下方板子通讯异常，不显示激光器状态
                         ///////////////////////////////////////////

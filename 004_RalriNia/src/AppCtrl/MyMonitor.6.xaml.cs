@@ -338,8 +338,8 @@ namespace RalriNia.AppCtrl
             else
             {
                 //非双向
-                if ((FiberLaser.myGroup == GroupEnum.MFSC && mod == ModuleEnum.FM_AND_SM)
-                    || (FiberLaser.myGroup == GroupEnum.MFSC_4SBYNa && mod == ModuleEnum.CM))
+                if ((FiberLaser.myGroup == GroupEnum.Mid_Power_中功率 && mod == ModuleEnum.ALL)
+                    || (FiberLaser.myGroup == GroupEnum.High_Power_高功率 && mod == ModuleEnum.MainCtrlBoard))
                 {
                     this.Dispatcher.Invoke(() =>
                     {
@@ -364,7 +364,7 @@ namespace RalriNia.AppCtrl
         private void FiberLaser_CallBack_SIM_Ctrl(ModuleEnum mod, bool isOn)
         {
             // Only the module board and CM reports set laser_ON; other modules are ignored.
-            if (mod == ModuleEnum.FM_AND_SM || mod == ModuleEnum.CM)
+            if (mod == ModuleEnum.ALL || mod == ModuleEnum.MainCtrlBoard)
             {
                 laser_ON = isOn;
             }
@@ -374,7 +374,7 @@ namespace RalriNia.AppCtrl
         {
             // CM power-run changes are not logged, but the alarm lamp is still refreshed for every
             // module.
-            if (mod != ModuleEnum.CM)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 SaveRecord_Status(mod, myLED_PowerRun, isOn);
             }
@@ -385,6 +385,10 @@ namespace RalriNia.AppCtrl
         {
             SaveRecord_Status(mod, myLED_Laser, isOn);
             Refresh_Alarm_Laser();
+            if (mod == ModuleEnum.ALL || mod == ModuleEnum.MainCtrlBoard)
+            {
+                Do_Win_LaserTip(isOn);
+            }
         }
 
         /// <summary>
@@ -423,7 +427,7 @@ namespace RalriNia.AppCtrl
         private void FiberLaser_CallBack_E_Stop(ModuleEnum mod, bool isOn)
         {
             // Reports from any other module are ignored, so they neither change the lamp nor log.
-            if (mod == ModuleEnum.FM_AND_SM || mod == ModuleEnum.CM)
+            if (mod == ModuleEnum.ALL || mod == ModuleEnum.MainCtrlBoard)
             {
                 this.Dispatcher.Invoke(() =>
                 {
@@ -441,7 +445,7 @@ namespace RalriNia.AppCtrl
 
                 // The module board keeps its history in its own alarmTimes entry, while the CM
                 // path uses mainBoard_AlarmTimes. The two never share one flag.
-                if (mod == ModuleEnum.FM_AND_SM)
+                if (mod == ModuleEnum.ALL)
                 {
                     // The first report after start only records an alarm if the stop is active; an
                     // inactive first state is stored without a log line. After that, a record is
@@ -488,7 +492,7 @@ namespace RalriNia.AppCtrl
 
         private void FiberLaser_CallBack_Alarm_Air_COMM(ModuleEnum mod, bool isOn)
         {
-            if (mod == ModuleEnum.CM)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 // The first report is stored and falls through so it gets logged once. A later
                 // report with the same value returns early, skipping both the log and the lamp
@@ -521,7 +525,7 @@ namespace RalriNia.AppCtrl
 
         private void FiberLaser_CallBack_Alarm_Air_Alarm(ModuleEnum mod, bool isOn)
         {
-            if (mod == ModuleEnum.CM)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 if (!Air_Alarm.HasValue)
                 {
@@ -606,7 +610,7 @@ namespace RalriNia.AppCtrl
 
         private void FiberLaser_CallBack_COMM_Dehumidifier(ModuleEnum mod, bool isOn)
         {
-            if (mod == ModuleEnum.CM)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 if (!Dehumidifier_COMM.HasValue)
                 {
@@ -634,7 +638,7 @@ namespace RalriNia.AppCtrl
 
         private void FiberLaser_CallBack_Alarm_Dehumidifier(ModuleEnum mod, bool isOn)
         {
-            if (mod == ModuleEnum.CM)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 if (!Dehumidifier_Alarm.HasValue)
                 {
@@ -677,7 +681,7 @@ namespace RalriNia.AppCtrl
 
         private void FiberLaser_CallBack_Dehumidifier_RunState(ModuleEnum mod, bool? isOn)
         {
-            if (mod == ModuleEnum.CM)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 // A null run state clears the stored value without logging. The refresh below then
                 // forces the lamp OFF, because Dehumidifier_Working has no value.
@@ -766,7 +770,7 @@ namespace RalriNia.AppCtrl
 
         private void FiberLaser_CallBack_COMM_Chiller(ModuleEnum mod, bool isOn)
         {
-            if (mod == ModuleEnum.CM)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 if (!Chiller_COMM.HasValue)
                 {
@@ -794,7 +798,7 @@ namespace RalriNia.AppCtrl
 
         private void FiberLaser_CallBack_Alarm_Chiller(ModuleEnum mod, bool isOn)
         {
-            if (mod == ModuleEnum.CM)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 if (!Chiller_Alarm.HasValue)
                 {
@@ -942,7 +946,7 @@ namespace RalriNia.AppCtrl
         {
             // This relay drives the lamp red, while the relay-4 callback drives it orange. The
             // lamp shows whichever callback reported last.
-            if (mod == ModuleEnum.CM)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 this.Dispatcher.Invoke(() =>
                 {
@@ -984,7 +988,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_Chiller_High_Temp(ModuleEnum mod, bool iaAlarm)
         {
-            if (mod == ModuleEnum.CM)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 this.Dispatcher.Invoke(() =>
                 {

@@ -26,16 +26,16 @@ namespace RalriNia.AppCtrl
             }
             if (FiberLaser.Connected)
             {
-                if (FiberLaser.myGroup == DradaVan.GroupEnum.Single)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
                 {
-                    ret = FiberLaser.alarmTimes[DradaVan.ModuleEnum.Unknown].SD_Card;
+                    ret = FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].SD_Card;
                 }
-                else if (FiberLaser.myGroup == DradaVan.GroupEnum.Multi)
+                else if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                 {
                     // In a Multi group with the main board selected, the board's own flag is shown
                     // unless a module reports false, in which case that module's fault overrides
                     // it.
-                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Main_Board)
+                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
                     {
                         ret = FiberLaser.mainBoard_AlarmTimes.SD_Card;
                         // Modules are only scanned when the main board reads true; a false or null
@@ -46,29 +46,29 @@ namespace RalriNia.AppCtrl
                             // example, Mod3 and Mod7 both false gives "SD卡(模块3)" or
                             // "SD-Card(mod3)". Zero means no module reported false.
                             int errorIndex = 0;
-                            if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod1].SD_Card == false)
+                            if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_1].SD_Card == false)
                             { errorIndex = 1; }
-                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod2].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_2].SD_Card == false)
                             { errorIndex = 2; }
-                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod3].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_3].SD_Card == false)
                             { errorIndex = 3; }
-                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod4].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_4].SD_Card == false)
                             { errorIndex = 4; }
-                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod5].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_5].SD_Card == false)
                             { errorIndex = 5; }
-                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod6].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_6].SD_Card == false)
                             { errorIndex = 6; }
-                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod7].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_7].SD_Card == false)
                             { errorIndex = 7; }
-                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod8].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_8].SD_Card == false)
                             { errorIndex = 8; }
-                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod9].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_9].SD_Card == false)
                             { errorIndex = 9; }
-                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod10].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_10].SD_Card == false)
                             { errorIndex = 10; }
-                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod11].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_11].SD_Card == false)
                             { errorIndex = 11; }
-                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod12].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_12].SD_Card == false)
                             { errorIndex = 12; }
                             if (errorIndex > 0)
                             {
@@ -103,7 +103,7 @@ namespace RalriNia.AppCtrl
         {
             // Only the single-laser entry (Unknown) and the main board are tracked, unless
             // IsMFMC_DW() is true, in which case every module's lock state is recorded too.
-            if (mod == DradaVan.ModuleEnum.Unknown || mod == DradaVan.ModuleEnum.Main_Board ||
+            if (mod == DradaVan.ModuleEnum.ALL || mod == DradaVan.ModuleEnum.MainCtrlBoard ||
                 FiberLaser.IsMFMC_DW())
             {
                 string obj = "互锁";
@@ -115,7 +115,7 @@ namespace RalriNia.AppCtrl
                 // Each source keeps its last state so that only changes are logged. The first
                 // report (null) is logged only when the lock is on, so startup does not write an
                 // "off" entry.
-                if (mod == DradaVan.ModuleEnum.Main_Board)
+                if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.SafeLock == null)
                     {
@@ -169,7 +169,7 @@ namespace RalriNia.AppCtrl
         {
             // Same change-only logging as the first lock callback, but for the second lock input
             // stored in SafeLock2.
-            if (mod == DradaVan.ModuleEnum.Unknown || mod == DradaVan.ModuleEnum.Main_Board ||
+            if (mod == DradaVan.ModuleEnum.ALL || mod == DradaVan.ModuleEnum.MainCtrlBoard ||
                 FiberLaser.IsMFMC_DW())
             {
                 string obj = "互锁2";
@@ -177,7 +177,7 @@ namespace RalriNia.AppCtrl
                 {
                     obj = "EX LOCK2";
                 }
-                if (mod == DradaVan.ModuleEnum.Main_Board)
+                if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.SafeLock2 == null)
                     {
@@ -237,9 +237,9 @@ namespace RalriNia.AppCtrl
                     row_Expire.Height = new GridLength(33);
                     row_SafeLock.Height = new GridLength(33);
                 }
-                if (FiberLaser.myGroup == DradaVan.GroupEnum.Single)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
                 {
-                    if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Unknown].SafeLock == true)
+                    if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].SafeLock == true)
                     {
                         myLED_SafeLock.Red();
                     }
@@ -297,13 +297,13 @@ namespace RalriNia.AppCtrl
                 {
                     txt = "EX LOCK";
                 }
-                if (FiberLaser.myGroup == DradaVan.GroupEnum.Single)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
                 {
-                    if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Unknown].SafeLock == true)
+                    if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].SafeLock == true)
                     {
                         isAlarm = true;
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Unknown].SafeLock2 == true)
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].SafeLock2 == true)
                     {
                         isAlarm = true;
                         txt = txt + "2";
@@ -363,13 +363,13 @@ namespace RalriNia.AppCtrl
                 {
                     txt = "EX LOCK";
                 }
-                if (FiberLaser.myGroup == DradaVan.GroupEnum.Single)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
                 {
-                    if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Unknown].SafeLock == true)
+                    if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].SafeLock == true)
                     {
                         isAlarm = true;
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Unknown].SafeLock2 == true)
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].SafeLock2 == true)
                     {
                         isAlarm = true;
                         txt = txt + "2";
@@ -399,22 +399,22 @@ namespace RalriNia.AppCtrl
                     // wins: "EX LOCK(Mod2-1)" means module 2, input 1.
                     if (isAlarm == false && FiberLaser.IsMFMC_DW())
                     {
-                        if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod1].SafeLock == true)
+                        if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_1].SafeLock == true)
                         {
                             isAlarm = true;
                             txt = txt + "(Mod1-1)";
                         }
-                        else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod1].SafeLock2 == true)
+                        else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_1].SafeLock2 == true)
                         {
                             isAlarm = true;
                             txt = txt + "(Mod1-2)";
                         }
-                        else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod2].SafeLock == true)
+                        else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_2].SafeLock == true)
                         {
                             isAlarm = true;
                             txt = txt + "(Mod2-1)";
                         }
-                        else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Mod2].SafeLock2 == true)
+                        else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_2].SafeLock2 == true)
                         {
                             isAlarm = true;
                             txt = txt + "(Mod2-2)";
@@ -444,7 +444,7 @@ namespace RalriNia.AppCtrl
         {
             // Only main-board reports are handled; other modules' condensation reports are
             // ignored.
-            if (mod == DradaVan.ModuleEnum.Main_Board)
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 string record = "结露";
                 if (MainWindow.isEnglish)
@@ -494,7 +494,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Dewed3(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod == DradaVan.ModuleEnum.Main_Board)
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 string record = "结露";
                 if (MainWindow.isEnglish)
@@ -681,7 +681,7 @@ namespace RalriNia.AppCtrl
             }
             // Any module other than Main_Board indexes alarmTimes directly, so a module without an
             // entry would throw here.
-            if (mod != DradaVan.ModuleEnum.Main_Board)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[mod].Fwd_LockFlag == null)
                 {
@@ -729,7 +729,7 @@ namespace RalriNia.AppCtrl
             }
             // Back-light lock is tracked only for Unknown and Main_Board; reports from other
             // modules change nothing but still trigger the refresh.
-            if (mod == DradaVan.ModuleEnum.Unknown)
+            if (mod == DradaVan.ModuleEnum.ALL)
             {
                 if (FiberLaser.alarmTimes[mod].Bwd_LockFlag == null)
                 {
@@ -745,7 +745,7 @@ namespace RalriNia.AppCtrl
                     FiberLaser.alarmTimes[mod].Bwd_LockFlag = isOn;
                 }
             }
-            else if (mod == DradaVan.ModuleEnum.Main_Board)
+            else if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.Bwd_LockFlag == null)
                 {
@@ -778,7 +778,7 @@ namespace RalriNia.AppCtrl
             // reports are dropped; otherwise only Unknown and Main_Board are tracked.
             if (FiberLaser.IsMFMC_DW())
             {
-                if (mod == DradaVan.ModuleEnum.Mod2)
+                if (mod == DradaVan.ModuleEnum.Module_2)
                 {
                     if (FiberLaser.alarmTimes[mod].QBHT_LockFlag == null)
                     {
@@ -797,7 +797,7 @@ namespace RalriNia.AppCtrl
             }
             else
             {
-                if (mod == DradaVan.ModuleEnum.Unknown)
+                if (mod == DradaVan.ModuleEnum.ALL)
                 {
                     if (FiberLaser.alarmTimes[mod].QBHT_LockFlag == null)
                     {
@@ -813,7 +813,7 @@ namespace RalriNia.AppCtrl
                         FiberLaser.alarmTimes[mod].QBHT_LockFlag = isOn;
                     }
                 }
-                else if (mod == DradaVan.ModuleEnum.Main_Board)
+                else if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.QBHT_LockFlag == null)
                     {

@@ -53,7 +53,7 @@ namespace RalriNia.AppCtrl
                         // The second argument encodes the cause the same way in every branch: 0
                         // for forward light, 1 for back-reflected light, 2 for QBHT. The dialog
                         // therefore learns the cause only from this number.
-                        ShowUnlockWindow( DradaVan.ModuleEnum.MainBoard, 0);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.MainCtrlBoard, 0);
                     }
                     else if (FiberLaser.mainBoard_AlarmTimes.Bwd_LockFlag == true)
                     {
@@ -66,7 +66,7 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机(主控板-回光)";
                         }
-                        ShowUnlockWindow(DradaVan.ModuleEnum.MainBoard, 1);
+                        ShowUnlockWindow(DradaVan.ModuleEnum.MainCtrlBoard, 1);
                     }
                     else if (FiberLaser.mainBoard_AlarmTimes.QBHT_LockFlag == true)
                     {
@@ -79,10 +79,10 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机(主控板-QBHT)";
                         }
-                        ShowUnlockWindow(DradaVan.ModuleEnum.MainBoard, 2);
+                        ShowUnlockWindow(DradaVan.ModuleEnum.MainCtrlBoard, 2);
                     }
 
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.System].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -96,9 +96,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机(前向光)";
                         }
-                        ShowUnlockWindow(DradaVan.ModuleEnum.System, 0);
+                        ShowUnlockWindow(DradaVan.ModuleEnum.ALL, 0);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.System].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -109,9 +109,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机(回光)";
                         }
-                        ShowUnlockWindow(DradaVan.ModuleEnum.System, 1);
+                        ShowUnlockWindow(DradaVan.ModuleEnum.ALL, 1);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.System].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -122,11 +122,11 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机(QBHT)";
                         }
-                        ShowUnlockWindow(DradaVan.ModuleEnum.System, 2);
+                        ShowUnlockWindow(DradaVan.ModuleEnum.ALL, 2);
                     }
 
 
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_1].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -143,9 +143,9 @@ namespace RalriNia.AppCtrl
                         // The module captions name only the module and not the cause. The forward,
                         // back and QBHT branches for one module show the same text and differ only
                         // in the number passed here.
-                        ShowUnlockWindow (DradaVan.ModuleEnum.PC, 0);
+                        ShowUnlockWindow (DradaVan.ModuleEnum.Module_1, 0);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PCHG].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_2].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -156,9 +156,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块2）";
                         }
-                        ShowUnlockWindow(DradaVan.ModuleEnum.PCHG, 0);
+                        ShowUnlockWindow(DradaVan.ModuleEnum.Module_2, 0);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC3].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_3].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -169,9 +169,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块3）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC3, 0);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_3, 0);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC4].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_4].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -182,9 +182,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块4）";
                         }
-                        ShowUnlockWindow(DradaVan.ModuleEnum.PC4, 0);
+                        ShowUnlockWindow(DradaVan.ModuleEnum.Module_4, 0);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC5].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_5].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -195,9 +195,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块5）";
                         }
-                        ShowUnlockWindow(DradaVan.ModuleEnum.PC5, 0);
+                        ShowUnlockWindow(DradaVan.ModuleEnum.Module_5, 0);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC6].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_6].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -208,9 +208,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块6）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC6, 0);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_6, 0);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC7].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_7].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -221,9 +221,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块7）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC7, 0);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_7, 0);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC8].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_8].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -234,9 +234,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块8）";
                         }
-                        ShowUnlockWindow (DradaVan.ModuleEnum.PC8, 0);
+                        ShowUnlockWindow (DradaVan.ModuleEnum.Module_8, 0);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC9].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_9].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -247,9 +247,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块9）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC9, 0);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_9, 0);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC10].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_10].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -260,9 +260,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块10）";
                         }
-                        ShowUnlockWindow(DradaVan.ModuleEnum.PC10, 0);
+                        ShowUnlockWindow(DradaVan.ModuleEnum.Module_10, 0);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC11].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_11].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -273,9 +273,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块11）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC11, 0);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_11, 0);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC12].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_12].Fwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -286,10 +286,10 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块12）";
                         }
-                        ShowUnlockWindow(DradaVan.ModuleEnum.PC12, 0);
+                        ShowUnlockWindow(DradaVan.ModuleEnum.Module_12, 0);
                     }
 
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_1].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -303,9 +303,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块1）";
                         }
-                        ShowUnlockWindow(DradaVan.ModuleEnum.PC, 1);
+                        ShowUnlockWindow(DradaVan.ModuleEnum.Module_1, 1);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PCHG].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_2].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -316,9 +316,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块2）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PCHG, 1);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_2, 1);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC3].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_3].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -329,9 +329,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块3）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC3, 1);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_3, 1);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC4].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_4].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -342,9 +342,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块4）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC4, 1);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_4, 1);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC5].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_5].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -355,9 +355,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块5）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC5, 1);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_5, 1);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC6].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_6].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -368,9 +368,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块6）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC6, 1);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_6, 1);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC7].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_7].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -381,9 +381,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块7）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC7, 1);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_7, 1);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC8].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_8].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -394,9 +394,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块8）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC8, 1);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_8, 1);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC9].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_9].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -407,9 +407,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块9）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC9, 1);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_9, 1);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC10].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_10].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -420,9 +420,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块10）";
                         }
-                        ShowUnlockWindow(DradaVan.ModuleEnum.PC10, 1);
+                        ShowUnlockWindow(DradaVan.ModuleEnum.Module_10, 1);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC11].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_11].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -433,9 +433,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块11）";
                         }
-                        ShowUnlockWindow(DradaVan.ModuleEnum.PC11, 1);
+                        ShowUnlockWindow(DradaVan.ModuleEnum.Module_11, 1);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC12].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_12].Bwd_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -446,10 +446,10 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块12）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC12, 1);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_12, 1);
                     }
 
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_1].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -460,9 +460,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块1）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC, 2);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_1, 2);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PCHG].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_2].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -473,9 +473,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块2）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PCHG, 2);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_2, 2);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC3].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_3].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -486,9 +486,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块3）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC3, 2);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_3, 2);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC4].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_4].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -499,9 +499,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块4）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC4, 2);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_4, 2);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC5].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_5].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -512,9 +512,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块5）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC5, 2);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_5, 2);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC6].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_6].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -525,9 +525,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块6）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC6, 2);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_6, 2);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC7].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_7].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -538,9 +538,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块7）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC7, 2);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_7, 2);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC8].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_8].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -551,9 +551,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块8）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC8, 2);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_8, 2);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC9].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_9].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -564,9 +564,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块9）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC9, 2);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_9, 2);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC10].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_10].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -577,9 +577,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块10）";
                         }
-                        ShowUnlockWindow(DradaVan.ModuleEnum.PC10, 2);
+                        ShowUnlockWindow(DradaVan.ModuleEnum.Module_10, 2);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC11].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_11].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -590,9 +590,9 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块11）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC11, 2);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_11, 2);
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.PC12].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_12].QBHT_LockFlag == true)           //锁机变红色  解锁变绿色
                     {
                         myLED_Locked.Red();
                         if (MainWindow.isEnglish)
@@ -603,7 +603,7 @@ namespace RalriNia.AppCtrl
                         {
                             myLED_Locked.Text = "锁机（模块12）";
                         }
-                        ShowUnlockWindow( DradaVan.ModuleEnum.PC12, 2);
+                        ShowUnlockWindow( DradaVan.ModuleEnum.Module_12, 2);
                     }
                     else
                     {

@@ -26,7 +26,7 @@ namespace RalriNia.AppCtrl
         {
             // The combined module has no per-module pump temperature entry here, so reports for it
             // are dropped before alarmTimes is indexed.
-            if (mod == DradaVan.ModuleEnum.combinedModule) { return; }//跳过合束模块
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard) { return; }//跳过合束模块
             string txt = "泵源";
             if (MainWindow.isEnglish)
             {
@@ -64,7 +64,7 @@ namespace RalriNia.AppCtrl
         }
         private void FiberLaser_CallBack_Alarm_I(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod == DradaVan.ModuleEnum.combinedModule) { return; }//跳过合束模块
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard) { return; }//跳过合束模块
             if (FiberLaser.alarmTimes[mod].Pump_I == null)
             {
                 if (isOn)
@@ -85,7 +85,7 @@ namespace RalriNia.AppCtrl
         }
         private void FiberLaser_CallBack_Alarm_ForwardLight(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod == DradaVan.ModuleEnum.combinedModule) { return; }//跳过合束模块
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard) { return; }//跳过合束模块
             if (FiberLaser.alarmTimes[mod].ForwardLight == null)
             {
                 if (isOn)
@@ -109,7 +109,7 @@ namespace RalriNia.AppCtrl
             // Return-light reports from the combined module are kept in mainBoard_AlarmTimes. All
             // other modules use their own entry in alarmTimes. Both paths log with the same LED
             // label.
-            if (mod != DradaVan.ModuleEnum.combinedModule)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[mod].ReturnLight == null)
                 {
@@ -156,7 +156,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_CombinerReturnLightWarning(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod == DradaVan.ModuleEnum.combinedModule)
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 string txt = "合束器回光过强预警";
                 if (MainWindow.isEnglish)
@@ -190,7 +190,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_CombinerUltraStrongReturnLightAlarm(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod == DradaVan.ModuleEnum.combinedModule)
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 string txt = "合束器超强回光报警";
                 if (MainWindow.isEnglish)
@@ -222,7 +222,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_WaterFlow(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != DradaVan.ModuleEnum.combinedModule)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[mod].WaterFlow == null)
                 {
@@ -267,7 +267,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_RedCurr(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != DradaVan.ModuleEnum.combinedModule)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[mod].RedCurr == null)
                 {
@@ -320,7 +320,7 @@ namespace RalriNia.AppCtrl
             // module uses mainBoard_AlarmTimes.QBH_Temp, and any other module is ignored.
             if (FiberLaser.IsMFMC_DW())
             {
-                if (mod == DradaVan.ModuleEnum.QBH_MAX)
+                if (mod == DradaVan.ModuleEnum.Module_1)
                 {
                     if (FiberLaser.alarmTimes[mod].QBH_Temp_Over == null)
                     {
@@ -342,7 +342,7 @@ namespace RalriNia.AppCtrl
             }
             else
             {
-                if (mod == DradaVan.ModuleEnum.separateModule)
+                if (mod == DradaVan.ModuleEnum.ALL)
                 {
                     if (FiberLaser.alarmTimes[mod].QBH_Temp_Over == null)
                     {
@@ -361,7 +361,7 @@ namespace RalriNia.AppCtrl
                         }
                     }
                 }
-                else if (mod == DradaVan.ModuleEnum.combinedModule)
+                else if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
                 {
                     // On the main board the over-temperature state lives in QBH_Temp, not
                     // QBH_Temp_Over.
@@ -398,7 +398,7 @@ namespace RalriNia.AppCtrl
             // the combined module are tracked.
             if (FiberLaser.IsMFMC_DW())
             {
-                if (mod == DradaVan.ModuleEnum.QBH_MAX)
+                if (mod == DradaVan.ModuleEnum.Module_1)
                 {
                     if (FiberLaser.alarmTimes[mod].QBH_Miss == null)
                     {
@@ -420,7 +420,7 @@ namespace RalriNia.AppCtrl
             }
             else
             {
-                if (mod == DradaVan.ModuleEnum.separateModule)
+                if (mod == DradaVan.ModuleEnum.ALL)
                 {
                     if (FiberLaser.alarmTimes[mod].QBH_Miss == null)
                     {
@@ -439,7 +439,7 @@ namespace RalriNia.AppCtrl
                         }
                     }
                 }
-                else if (mod == DradaVan.ModuleEnum.combinedModule)
+                else if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.QBH_Miss == null)
                     {
@@ -468,7 +468,7 @@ namespace RalriNia.AppCtrl
             // warning. The log is therefore written only on the first call or after something else
             // has set QBHT65warn back to false, and this handler never records a clear.
             isOn = true;
-            if (mod == DradaVan.ModuleEnum.combinedModule)
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 string T_str = "";
                 if (FiberLaser.dic_Module[mod].QBHT_Thr != null)
@@ -511,7 +511,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_QBHT65warn(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod == DradaVan.ModuleEnum.combinedModule)
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 string txt = "QBH温度";
                 if (MainWindow.isEnglish)
@@ -550,7 +550,7 @@ namespace RalriNia.AppCtrl
                 txt = "QBH Continued 45℃";
             }
             {
-                if (mod == DradaVan.ModuleEnum.combinedModule)
+                if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.QBH_Continuous_High_Temp == null)
                     {
@@ -580,7 +580,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_EWBT_Over(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != DradaVan.ModuleEnum.combinedModule)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[mod].EWBT_Over == null)
                 {
@@ -603,7 +603,7 @@ namespace RalriNia.AppCtrl
         }
         private void FiberLaser_CallBack_Alarm_OWBT_Over(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != DradaVan.ModuleEnum.combinedModule)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[mod].OWBT_Over == null)
                 {
@@ -629,7 +629,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_OMT_Over(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != DradaVan.ModuleEnum.combinedModule)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[mod].OMT_Over == null)
                 {
@@ -655,7 +655,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_OMH_Over(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != DradaVan.ModuleEnum.combinedModule)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[mod].OMH_Over == null)
                 {
@@ -682,7 +682,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_OverVoltage(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != DradaVan.ModuleEnum.combinedModule)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 string txt = "主电源电压过压";
                 if (MainWindow.isEnglish)
@@ -715,7 +715,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_Outage(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != DradaVan.ModuleEnum.combinedModule)//跳过合束模块
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)//跳过合束模块
             {
                 string txt = "出光异常";
                 if (MainWindow.isEnglish)

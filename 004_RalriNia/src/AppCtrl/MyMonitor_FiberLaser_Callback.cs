@@ -14,7 +14,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_Combiner_OMT(DradaVan.ModuleEnum mod, bool value)
         {
-            if (mod == ModuleEnum.MB)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 // Dispatcher.Invoke runs the light and bar update on the UI thread and blocks
                 // until it is done, so the callback may come from any thread.
@@ -52,7 +52,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_MB_Temp(DradaVan.ModuleEnum mod, bool value)
         {
-            if (mod == ModuleEnum.MB)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 this.Dispatcher.Invoke(() =>
                 {
@@ -83,7 +83,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_MB_Humi(DradaVan.ModuleEnum mod, bool value)
         {
-            if (mod == ModuleEnum.MB)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 this.Dispatcher.Invoke(() =>
                 {
@@ -116,7 +116,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_CouplerT(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 // alarmTimes is indexed by module, so each module keeps its own once-per-change
                 // state for this alarm.
@@ -144,7 +144,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_WBT_Inlet(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 if (!FiberLaser.alarmTimes[mod].WBT_Inlet_3000A.HasValue)
                 {
@@ -169,7 +169,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_WBT_Outlet(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 if (!FiberLaser.alarmTimes[mod].WBT_Outlet_3000A.HasValue)
                 {
@@ -194,7 +194,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_SeedWBT_Inlet(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 if (!FiberLaser.alarmTimes[mod].SeedWBT_Inlet_3000A.HasValue)
                 {
@@ -219,7 +219,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_SeedWBT_Outlet(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 if (!FiberLaser.alarmTimes[mod].SeedWBT_Outlet_3000A.HasValue)
                 {
@@ -245,7 +245,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_FPGA_LoadFailed(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 if (!FiberLaser.alarmTimes[mod].FPGA_LoadFailed_3000B.HasValue)
                 {
@@ -278,7 +278,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_FPGA_HandShakeFailed(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 if (!FiberLaser.alarmTimes[mod].FPGA_HandShakeFailed_3000B.HasValue)
                 {
@@ -343,7 +343,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_PD(DradaVan.ModuleEnum mod, int num, bool isAlarm)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 // res is set when the first report is active or when the state changes. The log
                 // entry is built only then.
@@ -442,7 +442,7 @@ namespace RalriNia.AppCtrl
             { text = "Machine time error and encryption locked."; }
             // Module reports also refresh the over-voltage display. Main-board reports refresh
             // only the RTC display.
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 if (!FiberLaser.alarmTimes[mod].RTC_Lock.HasValue)
                 {
@@ -484,7 +484,7 @@ namespace RalriNia.AppCtrl
             string text = "机器时间错误";
             if (MainWindow.isEnglish)
             { text = "Machine time error"; }
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 if (!FiberLaser.alarmTimes[mod].RTC_Warning.HasValue)
                 {
@@ -524,7 +524,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_Power_DC(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 if (!FiberLaser.alarmTimes[mod].Power_DC_3000B.HasValue)
                 {
@@ -548,7 +548,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_Power_DC1(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 string text = "主电源电压DC1";
                 if (MainWindow.isEnglish)
@@ -576,7 +576,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_Power_DC2(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 string text = "主电源电压DC2";
                 if (MainWindow.isEnglish)
@@ -604,7 +604,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_Power_DC3(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 string text = "主电源电压DC3";
                 if (MainWindow.isEnglish)
@@ -632,7 +632,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_Power_DC4(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 string text = "主电源电压DC4";
                 if (MainWindow.isEnglish)
@@ -659,7 +659,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_Power_AC(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 if (!FiberLaser.alarmTimes[mod].Power_AC_3000B.HasValue)
                 {
@@ -682,7 +682,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_Power_AC1(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 string text = "主电源电压AC1";
                 if (MainWindow.isEnglish)
@@ -710,7 +710,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_Power_AC2(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 string text = "主电源电压AC2";
                 if (MainWindow.isEnglish)
@@ -738,7 +738,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_Power_AC3(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 string text = "主电源电压AC3";
                 if (MainWindow.isEnglish)
@@ -767,7 +767,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_Power_AC4(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 string text = "主电源电压AC4";
                 if (MainWindow.isEnglish)
@@ -795,7 +795,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_I_Single(DradaVan.ModuleEnum mod, PumpEnum pump, bool isAlarm)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 string text_pump = "泵源";
                 if (MainWindow.isEnglish)
@@ -831,7 +831,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_BoxT(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 if (!FiberLaser.alarmTimes[mod].BoxT_3000C.HasValue)
                 {
@@ -855,7 +855,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_BoxH(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != ModuleEnum.MB)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 if (!FiberLaser.alarmTimes[mod].BoxH_3000C.HasValue)
                 {
@@ -880,7 +880,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_CPST1(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod == ModuleEnum.MB)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 FiberLaser_CallBack_Alarm_CPST(mod, isOn);
             }
