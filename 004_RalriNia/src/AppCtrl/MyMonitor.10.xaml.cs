@@ -25,7 +25,7 @@ namespace RalriNia.AppCtrl
         private void FiberLaser_CallBack_Alarm_CombinerForwardLight(DradaVan.ModuleEnum mod, bool value)
         {
             // The label ends with an open parenthesis. Each branch appends a channel number and a
-            // closing ")", so a report for 模块2 gives "...(Module 3)".
+            // closing ")", so a report for Module_3 gives "...(Module 3)".
             string str_specificName = "合束器前向光PD电压(模块";
             if (MainWindow.isEnglish)
             {
@@ -41,8 +41,8 @@ namespace RalriNia.AppCtrl
                     str_specificName = "Forward Optical PD Voltage of the Beam Combiner (PD ";
                 }
             }
-            // Channel numbers are shifted by one from the enum: 主板 maps to 1, 模块1 to 2, and so on
-            // up to 模块11, which maps to 12. The ForwardLightN field follows that shifted number,
+            // Channel numbers follow the module: Module_1 maps to 1, Module_2 to 2, and so on
+            // up to Module_12, which maps to 12. The ForwardLightN field follows that number,
             // not the enum name.
             if (mod == DradaVan.ModuleEnum.Module_1)
             {
@@ -76,7 +76,7 @@ namespace RalriNia.AppCtrl
                     }
                 }
             }
-            // 模块1 uses channel 2 and the ForwardLight2 field, following the shift noted above.
+            // Module_2 uses channel 2 and the ForwardLight2 field.
             if (mod == DradaVan.ModuleEnum.Module_2)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.ForwardLight2 == null)
@@ -354,8 +354,7 @@ namespace RalriNia.AppCtrl
             {
                 str_specificName = "Communication exception";
             }
-            // The index is shifted here as well: 主板 is stored in Communication_Mod1 and 模块N in
-            // Communication_Mod(N+1).
+            // Module_N is stored in Communication_ModN.
             if (mod == DradaVan.ModuleEnum.Module_1)
             {
                 // On the first report, only a raised fault is logged, but the state is always
@@ -606,7 +605,7 @@ namespace RalriNia.AppCtrl
 
         /// <summary>
         /// Handles light-emission fault reports per module, using the same first-report and change
-        /// rules as the communication faults. Branches exist from 主板 through 模块6; any other module
+        /// rules as the communication faults. Branches exist from Module_1 through Module_7; any other module
         /// is only refreshed.
         /// </summary>
         private void FiberLaser_CallBack_Alarm_Laser_Error(DradaVan.ModuleEnum mod, bool value)
@@ -616,7 +615,7 @@ namespace RalriNia.AppCtrl
             {
                 str_specificName = "Abnormal light emission";
             }
-            // 主板 is stored in Laser_Error_Mod1, and 模块N in Laser_Error_Mod(N+1).
+            // Module_N is stored in Laser_Error_ModN.
             if (mod == DradaVan.ModuleEnum.Module_1)
             {
                 // If the first report is false, it is stored silently, so a module that starts

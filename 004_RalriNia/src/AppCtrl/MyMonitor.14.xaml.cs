@@ -63,17 +63,18 @@ namespace RalriNia.AppCtrl
                                 //Show DeviceStatus
                                 if (grid_BaseInfo.RowDefinitions.ElementAt(int_c).ActualHeight > 0)
                                 {
-                                    // On G2, row 1 of column group 2 is always left out of the
-                                    // report, whatever the module.
-                                    if (FiberLaser.myGroup == DradaVan.GroupEnum.G2)
+                                    // On a multi-module laser, row 1 of column group 2 (ID) is
+                                    // always left out of the report, whatever the module.
+                                    if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                                         if (int_c == 1 && grid_R == 2)
                                             continue;
                                     //IO板卡 且 不uvleduv則不顯示UV
-                                    if ((FiberLaser.myGroup == DradaVan.GroupEnum.G2) && myModule != DradaVan.ModuleEnum.uv)
+                                    if ((FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率) && myModule != DradaVan.ModuleEnum.MainCtrlBoard)
                                     {
-                                        // On G2 with any module other than uv, three more cells
-                                        // hold UV readings and are left out: row 0 of group 4, and
-                                        // row 1 of groups 3 and 4.
+                                        // On a multi-module laser with any module other than the
+                                        // main board, three more cells (expiry date, machine date
+                                        // and time) are left out: row 0 of group 4, and row 1 of
+                                        // groups 3 and 4.
                                         if (((int_c == 0 && grid_R == 4) ||
                                             (int_c == 1 && grid_R == 3) ||
                                             (int_c == 1 && grid_R == 4)))
