@@ -10,6 +10,8 @@ namespace Stubs
             string[] rest = args.Skip(1).ToArray();
             switch (device)
             {
+                case "netmodule":
+                    return NetModuleStub.Main_NetModule(rest);
                 default:
                     Console.WriteLine("usage: Stubs <device> [options]");
                     return 1;

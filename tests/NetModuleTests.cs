@@ -1,0 +1,42 @@
+using RalriNia.MyClass;
+using Stubs;
+using Xunit;
+
+namespace Tests
+{
+    public class NetModuleTests
+    {
+        [Fact]
+        public void Search_finds_the_module_and_Config_hands_back_its_address()
+        {
+            var dev = new NetModuleStub("ZLAN-7", "Laser7", "127.0.0.1");
+            dev.Start(0);
+            Config_Net_Module.LocalPort = 0;
+            Config_Net_Module.DevicePort = dev.Port;
+            Config_Net_Module.SearchAddress = System.Net.IPAddress.Loopback;
+            var net = new Config_Net_Module();
+            var found = new System.Collections.Concurrent.BlockingCollection<string>();
+            net.CallBack_ZLAN_ID += (id, name) => found.Add(id + "/" + name);
+            try
+            {
+                net.Start();
+                string ip;
+                Assert.Null(net.Config("ZLAN-7", out ip));   // not found yet
+                net.Search_Dev();
+                Assert.True(found.TryTake(out string got, 2000));
+                Assert.Equal("ZLAN-7/Laser7", got);
+                Assert.True(net.Config("ZLAN-7", out ip));
+                Assert.Equal("127.0.0.1", ip);
+                net.ChangeName("ZLAN-7", "Bench");
+                net.Search_Dev();
+                Assert.True(found.TryTake(out got, 2000));
+                Assert.Equal("ZLAN-7/Bench", got);
+            }
+            finally
+            {
+                net.Stop();
+                dev.Stop();
+            }
+        }
+    }
+}
