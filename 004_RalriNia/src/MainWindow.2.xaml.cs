@@ -4,10 +4,8 @@ using System.Threading;
 using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
-using DradaVan.BaseClass;
 using static DradaVan.DradaVan;
 using RalriNia.AppCtrl;
-using RalriNia.BinFile;
 using RalriNia.UserCtrl;
 using NPOI.HSSF.Util;
 
@@ -67,7 +65,7 @@ namespace RalriNia
 
                         // Restore, SD clearing and temperature logging stay visible only for
                         // Manager users.
-                        if (userType != UserType.Manager)
+                        if (userType != UserType.Manufacturer)
                         {
                             win_Running.myHeader1.menu_Restore.Visibility = Visibility.Collapsed;
                             win_Running.myHeader1.menu_Clear_SD.Visibility = Visibility.Collapsed;
@@ -75,7 +73,7 @@ namespace RalriNia
                         }
 
                         //G3-2000以上才有ID
-                        if (userType != UserType.Manager || FiberLaser.myGroup != GroupEnum.G3_2000MB)
+                        if (userType != UserType.Manufacturer || FiberLaser.myGroup != GroupEnum.High_Power_高功率)
                         {
                             win_Running.myHeader1.menu_ResetID.Visibility = Visibility.Collapsed;
                         }
@@ -142,8 +140,8 @@ namespace RalriNia
                     switch (comboBox_MachineType.SelectedIndex)
                     {
                         case 0: //TELDEDOR
-                            FiberLaser.myGroup = GroupEnum.G3_1000MA;
-                            ModuleEnum mod = ModuleEnum.star;
+                            FiberLaser.myGroup = GroupEnum.Mid_Power_中功率;
+                            ModuleEnum mod = ModuleEnum.ALL;
                             FiberLaser.dic_MachineType[mod] = TypeEnum.TELDEDOR;
                             // Index 2 of the version array is set by hand, so version-gated
                             // features behave as on real firmware of that generation. Star models
@@ -151,14 +149,14 @@ namespace RalriNia
                             FiberLaser.dic_Version[mod][2] = 7.99;
                             break;
                         case 1: //P2
-                            FiberLaser.myGroup = GroupEnum.G3_1000MA;
-                            ModuleEnum mod2 = ModuleEnum.star;
+                            FiberLaser.myGroup = GroupEnum.Mid_Power_中功率;
+                            ModuleEnum mod2 = ModuleEnum.ALL;
                             FiberLaser.dic_MachineType[mod2] = TypeEnum.P2;
                             FiberLaser.dic_Version[mod2][2] = 7.99;
                             break;
                         case 2: //G3-S 3000W
-                            FiberLaser.myGroup = GroupEnum.G3_1000MA;
-                            ModuleEnum mod3 = ModuleEnum.star;
+                            FiberLaser.myGroup = GroupEnum.Mid_Power_中功率;
+                            ModuleEnum mod3 = ModuleEnum.ALL;
                             FiberLaser.dic_MachineType[mod3] = TypeEnum.MFSC;
                             FiberLaser.dic_Version[mod3][2] = 9.99;
                             // Every G3-S demo type is marked Pac1Pfc4. FiberLaser_CallBack_PN
@@ -167,66 +165,66 @@ namespace RalriNia
                             FiberLaser.dic_MFSC_3000W[mod3] = MFSC_3000W_Type.Pac1Pfc4;
                             break;
                         case 3: //G3-S 5000 8000 10000
-                            FiberLaser.myGroup = GroupEnum.G3_1000MA;
-                            ModuleEnum mod4 = ModuleEnum.star;
+                            FiberLaser.myGroup = GroupEnum.Mid_Power_中功率;
+                            ModuleEnum mod4 = ModuleEnum.ALL;
                             FiberLaser.dic_MachineType[mod4] = TypeEnum.MFSC_8000W_P2;
                             FiberLaser.dic_Version[mod4][2] = 9.99;
                             FiberLaser.dic_MFSC_3000W[mod4] = MFSC_3000W_Type.Pac1Pfc4;
                             break;
                         case 4: //G3-S 12000 15kw
-                            FiberLaser.myGroup = GroupEnum.G3_1000MA;
-                            ModuleEnum mod5 = ModuleEnum.star;
+                            FiberLaser.myGroup = GroupEnum.Mid_Power_中功率;
+                            ModuleEnum mod5 = ModuleEnum.ALL;
                             FiberLaser.dic_MachineType[mod5] = TypeEnum.MFSC_15KW_MAXINIB;
                             FiberLaser.dic_Version[mod5][2] = 9.99;
                             FiberLaser.dic_MFSC_3000W[mod5] = MFSC_3000W_Type.Pac1Pfc4;
                             break;
                         case 5: //G3-S 20KW
-                            FiberLaser.myGroup = GroupEnum.G3_1000MA;
-                            ModuleEnum mod6 = ModuleEnum.star;
+                            FiberLaser.myGroup = GroupEnum.Mid_Power_中功率;
+                            ModuleEnum mod6 = ModuleEnum.ALL;
                             FiberLaser.dic_MachineType[mod6] = TypeEnum.MFSC_20KW_GARROZO2;
                             FiberLaser.dic_Version[mod6][2] = 9.99;
                             FiberLaser.dic_MFSC_3000W[mod6] = MFSC_3000W_Type.Pac1Pfc4;
                             break;
                         case 6: //G3-S 30KW
-                            FiberLaser.myGroup = GroupEnum.G3_1000MA;
-                            ModuleEnum mod7 = ModuleEnum.star;
+                            FiberLaser.myGroup = GroupEnum.Mid_Power_中功率;
+                            ModuleEnum mod7 = ModuleEnum.ALL;
                             FiberLaser.dic_MachineType[mod7] = TypeEnum.MFSC_30KW_GARROZO1;
                             FiberLaser.dic_Version[mod7][2] = 9.99;
                             FiberLaser.dic_MFSC_3000W[mod7] = MFSC_3000W_Type.Pac1Pfc4;
                             break;
                         case 7: //G3-2000M-A
-                            FiberLaser.myGroup = GroupEnum.G3_2000MB;
-                            ModuleEnum mod8 = ModuleEnum.board;
+                            FiberLaser.myGroup = GroupEnum.High_Power_高功率;
+                            ModuleEnum mod8 = ModuleEnum.MainCtrlBoard;
                             FiberLaser.dic_MachineType[mod8] = TypeEnum.TELDEDOR_BOARD;
                             FiberLaser.dic_Version[mod8][2] = 7.99;
                             // Board-group models also set selectedMod explicitly. The star cases
                             // do not.
-                            FiberLaser.selectedMod = ModuleEnum.board;
+                            FiberLaser.selectedMod = ModuleEnum.MainCtrlBoard;
                             break;
                         case 8: //G3-2000M-B
-                            FiberLaser.myGroup = GroupEnum.G3_2000MB;
-                            ModuleEnum mod9 = ModuleEnum.board;
+                            FiberLaser.myGroup = GroupEnum.High_Power_高功率;
+                            ModuleEnum mod9 = ModuleEnum.MainCtrlBoard;
                             FiberLaser.dic_MachineType[mod9] = TypeEnum.FP;
                             FiberLaser.dic_Version[mod9][2] = 7.99;
-                            FiberLaser.selectedMod = ModuleEnum.board;
+                            FiberLaser.selectedMod = ModuleEnum.MainCtrlBoard;
                             break;
                         case 9: //G3-2000M-A PN20
-                            FiberLaser.myGroup = GroupEnum.G3_2000MB;
-                            ModuleEnum mod10 = ModuleEnum.board;
+                            FiberLaser.myGroup = GroupEnum.High_Power_高功率;
+                            ModuleEnum mod10 = ModuleEnum.MainCtrlBoard;
                             FiberLaser.dic_MachineType[mod10] = TypeEnum.TELDEDOR_BOARD;
                             FiberLaser.dic_Version[mod10][2] = 10.99;
                             // PN20 demos fill the version string as well as the number, so checks
                             // that read either form get the same version.
                             FiberLaser.dic_VersionStr[mod10][2] = "10.99.99";
-                            FiberLaser.selectedMod = ModuleEnum.board;
+                            FiberLaser.selectedMod = ModuleEnum.MainCtrlBoard;
                             break;
                         case 10: //G3-2000M-B PN20
-                            FiberLaser.myGroup = GroupEnum.G3_2000MB;
-                            ModuleEnum mod11 = ModuleEnum.board;
+                            FiberLaser.myGroup = GroupEnum.High_Power_高功率;
+                            ModuleEnum mod11 = ModuleEnum.MainCtrlBoard;
                             FiberLaser.dic_MachineType[mod11] = TypeEnum.MFSC_BOARD;
                             FiberLaser.dic_Version[mod11][2] = 9.99;
                             FiberLaser.dic_VersionStr[mod11][2] = "9.99.99";
-                            FiberLaser.selectedMod = ModuleEnum.board;
+                            FiberLaser.selectedMod = ModuleEnum.MainCtrlBoard;
                             break;
                     }                    
                 }
@@ -239,7 +237,7 @@ namespace RalriNia
                     Window_Logo f = new Window_Logo();
                     // The logo splash is shown only for FENTALIN. For other logos it is created and
                     // then closed without being shown.
-                    if (logoType == LogoType.FENTALIN) f.Show();
+                    if (logoType == LogoType.TeldeDor) f.Show();
                     Hide();
 
                     // timer_Fast is started here and again below after its handler is added. The
@@ -254,14 +252,14 @@ namespace RalriNia
                         // image from the window.
                         switch (logoType)
                         {
-                            case LogoType.FENTALIN:
+                            case LogoType.TeldeDor:
                                 break;
                             case LogoType.GARROZO:
                                 win_Running.image1.Source = Algorithm.BitmapToImageSource(RalriNia.Properties.Resources.garrozo_logo);
                                 win_Running.image1.Width = 100;
                                 win_Running.image1.Height = 45;
                                 break;
-                            case LogoType.TORDATOR:
+                            case LogoType.Tordator:
                                 win_Running.image1.Source = Algorithm.BitmapToImageSource(RalriNia.Properties.Resources.亚威_桌面图标);
                                 win_Running.image1.Width = 180;
                                 win_Running.image1.Height = 45;
@@ -272,7 +270,7 @@ namespace RalriNia
                                 win_Running.image1.Height = 43;
                                 win_Running.image1.Margin = new Thickness(23, -7, 0, 3);
                                 break;
-                            case LogoType.SELBENEX:
+                            case LogoType.Selbenex:
                                 win_Running.image1.Source = Algorithm.BitmapToImageSource(RalriNia.Properties.Resources.Selbenex_LOGO);
                                 win_Running.image1.Width = 114;
                                 win_Running.image1.Height = 43;
@@ -280,11 +278,11 @@ namespace RalriNia
                                 // The SELBENEX image is loaded and positioned but left hidden.
                                 win_Running.image1.Visibility = Visibility.Hidden;
                                 break;
-                            case LogoType.NA:
+                            case LogoType.NoSignal:
                                 win_Running.image1.Source = null;
                                 // This check is always true inside the NA case. NA gets the G3
                                 // icon and the "G3-Series" title.
-                                if (logoType != LogoType.FENTALIN)
+                                if (logoType != LogoType.TeldeDor)
                                 {
                                     win_Running.Icon = Algorithm.BitmapToImageSource(RalriNia.Properties.Resources.G3_48_48);
                                     win_Running.Title = "G3-Series";
@@ -294,7 +292,7 @@ namespace RalriNia
 
                         win_Running.IsVisibleChanged += win_Running_IsVisibleChanged;
 
-                        if (userType != UserType.Manager)
+                        if (userType != UserType.Manufacturer)
                         {
                             win_Running.myHeader1.menu_Restore.Visibility = Visibility.Collapsed;
                             win_Running.myHeader1.menu_Clear_SD.Visibility = Visibility.Collapsed;
@@ -302,7 +300,7 @@ namespace RalriNia
                         }
 
                         //G3-2000以上才有ID
-                        if (userType != UserType.Manager || FiberLaser.myGroup != GroupEnum.G3_2000MB)
+                        if (userType != UserType.Manufacturer || FiberLaser.myGroup != GroupEnum.High_Power_高功率)
                         {
                             win_Running.myHeader1.menu_ResetID.Visibility = Visibility.Collapsed;
                         }
@@ -362,13 +360,13 @@ namespace RalriNia
                     if (isDemo)
                     {
                         ModuleEnum? mod = null;
-                        if (FiberLaser.myGroup == GroupEnum.G3_1000MA)
+                        if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                         {
-                            mod = ModuleEnum.star;
+                            mod = ModuleEnum.ALL;
                         }
                         else
                         {
-                            mod = ModuleEnum.board;
+                            mod = ModuleEnum.MainCtrlBoard;
                         }
 
                         // The mod variable is always assigned just above, so the null check never
@@ -412,14 +410,18 @@ namespace RalriNia
 
         /// <summary>
         /// The loop waits on ReadInfoEvent for each mode switch. SwitchingMod stays true while
-        /// reading so other code can tell a switch is in progress. The loop checks Closing only
-        /// after the wait returns, so the thread stays blocked until the event is set.
+        /// reading so other code can tell a switch is in progress. Stop() ends the loop by clearing
+        /// ReadInfoThread and setting the event.
         /// </summary>
         private void ReadInfoThreadMethord()
         {
             while (!FiberLaser.Closing)
             {
                 ReadInfoEvent.WaitOne();
+                if (ReadInfoThread != Thread.CurrentThread)
+                {
+                    break;
+                }
 
                 FiberLaser.SwitchingMod = true;
 
@@ -481,7 +483,7 @@ namespace RalriNia
                 // The layout changes below apply only to the single-station 3000W case: group
                 // G3_1000MA, an FPGA module and type Pac1Pfc4. Nothing changes otherwise.
                 bool is_3000W_Single = false;//单工位3000W机型
-                if (FiberLaser.myGroup == GroupEnum.G3_1000MA)
+                if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                 {
                     if (FiberLaser.dic_MachineType != null)
                     {

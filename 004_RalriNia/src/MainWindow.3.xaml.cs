@@ -1,6 +1,4 @@
 using DradaVan;
-using LiveCharts.Wpf;
-using RalriNia.MyClass;
 using System;
 using System.Threading;
 using System.Windows;
@@ -14,22 +12,6 @@ namespace RalriNia
     /// </summary>
     public partial class MainWindow : Window
     {
-        private Thread ReadInfoThread;
-        private Window_Running win_Running;
-        private TCP_UserList tcpList;
-        private DradaVan FiberLaser;
-        private System.Timers.Timer timer_Fast;
-        private System.Timers.Timer timer_Fail_Delay;
-        private Config_Net_Module net_Module;
-
-        private Window_OuterLine_Tip window_outerLine;
-        private Window_Exit window_Exit;
-
-        private bool isTCP_Server;
-        public static UserType userType;
-        public static bool isEnglish;
-
-
         /// <summary>
         /// Disconnect keeps the laser window hidden, not closed, and drops the laser object, then
         /// re-enables the connection controls for a new connection.
@@ -160,11 +142,11 @@ namespace RalriNia
             {
                 if (FiberLaser != null)
                 {
-                    if (FiberLaser.myGroup == GroupEnum.MB)
+                    if (FiberLaser.myGroup == GroupEnum.High_Power_高功率)
                     {
-                        FiberLaser.Write_Disable_BaseInfo_MB(ModuleEnum.MB);
+                        FiberLaser.Write_Disable_BaseInfo_MB(ModuleEnum.MainCtrlBoard);
                     }
-                    else if (FiberLaser.myGroup == GroupEnum.SC)
+                    else if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                     {
                         FiberLaser.Write_Disable_BaseInfo(ModuleEnum.ALL);
                     }
@@ -194,11 +176,11 @@ namespace RalriNia
             {
                 if (FiberLaser != null)
                 {
-                    if (FiberLaser.myGroup == GroupEnum.MB)
+                    if (FiberLaser.myGroup == GroupEnum.High_Power_高功率)
                     {
-                        FiberLaser.Write_Disable_BaseInfo_MB(ModuleEnum.MB);
+                        FiberLaser.Write_Disable_BaseInfo_MB(ModuleEnum.MainCtrlBoard);
                     }
-                    else if (FiberLaser.myGroup == GroupEnum.SC)
+                    else if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                     {
                         FiberLaser.Write_Disable_BaseInfo(ModuleEnum.ALL);
                     }
@@ -249,11 +231,11 @@ namespace RalriNia
             {
                 if (this.FiberLaser != null)
                 {
-                    if (this.FiberLaser.myGroup == GroupEnum.MB)
+                    if (this.FiberLaser.myGroup == GroupEnum.High_Power_高功率)
                     {
-                        FiberLaser.Write_Disable_BaseInfo_MB(ModuleEnum.MB);
+                        FiberLaser.Write_Disable_BaseInfo_MB(ModuleEnum.MainCtrlBoard);
                     }
-                    else if (this.FiberLaser.myGroup == GroupEnum.SC)
+                    else if (this.FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                     {
                         FiberLaser.Write_Disable_BaseInfo(ModuleEnum.ALL);
                     }
@@ -268,13 +250,13 @@ namespace RalriNia
             {
                 // FiberLaser may be null here; the resulting exception is swallowed, so the save
                 // is skipped.
-                if (userType == UserType.Admin)
+                if (userType == UserType.Manufacturer)
                 {
-                    if (this.FiberLaser.myGroup == GroupEnum.SC)
+                    if (this.FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                     {
                         win_Running.myMonitor1.Save_Sampled_Data_MFSC_FPGA();
                     }
-                    else if (this.FiberLaser.myGroup == GroupEnum.MB)
+                    else if (this.FiberLaser.myGroup == GroupEnum.High_Power_高功率)
                     {
                         win_Running.myMonitor1.Save_Sampled_Data_MFMC();
                     }
@@ -304,11 +286,11 @@ namespace RalriNia
             {
                 if (FiberLaser != null)
                 {
-                    if (FiberLaser.myGroup == GroupEnum.MB)
+                    if (FiberLaser.myGroup == GroupEnum.High_Power_高功率)
                     {
-                        FiberLaser.Write_Disable_BaseInfo_MB(ModuleEnum.MB);
+                        FiberLaser.Write_Disable_BaseInfo_MB(ModuleEnum.MainCtrlBoard);
                     }
-                    else if (FiberLaser.myGroup == GroupEnum.SC)
+                    else if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                     {
                         FiberLaser.Write_Disable_BaseInfo(ModuleEnum.ALL);
                     }
@@ -321,16 +303,16 @@ namespace RalriNia
 
             try
             {
-                if (userType == UserType.Admin)
+                if (userType == UserType.Manufacturer)
                 {
-                    if (FiberLaser.myGroup == GroupEnum.SC)
+                    if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                     {
                         if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
                         {
                             win_Running.myMonitor1.Save_Sampled_Data_MFSC_FPGA();
                         }
                     }
-                    else if (FiberLaser.myGroup == GroupEnum.MB)
+                    else if (FiberLaser.myGroup == GroupEnum.High_Power_高功率)
                     {
                         win_Running.myMonitor1.Save_Sampled_Data_MFMC();
                     }
@@ -356,11 +338,11 @@ namespace RalriNia
             {
                 if (FiberLaser != null)
                 {
-                    if (FiberLaser.myGroup == GroupEnum.MB)
+                    if (FiberLaser.myGroup == GroupEnum.High_Power_高功率)
                     {
-                        FiberLaser.Write_Disable_BaseInfo_MB(ModuleEnum.MB);
+                        FiberLaser.Write_Disable_BaseInfo_MB(ModuleEnum.MainCtrlBoard);
                     }
-                    else if (FiberLaser.myGroup == GroupEnum.SC)
+                    else if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                     {
                         FiberLaser.Write_Disable_BaseInfo(ModuleEnum.ALL);
                     }
@@ -404,7 +386,9 @@ namespace RalriNia
             {
                 if (ReadInfoThread != null)
                 {
-                    ReadInfoThread.Abort();
+                    // 读取线程在 ReadInfoEvent 上等待：清空引用后唤醒它，线程随即退出循环
+                    ReadInfoThread = null;
+                    ReadInfoEvent.Set();
                 }
 
                 timer_Fail_Delay.Stop();
@@ -426,13 +410,13 @@ namespace RalriNia
                         win_Running.mySmart_MB1.Unbind();
                         win_Running.mySetting1.Unbind();
 
-                        if (userType == UserType.Admin)
+                        if (userType == UserType.Manufacturer)
                         {
-                            if (FiberLaser.myGroup == GroupEnum.SC)
+                            if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                             {
                                 win_Running.myMonitor1.Save_Sampled_Data_MFSC_FPGA();
                             }
-                            else if (FiberLaser.myGroup == GroupEnum.MB)
+                            else if (FiberLaser.myGroup == GroupEnum.High_Power_高功率)
                             {
                                 win_Running.myMonitor1.Save_Sampled_Data_MFMC();
                             }
@@ -544,25 +528,25 @@ namespace RalriNia
                 if (FiberLaser != null)
                 {
                     ModuleEnum Module = ModuleEnum.ALL;
-                    if (FiberLaser.myGroup == GroupEnum.MB)
+                    if (FiberLaser.myGroup == GroupEnum.High_Power_高功率)
                     {
-                        Module = ModuleEnum.MB;
+                        Module = ModuleEnum.MainCtrlBoard;
                     }
 
-                    FiberLaser.Read_Manufacturer_TimeLimit(Module, LimitRowEnum.ROW1);
-                    FiberLaser.Read_Manufacturer_TimeLimit(Module, LimitRowEnum.ROW2);
-                    FiberLaser.Read_Manufacturer_TimeLimit(Module, LimitRowEnum.ROW3);
-                    FiberLaser.Read_Manufacturer_TimeLimit(Module, LimitRowEnum.ROW4);
-                    FiberLaser.Read_Manufacturer_TimeLimit(Module, LimitRowEnum.ROW5);
-                    FiberLaser.Read_Manufacturer_TimeLimit(Module, LimitRowEnum.ROW6);
+                    FiberLaser.Read_Manufacturer_TimeLimit(Module, LimitRowEnum.Row_1);
+                    FiberLaser.Read_Manufacturer_TimeLimit(Module, LimitRowEnum.Row_2);
+                    FiberLaser.Read_Manufacturer_TimeLimit(Module, LimitRowEnum.Row_3);
+                    FiberLaser.Read_Manufacturer_TimeLimit(Module, LimitRowEnum.Row_4);
+                    FiberLaser.Read_Manufacturer_TimeLimit(Module, LimitRowEnum.Row_5);
+                    FiberLaser.Read_Manufacturer_TimeLimit(Module, LimitRowEnum.Row_6);
 
 
-                    FiberLaser.Read_Agent_TimeLimit(Module, LimitRowEnum.ROW1);
-                    FiberLaser.Read_Agent_TimeLimit(Module, LimitRowEnum.ROW2);
-                    FiberLaser.Read_Agent_TimeLimit(Module, LimitRowEnum.ROW3);
-                    FiberLaser.Read_Agent_TimeLimit(Module, LimitRowEnum.ROW4);
-                    FiberLaser.Read_Agent_TimeLimit(Module, LimitRowEnum.ROW5);
-                    FiberLaser.Read_Agent_TimeLimit(Module, LimitRowEnum.ROW6);
+                    FiberLaser.Read_Agent_TimeLimit(Module, LimitRowEnum.Row_1);
+                    FiberLaser.Read_Agent_TimeLimit(Module, LimitRowEnum.Row_2);
+                    FiberLaser.Read_Agent_TimeLimit(Module, LimitRowEnum.Row_3);
+                    FiberLaser.Read_Agent_TimeLimit(Module, LimitRowEnum.Row_4);
+                    FiberLaser.Read_Agent_TimeLimit(Module, LimitRowEnum.Row_5);
+                    FiberLaser.Read_Agent_TimeLimit(Module, LimitRowEnum.Row_6);
                 }
             }
             catch (Exception)

@@ -9,7 +9,6 @@ using System.Threading;
 using System.Timers;
 using System.Windows.Threading;
 
-using System.Management;
 
 
  
@@ -29,7 +28,7 @@ namespace RalriNia
         /// active. Each call only queues or issues reads; the results land in FiberLaser's
         /// dictionaries.
         /// </summary>
-        private void Read_Info(DradaVan.ModuleEnum mod)
+        private void Read_Info(ModuleEnum mod)
         {
             // While a module switch is in progress, only the dedicated "ReadInfoThread" may poll.
             // Calls from any other thread return at once, so they don't interleave with the
@@ -54,13 +53,13 @@ namespace RalriNia
                             // requests behind the unsent ones.
                             if (!FiberLaser.isExistSendBuf())
                             {
-                                if (FiberLaser.myGroup == DradaVan.GroupEnum.Group_Laser)
+                                if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                                 { //查询所有    
                                     
                                     // In the laser group all readings come from the combined
                                     // Mod_All address, so passes for individual modules are
                                     // dropped here.
-                                    if (mod != ModuleEnum.Mod_All)
+                                    if (mod != ModuleEnum.ALL)
                                     {
                                         return;
                                     }
@@ -117,11 +116,11 @@ namespace RalriNia
                                     // Outside the laser group the opposite rule holds: Mod_All is
                                     // never polled, only concrete modules and the Mod_None main
                                     // board.
-                                    if (mod == ModuleEnum.Mod_All)
+                                    if (mod == ModuleEnum.ALL)
                                     {
                                         return;
                                     }
-                                    if (mod == ModuleEnum.Mod_None)
+                                    if (mod == ModuleEnum.MainCtrlBoard)
                                     {
                                         // gap == 0 marks the slow tier of the polling cycle.
                                         // Identity and settings are read only on those passes,
@@ -196,7 +195,7 @@ namespace RalriNia
                                                         // on module Mod_102, not on the main board.
                                                         if (FiberLaser.IsMFMC_DW())
                                                         {
-                                                            FiberLaser.Read_QBHT(ModuleEnum.Mod_102);
+                                                            FiberLaser.Read_QBHT(ModuleEnum.Module_2);
                                                         }
                                                         else
                                                         {
@@ -323,12 +322,12 @@ namespace RalriNia
                                 FiberLaser.Read_FirmwareVersion(mod);
                             }
                            
-                            if (FiberLaser.myGroup == DradaVan.GroupEnum.Group_Laser)
+                            if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                             { //查询所有
                                   
                                 // In serial mode the laser group also polls only the combined
                                 // Mod_All address.
-                                if (mod != ModuleEnum.Mod_All)
+                                if (mod != ModuleEnum.ALL)
                                 {
                                     return;
                                 }
@@ -767,7 +766,7 @@ namespace RalriNia
                             else
                             {
                                 // In serial mode outside the laser group, Mod_All is never polled.
-                                if (mod == ModuleEnum.Mod_All)
+                                if (mod == ModuleEnum.ALL)
                                 {
                                     return;
                                 }
@@ -801,7 +800,7 @@ namespace RalriNia
                                 // Mod_None is the main board. Its path reads the board, the
                                 // environment units (air, chiller, dehumidifier) and unit-wide
                                 // alarms.
-                                if (mod == ModuleEnum.Mod_None)
+                                if (mod == ModuleEnum.MainCtrlBoard)
                                 {                                   
 
                                     try
@@ -810,7 +809,7 @@ namespace RalriNia
                                         // requested three times and followed by a 100 ms pause, so
                                         // the version checks below have a value. Any exception
                                         // here is swallowed, and the pass goes on to read the SN.
-                                        if (FiberLaser.dic_Version[ModuleEnum.Mod_None][2] == null)
+                                        if (FiberLaser.dic_Version[ModuleEnum.MainCtrlBoard][2] == null)
                                         {
                                             for (int i=0;i<3;i++)
                                             {
@@ -888,12 +887,12 @@ namespace RalriNia
                                                 // read from Mod_102, where that sensor sits.
                                                 if (FiberLaser.IsMFMC_DW())
                                                 {
-                                                    FiberLaser.Read_QBHT_Thr(ModuleEnum.Mod_102);
-                                                    FiberLaser.Read_Alarm_Switch(ModuleEnum.Mod_102);
-                                                    FiberLaser.Read_Electric_Enable_Switch(ModuleEnum.Mod_102);
-                                                    FiberLaser.Read_3000B_QBHT_Lock_Ctrl(ModuleEnum.Mod_102);
+                                                    FiberLaser.Read_QBHT_Thr(ModuleEnum.Module_2);
+                                                    FiberLaser.Read_Alarm_Switch(ModuleEnum.Module_2);
+                                                    FiberLaser.Read_Electric_Enable_Switch(ModuleEnum.Module_2);
+                                                    FiberLaser.Read_3000B_QBHT_Lock_Ctrl(ModuleEnum.Module_2);
 
-                                                    FiberLaser.Read_3000B_QBHT_Lock_Ctrl(ModuleEnum.Mod_102);
+                                                    FiberLaser.Read_3000B_QBHT_Lock_Ctrl(ModuleEnum.Module_2);
 
                                                 }
 
@@ -1017,7 +1016,7 @@ namespace RalriNia
                                         // QBH temperature comes from Mod_102.
                                         if (FiberLaser.IsMFMC_DW())
                                         {
-                                            FiberLaser.Read_QBHT(ModuleEnum.Mod_102);
+                                            FiberLaser.Read_QBHT(ModuleEnum.Module_2);
                                         }
                                         else
                                         {
@@ -1061,15 +1060,15 @@ namespace RalriNia
                                         // itself.
                                         if (FiberLaser.IsMFMC_DW())
                                         {
-                                            FiberLaser.Read_Simulation_EN(ModuleEnum.Mod_101);
-                                            FiberLaser.Read_Pout(ModuleEnum.Mod_101);
-                                            FiberLaser.Read_FREQ(ModuleEnum.Mod_101);
-                                            FiberLaser.Read_PW(ModuleEnum.Mod_101);
+                                            FiberLaser.Read_Simulation_EN(ModuleEnum.Module_1);
+                                            FiberLaser.Read_Pout(ModuleEnum.Module_1);
+                                            FiberLaser.Read_FREQ(ModuleEnum.Module_1);
+                                            FiberLaser.Read_PW(ModuleEnum.Module_1);
 
-                                            FiberLaser.Read_Simulation_EN(ModuleEnum.Mod_102);
-                                            FiberLaser.Read_Pout(ModuleEnum.Mod_102);
-                                            FiberLaser.Read_FREQ(ModuleEnum.Mod_102);
-                                            FiberLaser.Read_PW(ModuleEnum.Mod_102);
+                                            FiberLaser.Read_Simulation_EN(ModuleEnum.Module_2);
+                                            FiberLaser.Read_Pout(ModuleEnum.Module_2);
+                                            FiberLaser.Read_FREQ(ModuleEnum.Module_2);
+                                            FiberLaser.Read_PW(ModuleEnum.Module_2);
                                         }
                                         else
                                         {
@@ -1201,9 +1200,9 @@ namespace RalriNia
                                                     {
                                                         // On dual-wave units Mod_102 also reports its
                                                         // current enable switch.
-                                                        if (FiberLaser.IsMFMC_DW() && mod == ModuleEnum.Mod_102)
+                                                        if (FiberLaser.IsMFMC_DW() && mod == ModuleEnum.Module_2)
                                                         {
-                                                            FiberLaser.Read_Electric_Enable_Switch(ModuleEnum.Mod_102);   
+                                                            FiberLaser.Read_Electric_Enable_Switch(ModuleEnum.Module_2);   
                                                         }
 
                                                         

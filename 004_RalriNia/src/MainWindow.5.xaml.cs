@@ -28,7 +28,7 @@ namespace RalriNia
             }
             else
             {
-                if (userType == DradaVan.DradaVan.UserType.MPT && (bool)win_Running.myHeader1.myHeaderButton_Setting.IsChecked)
+                if (userType == DradaVan.DradaVan.UserType.Manufacturer && (bool)win_Running.myHeader1.myHeaderButton_Setting.IsChecked)
                 {
                     return true;
                 }
@@ -50,7 +50,7 @@ namespace RalriNia
             }
             else
             {
-                if (userType == DradaVan.DradaVan.UserType.MPT && (bool)win_Running.myHeader1.myHeaderButton_Smart.IsChecked)
+                if (userType == DradaVan.DradaVan.UserType.Manufacturer && (bool)win_Running.myHeader1.myHeaderButton_Smart.IsChecked)
                 {
                     return true;
                 }
@@ -67,13 +67,13 @@ namespace RalriNia
         /// </summary>
         private void Recording_Sampled_Data()
         {
-            if (userType != DradaVan.DradaVan.UserType.MPT)
+            if (userType != DradaVan.DradaVan.UserType.Manufacturer)
             {
                 return;
             }
-            if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_3000W)
+            if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
             {
-                DradaVan.DradaVan.ModuleEnum mod = DradaVan.DradaVan.ModuleEnum.MainControl;
+                DradaVan.DradaVan.ModuleEnum mod = DradaVan.DradaVan.ModuleEnum.ALL;
                 // IsFPGA is checked before the dictionary lookup, so dic_MFSC_3000W is only
                 // indexed for FPGA main controls.
                 if (FiberLaser.IsFPGA(mod))
@@ -84,9 +84,9 @@ namespace RalriNia
                     }
                 }
             }
-            else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_12000W_24000W)
+            else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.High_Power_高功率)
             {
-                Recording_Sampled_Data(DradaVan.DradaVan.ModuleEnum.Module_Switch);
+                Recording_Sampled_Data(DradaVan.DradaVan.ModuleEnum.MainCtrlBoard);
             }
         }
         /// <summary>
@@ -127,8 +127,8 @@ namespace RalriNia
                         // resetID_Num must match an existing "Module_<n>" enum name. Otherwise
                         // Enum.Parse throws, and the exception is caught by the timer handler.
                         DradaVan.DradaVan.ModuleEnum mod = (DradaVan.DradaVan.ModuleEnum)Enum.Parse(typeof(DradaVan.DradaVan.ModuleEnum), "Module_" + resetID_Num);
-                        FiberLaser.Write_Enable_BaseInfo_MB(DradaVan.DradaVan.ModuleEnum.Module_Switch);
-                        FiberLaser.Write_ModuleID(DradaVan.DradaVan.ModuleEnum.MainControl, mod);
+                        FiberLaser.Write_Enable_BaseInfo_MB(DradaVan.DradaVan.ModuleEnum.MainCtrlBoard);
+                        FiberLaser.Write_ModuleID(DradaVan.DradaVan.ModuleEnum.ALL, mod);
                         FiberLaser.Read_HardwareVersion(mod);
 
                         // After more than 5 seconds since dt_ReserID, the reset moves on to the
@@ -159,15 +159,15 @@ namespace RalriNia
                     if (FiberLaser != null)
                     {
                         ///更新数据
-                        if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_3000W)
+                        if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
                         {
                             //3KW的情况
-                            Read_Info(DradaVan.DradaVan.ModuleEnum.MainControl);
+                            Read_Info(DradaVan.DradaVan.ModuleEnum.ALL);
                         }
                         else
                         {
                             //非3KW的情况
-                            Read_Info(DradaVan.DradaVan.ModuleEnum.Module_Switch);
+                            Read_Info(DradaVan.DradaVan.ModuleEnum.MainCtrlBoard);
                             // Per-module reads are skipped for 3 seconds after a module switch
                             // action (dt_DoModSwitch), so modules being switched on or off are not
                             // polled mid-change.
@@ -178,14 +178,14 @@ namespace RalriNia
                                 foreach (var j in list)
                                 {
                                     DradaVan.DradaVan.ModuleEnum mod = (DradaVan.DradaVan.ModuleEnum)Enum.Parse(typeof(DradaVan.DradaVan.ModuleEnum), j);
-                                    if (mod == DradaVan.DradaVan.ModuleEnum.MainControl || mod == DradaVan.DradaVan.ModuleEnum.Module_Switch)
+                                    if (mod == DradaVan.DradaVan.ModuleEnum.ALL || mod == DradaVan.DradaVan.ModuleEnum.MainCtrlBoard)
                                     {
                                         continue;
                                     }
                                     // Without a known Mod_Switch mask, no module's on/off state
                                     // can be decided, so the loop stops instead of clearing all
                                     // modules.
-                                    if (FiberLaser.dic_Module[DradaVan.DradaVan.ModuleEnum.Module_Switch].Mod_Switch == null)
+                                    if (FiberLaser.dic_Module[DradaVan.DradaVan.ModuleEnum.MainCtrlBoard].Mod_Switch == null)
                                     {
                                         break;
                                     }
@@ -198,7 +198,7 @@ namespace RalriNia
                                     // cleared bit resets its alarm counters and blanks its 12
                                     // temperature and 24 current slots so stale values are not
                                     // shown.
-                                    if ((FiberLaser.dic_Module[DradaVan.DradaVan.ModuleEnum.Module_Switch].Mod_Switch & (1 << (num - 1))) > 0)
+                                    if ((FiberLaser.dic_Module[DradaVan.DradaVan.ModuleEnum.MainCtrlBoard].Mod_Switch & (1 << (num - 1))) > 0)
                                     {
                                         Read_Info(mod);
                                     }
@@ -314,13 +314,13 @@ namespace RalriNia
                         {
                             gap = 0;
                             DradaVan.DradaVan.ModuleEnum? getMod = null;
-                            if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_12000W_24000W)
+                            if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.High_Power_高功率)
                             {
-                                getMod = DradaVan.DradaVan.ModuleEnum.Module_Switch;
+                                getMod = DradaVan.DradaVan.ModuleEnum.MainCtrlBoard;
                             }
-                            else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_3000W)
+                            else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
                             {
-                                getMod = DradaVan.DradaVan.ModuleEnum.MainControl;
+                                getMod = DradaVan.DradaVan.ModuleEnum.ALL;
                             }
                             if (getMod != null)
                             {
@@ -360,13 +360,13 @@ namespace RalriNia
                                 // each tick, and normal polling is suspended.
                                 if (win_Running.mySetting1.isCheckKB)
                                 {
-                                    if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_12000W_24000W)
+                                    if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.High_Power_高功率)
                                     {
-                                        FiberLaser.Read_Power_AD(DradaVan.DradaVan.ModuleEnum.Module_Switch);
+                                        FiberLaser.Read_Power_AD(DradaVan.DradaVan.ModuleEnum.MainCtrlBoard);
                                     }
-                                    else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_3000W)
+                                    else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
                                     {
-                                        FiberLaser.Read_3000B_Power_AD(DradaVan.DradaVan.ModuleEnum.MainControl);
+                                        FiberLaser.Read_3000B_Power_AD(DradaVan.DradaVan.ModuleEnum.ALL);
                                     }
                                     return;
                                 }
@@ -387,7 +387,7 @@ namespace RalriNia
                         }
                         // Only a 3000W main control that is FPGA-based in the Server role logs
                         // readings to file. selectedMod must be non-null or the cast throws.
-                        if (newConnected && FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_3000W)
+                        if (newConnected && FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
                         {
                             if (FiberLaser.IsFPGA((DradaVan.DradaVan.ModuleEnum)FiberLaser.selectedMod) && FiberLaser.dic_MFSC_3000W[(DradaVan.DradaVan.ModuleEnum)FiberLaser.selectedMod] == DradaVan.DradaVan.MFSC_3000W_Type.Server)
                             {
@@ -429,13 +429,13 @@ namespace RalriNia
                         {
                             gap = 0;
                             DradaVan.DradaVan.ModuleEnum? getMod = null;
-                            if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_12000W_24000W)
+                            if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.High_Power_高功率)
                             {
-                                getMod = DradaVan.DradaVan.ModuleEnum.Module_Switch;
+                                getMod = DradaVan.DradaVan.ModuleEnum.MainCtrlBoard;
                             }
-                            else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_3000W)
+                            else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
                             {
-                                getMod = DradaVan.DradaVan.ModuleEnum.MainControl;
+                                getMod = DradaVan.DradaVan.ModuleEnum.ALL;
                             }
                             if (getMod != null)
                             {
@@ -466,13 +466,13 @@ namespace RalriNia
                             {
                                 if (win_Running.mySetting1.isCheckKB)
                                 {
-                                    if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_12000W_24000W)
+                                    if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.High_Power_高功率)
                                     {
-                                        FiberLaser.Read_Power_AD(DradaVan.DradaVan.ModuleEnum.Module_Switch);
+                                        FiberLaser.Read_Power_AD(DradaVan.DradaVan.ModuleEnum.MainCtrlBoard);
                                     }
-                                    else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_3000W)
+                                    else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
                                     {
-                                        FiberLaser.Read_3000B_Power_AD(DradaVan.DradaVan.ModuleEnum.MainControl);
+                                        FiberLaser.Read_3000B_Power_AD(DradaVan.DradaVan.ModuleEnum.ALL);
                                     }
                                     return;
                                 }
@@ -489,7 +489,7 @@ namespace RalriNia
                                 Do_Time();
                             }
                         }
-                        if (FiberLaser.Connected && FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_3000W)
+                        if (FiberLaser.Connected && FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
                         {
                             if (FiberLaser.IsFPGA((DradaVan.DradaVan.ModuleEnum)FiberLaser.selectedMod) && FiberLaser.dic_MFSC_3000W[(DradaVan.DradaVan.ModuleEnum)FiberLaser.selectedMod] == DradaVan.DradaVan.MFSC_3000W_Type.Server)
                             {
@@ -547,13 +547,13 @@ namespace RalriNia
                             reConnecting = true;
                             gap = 0;
                             DradaVan.DradaVan.ModuleEnum? getMod = null;
-                            if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_12000W_24000W)
+                            if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.High_Power_高功率)
                             {
-                                getMod = DradaVan.DradaVan.ModuleEnum.Module_Switch;
+                                getMod = DradaVan.DradaVan.ModuleEnum.MainCtrlBoard;
                             }
-                            else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_3000W)
+                            else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
                             {
-                                getMod = DradaVan.DradaVan.ModuleEnum.MainControl;
+                                getMod = DradaVan.DradaVan.ModuleEnum.ALL;
                             }
                             if (getMod != null)
                             {
@@ -590,13 +590,13 @@ namespace RalriNia
                             {
                                 if (win_Running.mySetting1.isCheckKB)
                                 {
-                                    if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_12000W_24000W)
+                                    if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.High_Power_高功率)
                                     {
-                                        FiberLaser.Read_Power_AD(DradaVan.DradaVan.ModuleEnum.Module_Switch);
+                                        FiberLaser.Read_Power_AD(DradaVan.DradaVan.ModuleEnum.MainCtrlBoard);
                                     }
-                                    else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_3000W)
+                                    else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
                                     {
-                                        FiberLaser.Read_3000B_Power_AD(DradaVan.DradaVan.ModuleEnum.MainControl);
+                                        FiberLaser.Read_3000B_Power_AD(DradaVan.DradaVan.ModuleEnum.ALL);
                                     }
                                     return;
                                 }
@@ -621,7 +621,7 @@ namespace RalriNia
                                 });
                             }
                         }
-                        if (FiberLaser.Connected && FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_3000W)
+                        if (FiberLaser.Connected && FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
                         {
                             if (FiberLaser.IsFPGA((DradaVan.DradaVan.ModuleEnum)FiberLaser.selectedMod) && FiberLaser.dic_MFSC_3000W[(DradaVan.DradaVan.ModuleEnum)FiberLaser.selectedMod] == DradaVan.DradaVan.MFSC_3000W_Type.Server)
                             {
@@ -683,7 +683,7 @@ namespace RalriNia
                             gap = 0;
                             //不管是3KW还是非3KW
                             //都连接主控
-                            DradaVan.DradaVan.ModuleEnum getMod = DradaVan.DradaVan.ModuleEnum.MainControl;
+                            DradaVan.DradaVan.ModuleEnum getMod = DradaVan.DradaVan.ModuleEnum.ALL;
                             // With TCP, each 5-read group spaces its reads by 100 ms, so the two
                             // groups together block this tick for about 1 s. reConnecting stops
                             // other ticks from re-entering meanwhile.
@@ -703,7 +703,7 @@ namespace RalriNia
                                 }
                             }
                             //读通讯开关
-                            getMod = DradaVan.DradaVan.ModuleEnum.Module_Switch;
+                            getMod = DradaVan.DradaVan.ModuleEnum.MainCtrlBoard;
                             if (FiberLaser.IsTcpClient)
                             {
                                 for (int j = 0; j < 5; j++)
@@ -731,13 +731,13 @@ namespace RalriNia
                             {
                                 if (win_Running.mySetting1.isCheckKB)
                                 {
-                                    if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_12000W_24000W)
+                                    if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.High_Power_高功率)
                                     {
-                                        FiberLaser.Read_Power_AD(DradaVan.DradaVan.ModuleEnum.Module_Switch);
+                                        FiberLaser.Read_Power_AD(DradaVan.DradaVan.ModuleEnum.MainCtrlBoard);
                                     }
-                                    else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_3000W)
+                                    else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
                                     {
-                                        FiberLaser.Read_3000B_Power_AD(DradaVan.DradaVan.ModuleEnum.MainControl);
+                                        FiberLaser.Read_3000B_Power_AD(DradaVan.DradaVan.ModuleEnum.ALL);
                                     }
                                     return;
                                 }
@@ -762,11 +762,11 @@ namespace RalriNia
                                 });
                             }
                         }
-                        if (FiberLaser.Connected && FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.G3_3000W)
+                        if (FiberLaser.Connected && FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
                         {
-                            if (FiberLaser.IsFPGA((DradaVan.DradaVan.ModuleEnum)FiberLaser.selectedMod) && FiberLaser.dic_MFSC_3000W[(DradaVan.DradaVan.ModuleEnum)FiberLaser.selectedMod] == DradaVan.DradaVan.MFSC_3000W_Type.Server)
+                            if (log_Temp || FiberLaser.IsFPGA((DradaVan.DradaVan.ModuleEnum)FiberLaser.selectedMod) && FiberLaser.dic_MFSC_3000W[(DradaVan.DradaVan.ModuleEnum)FiberLaser.selectedMod] == DradaVan.DradaVan.MFSC_3000W_Type.Server)
                             {
-                                //3000W只有主控
+                                //3000W只有主控；菜单“温度记录”勾选时也记录
                                 SaveData_3000A();
                             }
                         }

@@ -9,7 +9,6 @@ using DradaVan;
 using RalriNia.UserCtrl;
 using System.IO;
 using System.Timers;
-using System.Management;
 using System.Windows.Media.Animation;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
@@ -17,6 +16,7 @@ using System.Windows.Controls;
 using RalriNia.Tool;
 namespace RalriNia
 {
+    using DradaVan = global::DradaVan.DradaVan;
     /// <summary>
     /// MainWindow.xaml 的交互逻辑
     /// </summary>
@@ -27,7 +27,7 @@ namespace RalriNia
 
         public static bool HiddenPower = false;
 
-        public static DradaVan.LogoType logoType = DradaVan.LogoType.DL_Type;
+        public static DradaVan.LogoType logoType = DradaVan.LogoType.TeldeDor;
 
         public static DradaVan.UserType userType = DradaVan.UserType.Manufacturer;
 
@@ -98,8 +98,8 @@ namespace RalriNia
                 System.Threading.Thread.Sleep(1000);
             }
             this.isWaitRestart = false;
-            FiberLaser.Write_Enable_BaseInfo_MB(DradaVan.ModuleEnum.Module_None);
-            FiberLaser.Write_ModuleID(DradaVan.ModuleEnum.Module_255, mod);
+            FiberLaser.Write_Enable_BaseInfo_MB(DradaVan.ModuleEnum.MainCtrlBoard);
+            FiberLaser.Write_ModuleID(DradaVan.ModuleEnum.ALL, mod);
             this.Dispatcher.Invoke(new Action(() => { win_ResetID.myProgressBar1.Step(); }));
             dt_ReserID = DateTime.Now;
         }
@@ -212,10 +212,10 @@ namespace RalriNia
                 {
                     if (FiberLaser.selectedMod != null)
                     {
-                        DradaVan.ModuleEnum mod = DradaVan.ModuleEnum.Module_255;
-                        if (FiberLaser.myGroup == DradaVan.GroupEnum.NewGroup)
+                        DradaVan.ModuleEnum mod = DradaVan.ModuleEnum.ALL;
+                        if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                         {
-                            mod = DradaVan.ModuleEnum.Module_None;
+                            mod = DradaVan.ModuleEnum.MainCtrlBoard;
 
                         }
                         if (dlgSave_Report == null)
@@ -277,9 +277,9 @@ namespace RalriNia
             finally
             {
                 this.reporting = false;
-                if (FiberLaser.myGroup == DradaVan.GroupEnum.NewGroup)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                 {
-                    FiberLaser.selectedMod = DradaVan.ModuleEnum.Module_None;
+                    FiberLaser.selectedMod = DradaVan.ModuleEnum.MainCtrlBoard;
                     win_Running.myHeader1.combo_Mod.SelectedIndex = 0;
                 }
                 win_Running.grid_Tip_Report.Visibility = Visibility.Collapsed;
@@ -326,9 +326,9 @@ namespace RalriNia
                 {
                     if (FiberLaser.selectedMod != null)
                     {
-                        if (FiberLaser.myGroup == DradaVan.GroupEnum.OldGroup)
+                        if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
                         {
-                            DradaVan.ModuleEnum mod = DradaVan.ModuleEnum.Module_255;
+                            DradaVan.ModuleEnum mod = DradaVan.ModuleEnum.ALL;
 
                             if (isEnglish)
                             {
@@ -350,9 +350,9 @@ namespace RalriNia
                         else
                         {
                             win_Running.Init_PdSwitch_Register();
-                            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.Module_None)
+                            if (FiberLaser.selectedMod != DradaVan.ModuleEnum.MainCtrlBoard)
                             {
-                                FiberLaser.selectedMod = DradaVan.ModuleEnum.Module_None;
+                                FiberLaser.selectedMod = DradaVan.ModuleEnum.MainCtrlBoard;
                                 while (FiberLaser.is_Switching_Module || FiberLaser.SwitchingMod)
                                 {
 
@@ -423,7 +423,7 @@ namespace RalriNia
                 {
                     if (FiberLaser.selectedMod != null)
                     {
-                        if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Module_None)
+                        if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
                         {
                             if (win_Running.myHeader1.myHeaderButton_Setting.Visibility == Visibility.Visible)
                             {

@@ -1,7 +1,4 @@
 using DradaVan;
-using LiveCharts;
-using LiveCharts.Configurations;
-using LiveCharts.Wpf;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -10,6 +7,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
 using static DradaVan.DradaVan;
@@ -40,22 +38,13 @@ namespace RalriNia
 
         [System.Runtime.InteropServices.DllImport("kernel32.dll")]
         private static extern ushort GetUserDefaultUILanguage();
-        public static LogoType logoType;
-        public static UserType userType;
-        public static bool isEnglish;
-        public static bool isDualWave;
-        public static bool isMD;
-        public static bool isCustom;
-        public static bool isDemo;
-        public static bool isDebug;
-        public static bool isOptical_Damage_Test;
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             // Ordinary users always get Chinese and the menu is hidden. Other user types follow
             // the Windows UI language: 2052 is the LCID for Simplified Chinese (China), and
             // anything else falls back to English.
-            if (userType != UserType.User)
+            if (userType != UserType.Client)
             {
                 int i = GetUserDefaultUILanguage();
 
@@ -177,6 +166,7 @@ namespace RalriNia
         public MainWindow()
         {
             InitializeComponent();
+            image_COM_OK.Source = img_COM_Normal;
             myProgressBar1.Finished_CallBack += myProgressBar_Old1_Finished_CallBack;
             string v = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
             string ver = (File.GetLastWriteTime(GetType().Assembly.Location)).ToString("yyyy/M/d");
@@ -275,14 +265,14 @@ namespace RalriNia
                 label_Title.Content = "Fiber Laser   -   Application";
                 // Every logo except Teldedor gets the G3 icon and window title, including the NULL
                 // logo type.
-                if(logoType != LogoType.Teldedor)
+                if(logoType != LogoType.TeldeDor)
                 {
                     this.Icon = Algorithm.BitmapToImageSource(Properties.Resources.G3_48_48);
                     this.Title = "G3-Series";
                 }
                 switch (logoType)
                 {
-                    case LogoType.Teldedor:
+                    case LogoType.TeldeDor:
                         break;
                     case LogoType.Prima:
                         // Each customer logo is sized 199 by 75 with margins chosen for that
@@ -300,7 +290,7 @@ namespace RalriNia
                         image1.Margin = new Thickness(275, 7, 280, 0);
                         textBlock_URL.Visibility = Visibility.Hidden;
                         break;
-                    case LogoType.TordaTor:
+                    case LogoType.Tordator:
                         image1.Source = Algorithm.BitmapToImageSource(Properties.Resources.亚威_桌面图标);
                         image1.Width = 199;
                         image1.Height = 75;
@@ -315,7 +305,7 @@ namespace RalriNia
                         textBlock_URL.Visibility = Visibility.Hidden;
                         break;
                     // With no logo image, a text label is shown in its place.
-                    case LogoType.NULL:
+                    case LogoType.NoSignal:
                         image1.Source = null;
                         textBlock_URL.Visibility = Visibility.Hidden;
                         lb_Logo.Visibility = Visibility.Visible;
@@ -414,7 +404,7 @@ namespace RalriNia
         bool isTCP_Server = false;
         AppCtrl.Win_ResetID win_ResetID;
         Win_MB_VerError win_MB_VerError = null;
-        Dictionary<DradaVan.ModuleEnum, bool> dic_ResetID = null;
+        Dictionary<ModuleEnum, bool> dic_ResetID = null;
         bool isResetID = false;
         DateTime dt_ReserID;
         bool firstModSwitch = true;
@@ -423,5 +413,183 @@ namespace RalriNia
         bool reporting = false;
         SaveFileDialog dlgSave_Report;
         MyClass.MyReport myReport = null;
+        bool log_Temp = false;
+
+        private void image_COM_MouseEnter(object sender, MouseEventArgs e)
+        {
+            image_COM_OK.Source = img_COM_Enter;
+        }
+
+        private void image_COM_MouseLeave(object sender, MouseEventArgs e)
+        {
+            image_COM_OK.Source = img_COM_Normal;
+        }
+
+        /// <summary>
+        /// 登陆：服务端只需密码；Demo 不连接；否则按方式连接 COM / 搜索到的网络模块 / 手动 IP，
+        /// 进度条走完后由 myProgressBar_Old1_Finished_CallBack 判断结果
+        /// </summary>
+        private void image_COM_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            FiberLaser = new DradaVan.DradaVan();
+            if (isTCP_Server)
+            {
+                if (txt_Password.Password.Length <= 0)
+                {
+                    MessageBox.Show(isEnglish ? "Please enter the password!" : "请输入密码！");
+                    return;
+                }
+            }
+            else if (!isDemo)
+            {
+                string err = null;
+                if (comboBox_Mode.SelectedIndex == 0)
+                {
+                    if (comboBox_COM.SelectedItem == null || !FiberLaser.Open(comboBox_COM.SelectedItem.ToString()))
+                    {
+                        err = isEnglish ? "Unable to open the serial port!" : "串口打开失败！";
+                    }
+                }
+                else if (comboBox_Mode.SelectedIndex == 1)
+                {
+                    string ip;
+                    if (comboBox_ZLAN.SelectedItem == null || net_Module.Config(comboBox_ZLAN.SelectedItem.ToString(), out ip) != true)
+                    {
+                        err = isEnglish ? "No network module found!" : "未找到网络模块！";
+                    }
+                    else
+                    {
+                        err = FiberLaser.ConnectToServer(ip);
+                    }
+                }
+                else
+                {
+                    TargetIP = txt_IP.Text.Trim();
+                    err = FiberLaser.ConnectToServer(TargetIP);
+                    if (err == null)
+                    {
+                        myConfig.SaveManuIP(TargetIP);
+                    }
+                }
+                if (err != null)
+                {
+                    MessageBox.Show(err);
+                    FiberLaser.Close();
+                    FiberLaser = null;
+                    return;
+                }
+                FiberLaser.TestConnect();
+            }
+            COM_Control_Enable(false);
+            label_Title.Content = isEnglish ? "Connecting..." : "链接中...";
+            myProgressBar1.Start();
+        }
+
+        private void COM_Control_Enable(bool isEnable)
+        {
+            Visibility v = isEnable ? Visibility.Visible : Visibility.Hidden;
+            label_COM_OK.Visibility = v;
+            image_COM_OK.Visibility = v;
+            if (isTCP_Server)
+            {
+                lb_Password.Visibility = v;
+                txt_Password.Visibility = v;
+            }
+            else if (isDemo)
+            {
+                lb_MachineType.Visibility = v;
+                comboBox_MachineType.Visibility = v;
+            }
+            else
+            {
+                comboBox_Mode.Visibility = v;
+                if (isEnable)
+                {
+                    comboBox_Mode_SelectionChanged(null, null);
+                }
+                else
+                {
+                    comboBox_COM.Visibility = v;
+                    comboBox_ZLAN.Visibility = v;
+                    txt_IP.Visibility = v;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 重置模块ID：第一次收到模块开关状态时开始逐个模块写ID
+        /// </summary>
+        private void FiberLaser_CallBack_ModSwitches(ModuleEnum mod, long value)
+        {
+            if (isResetID && firstModSwitch)
+            {
+                firstModSwitch = false;
+                ThreadPool.QueueUserWorkItem(o => ResetNextModID());
+            }
+        }
+
+        private void menu_ResetID_Click(object sender, RoutedEventArgs e)
+        {
+            if (FiberLaser == null || isResetID)
+            {
+                return;
+            }
+            win_ResetID = new AppCtrl.Win_ResetID();
+            resetID_Num = null;
+            firstModSwitch = true;
+            isResetID = true;
+            FiberLaser.CallBack_ModSwitches += FiberLaser_CallBack_ModSwitches;
+            FiberLaser.CallBack_Hardware_Version += FiberLaser_CallBack_Hardware_Version;
+            win_ResetID.Show();
+            FiberLaser.Read_ModSwitch(ModuleEnum.MainCtrlBoard);
+        }
+
+        private void menu_Restore_Click(object sender, RoutedEventArgs e)
+        {
+            if (FiberLaser == null)
+            {
+                return;
+            }
+            string msg = isEnglish ? "Restore the factory settings?" : "确定恢复出厂设置吗？";
+            if (MessageBox.Show(msg, "", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+            {
+                FiberLaser.Write_Reset(FiberLaser.myGroup == GroupEnum.High_Power_高功率 ? ModuleEnum.MainCtrlBoard : ModuleEnum.ALL);
+            }
+        }
+
+        /// <summary>
+        /// 温度记录：勾选后每次刷新把温度等数据写入 CSV（SaveData_3000A）
+        /// </summary>
+        private void Menu_Log_Temp_Click(object sender, RoutedEventArgs e)
+        {
+            log_Temp = !log_Temp;
+            win_Running.myHeader1.menu_Log_Temp.IsChecked = log_Temp;
+        }
+
+        private void Menu_WaveSetting_Click(object sender, RoutedEventArgs e)
+        {
+            Window2 win = new Window2();
+            win.Show();
+        }
+
+        /// <summary>
+        /// SD卡读取程序自己连接激光器，先断开本程序的连接
+        /// </summary>
+        private void menu_SD_Card_Click(object sender, RoutedEventArgs e)
+        {
+            string exe = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SDCardReader.exe");
+            if (!File.Exists(exe))
+            {
+                MessageBox.Show((isEnglish ? "Not found: " : "未找到：") + exe);
+                return;
+            }
+            menu_Disconnect_Click(sender, e);
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(exe) { UseShellExecute = true });
+        }
+
+        private void Menu_Clear_SD_Click(object sender, RoutedEventArgs e)
+        {
+            win_Running.myMonitor1.ShowSDWindow();
+        }
     }
 }

@@ -222,9 +222,8 @@ namespace RalriNia
             // Selects the row exactly as a double-click would, with null event args.
             led_MouseDoubleClick(grid.Children[0] as MyLED,null);
 
-            Action a = new Action(Run_Encryption);
-            // Delegate.BeginInvoke runs the encryption on a thread-pool thread, off the UI thread.
-            a.BeginInvoke(null, null);
+            // The encryption runs on a thread-pool thread, off the UI thread.
+            System.Threading.Tasks.Task.Run(Run_Encryption);
         }
 
         void Run_Encryption()

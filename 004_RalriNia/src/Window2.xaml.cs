@@ -1,6 +1,8 @@
+using System;
 using System.IO.Ports;
 using System.Windows;
 using System.Windows.Controls;
+using WaveBoard_Lib;
 
 namespace RalriNia
 {
@@ -9,12 +11,36 @@ namespace RalriNia
     /// </summary>
     public partial class Window2 : Window
     {
+        WaveBoard waveBoard = new WaveBoard();
+
         /// <summary>
-        /// Only hosts the waveform program control declared in its XAML.
+        /// Hosts the waveform control; the wave board is connected by its IP or COM port first.
         /// </summary>
         public Window2()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// 连接波形板后交给波形控件
+        /// </summary>
+        private void btn_Connect_Click(object sender, RoutedEventArgs e)
+        {
+            string address = txt_Address.Text.Trim();
+            waveBoard.Close();
+            string err = address.ToUpper().StartsWith("COM") ? waveBoard.Init_COM(address) : waveBoard.Init_IP(address);
+            if (err != null || !waveBoard.Test_Connect())
+            {
+                MessageBox.Show(err ?? (MainWindow.isEnglish ? "Connection failed" : "链接失败"));
+                return;
+            }
+            myWaveProgram1.Init(waveBoard);
+            myWaveProgram1.IsEnabled = true;
+        }
+
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            waveBoard.Close();
         }
     }
 }

@@ -38,7 +38,7 @@ namespace RalriNia {
 		}
 		public Window_Close() {
 			InitializeComponent();
-			if (MainWindow.logoType != MainWindow.LogoType.G3) {
+			if (MainWindow.logoType != global::DradaVan.DradaVan.LogoType.TeldeDor) {
 				this.Icon = Algorithm.BitmapToImageSource(Properties.Resources.G3_48_48);
 				this.Title = "G3-Series";
 			}

@@ -45,7 +45,7 @@ namespace RalriNia
         public Window_Exit()
         {
             InitializeComponent();
-            if (MainWindow.logoType != MainWindow.LogoType.G3)
+            if (MainWindow.logoType != global::DradaVan.DradaVan.LogoType.TeldeDor)
             {
                 this.Icon = Algorithm.BitmapToImageSource(Properties.Resources.G3_48_48);
                 this.Title = "G3-Series";
