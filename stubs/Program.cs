@@ -12,6 +12,8 @@ namespace Stubs
             {
                 case "netmodule":
                     return NetModuleStub.Main_NetModule(rest);
+                case "waveboard":
+                    return WaveBoardStub.Run(rest);
                 default:
                     Console.WriteLine("usage: Stubs <device> [options]");
                     return 1;
