@@ -10,6 +10,10 @@ namespace Stubs
             string[] rest = args.Skip(1).ToArray();
             switch (device)
             {
+                case "netmodule":
+                    return NetModuleStub.Main_NetModule(rest);
+                case "waveboard":
+                    return WaveBoardStub.Run(rest);
                 default:
                     Console.WriteLine("usage: Stubs <device> [options]");
                     return 1;
