@@ -16,7 +16,7 @@ namespace RalriNia.AppCtrl
         private void Refresh_Alarm_PumpT()
         {
             // With a single module selected, only that module's pump temperature drives
-            // myLED_Temp. With the main board (STM) selected, every module gets its own text box
+            // myLED_Temp. With the main board (MainCtrlBoard) selected, every module gets its own text box
             // and myLED_Temp_Avg summarises them.
             if (FiberLaser.selectedMod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
@@ -46,15 +46,15 @@ namespace RalriNia.AppCtrl
                 // Stays true unless some module reports a definite temperature alarm. Modules with
                 // a null state are greyed out but do not clear it.
                 bool isNormal = true;
-                // STM and UNKNOW have no per-module temperature box, so they are skipped. Every
+                // The main board and ALL have no per-module temperature box, so they are skipped. Every
                 // other key must have a matching named TextBox in grid_IT_Avg.
                 foreach(var alarm in FiberLaser.alarmTimes)
                 {
                     if (alarm.Key != DradaVan.ModuleEnum.MainCtrlBoard
                         && alarm.Key != DradaVan.ModuleEnum.ALL)
                     {
-                        // Builds the control name from the enum name. For example, Module_03
-                        // becomes "03", and the lookup is "txt_T03_Avg".
+                        // Builds the control name from the enum name. For example, Module_3
+                        // becomes "3", and the lookup is "txt_T3_Avg".
                         string strNum = alarm.Key.ToString().Replace("Module_", "");
                         // Dispatcher.Invoke is synchronous, so writes to isNormal inside this
                         // lambda are finished before the summary LED is set below.
@@ -210,7 +210,7 @@ namespace RalriNia.AppCtrl
         {
             bool isOpen = false;
 
-            // The main board has no PowerRun flag here, so with STM selected this LED is always
+            // The main board has no PowerRun flag here, so with MainCtrlBoard selected this LED is always
             // off.
             if (FiberLaser.selectedMod != DradaVan.ModuleEnum.MainCtrlBoard)
             {

@@ -53,7 +53,7 @@ namespace RalriNia.AppCtrl
                     //报警时添加记录
                     if(value)
                     {
-                        // Every forward-light record is filed under 总模块, not under the reporting
+                        // Every forward-light record is filed under MainCtrlBoard, not under the reporting
                         // module. The channel can only be identified from the label suffix.
                         SaveRecord_Alarm(DradaVan.ModuleEnum.MainCtrlBoard, (str_specificName + "1)"), value);
                     }
@@ -303,7 +303,7 @@ namespace RalriNia.AppCtrl
         }
 
         /// <summary>
-        /// Handles the total combiner PD alarm. Only 总模块 reports are recorded; reports from any
+        /// Handles the total combiner PD alarm. Only MainCtrlBoard reports are recorded; reports from any
         /// other module are dropped, but they still trigger the refresh below.
         /// </summary>
         private void FiberLaser_CallBack_Alarm_Combiner_PD(DradaVan.ModuleEnum mod, bool value)
@@ -324,7 +324,7 @@ namespace RalriNia.AppCtrl
                     if (value)
                     {
                         // Unlike the per-channel alarms, the passed mod is used, and it is always
-                        // 总模块 here.
+                        // MainCtrlBoard here.
                         SaveRecord_Alarm(mod, str_specificName, value);
                     }
                     FiberLaser.mainBoard_AlarmTimes.Combiner_PD = value;
@@ -338,7 +338,7 @@ namespace RalriNia.AppCtrl
                     }
                 }
             }
-            // The refresh runs outside the 总模块 check, so it also runs for ignored modules.
+            // The refresh runs outside the MainCtrlBoard check, so it also runs for ignored modules.
             Refresh_Alarm_CombinerForwardLight();
         }
 
@@ -765,7 +765,7 @@ namespace RalriNia.AppCtrl
 
 
         /// <summary>
-        /// Handles the combiner WBT alarm. Only 总模块 reports are used. The indicator is repainted on
+        /// Handles the combiner WBT alarm. Only MainCtrlBoard reports are used. The indicator is repainted on
         /// every report, while a log record is written only on a first raise or a change.
         /// </summary>
         private void FiberLaser_CallBack_Alarm_Combiner_WBT(DradaVan.ModuleEnum mod, bool value)
@@ -813,7 +813,7 @@ namespace RalriNia.AppCtrl
         }
         /// <summary>
         /// Handles the combiner temperature 1 alarm with the same pattern as WBT: red or green on
-        /// every 总模块 report, and a record on a first raise or any change.
+        /// every MainCtrlBoard report, and a record on a first raise or any change.
         /// </summary>
         private void FiberLaser_CallBack_Alarm_CombinerT1(DradaVan.ModuleEnum mod, bool value)
         {
@@ -897,7 +897,7 @@ namespace RalriNia.AppCtrl
             }
         }
         /// <summary>
-        /// Handles the CPST alarm: red or green on every 总模块 report, and a record on a first raise
+        /// Handles the CPST alarm: red or green on every MainCtrlBoard report, and a record on a first raise
         /// or any change.
         /// </summary>
         private void FiberLaser_CallBack_Alarm_CPST(DradaVan.ModuleEnum mod, bool value)
@@ -917,7 +917,7 @@ namespace RalriNia.AppCtrl
                         bar_CPST.Green();
                     }
                 }));
-                // Reports from any module other than 总模块 are ignored entirely, with no colour
+                // Reports from any module other than MainCtrlBoard are ignored entirely, with no colour
                 // change and no record.
                 if (FiberLaser.mainBoard_AlarmTimes.CPST == null)
                 {

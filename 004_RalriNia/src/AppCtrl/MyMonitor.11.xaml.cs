@@ -569,7 +569,7 @@ namespace RalriNia.AppCtrl
 
                 foreach (var alarm in FiberLaser.alarmTimes)
                 {
-                    // All and Local_F3000 are skipped because they are not numbered modules; the
+                    // The main board and ALL are skipped because they are not numbered modules; the
                     // remaining keys must be named Module_N with N in 1..12 to find a box.
                     if ((alarm.Key != DradaVan.ModuleEnum.MainCtrlBoard) && (alarm.Key != DradaVan.ModuleEnum.ALL))
                     {

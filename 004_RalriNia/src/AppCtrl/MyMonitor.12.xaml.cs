@@ -28,8 +28,8 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            // Air and dehumidifier readings are shown only when the Manager module is selected.
-            // The per-module callbacks below do the opposite and skip the Manager.
+            // Air and dehumidifier readings are shown only when the MainCtrlBoard module is selected.
+            // The per-module callbacks below do the opposite and skip the MainCtrlBoard.
             if (mod == ModuleEnum.MainCtrlBoard)
             {
                 Update_Humidity(bar_Air_Humi, value, lb_Air_Humi);
@@ -206,7 +206,7 @@ namespace RalriNia.AppCtrl
             {
                 this.Dispatcher.Invoke(new Action(() =>
                 {
-                    // The first Manager PD reading swaps the placeholder line for the pump
+                    // The first MainCtrlBoard PD reading swaps the placeholder line for the pump
                     // selector and shifts the text box right. The visibility check makes this
                     // layout change happen only once.
                     if (lb_Forward_Line.Visibility != Visibility.Hidden)
@@ -541,8 +541,8 @@ namespace RalriNia.AppCtrl
             {
                 if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                 {
-                    // Group_I sends the simulation control to all modules, and Group_M sends it to
-                    // the Manager only. In both cases the switch flags are read back right after
+                    // Mid_Power_中功率 sends the simulation control to all modules, and High_Power_高功率 sends it to
+                    // the MainCtrlBoard only. In both cases the switch flags are read back right after
                     // the write so the display matches the device.
                     FiberLaser.Write_Simulation_Ctrl(ModuleEnum.ALL, SwitchEnum.ON);
                     FiberLaser.Read_Switch_Flag(ModuleEnum.ALL);
@@ -582,7 +582,7 @@ namespace RalriNia.AppCtrl
         {
             if (FiberLaser != null)
             {
-                // Group_M clears data through the Manager, and every other group addresses ALL
+                // High_Power_高功率 clears data through the MainCtrlBoard, and every other group addresses ALL
                 // modules.
                 ModuleEnum mod = ModuleEnum.ALL;
                 if (FiberLaser.myGroup == GroupEnum.High_Power_高功率)
@@ -756,7 +756,7 @@ namespace RalriNia.AppCtrl
                 FiberLaser.Write_ModSwitch(mod_Enum, swtCmd);
                 if (log_CallBack != null)
                 {
-                    // Switch actions are logged under the Manager, with the target module's name
+                    // Switch actions are logged under the MainCtrlBoard, with the target module's name
                     // as the item and ON/OFF as the value.
                     log_CallBack.Invoke(ModuleEnum.MainCtrlBoard, ExcelClass.logType.Setting, mod_Enum.ToString(), swtStr);
                 }

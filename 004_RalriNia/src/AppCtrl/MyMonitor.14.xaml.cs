@@ -95,7 +95,7 @@ namespace RalriNia.AppCtrl
                     //抓取Port_3d
                     int intRow = 2;
                     // Row 2 of groups 1 and up is written after all rows 0 and 1, so those
-                    // readings come last in the report. The G2 and module skips are not applied
+                    // readings come last in the report. The High_Power_高功率 and module skips are not applied
                     // here.
                     if (grid_BaseInfo.RowDefinitions.ElementAt(intRow).ActualHeight > 0)
                     {

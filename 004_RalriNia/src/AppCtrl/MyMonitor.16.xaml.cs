@@ -20,7 +20,7 @@ namespace RalriNia.AppCtrl
             {
                 bool isAlarm = false;
                 // selectedMod must have a value here. If it is null, the comparison with
-                // Module_ALL is true and .Value throws.
+                // MainCtrlBoard is true and .Value throws.
                 if (FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].EWBT_Over == true)
                 {
                     isAlarm = true;
@@ -51,7 +51,7 @@ namespace RalriNia.AppCtrl
                     middle = "E-Cooling Temp (Mod";
 
                 bool isAlarm = false;
-                // Module_ALL and Module_None are skipped, and the first alarming module in
+                // MainCtrlBoard and ALL are skipped, and the first alarming module in
                 // dictionary enumeration order is named. For example, Module_3 gives the label
                 // "E-Cooling Temp (Mod3)". Other alarming modules are not reported.
                 foreach (var key in FiberLaser.alarmTimes.Keys)
@@ -488,7 +488,7 @@ namespace RalriNia.AppCtrl
 
         private void Refresh_Alarm_CouplerT()
         {
-            // This indicator only exists in single-module view. With Module_ALL selected, nothing
+            // This indicator only exists in single-module view. With MainCtrlBoard selected, nothing
             // is updated and the LED keeps its last color.
             if (FiberLaser.selectedMod!= ModuleEnum.MainCtrlBoard)
             {
@@ -885,7 +885,7 @@ namespace RalriNia.AppCtrl
 
         /// <summary>
         /// This is the main supply indicator. For a single module it shows that module's state. For
-        /// Module_ALL it shows a summary naming the first module that has a fault.
+        /// MainCtrlBoard it shows a summary naming the first module that has a fault.
         /// </summary>
         private void Refresh_Alarm_OverVoltage()
         {
@@ -936,7 +936,7 @@ namespace RalriNia.AppCtrl
                 // This label is used when no module has a fault, for example "PS (mod)".
                 str = end + ")";
                 // The search stops at the first faulty module in the dictionary's enumeration
-                // order, so later faulty modules are not named. Module_ALL and Module_Unknown are
+                // order, so later faulty modules are not named. MainCtrlBoard and ALL are
                 // skipped because they are not physical modules.
                 foreach (var item in FiberLaser.alarmTimes)
                 {
@@ -1037,7 +1037,7 @@ namespace RalriNia.AppCtrl
         private void Refresh_Alarm_OMT()
         {
             bool isAlarm = false;
-            // Only the single-module LED is updated here. In the Module_ALL view, this refresh
+            // Only the single-module LED is updated here. In the MainCtrlBoard view, this refresh
             // changes nothing.
             if (FiberLaser.selectedMod != ModuleEnum.MainCtrlBoard)
             {

@@ -400,7 +400,7 @@ namespace RalriNia.AppCtrl
 
         private void FiberLaser_CallBack_ModSwitches(ModuleEnum sendMod, long value)
         {
-            // Module switch states are only reported by the IPGMO combiner, regardless of which
+            // Module switch states are only reported by the MainCtrlBoard combiner, regardless of which
             // module is selected.
             if (sendMod != ModuleEnum.MainCtrlBoard) return;
             this.Dispatcher.Invoke(new Action(() =>

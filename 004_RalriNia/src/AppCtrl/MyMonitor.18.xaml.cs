@@ -103,7 +103,7 @@ namespace RalriNia.AppCtrl
                 }
                 else
                 {
-                    // Outside the MFSC group, the Max module adds nothing here and returns before
+                    // Outside the Mid_Power_中功率 group, the Max module adds nothing here and returns before
                     // the line break is appended.
                     if (mod == ModuleEnum.ALL) return;
                     if (mod == ModuleEnum.MainCtrlBoard)
@@ -217,7 +217,7 @@ namespace RalriNia.AppCtrl
                 string sn = null;
                 if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                 {
-                    // In the MFSC group, the Max entry's SN serves as the laser's serial number
+                    // In the Mid_Power_中功率 group, the Max entry's SN serves as the laser's serial number
                     // and names the folder.
                     sn = FiberLaser.dic_Module[ModuleEnum.ALL].SN;
                 }
@@ -338,7 +338,7 @@ namespace RalriNia.AppCtrl
                             {
                                 str += "MaxT(mod" + i + "),";
                             }
-                            // This line has no trailing comma, unlike the MFSC header, while each
+                            // This line has no trailing comma, unlike the Mid_Power_中功率 header, while each
                             // data row ends its last field with a comma.
                             str += "BackVolt,WaterFlow,QBH Temp,E-Mod Temp, E-Mod Humi,Combiner Temp,Combiner Humi,Cooling Temp,Combiner T1,Combiner T2";
                             sw.WriteLine(str);

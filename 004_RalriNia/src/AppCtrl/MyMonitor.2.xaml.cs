@@ -295,7 +295,7 @@ namespace RalriNia.AppCtrl
         private void FiberLaser_Init_FPGA_MB_CallBack()
         {
             // Layout depends on the selected module and its versions, so nothing changes until
-            // FiberLaser exists, a module is selected and that module is MC.
+            // FiberLaser exists, a module is selected and that module is MainCtrlBoard.
             if (this.FiberLaser == null)
                 return;
 
@@ -305,7 +305,7 @@ namespace RalriNia.AppCtrl
             if (this.FiberLaser.selectedMod.Value != DradaVan.ModuleEnum.MainCtrlBoard)
                 return;
 
-            // Set when the MC version string at index 2 exists, or when the numeric MC version at
+            // Set when the MainCtrlBoard version string at index 2 exists, or when the numeric MainCtrlBoard version at
             // index 2 is at least 6.19 (6.18 leaves it false, 6.19 sets it). A present string wins
             // without any numeric check.
             bool mcVersionEnable = false;  //满足条件表示满足大于等于V6.19
@@ -328,7 +328,7 @@ namespace RalriNia.AppCtrl
                 }
             }
 
-            // With neither the FPGA motherboard data nor a new enough MC version, the panel keeps
+            // With neither the FPGA motherboard data nor a new enough MainCtrlBoard version, the panel keeps
             // its current layout.
             if (this.FiberLaser.init_FPGA_MB == false && mcVersionEnable == false)
             {
@@ -457,7 +457,7 @@ namespace RalriNia.AppCtrl
                             row_MB_CPST.Height = new GridLength(0);
                         }
 
-                        // For MC V9 up to V9.99 (for example 9.5, but not 10.0) the dehumidifier
+                        // For MainCtrlBoard V9 up to V9.99 (for example 9.5, but not 10.0) the dehumidifier
                         // temperature and humidity replace the air readings. The dew point row is
                         // shown in both cases.
                         if (this.FiberLaser.MB_Version_Enable(mod, 9, 0, 9, 99))  //满足条件表示满足大于等于V9且小于等于V9.99
@@ -602,7 +602,7 @@ namespace RalriNia.AppCtrl
                         }
                       
 
-                        // The same V9 to V9.99 rule as the MC-only case, so both layouts pick the
+                        // The same V9 to V9.99 rule as the MainCtrlBoard-only case, so both layouts pick the
                         // same environment rows.
                         if (this.FiberLaser.MB_Version_Enable(mod, 9, 0, 9, 99))  //满足条件表示满足大于等于V9且小于等于V9.99
                         {

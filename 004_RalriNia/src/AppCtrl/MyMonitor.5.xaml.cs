@@ -42,7 +42,7 @@ namespace RalriNia.AppCtrl
                         grid_MainCtrl.Visibility = Visibility.Hidden;
                         grid_Single.Visibility = Visibility.Visible;
 
-                        // In this family all four info fields use the enabled brushes. MFSC_ALL
+                        // In this family all four info fields use the enabled brushes. MainCtrlBoard
                         // greys out only the ID, and the default case greys out all four.
                         lb_ID.Foreground = brush_Black;
                         txt_ID.Foreground = brush_Fg;
@@ -729,7 +729,7 @@ namespace RalriNia.AppCtrl
                         grid_MainCtrl.Visibility = Visibility.Visible;
                         grid_Single.Visibility = Visibility.Hidden;
 
-                        // Runs once for the lifetime of this control. Later selections of MFSC_ALL
+                        // Runs once for the lifetime of this control. Later selections of MainCtrlBoard
                         // keep the collapsed red row and the PD grid size, even if another case
                         // changed them in between.
                         if (!loaded)
@@ -1612,7 +1612,7 @@ namespace RalriNia.AppCtrl
                             }
                         }
 
-                        // Restores the split alarm layout of 33 + 33 only if MFSC_ALL had
+                        // Restores the split alarm layout of 33 + 33 only if MainCtrlBoard had
                         // collapsed the extra line to 0, so repeated calls do not reset it.
                         if (FiberLaser.IsMFMC_DW())
                         {

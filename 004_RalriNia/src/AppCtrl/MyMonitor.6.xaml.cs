@@ -363,7 +363,7 @@ namespace RalriNia.AppCtrl
         /// <param name="isOn"></param>
         private void FiberLaser_CallBack_SIM_Ctrl(ModuleEnum mod, bool isOn)
         {
-            // Only the module board and CM reports set laser_ON; other modules are ignored.
+            // Only the module board and MainCtrlBoard reports set laser_ON; other modules are ignored.
             if (mod == ModuleEnum.ALL || mod == ModuleEnum.MainCtrlBoard)
             {
                 laser_ON = isOn;
@@ -372,7 +372,7 @@ namespace RalriNia.AppCtrl
 
         private void FiberLaser_CallBack_PowerRun(ModuleEnum mod, bool isOn)
         {
-            // CM power-run changes are not logged, but the alarm lamp is still refreshed for every
+            // MainCtrlBoard power-run changes are not logged, but the alarm lamp is still refreshed for every
             // module.
             if (mod != ModuleEnum.MainCtrlBoard)
             {
@@ -443,7 +443,7 @@ namespace RalriNia.AppCtrl
                     }
                 });
 
-                // The module board keeps its history in its own alarmTimes entry, while the CM
+                // The module board keeps its history in its own alarmTimes entry, while the MainCtrlBoard
                 // path uses mainBoard_AlarmTimes. The two never share one flag.
                 if (mod == ModuleEnum.ALL)
                 {

@@ -42,8 +42,8 @@ namespace RalriNia.AppCtrl
                         // board value is returned as is, without a module number.
                         if (ret == true)
                         {
-                            // Only the first faulty module from Mod1 to Mod12 is named; for
-                            // example, Mod3 and Mod7 both false gives "SD卡(模块3)" or
+                            // Only the first faulty module from Module_1 to Module_12 is named; for
+                            // example, Module_3 and Module_7 both false gives "SD卡(模块3)" or
                             // "SD-Card(mod3)". Zero means no module reported false.
                             int errorIndex = 0;
                             if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_1].SD_Card == false)
@@ -101,7 +101,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_SafeLock(DradaVan.ModuleEnum mod, bool isOn)
         {
-            // Only the single-laser entry (Unknown) and the main board are tracked, unless
+            // Only the single-laser entry (ALL) and the main board are tracked, unless
             // IsMFMC_DW() is true, in which case every module's lock state is recorded too.
             if (mod == DradaVan.ModuleEnum.ALL || mod == DradaVan.ModuleEnum.MainCtrlBoard ||
                 FiberLaser.IsMFMC_DW())
@@ -395,8 +395,8 @@ namespace RalriNia.AppCtrl
                         isAlarm = false;
                     }
                     // Module locks are checked only when the main board shows no lock and
-                    // IsMFMC_DW() is true. Only Mod1 and Mod2 are checked, and the first match
-                    // wins: "EX LOCK(Mod2-1)" means module 2, input 1.
+                    // IsMFMC_DW() is true. Only Module_1 and Module_2 are checked, and the first match
+                    // wins: "EX LOCK(Module_2-1)" means module 2, input 1.
                     if (isAlarm == false && FiberLaser.IsMFMC_DW())
                     {
                         if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_1].SafeLock == true)
@@ -679,7 +679,7 @@ namespace RalriNia.AppCtrl
             {
                 record = "Machine Locked: Continuous Forward Light Alarm";
             }
-            // Any module other than Main_Board indexes alarmTimes directly, so a module without an
+            // Any module other than MainCtrlBoard indexes alarmTimes directly, so a module without an
             // entry would throw here.
             if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
@@ -727,7 +727,7 @@ namespace RalriNia.AppCtrl
             {
                 record = "Machine Locked: Continuous Backlight Alarm";
             }
-            // Back-light lock is tracked only for Unknown and Main_Board; reports from other
+            // Back-light lock is tracked only for ALL and MainCtrlBoard; reports from other
             // modules change nothing but still trigger the refresh.
             if (mod == DradaVan.ModuleEnum.ALL)
             {
@@ -774,8 +774,8 @@ namespace RalriNia.AppCtrl
             {
                 record = "Machine Locked: Continuous QBH Temperature Alarm";
             }
-            // When IsMFMC_DW() is true, only Mod2 reports are tracked and Unknown and main-board
-            // reports are dropped; otherwise only Unknown and Main_Board are tracked.
+            // When IsMFMC_DW() is true, only Module_2 reports are tracked and ALL and main-board
+            // reports are dropped; otherwise only ALL and MainCtrlBoard are tracked.
             if (FiberLaser.IsMFMC_DW())
             {
                 if (mod == DradaVan.ModuleEnum.Module_2)

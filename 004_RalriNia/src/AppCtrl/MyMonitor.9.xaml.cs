@@ -315,7 +315,7 @@ namespace RalriNia.AppCtrl
             {
                 txt = "QBH temperature";
             }
-            // In MFMC_DW mode only the QBH_MAX entry is tracked, and reports from every other
+            // In MFMC_DW mode only the Module_1 entry is tracked, and reports from every other
             // module are ignored. Otherwise the separate module uses alarmTimes, the combined
             // module uses mainBoard_AlarmTimes.QBH_Temp, and any other module is ignored.
             if (FiberLaser.IsMFMC_DW())
@@ -394,7 +394,7 @@ namespace RalriNia.AppCtrl
                 txt = "QBH installation";
             }
             // The module selection follows the same mode split as the QBH over-temperature
-            // handler. In MFMC_DW mode only QBH_MAX is tracked, otherwise the separate module and
+            // handler. In MFMC_DW mode only Module_1 is tracked, otherwise the separate module and
             // the combined module are tracked.
             if (FiberLaser.IsMFMC_DW())
             {
