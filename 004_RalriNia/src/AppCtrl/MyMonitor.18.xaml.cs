@@ -5,6 +5,7 @@ using System.Windows.Media;
 using RalriNia.UserCtrl;
 using System.IO;
 using System.Text;
+using System.Threading.Tasks;
 using RalriNia.MyClass;
 using static DradaVan.DradaVan;
 
@@ -154,15 +155,13 @@ namespace RalriNia.AppCtrl
             // leaves data_Buf as it is.
             if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
             {
-                Action action = Save_Sampled_Data_MFSC_FPGA;
-                // BeginInvoke runs the save on a thread-pool thread, so the file I/O does not
-                // block the caller. The method returns before the file is written.
-                action.BeginInvoke(null, null);
+                // The save runs on a thread-pool thread, so the file I/O does not block the
+                // caller. The method returns before the file is written.
+                Task.Run(Save_Sampled_Data_MFSC_FPGA);
             }
             else if (FiberLaser.myGroup == GroupEnum.High_Power_高功率)
             {
-                Action action = Save_Sampled_Data_MFMC;
-                action.BeginInvoke(null, null);
+                Task.Run(Save_Sampled_Data_MFMC);
             }
         }
 
