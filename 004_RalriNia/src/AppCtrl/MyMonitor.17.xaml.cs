@@ -206,10 +206,19 @@ namespace RalriNia.AppCtrl
             }
         }
 
-        private void FiberLaser_CallBack_Hardware_Version(DradaVan.ModuleEnum mod, string obj)
+        private void FiberLaser_CallBack_Hardware_Version(DradaVan.ModuleEnum mod, double obj)
         {
             if (mod != FiberLaser.selectedMod) return;
-            UpdateValue(txt_VerHard, obj);
+            // NaN is shown as literal text, because ToString("N2") would otherwise give the
+            // culture's NaN symbol. Example: 1.5 shows as "1.50".
+            if (Double.IsNaN(obj))
+            {
+                UpdateValue(txt_VerHard, "NaN");
+            }
+            else
+            {
+                UpdateValue(txt_VerHard, obj.ToString("N2"));
+            }
         }
 
         /// <summary>

@@ -42,7 +42,7 @@ namespace RalriNia.AppCtrl
                 {
                     if (FiberLaser.IsFPGA(mod))
                     {
-                        if (FiberLaser.dic_MFSC_3000W[mod] == MFSC_3000W_Type.P12)
+                        if (FiberLaser.dic_MFSC_3000W[mod] == MFSC_3000W_Type.MFSC_3000W_D)
                         {
                             // The UI controls are read through the Dispatcher because they belong
                             // to the UI thread. Invoke is synchronous, so the row's fields are all

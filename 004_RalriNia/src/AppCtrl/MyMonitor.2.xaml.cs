@@ -460,7 +460,7 @@ namespace RalriNia.AppCtrl
                         // For MainCtrlBoard V9 up to V9.99 (for example 9.5, but not 10.0) the dehumidifier
                         // temperature and humidity replace the air readings. The dew point row is
                         // shown in both cases.
-                        if (this.FiberLaser.MB_Version_Enable(mod, 9, 0, 9, 99))  //满足条件表示满足大于等于V9且小于等于V9.99
+                        if (this.FiberLaser.MB_Version_Enable(mod, 9, 9.99))  //满足条件表示满足大于等于V9且小于等于V9.99
                         {
                             row_MB_Air_Temp.Height = new GridLength(0);
                             row_MB_Air_Humi.Height = new GridLength(0);
@@ -604,7 +604,7 @@ namespace RalriNia.AppCtrl
 
                         // The same V9 to V9.99 rule as the MainCtrlBoard-only case, so both layouts pick the
                         // same environment rows.
-                        if (this.FiberLaser.MB_Version_Enable(mod, 9, 0, 9, 99))  //满足条件表示满足大于等于V9且小于等于V9.99
+                        if (this.FiberLaser.MB_Version_Enable(mod, 9, 9.99))  //满足条件表示满足大于等于V9且小于等于V9.99
                         {
                             row_MB_Air_Temp.Height = new GridLength(0);
                             row_MB_Air_Humi.Height = new GridLength(0);

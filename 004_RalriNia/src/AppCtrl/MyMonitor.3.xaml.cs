@@ -40,7 +40,7 @@ namespace RalriNia.AppCtrl {
             FiberLaser.CallBack_Alarm_QBHT_Lock += FiberLaser_CallBack_Alarm_QBHT_Lock;
             FiberLaser.CallBack_Dewed += FiberLaser_CallBack_Dewed;
 
-            FiberLaser.CallBack_Alarm_Air_COMM += FiberLaser_CallBack_Alarm_Air_COMM;
+            FiberLaser.CallBack_COMM_AirConditioner += FiberLaser_CallBack_Alarm_Air_COMM;
             FiberLaser.CallBack_Alarm_Air_Alarm += FiberLaser_CallBack_Alarm_Air_Alarm;
 
             FiberLaser.CallBack_COMM_Dehumidifier += FiberLaser_CallBack_COMM_Dehumidifier;
@@ -51,7 +51,7 @@ namespace RalriNia.AppCtrl {
             FiberLaser.CallBack_Alarm_Chiller += FiberLaser_CallBack_Alarm_Chiller;
 
             FiberLaser.CallBack_Alarm_SafeLock += FiberLaser_CallBack_Alarm_SafeLock;
-            FiberLaser.CallBack_Alarm_SafeLock2 += FiberLaser_CallBack_Alarm_SafeLock2;
+            FiberLaser.CallBack_MST_SafeLock2 += FiberLaser_CallBack_Alarm_SafeLock2;
 
             FiberLaser.CallBack_COMM_SD_Card += FiberLaser_CallBack_COMM_SD_Card;
             FiberLaser.CallBack_Warning_RTC += FiberLaser_CallBack_Warning_RTC;
@@ -174,7 +174,7 @@ namespace RalriNia.AppCtrl {
             FiberLaser.CallBack_SN += FiberLaser_CallBack_SN;
             FiberLaser.CallBack_Type += FiberLaser_CallBack_Type;
             FiberLaser.CallBack_Firmware_Version += FiberLaser_CallBack_Firmware_Version;
-            FiberLaser.CallBack_Firmware_VersionStr += FiberLaser_CallBack_Firmware_VersionStr;
+            FiberLaser.CallBack_MCU_VersionStr += FiberLaser_CallBack_Firmware_VersionStr;
             FiberLaser.CallBack_FPGA_Version += FiberLaser_CallBack_FPGA_Version;
             FiberLaser.CallBack_FPGA_VersionStr += FiberLaser_CallBack_FPGA_VersionStr;
             FiberLaser.CallBack_Hardware_Version += FiberLaser_CallBack_Hardware_Version;

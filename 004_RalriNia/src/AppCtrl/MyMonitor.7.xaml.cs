@@ -117,18 +117,18 @@ namespace RalriNia.AppCtrl
                 // "off" entry.
                 if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
                 {
-                    if (FiberLaser.mainBoard_AlarmTimes.SafeLock == null)
+                    if (FiberLaser.mainBoard_AlarmTimes.Alarm_SafeLock == null)
                     {
                         if (isOn)
                         {
                             SaveRecord_Alarm(mod, obj, isOn);
                         }
-                        FiberLaser.mainBoard_AlarmTimes.SafeLock = isOn;
+                        FiberLaser.mainBoard_AlarmTimes.Alarm_SafeLock = isOn;
                     }
-                    else if (FiberLaser.mainBoard_AlarmTimes.SafeLock.Value != isOn)
+                    else if (FiberLaser.mainBoard_AlarmTimes.Alarm_SafeLock.Value != isOn)
                     {
                         SaveRecord_Alarm(mod, obj, isOn);
-                        FiberLaser.mainBoard_AlarmTimes.SafeLock = isOn;
+                        FiberLaser.mainBoard_AlarmTimes.Alarm_SafeLock = isOn;
                     }
                     else
                     {
@@ -139,18 +139,18 @@ namespace RalriNia.AppCtrl
                 }
                 else
                 {
-                    if (FiberLaser.alarmTimes[mod].SafeLock == null)
+                    if (FiberLaser.alarmTimes[mod].Alarm_SafeLock == null)
                     {
                         if (isOn)
                         {
                             SaveRecord_Alarm(mod, obj, isOn);
                         }
-                        FiberLaser.alarmTimes[mod].SafeLock = isOn;
+                        FiberLaser.alarmTimes[mod].Alarm_SafeLock = isOn;
                     }
-                    else if (FiberLaser.alarmTimes[mod].SafeLock.Value != isOn)
+                    else if (FiberLaser.alarmTimes[mod].Alarm_SafeLock.Value != isOn)
                     {
                         SaveRecord_Alarm(mod, obj, isOn);
-                        FiberLaser.alarmTimes[mod].SafeLock = isOn;
+                        FiberLaser.alarmTimes[mod].Alarm_SafeLock = isOn;
                     }
                     else
                     {
@@ -179,18 +179,18 @@ namespace RalriNia.AppCtrl
                 }
                 if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
                 {
-                    if (FiberLaser.mainBoard_AlarmTimes.SafeLock2 == null)
+                    if (FiberLaser.mainBoard_AlarmTimes.MST_SafeLock2 == null)
                     {
                         if (isOn)
                         {
                             SaveRecord_Alarm(mod, obj, isOn);
                         }
-                        FiberLaser.mainBoard_AlarmTimes.SafeLock2 = isOn;
+                        FiberLaser.mainBoard_AlarmTimes.MST_SafeLock2 = isOn;
                     }
-                    else if (FiberLaser.mainBoard_AlarmTimes.SafeLock2.Value != isOn)
+                    else if (FiberLaser.mainBoard_AlarmTimes.MST_SafeLock2.Value != isOn)
                     {
                         SaveRecord_Alarm(mod, obj, isOn);
-                        FiberLaser.mainBoard_AlarmTimes.SafeLock2 = isOn;
+                        FiberLaser.mainBoard_AlarmTimes.MST_SafeLock2 = isOn;
                     }
                     else
                     {
@@ -199,18 +199,18 @@ namespace RalriNia.AppCtrl
                 }
                 else
                 {
-                    if (FiberLaser.alarmTimes[mod].SafeLock2 == null)
+                    if (FiberLaser.alarmTimes[mod].MST_SafeLock2 == null)
                     {
                         if (isOn)
                         {
                             SaveRecord_Alarm(mod, obj, isOn);
                         }
-                        FiberLaser.alarmTimes[mod].SafeLock2 = isOn;
+                        FiberLaser.alarmTimes[mod].MST_SafeLock2 = isOn;
                     }
-                    else if (FiberLaser.alarmTimes[mod].SafeLock2.Value != isOn)
+                    else if (FiberLaser.alarmTimes[mod].MST_SafeLock2.Value != isOn)
                     {
                         SaveRecord_Alarm(mod, obj, isOn);
-                        FiberLaser.alarmTimes[mod].SafeLock2 = isOn;
+                        FiberLaser.alarmTimes[mod].MST_SafeLock2 = isOn;
                     }
                     else
                     {
@@ -239,7 +239,7 @@ namespace RalriNia.AppCtrl
                 }
                 if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
                 {
-                    if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].SafeLock == true)
+                    if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].Alarm_SafeLock == true)
                     {
                         myLED_SafeLock.Red();
                     }
@@ -257,11 +257,11 @@ namespace RalriNia.AppCtrl
                     }
                     // The first lock takes priority: when both are on, the label shows the plain
                     // name without the "2" suffix.
-                    if (FiberLaser.mainBoard_AlarmTimes.SafeLock == true)
+                    if (FiberLaser.mainBoard_AlarmTimes.Alarm_SafeLock == true)
                     {
                         myLED_SafeLock.Red();
                     }
-                    else if (FiberLaser.mainBoard_AlarmTimes.SafeLock2 == true)
+                    else if (FiberLaser.mainBoard_AlarmTimes.MST_SafeLock2 == true)
                     {
                         myLED_SafeLock.Red();
                         txt = txt + "2";
@@ -299,11 +299,11 @@ namespace RalriNia.AppCtrl
                 }
                 if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
                 {
-                    if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].SafeLock == true)
+                    if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].Alarm_SafeLock == true)
                     {
                         isAlarm = true;
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].SafeLock2 == true)
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].MST_SafeLock2 == true)
                     {
                         isAlarm = true;
                         txt = txt + "2";
@@ -315,11 +315,11 @@ namespace RalriNia.AppCtrl
                 }
                 else
                 {
-                    if (FiberLaser.mainBoard_AlarmTimes.SafeLock == true)
+                    if (FiberLaser.mainBoard_AlarmTimes.Alarm_SafeLock == true)
                     {
                         isAlarm = true;
                     }
-                    else if (FiberLaser.mainBoard_AlarmTimes.SafeLock2 == true)
+                    else if (FiberLaser.mainBoard_AlarmTimes.MST_SafeLock2 == true)
                     {
                         isAlarm = true;
                         txt = txt + "2";
@@ -365,11 +365,11 @@ namespace RalriNia.AppCtrl
                 }
                 if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
                 {
-                    if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].SafeLock == true)
+                    if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].Alarm_SafeLock == true)
                     {
                         isAlarm = true;
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].SafeLock2 == true)
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].MST_SafeLock2 == true)
                     {
                         isAlarm = true;
                         txt = txt + "2";
@@ -381,11 +381,11 @@ namespace RalriNia.AppCtrl
                 }
                 else
                 {
-                    if (FiberLaser.mainBoard_AlarmTimes.SafeLock == true)
+                    if (FiberLaser.mainBoard_AlarmTimes.Alarm_SafeLock == true)
                     {
                         isAlarm = true;
                     }
-                    else if (FiberLaser.mainBoard_AlarmTimes.SafeLock2 == true)
+                    else if (FiberLaser.mainBoard_AlarmTimes.MST_SafeLock2 == true)
                     {
                         isAlarm = true;
                         txt = txt + "2";
@@ -399,22 +399,22 @@ namespace RalriNia.AppCtrl
                     // wins: "EX LOCK(Module_2-1)" means module 2, input 1.
                     if (isAlarm == false && FiberLaser.IsMFMC_DW())
                     {
-                        if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_1].SafeLock == true)
+                        if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_1].Alarm_SafeLock == true)
                         {
                             isAlarm = true;
                             txt = txt + "(Mod1-1)";
                         }
-                        else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_1].SafeLock2 == true)
+                        else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_1].MST_SafeLock2 == true)
                         {
                             isAlarm = true;
                             txt = txt + "(Mod1-2)";
                         }
-                        else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_2].SafeLock == true)
+                        else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_2].Alarm_SafeLock == true)
                         {
                             isAlarm = true;
                             txt = txt + "(Mod2-1)";
                         }
-                        else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_2].SafeLock2 == true)
+                        else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_2].MST_SafeLock2 == true)
                         {
                             isAlarm = true;
                             txt = txt + "(Mod2-2)";
