@@ -21,7 +21,7 @@ namespace RalriNia
         /// and remove keeps both in step.
         /// </summary>
         private DradaVan.DradaVan fiberlaser;
-        private DradaVan.UserType userType;
+        private DradaVan.DradaVan.UserType userType;
 
         List<string> list_Users = new List<string>();
 
@@ -36,7 +36,7 @@ namespace RalriNia
         SolidColorBrush brush_Selected = new SolidColorBrush(Colors.Green);
         SolidColorBrush brush_UnSelected = new SolidColorBrush(Colors.Black);
 
-        public TCP_UserList(DradaVan.DradaVan fiber, DradaVan.UserType user)
+        public TCP_UserList(DradaVan.DradaVan fiber, DradaVan.DradaVan.UserType user)
         {
             InitializeComponent();
             double left = SystemParameters.WorkArea.Width - this.Width - 20;
@@ -120,7 +120,7 @@ namespace RalriNia
                 {
                     // Any exception from one request ends the loop, so later devices in the list
                     // are not read.
-                    fiberlaser.Read_GPRS_SignalStrength(list_Users[i], DradaVan.DradaVan.ModuleEnum.None_Module);
+                    fiberlaser.Read_GPRS_SignalStrength(list_Users[i], DradaVan.DradaVan.ModuleEnum.ALL);
                 }
             }
             catch (Exception)
@@ -228,11 +228,11 @@ namespace RalriNia
 
         void Run_Encryption()
         {
-            if (userType == DradaVan.UserType.Wireless_Customer)
+            if (userType == DradaVan.DradaVan.UserType.Client)
             {
                 return;
             }
-            else if (userType == DradaVan.UserType.Wireless_OEM)
+            else if (userType == DradaVan.DradaVan.UserType.Agent)
             {
             }
 

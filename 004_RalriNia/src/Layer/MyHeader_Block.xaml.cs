@@ -6,10 +6,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using static RalriNia.MyClass.Algorithm;
+using static RalriNia.Algorithm;
 
 namespace RalriNia.Layer
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     /// <summary>
     /// MyHeader_Block.xaml 的交互逻辑
     /// </summary>
@@ -18,6 +20,8 @@ namespace RalriNia.Layer
         private DradaVan FiberLaser;
         private Window_Tip win_Tip;
         public event EventHandler Monitor_Click;
+        public event EventHandler Smart_Click;
+        public event EventHandler Charts_Click;
         public event EventHandler Setting_Click;
         public event EventHandler Decryption_Click;
         public event EventHandler Self_Test_Click;
@@ -38,6 +42,9 @@ namespace RalriNia.Layer
         public MenuItem menu_Clear_SD = new MenuItem();
         public MenuItem menu_Disconnect = new MenuItem();
         public MenuItem menu_Help = new MenuItem();
+        public MenuItem menu_Log_Temp = new MenuItem();
+        public MenuItem menu_One_Click_Detection = new MenuItem();
+        public MenuItem menu_WaveSetting = new MenuItem();
         MenuItem menu_Autoboot = new MenuItem();
         MyClass.MyConfig myConfig = new MyClass.MyConfig();
         MyClass.Shortcuts_to_auto_boot way1 = new MyClass.Shortcuts_to_auto_boot();
@@ -99,6 +106,11 @@ namespace RalriNia.Layer
             item_files.Items.Add(menu_Log_Folder);
             item_files.Items.Add(menu_SD_Card);
             item_files.Items.Add(menu_Clear_SD);
+            item_files.Items.Add(menu_Log_Temp);
+            item_files.Items.Add(menu_One_Click_Detection);
+            item_files.Items.Add(menu_WaveSetting);
+            item_files.Items.Add(menu_Language);
+            item_files.Items.Add(menu_Disconnect);
 
             menu_Autoboot.Click += Menu_Autoboot_Click;
             // A null from GetAutoboot means no setting has been saved yet. The first run then
@@ -139,6 +151,15 @@ namespace RalriNia.Layer
                 menu_Log_Folder.Header = "Log Folder";
                 this.menu_Help.Header = "Abbreviation";
                 menu_Autoboot.Header = "auto-start";
+                this.menu_Log_Temp.Header = "Temperature log";
+                this.menu_One_Click_Detection.Header = "One-click detection";
+                this.menu_WaveSetting.Header = "Wave setting";
+                this.myHeaderButton_Monitor.Text = "Monitor";
+                this.myHeaderButton_Smart.Text = "Smart";
+                this.myHeaderButton_Charts.Text = "Charts";
+                this.myHeaderButton_Setting.Text = "Setting";
+                this.myHeaderButton_Decryption.Text = "Decryption";
+                this.myHeaderButton_Self_Test.Text = "Self-Test";
                 // The Abbreviation help entry is added only in English mode.
                 item_files.Items.Add(menu_Help);
 
@@ -170,6 +191,16 @@ namespace RalriNia.Layer
                 menu_Log_Folder.Header = "日志文件夹";
                 this.menu_Help.Header = "简写解析";
                 menu_Autoboot.Header = "开机自启";
+                this.menu_Clear_SD.Header = "清空SD卡数据";
+                this.menu_Log_Temp.Header = "温度记录";
+                this.menu_One_Click_Detection.Header = "一键检测";
+                this.menu_WaveSetting.Header = "波形设置";
+                this.myHeaderButton_Monitor.Text = "监控";
+                this.myHeaderButton_Smart.Text = "智能";
+                this.myHeaderButton_Charts.Text = "图表";
+                this.myHeaderButton_Setting.Text = "设置";
+                this.myHeaderButton_Decryption.Text = "解密";
+                this.myHeaderButton_Self_Test.Text = "自检";
             }
         }
 
@@ -194,11 +225,11 @@ namespace RalriNia.Layer
             FiberLaser = fiberLaser;
             // Group A lasers have no module selector. Only group B shows the combo and listens for
             // module switch reports.
-            if (FiberLaser.myGroup == DradaVan.GroupEnum.A)
+            if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
             {
                 combo_Mod.Visibility = Visibility.Collapsed;
             }
-            else if (FiberLaser.myGroup == DradaVan.GroupEnum.B)
+            else if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
             {
                 // Items must be emptied before ItemsSource is set, because WPF rejects ItemsSource
                 // while Items holds entries. This removes the cb_Mod items from the list, so
@@ -229,11 +260,11 @@ namespace RalriNia.Layer
         {
             this.modSwitch = null;
             FiberLaser = fiberLaser;
-            if (FiberLaser.myGroup == DradaVan.GroupEnum.A)
+            if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
             {
                 combo_Mod.Visibility = Visibility.Collapsed;
             }
-            else if (FiberLaser.myGroup == DradaVan.GroupEnum.B)
+            else if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
             {
                 combo_Mod.Visibility = Visibility.Visible;
                 combo_Mod.SelectionChanged += combo_Mod_SelectionChanged;
@@ -407,7 +438,7 @@ namespace RalriNia.Layer
                 // If this folder does not exist, Process.Start throws and the error message is
                 // shown to the user.
                 String filePath = @"C:\Teldedor\G3-Series";
-                System.Diagnostics.Process.Start(filePath);
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(filePath) { UseShellExecute = true });
             }
             catch (Exception ex)
             {
@@ -426,6 +457,19 @@ namespace RalriNia.Layer
             {
                 UserCtrl.MyHeaderButton btn = sender as UserCtrl.MyHeaderButton;
                 Update_Check(btn);
+                // 页签按钮另外通知各自的页面
+                EventHandler handler = null;
+                if (btn == myHeaderButton_Monitor) handler = Monitor_Click;
+                else if (btn == myHeaderButton_Smart) handler = Smart_Click;
+                else if (btn == myHeaderButton_Charts) handler = Charts_Click;
+                else if (btn == myHeaderButton_Setting) handler = Setting_Click;
+                else if (btn == myHeaderButton_Decryption) handler = Decryption_Click;
+                else if (btn == myHeaderButton_Self_Test) handler = Self_Test_Click;
+                else if (btn == myHeaderButton_Log) handler = Log_Click;
+                if (handler != null)
+                {
+                    handler(btn, e);
+                }
             }
         }
 
