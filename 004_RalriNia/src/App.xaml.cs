@@ -13,6 +13,8 @@ namespace RalriNia
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
+            // GB2312 (settings export) comes from the code-page provider on .NET
+            System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
             // Covers only exceptions raised on the UI dispatcher thread.
             this.DispatcherUnhandledException += App_DispatcherUnhandledException;
         }
