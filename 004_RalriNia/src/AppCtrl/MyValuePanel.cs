@@ -208,7 +208,15 @@ namespace RalriNia.AppCtrl
             foreach (Row row in list_Rows)
             {
                 string text = Value_Text(row, mod, out bool alarm);
-                myReport.Add_Row_noResult(mod.Value, Title(row.Title_CN, row.Title_EN), row.Unit, text ?? "--");
+                object value = text == null ? null : row.Value(FiberLaser, mod.Value);
+                if (value is IConvertible && !(value is string) && !(value is bool) && !(value is Enum))
+                {
+                    myReport.Add_Row_noResult(mod.Value, Title(row.Title_CN, row.Title_EN), row.Unit, Convert.ToDouble(value));
+                }
+                else
+                {
+                    myReport.Add_Row_Status(mod.Value, Title(row.Title_CN, row.Title_EN), text ?? "--");
+                }
             }
         }
     }
