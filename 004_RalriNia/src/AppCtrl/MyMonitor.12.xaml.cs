@@ -7,10 +7,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using static DradaVan.DradaVan;
-using static RalriNia.AppCtrl.MyTreeMonitor;
 
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     /// <summary>
     /// MyMonitor.xaml 的交互逻辑
     /// </summary>
@@ -27,9 +28,9 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            // Air and dehumidifier readings are shown only when the Manager module is selected.
-            // The per-module callbacks below do the opposite and skip the Manager.
-            if (mod == ModuleEnum.Manager)
+            // Air and dehumidifier readings are shown only when the MainCtrlBoard module is selected.
+            // The per-module callbacks below do the opposite and skip the MainCtrlBoard.
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 Update_Humidity(bar_Air_Humi, value, lb_Air_Humi);
             }
@@ -41,7 +42,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod == ModuleEnum.Manager)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 Update_Temperature(bar_Air_Temp, value, lb_Air_Temp);
             }
@@ -53,7 +54,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod == ModuleEnum.Manager)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 Update_Humidity(bar_Dehumidifier_Humi, value, lb_Dehumidifier_Humi);
             }
@@ -65,7 +66,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod == ModuleEnum.Manager)
+            if (mod == ModuleEnum.MainCtrlBoard)
             {
                 Update_Temperature(bar_Dehumidifier_Temp, value, lb_Dehumidifier_Temp);
             }
@@ -77,7 +78,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 UpdateValue_N2(txt_V4, value);
             }
@@ -89,7 +90,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 UpdateValue_N2(txt_V3, value);
             }
@@ -101,7 +102,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 UpdateValue_N2(txt_V2, value);
             }
@@ -113,7 +114,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 UpdateValue_N2(txt_V1, value);
             }
@@ -125,7 +126,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_SeedWBT_Outlet, isNormal, value, lb_SeedWBT_Outlet);
             }
@@ -137,7 +138,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_SeedWBT_Inlet, isNormal, value, lb_SeedWBT_Inlet);
             }
@@ -149,7 +150,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_WBT_Outlet, isNormal, value, lb_WBT_Outlet);
             }
@@ -161,7 +162,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_WBT_Inlet, isNormal, value, lb_WBT_Inlet);
             }
@@ -173,7 +174,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_CombinerT_Single, isNormal, value, lb_CombinerT_Single);
             }
@@ -185,7 +186,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 // FindName and the TextBox updates must run on the UI thread. Invoke is
                 // synchronous, so the calling thread waits until the UI has handled the reading.
@@ -205,7 +206,7 @@ namespace RalriNia.AppCtrl
             {
                 this.Dispatcher.Invoke(new Action(() =>
                 {
-                    // The first Manager PD reading swaps the placeholder line for the pump
+                    // The first MainCtrlBoard PD reading swaps the placeholder line for the pump
                     // selector and shifts the text box right. The visibility check makes this
                     // layout change happen only once.
                     if (lb_Forward_Line.Visibility != Visibility.Hidden)
@@ -266,7 +267,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_Humidity(bar_BoxH, value, lb_BoxH);
             }
@@ -278,7 +279,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_Temperature(bar_BoxT, value, lb_BoxT);
             }
@@ -290,7 +291,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_CPST1, isNormal, value, lb_CPST1);
             }
@@ -306,7 +307,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_CPST2, isNormal, value, lb_CPST2);
             }
@@ -318,7 +319,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_WBT_First, isNormal, value, lb_WBT_First);
             }
@@ -330,7 +331,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_WBT_Second, isNormal, value, lb_WBT_Second);
             }
@@ -342,7 +343,7 @@ namespace RalriNia.AppCtrl
             {
                 return;
             }
-            if (mod != ModuleEnum.Manager)
+            if (mod != ModuleEnum.MainCtrlBoard)
             {
                 Update_WBT(bar_PumpT_Second, isNormal, value, lb_PumpT_Second);
             }
@@ -538,18 +539,18 @@ namespace RalriNia.AppCtrl
         {
             if (FiberLaser != null)
             {
-                if (FiberLaser.myGroup == GroupEnum.Group_I)
+                if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                 {
-                    // Group_I sends the simulation control to all modules, and Group_M sends it to
-                    // the Manager only. In both cases the switch flags are read back right after
+                    // Mid_Power_中功率 sends the simulation control to all modules, and High_Power_高功率 sends it to
+                    // the MainCtrlBoard only. In both cases the switch flags are read back right after
                     // the write so the display matches the device.
                     FiberLaser.Write_Simulation_Ctrl(ModuleEnum.ALL, SwitchEnum.ON);
                     FiberLaser.Read_Switch_Flag(ModuleEnum.ALL);
                 }
-                else if (FiberLaser.myGroup == GroupEnum.Group_M)
+                else if (FiberLaser.myGroup == GroupEnum.High_Power_高功率)
                 {
-                    FiberLaser.Write_Simulation_Ctrl(ModuleEnum.Manager, SwitchEnum.ON);
-                    FiberLaser.Read_Switch_Flag(ModuleEnum.Manager);
+                    FiberLaser.Write_Simulation_Ctrl(ModuleEnum.MainCtrlBoard, SwitchEnum.ON);
+                    FiberLaser.Read_Switch_Flag(ModuleEnum.MainCtrlBoard);
                 }
             }
 
@@ -569,7 +570,7 @@ namespace RalriNia.AppCtrl
         public void ShowSDWindow()
         {
             // Only user type B may clear the SD card. Other users get no feedback at all.
-            if (MainWindow.userType!= DradaVan.DradaVan.UserType.B)
+            if (MainWindow.userType!= DradaVan.UserType.Manufacturer)
             {
                 return; 
             }
@@ -581,12 +582,12 @@ namespace RalriNia.AppCtrl
         {
             if (FiberLaser != null)
             {
-                // Group_M clears data through the Manager, and every other group addresses ALL
+                // High_Power_高功率 clears data through the MainCtrlBoard, and every other group addresses ALL
                 // modules.
                 ModuleEnum mod = ModuleEnum.ALL;
-                if (FiberLaser.myGroup == GroupEnum.Group_M)
+                if (FiberLaser.myGroup == GroupEnum.High_Power_高功率)
                 {
-                    mod = ModuleEnum.Manager;
+                    mod = ModuleEnum.MainCtrlBoard;
                 }
                 FiberLaser.Clear_SD_Data(mod);
                 if (log_CallBack != null)
@@ -605,7 +606,7 @@ namespace RalriNia.AppCtrl
         private void ShowUnlockWindow(ModuleEnum mod, int index = 0)
         {
             // Only user type B may unlock alarms. Other users return silently.
-            if (MainWindow.userType != DradaVan.DradaVan.UserType.B)
+            if (MainWindow.userType != DradaVan.UserType.Manufacturer)
             {
                 return;
             }
@@ -674,7 +675,7 @@ namespace RalriNia.AppCtrl
         {
             // Users other than type B get a visible refusal here. The SD and unlock paths return
             // silently instead.
-            if (MainWindow.userType != DradaVan.DradaVan.UserType.B)
+            if (MainWindow.userType != DradaVan.UserType.Manufacturer)
             {
                 if (MainWindow.isEnglish)
                 {
@@ -755,9 +756,9 @@ namespace RalriNia.AppCtrl
                 FiberLaser.Write_ModSwitch(mod_Enum, swtCmd);
                 if (log_CallBack != null)
                 {
-                    // Switch actions are logged under the Manager, with the target module's name
+                    // Switch actions are logged under the MainCtrlBoard, with the target module's name
                     // as the item and ON/OFF as the value.
-                    log_CallBack.Invoke(ModuleEnum.Manager, ExcelClass.logType.Setting, mod_Enum.ToString(), swtStr);
+                    log_CallBack.Invoke(ModuleEnum.MainCtrlBoard, ExcelClass.logType.Setting, mod_Enum.ToString(), swtStr);
                 }
                 // Focus is moved back to this control after the dialog closes.
                 this.Focus();
