@@ -5,8 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Media3D;
 using System.Management;
-using RalriNia.MyMessageBox;
-using RalriNia.Utility;
 
 namespace RalriNia.UserCtrl
 {
@@ -24,7 +22,6 @@ namespace RalriNia.UserCtrl
         public delegate void dBool(bool isRunning);
         public delegate void dExit();
         public delegate void dLog(DradaVan.DradaVan.ModuleEnum mod, ExcelClass.logType type, string key, string value);
-        public delegate void dTwoBool(bool enable_First, bool enable_Second, string userInfo, int remainDays);
 
         /// <summary>
         /// Reveals the combiner threshold row only once. A zero height marks the row as collapsed,

@@ -13,6 +13,7 @@ using static DradaVan.DradaVan;
 
 namespace RalriNia.UserCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
     public partial class MySetting : UserControl
     {
         /// <summary>
@@ -115,7 +116,7 @@ namespace RalriNia.UserCtrl
                 {
                     //--------------------------------------------------------
 
-                    case DradaVan.ModuleEnum.MFMC_10K_MFSC:
+                    case DradaVan.ModuleEnum.ALL:
                         {
                             // ModName
                             row_ModName.Height = gridLen_Dis;
@@ -920,7 +921,7 @@ namespace RalriNia.UserCtrl
                         }
                         break;
                     //--------------------------------------------------------
-                    case DradaVan.ModuleEnum.MFMC_10K_MC:
+                    case DradaVan.ModuleEnum.MainCtrlBoard:
                         {
                             // ModName
                             row_ModName.Height = gridLen_ModName;
@@ -1137,7 +1138,7 @@ namespace RalriNia.UserCtrl
                                                 // temperature and humidity rows give way to a single
                                                 // dehumidifier dew-point row. Other versions show
                                                 // the air rows instead.
-                                                if (FiberLaser.MB_Version_Enable(DradaVan.ModuleEnum.MFMC_10K_MC, 9.00, 9.99))
+                                                if (FiberLaser.MB_Version_Enable(DradaVan.ModuleEnum.MainCtrlBoard, 9.00, 9.99))
                                                 {
                                                     {
                                                         row_Air_Temp.Height = gridLen_Dis;
@@ -1400,7 +1401,7 @@ namespace RalriNia.UserCtrl
 
                                             if (baseA == true)
                                             {
-                                                if (FiberLaser.MB_Version_Enable(DradaVan.ModuleEnum.MFMC_10K_MC, 9.00, 9.99))
+                                                if (FiberLaser.MB_Version_Enable(DradaVan.ModuleEnum.MainCtrlBoard, 9.00, 9.99))
                                                 {
                                                     row_Air_Temp.Height = gridLen_Dis;
                                                     row_Gap_Air_Temp.Height = gridLen_Dis;
@@ -1657,7 +1658,7 @@ namespace RalriNia.UserCtrl
 
                                             if (baseA == true)
                                             {
-                                                if (FiberLaser.MB_Version_Enable(DradaVan.ModuleEnum.MFMC_10K_MC, 9.00, 9.99))
+                                                if (FiberLaser.MB_Version_Enable(DradaVan.ModuleEnum.MainCtrlBoard, 9.00, 9.99))
                                                 {
                                                     row_Air_Temp.Height = gridLen_Dis;
                                                     row_Gap_Air_Temp.Height = gridLen_Dis;
@@ -1912,7 +1913,7 @@ namespace RalriNia.UserCtrl
 
                                             if (baseA == true)
                                             {
-                                                if (FiberLaser.MB_Version_Enable(DradaVan.ModuleEnum.MFMC_10K_MC, 9.00, 9.99))
+                                                if (FiberLaser.MB_Version_Enable(DradaVan.ModuleEnum.MainCtrlBoard, 9.00, 9.99))
                                                 {
                                                     row_Air_Temp.Height = gridLen_Dis;
                                                     row_Gap_Air_Temp.Height = gridLen_Dis;
@@ -2013,7 +2014,7 @@ namespace RalriNia.UserCtrl
 
                                 // ------
 
-                                if (FiberLaser.IsMFMC_10K_MFSC() && FiberLaser.MB_Version_Enable(DradaVan.ModuleEnum.MFMC_10K_MC, 9.00, 9.99))
+                                if (FiberLaser.IsMFMC_10K_MFSC() && FiberLaser.MB_Version_Enable(DradaVan.ModuleEnum.MainCtrlBoard, 9.00, 9.99))
                                 {
                                     myNumericUpDown_Back.Maximum = 5;
 
@@ -2068,10 +2069,10 @@ namespace RalriNia.UserCtrl
                                         // The coupler 1/2 rows are shown for the listed version
                                         // windows, for example 6.31–6.99 and 7.04–7.99. So
                                         // 7.00–7.03 and 8.x do not qualify.
-                                        if (FiberLaser.MB_Version_Enable(DradaVan.ModuleEnum.MFMC_10K_MC, 6.31, 6.99) == true ||
-                                            FiberLaser.MB_Version_Enable(DradaVan.ModuleEnum.MFMC_10K_MC, 7.04, 7.99) == true ||
-                                            FiberLaser.MB_Version_Enable(DradaVan.ModuleEnum.MFMC_10K_MC, 9.00, 9.99) == true ||
-                                            FiberLaser.MB_Version_Enable(DradaVan.ModuleEnum.MFMC_10K_MC, 10.01, 10.99) == true
+                                        if (FiberLaser.MB_Version_Enable(DradaVan.ModuleEnum.MainCtrlBoard, 6.31, 6.99) == true ||
+                                            FiberLaser.MB_Version_Enable(DradaVan.ModuleEnum.MainCtrlBoard, 7.04, 7.99) == true ||
+                                            FiberLaser.MB_Version_Enable(DradaVan.ModuleEnum.MainCtrlBoard, 9.00, 9.99) == true ||
+                                            FiberLaser.MB_Version_Enable(DradaVan.ModuleEnum.MainCtrlBoard, 10.01, 10.99) == true
                                         )
                                         {
                                             // The row is shown only while its height is zero. The
@@ -2090,7 +2091,7 @@ namespace RalriNia.UserCtrl
                                             }
                                         }
 
-                                        if (FiberLaser.MB_Version_Enable(DradaVan.ModuleEnum.MFMC_10K_MC, 9.00, 9.99))
+                                        if (FiberLaser.MB_Version_Enable(DradaVan.ModuleEnum.MainCtrlBoard, 9.00, 9.99))
                                         {
                                             // Light-leak rows are shown only on 9.x boards, and
                                             // only if they are currently collapsed. The default
@@ -2321,7 +2322,7 @@ namespace RalriNia.UserCtrl
                                             {
                                                 if (FiberLaser.dic_Version[FiberLaser.selectedMod.Value][2] != null)
                                                 {
-                                                    if (FiberLaser.dic_Version[DradaVan.ModuleEnum.MFMC_10K_MC][2].Value >= 6.24 || FiberLaser.dic_VersionStr[DradaVan.ModuleEnum.MFMC_10K_MC][2] != null)
+                                                    if (FiberLaser.dic_Version[DradaVan.ModuleEnum.MainCtrlBoard][2].Value >= 6.24 || FiberLaser.dic_VersionStr[DradaVan.ModuleEnum.MainCtrlBoard][2] != null)
                                                     {
                                                         label_WBT.Content = "电水冷板温度";
                                                         row_Thr_OWBT.Height = rowSize;

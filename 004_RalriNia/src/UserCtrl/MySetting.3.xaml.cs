@@ -1,13 +1,12 @@
 using DradaVan;
-using RalriNia.Param.DAL;
 using System.IO.Ports;
 using System.Windows;
 using System.Windows.Controls;
 using static DradaVan.DradaVan;
-using static RalriNia.Param.ParamMapping;
 
 namespace RalriNia.UserCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
     /// <summary>
     /// MySetting.xaml 的交互逻辑
     /// </summary>
@@ -380,7 +379,7 @@ namespace RalriNia.UserCtrl
             // shown, whatever module is selected.
             if (FiberLaser.IsMFMC_DW())
             {
-                if (mod == ModuleEnum.ALL_FPGA_A)
+                if (mod == ModuleEnum.ALL)
                 {
                     UpdateValue(myNumericUpDown_QBHT_Lock_Count,value);
                 }
@@ -392,7 +391,7 @@ namespace RalriNia.UserCtrl
                     return;
                 }
 
-                if (mod == ModuleEnum.ALL || mod == ModuleEnum.ALL_BackLight)
+                if (mod == ModuleEnum.ALL || mod == ModuleEnum.ALL)
                 {
 
                     UpdateValue(myNumericUpDown_QBHT_Lock_Count, value);
@@ -407,7 +406,7 @@ namespace RalriNia.UserCtrl
             // actually shown.
             if (FiberLaser.IsMFMC_DW())
             {
-                if (mod == ModuleEnum.ALL_FPGA_A)
+                if (mod == ModuleEnum.ALL)
                 {
 
                     UpdateValue(myNumericUpDown_Fwd_Lock_Count, value);
@@ -450,7 +449,7 @@ namespace RalriNia.UserCtrl
             }
 
             // Lock count and cycle belong to the combined or backlight module only.
-            if (mod == ModuleEnum.ALL || mod == ModuleEnum.ALL_BackLight)
+            if (mod == ModuleEnum.ALL || mod == ModuleEnum.ALL)
             {
 
                 UpdateValue(myNumericUpDown_Bwd_Lock_Count, value);
@@ -470,7 +469,7 @@ namespace RalriNia.UserCtrl
         {
             if (FiberLaser.IsMFMC_DW())
             {
-                if (mod == ModuleEnum.ALL_FPGA_A)
+                if (mod == ModuleEnum.ALL)
                 {
                     UpdateValue(myNumericUpDown_QBHT_Lock_Cycle,value);
                 }
@@ -482,7 +481,7 @@ namespace RalriNia.UserCtrl
                     return;
                 }
 
-                if (mod == ModuleEnum.ALL || mod == ModuleEnum.ALL_BackLight)
+                if (mod == ModuleEnum.ALL || mod == ModuleEnum.ALL)
                 {
                     UpdateValue(myNumericUpDown_QBHT_Lock_Cycle, value);
                 }
@@ -497,7 +496,7 @@ namespace RalriNia.UserCtrl
                 return;
             }
 
-            if (mod == ModuleEnum.ALL || mod == ModuleEnum.ALL_BackLight)
+            if (mod == ModuleEnum.ALL || mod == ModuleEnum.ALL)
             {
                 UpdateValue(myNumericUpDown_Bwd_Lock_Cycle, value);
             }

@@ -22,7 +22,7 @@ namespace RalriNia.UserCtrl {
             }
 
             // The calibration range is per module, so the whole-unit value is ignored.
-            if (mod == DradaVan.DradaVan.ModuleEnum.All_of_module) {
+            if (mod == DradaVan.DradaVan.ModuleEnum.ALL) {
                 return;
             }
 
@@ -70,7 +70,7 @@ namespace RalriNia.UserCtrl {
             }
 
             // Calibration enable is per module, so the whole-unit value is ignored.
-            if (mod == DradaVan.DradaVan.ModuleEnum.All_of_module) {
+            if (mod == DradaVan.DradaVan.ModuleEnum.ALL) {
                 return;
             }
 
@@ -110,8 +110,8 @@ namespace RalriNia.UserCtrl {
 
             // The maintenance row is revealed only for _3000 on a Multi group or for the whole
             // unit on a Single group.
-            if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Multi && mod == DradaVan.DradaVan.ModuleEnum._3000 ||
-                FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Single && mod == DradaVan.DradaVan.ModuleEnum.All_of_module) {
+            if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.High_Power_高功率 && mod == DradaVan.DradaVan.ModuleEnum.MainCtrlBoard ||
+                FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率 && mod == DradaVan.DradaVan.ModuleEnum.ALL) {
 
                 this.Dispatcher.Invoke(() => {
                     if (row_Regular_Maintenance_Interval.Height.Value == 0) {
@@ -233,7 +233,7 @@ namespace RalriNia.UserCtrl {
             }
 
             // Chiller thresholds belong to the whole unit, so module-level values are dropped.
-            if (mod != DradaVan.DradaVan.ModuleEnum.All_of_module) {
+            if (mod != DradaVan.DradaVan.ModuleEnum.ALL) {
                 return;
             }
 
@@ -245,7 +245,7 @@ namespace RalriNia.UserCtrl {
                 return;
             }
 
-            if (mod != DradaVan.DradaVan.ModuleEnum.All_of_module) {
+            if (mod != DradaVan.DradaVan.ModuleEnum.ALL) {
                 return;
             }
 
@@ -258,7 +258,7 @@ namespace RalriNia.UserCtrl {
             }
 
             // The back-light delay is shown only for the whole unit.
-            if (mod != DradaVan.DradaVan.ModuleEnum.All_of_module) {
+            if (mod != DradaVan.DradaVan.ModuleEnum.ALL) {
                 return;
             }
 
@@ -269,7 +269,7 @@ namespace RalriNia.UserCtrl {
                 // Units that pass both checks take a delay from 100 to 1000. All others take 1 to
                 // 10. An out-of-range value shows lb_Back_Delay and keeps the previous control
                 // value.
-                if (FiberLaser.IsMFMC_10K_MFSC() && FiberLaser.MB_Version_Enable(DradaVan.DradaVan.ModuleEnum.All_of_module, 9, 9.99)) {
+                if (FiberLaser.IsMFMC_10K_MFSC() && FiberLaser.MB_Version_Enable(DradaVan.DradaVan.ModuleEnum.ALL, 9, 9.99)) {
                     if (value < 100 || value > 1000) {
 
                         if (lb_Back_Delay.Visibility != Visibility.Visible) {
@@ -320,7 +320,7 @@ namespace RalriNia.UserCtrl {
 
             // The whole unit drives combo_Back_Enable. Individual FPGA_B modules drive
             // combo_FPGA_Back_Enable instead.
-            if (mod == DradaVan.DradaVan.ModuleEnum.All_of_module) {
+            if (mod == DradaVan.DradaVan.ModuleEnum.ALL) {
                 this.Dispatcher.Invoke(() => {
                     if (combo_Back_Enable.IsEnabled)
                         return;
@@ -375,7 +375,7 @@ namespace RalriNia.UserCtrl {
                 // The DW 1330 branch skips the selectedMod check. QBH install is still shown,
                 // because the Alarm_Switch_Combo filter lets that combo through for 1330. The
                 // Switch2 combos update only when 1330 is also the selected module.
-                if (FiberLaser.IsMFMC_DW() && mod == DradaVan.DradaVan.ModuleEnum._1330) {
+                if (FiberLaser.IsMFMC_DW() && mod == DradaVan.DradaVan.ModuleEnum.MainCtrlBoard) {
 
                     GridLength height_Thr_Row = new GridLength(38);
                     GridLength height_Thr_Gap = new GridLength(3);
@@ -438,8 +438,8 @@ namespace RalriNia.UserCtrl {
                     }
 
                     // The whole-unit selection takes no action in this handler.
-                    if (mod == DradaVan.DradaVan.ModuleEnum.All_of_module) {
-                    } else if (mod == DradaVan.DradaVan.ModuleEnum._3000) {
+                    if (mod == DradaVan.DradaVan.ModuleEnum.ALL) {
+                    } else if (mod == DradaVan.DradaVan.ModuleEnum.MainCtrlBoard) {
                         FiberLaser_CallBack_Alarm_Switch_Combo(combo_QBH_Install_Enable, mod, FiberLaser.dic_Module[mod].electric_Enable_Switch_QBH_Install);
                         this.Dispatcher.Invoke(() => {
                             if (row_Thr_QBH_Install_Enable.Height != height_Thr_Row) {
@@ -487,9 +487,9 @@ namespace RalriNia.UserCtrl {
                             }
                         }//if (!FiberLaser.IsFPGA_B(mod))
 
-                    }//if (mod == DradaVan.DradaVan.ModuleEnum._3000)
+                    }//if (mod == DradaVan.DradaVan.ModuleEnum.MainCtrlBoard)
 
-                }//if (FiberLaser.IsMFMC_DW() && mod == DradaVan.DradaVan.ModuleEnum._1330)
+                }//if (FiberLaser.IsMFMC_DW() && mod == DradaVan.DradaVan.ModuleEnum.MainCtrlBoard)
             }
         }
 
@@ -502,7 +502,7 @@ namespace RalriNia.UserCtrl {
                 // A value is applied when its module is the selected one. On DW units, 1330 values
                 // for the QBHT and QBH install combos also pass, whatever module is selected.
                 // These names are matched by Name.
-                if (mod == FiberLaser.selectedMod || FiberLaser.IsMFMC_DW() && mod == DradaVan.DradaVan.ModuleEnum._1330 && (combo.Name == combo_QBHT_Enable.Name || combo.Name == combo_QBH_Install_Enable.Name)) {
+                if (mod == FiberLaser.selectedMod || FiberLaser.IsMFMC_DW() && mod == DradaVan.DradaVan.ModuleEnum.MainCtrlBoard && (combo.Name == combo_QBHT_Enable.Name || combo.Name == combo_QBH_Install_Enable.Name)) {
 
                     if (combo.IsEnabled)
                         return;
@@ -532,7 +532,7 @@ namespace RalriNia.UserCtrl {
                 return;
 
             // Outside DW, this combo reflects only the whole-unit value.
-            if (mod != DradaVan.DradaVan.ModuleEnum.All_of_module)
+            if (mod != DradaVan.DradaVan.ModuleEnum.ALL)
                 return;
 
             this.Dispatcher.Invoke(() => {
@@ -558,7 +558,7 @@ namespace RalriNia.UserCtrl {
             }
 
             // The pump temperature threshold is per module, so the whole-unit value is ignored.
-            if (mod == DradaVan.DradaVan.ModuleEnum.All_of_module) {
+            if (mod == DradaVan.DradaVan.ModuleEnum.ALL) {
                 return;
             }
 
@@ -570,7 +570,7 @@ namespace RalriNia.UserCtrl {
                 return;
             }
 
-            if (mod == DradaVan.DradaVan.ModuleEnum.All_of_module) {
+            if (mod == DradaVan.DradaVan.ModuleEnum.ALL) {
                 return;
             }
 
@@ -590,7 +590,7 @@ namespace RalriNia.UserCtrl {
                 return;
             }
 
-            if (mod == DradaVan.DradaVan.ModuleEnum.All_of_module) {
+            if (mod == DradaVan.DradaVan.ModuleEnum.ALL) {
                 return;
             }
 
@@ -602,7 +602,7 @@ namespace RalriNia.UserCtrl {
                 return;
             }
 
-            if (mod == DradaVan.DradaVan.ModuleEnum.All_of_module) {
+            if (mod == DradaVan.DradaVan.ModuleEnum.ALL) {
                 return;
             }
 
@@ -613,7 +613,7 @@ namespace RalriNia.UserCtrl {
             // On DW units only 1330 feeds the QBHT control, and it does so whatever module is
             // selected. Every other module's value is dropped.
             if (FiberLaser.IsMFMC_DW()) {
-                if (mod == DradaVan.DradaVan.ModuleEnum._1330) {
+                if (mod == DradaVan.DradaVan.ModuleEnum.MainCtrlBoard) {
                     UpdateValue(myNumericUpDown_QBHT, obj);
                 }
                 return;
@@ -624,10 +624,10 @@ namespace RalriNia.UserCtrl {
             }
 
             // Outside DW, the QBHT value is shown only for the whole unit or for _3000.
-            if (mod == DradaVan.DradaVan.ModuleEnum.All_of_module) {
+            if (mod == DradaVan.DradaVan.ModuleEnum.ALL) {
                 UpdateValue(myNumericUpDown_QBHT, obj);
 
-            } else if (mod == DradaVan.DradaVan.ModuleEnum._3000) {
+            } else if (mod == DradaVan.DradaVan.ModuleEnum.MainCtrlBoard) {
                 UpdateValue(myNumericUpDown_QBHT, obj);
             }
         }
@@ -655,7 +655,7 @@ namespace RalriNia.UserCtrl {
             }
 
             // The water threshold is shown for the whole unit or for FPGA_B modules only.
-            if (mod == DradaVan.DradaVan.ModuleEnum.All_of_module || FiberLaser.IsFPGA_B(mod)) {
+            if (mod == DradaVan.DradaVan.ModuleEnum.ALL || FiberLaser.IsFPGA_B(mod)) {
                 UpdateValue(myNumericUpDown_Water, value);
             }
         }

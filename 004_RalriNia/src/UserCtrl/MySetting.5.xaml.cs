@@ -5,6 +5,7 @@ using System.Windows.Controls;
 
 namespace RalriNia.UserCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
     /// <summary>
     /// MySetting.xaml 的交互逻辑
     /// </summary>
@@ -92,7 +93,7 @@ namespace RalriNia.UserCtrl
                         // This setting exists only on the Main module of the High group with an
                         // FPGA B board. On any other combination nothing is written or logged, and
                         // isWrite stays false.
-                        if (FiberLaser.myGroup == DradaVan.GroupEnum.High && FiberLaser.selectedMod == DradaVan.ModuleEnum.Main)
+                        if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                         {
                             if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
                             {
@@ -112,7 +113,7 @@ namespace RalriNia.UserCtrl
             {
                 // The read-back repeats the write conditions, so it queries only the register that
                 // was just written.
-                if (FiberLaser.myGroup == DradaVan.GroupEnum.High && FiberLaser.selectedMod == DradaVan.ModuleEnum.Main)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                 {
                     if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
                     {
@@ -136,7 +137,7 @@ namespace RalriNia.UserCtrl
                 {
                     if (FiberLaser.selectedMod != null)
                     {
-                        if (FiberLaser.myGroup == DradaVan.GroupEnum.High && FiberLaser.selectedMod == DradaVan.ModuleEnum.Main)
+                        if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                         {
                             if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
                             {
@@ -171,7 +172,7 @@ namespace RalriNia.UserCtrl
 
             if (isWrite)
             {
-                if (FiberLaser.myGroup == DradaVan.GroupEnum.High && FiberLaser.selectedMod == DradaVan.ModuleEnum.Main)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                 {
                     if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
                     {
@@ -196,13 +197,13 @@ namespace RalriNia.UserCtrl
                     double count = myNumericUpDown_Bwd_Lock_Count.Value;
                     // Main2 and non-FPGA-B Main modules take the generic lock-count command. An
                     // FPGA B Main module takes the 3000B command instead.
-                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Main2)
+                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
                     {
                         // The (byte) cast drops the fraction, so 3.7 becomes 3. The numeric
                         // input's range has to stay within what fits in a byte.
                         FiberLaser.Write_Bwd_Lock_Count(FiberLaser.selectedMod.Value, (byte)count);
                     }
-                    else if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Main)
+                    else if (FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                     {
                         if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
                         {
@@ -224,11 +225,11 @@ namespace RalriNia.UserCtrl
 
             if (isWrite)
             {
-                if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Main2)
+                if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
                 {
                     FiberLaser.Read_Lock_Count(FiberLaser.selectedMod.Value);
                 }
-                else if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Main)
+                else if (FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                 {
                     if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
                     {
@@ -259,11 +260,11 @@ namespace RalriNia.UserCtrl
                     // The hour value is cast to byte, so the fraction is dropped and 5.5 h is sent
                     // as 5.
                     double hour = myNumericUpDown_Bwd_Lock_Cycle.Value;
-                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Main2)
+                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
                     {
                         FiberLaser.Write_Bwd_Lock_Cycle(FiberLaser.selectedMod.Value, (byte)hour);
                     }
-                    else if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Main)
+                    else if (FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                     {
                         // The Main module always uses the 3000B hour command here, without the
                         // FPGA B check that the lock-count setting applies.
@@ -277,11 +278,11 @@ namespace RalriNia.UserCtrl
 
             if (isWrite)
             {
-                if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Main2)
+                if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
                 {
                     FiberLaser.Read_Bwd_Lock_Cycle(FiberLaser.selectedMod.Value);
                 }
-                else if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Main)
+                else if (FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                 {
                     // This is the same combined lock-control read used for the FPGA B lock count,
                     // so it refreshes both values.
@@ -306,7 +307,7 @@ namespace RalriNia.UserCtrl
                     {
                         double val = myNumericUpDown_Light_Leak_RefVolt.Value;
                         // Only the Low module accepts this write, and only that path sets isWrite.
-                        if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Low)
+                        if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
                         {
                             FiberLaser.Write_MB_Light_Leak_RefVolt(FiberLaser.selectedMod.Value, val);
                             isWrite = true;
@@ -321,7 +322,7 @@ namespace RalriNia.UserCtrl
 
             if (isWrite)
             {
-                if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Low)
+                if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
                 {
                     FiberLaser.Read_MB_Light_Leak_RefVolt(FiberLaser.selectedMod.Value);
                 }
@@ -548,16 +549,16 @@ namespace RalriNia.UserCtrl
                         double k = myNumericUpDown_K.Value;
                         // The target register depends on the group. MB writes on the Low module,
                         // and High writes only on an FPGA B Main module.
-                        if (FiberLaser.myGroup == DradaVan.GroupEnum.MB)
+                        if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                         {
-                            if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Low)
+                            if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
                             {
                                 FiberLaser.Write_K_Value(FiberLaser.selectedMod.Value, k);
                             }
                         }
-                        else if (FiberLaser.myGroup == DradaVan.GroupEnum.High)
+                        else if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
                         {
-                            if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Main)
+                            if (FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                             {
                                 if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
                                 {
@@ -579,16 +580,16 @@ namespace RalriNia.UserCtrl
             {
                 // The read-back mirrors the write branches, so only the register that could have
                 // been written is queried.
-                if (FiberLaser.myGroup == DradaVan.GroupEnum.MB)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                 {
-                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Low)
+                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
                     {
                         FiberLaser.Read_K_Value(FiberLaser.selectedMod.Value);
                     }
                 }
-                else if (FiberLaser.myGroup == DradaVan.GroupEnum.High)
+                else if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
                 {
-                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Main)
+                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                     {
                         if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
                         {
@@ -614,16 +615,16 @@ namespace RalriNia.UserCtrl
                     {
                         double b = myNumericUpDown_B.Value;
                         // The B coefficient follows the same group and module routing as K.
-                        if (FiberLaser.myGroup == DradaVan.GroupEnum.MB)
+                        if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                         {
-                            if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Low)
+                            if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
                             {
                                 FiberLaser.Write_B_Value(FiberLaser.selectedMod.Value, b);
                             }
                         }
-                        else if (FiberLaser.myGroup == DradaVan.GroupEnum.High)
+                        else if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
                         {
-                            if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Main)
+                            if (FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                             {
                                 if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
                                 {
@@ -642,16 +643,16 @@ namespace RalriNia.UserCtrl
 
             if (isWrite)
             {
-                if (FiberLaser.myGroup == DradaVan.GroupEnum.MB)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                 {
-                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Low)
+                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
                     {
                         FiberLaser.Read_B_Value(FiberLaser.selectedMod.Value);
                     }
                 }
-                else if (FiberLaser.myGroup == DradaVan.GroupEnum.High)
+                else if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
                 {
-                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Main)
+                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                     {
                         if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
                         {
@@ -681,9 +682,9 @@ namespace RalriNia.UserCtrl
                         // The power coefficients are written only for the Low module of the MB
                         // group. The log entry and isWrite sit inside that branch, so other
                         // modules leave no record.
-                        if (FiberLaser.myGroup == DradaVan.GroupEnum.MB)
+                        if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                         {
-                            if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Low)
+                            if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
                             {
                                 FiberLaser.Write_PowerA(FiberLaser.selectedMod.Value, k);
                                 SaveRecord(label_PowerA, myNumericUpDown_PowerA, "");
@@ -698,9 +699,9 @@ namespace RalriNia.UserCtrl
 
             if (isWrite)
             {
-                if (FiberLaser.myGroup == DradaVan.GroupEnum.MB)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                 {
-                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Low)
+                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
                     {
                         FiberLaser.Read_PowerA(FiberLaser.selectedMod.Value);
                     }
@@ -724,9 +725,9 @@ namespace RalriNia.UserCtrl
                     {
                         // The value is narrowed to float the same way as PowerA.
                         float k = Convert.ToSingle(myNumericUpDown_PowerB.Value);
-                        if (FiberLaser.myGroup == DradaVan.GroupEnum.MB)
+                        if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                         {
-                            if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Low)
+                            if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
                             {
                                 FiberLaser.Write_PowerB(FiberLaser.selectedMod.Value, k);
                                 SaveRecord(label_PowerB, myNumericUpDown_PowerB, "");
@@ -740,9 +741,9 @@ namespace RalriNia.UserCtrl
 
             if (isWrite)
             {
-                if (FiberLaser.myGroup == DradaVan.GroupEnum.MB)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                 {
-                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Low)
+                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
                     {
                         FiberLaser.Read_PowerB(FiberLaser.selectedMod.Value);
                     }
@@ -765,9 +766,9 @@ namespace RalriNia.UserCtrl
                     {
                         // The value is narrowed to float the same way as PowerA.
                         float k = Convert.ToSingle(myNumericUpDown_PowerC.Value);
-                        if (FiberLaser.myGroup == DradaVan.GroupEnum.MB)
+                        if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                         {
-                            if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Low)
+                            if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
                             {
                                 FiberLaser.Write_PowerC(FiberLaser.selectedMod.Value, k);
                                 SaveRecord(label_PowerC, myNumericUpDown_PowerC, "");
@@ -781,9 +782,9 @@ namespace RalriNia.UserCtrl
 
             if (isWrite)
             {
-                if (FiberLaser.myGroup == DradaVan.GroupEnum.MB)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                 {
-                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.Low)
+                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
                     {
                         FiberLaser.Read_PowerC(FiberLaser.selectedMod.Value);
                     }

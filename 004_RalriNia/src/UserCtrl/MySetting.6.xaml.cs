@@ -4,10 +4,8 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using static DradaVan.DradaVan;
-using static RalriNia.MyClass.MyRecord;
 using System.Windows.Input;
 using System.Linq;
-using RalriNia.Setting;
 
 namespace RalriNia.UserCtrl
 {
@@ -65,7 +63,7 @@ namespace RalriNia.UserCtrl
 
                     if (combo_Switch_Dew.SelectedIndex == 0)       //关闭 = 屏蔽结露启动
                     {
-                        if(FiberLaser.myGroup == GroupEnum.FPGA_B)
+                        if(FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                         {
                             try
                             {
@@ -590,7 +588,7 @@ namespace RalriNia.UserCtrl
 
                                 // Only these two modules are compared against SN_old for a restart
                                 // prompt.
-                                if (FiberLaser.selectedMod.Value == ModuleEnum.MF2_00 || FiberLaser.selectedMod.Value == ModuleEnum.MF0_00)
+                                if (FiberLaser.selectedMod.Value == ModuleEnum.MainCtrlBoard || FiberLaser.selectedMod.Value == ModuleEnum.ALL)
                                 {
                                     if (SN_old != null)
                                     {
@@ -654,7 +652,7 @@ namespace RalriNia.UserCtrl
                 string s1 = "MFSC";
                 // The family comes from the selected module: MF2_00 is MFMC, an MD window is MD,
                 // and anything else is MFSC. The scanned model must contain that tag.
-                if (FiberLaser.selectedMod == ModuleEnum.MF2_00)
+                if (FiberLaser.selectedMod == ModuleEnum.MainCtrlBoard)
                 {
                     s1 = "MFMC";
                 }

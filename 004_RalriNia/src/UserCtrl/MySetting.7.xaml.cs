@@ -1,6 +1,3 @@
-using LiveCharts;
-using LiveCharts.Defaults;
-using LiveCharts.Wpf;
 using System;
 using System.Linq;
 using System.Windows;
@@ -13,7 +10,6 @@ using NPOI.HSSF.Util;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using System.Management;
-using DevExpress.Xpf.Charts;
 
 namespace RalriNia.UserCtrl
 {
@@ -49,7 +45,7 @@ namespace RalriNia.UserCtrl
             if (bOK == true)
             {
                 string machine = "MFSC";
-                if (FiberLaser.selectedMod == DradaVan.DradaVan.ModuleEnum.COMBINER)
+                if (FiberLaser.selectedMod == DradaVan.DradaVan.ModuleEnum.ALL)
                 {
                     machine = "MFMC";
                 }
@@ -186,7 +182,7 @@ namespace RalriNia.UserCtrl
             if (bOK == true)
             {
                 string machine = "MFSC";
-                if (FiberLaser.selectedMod == DradaVan.DradaVan.ModuleEnum.COMBINER)
+                if (FiberLaser.selectedMod == DradaVan.DradaVan.ModuleEnum.ALL)
                 {
                     machine = "MFMC";
                     // On the combiner, an MFSC model at 8000W, 10000W or 12000W is allowed through
@@ -410,7 +406,7 @@ namespace RalriNia.UserCtrl
                     if (MainWindow.logoType == DradaVan.DradaVan.LogoType.PLT)
                     {
 
-                        if (FiberLaser.selectedMod.Value == DradaVan.DradaVan.ModuleEnum.COMBINER)
+                        if (FiberLaser.selectedMod.Value == DradaVan.DradaVan.ModuleEnum.ALL)
                         {
                             if (robj == "PLT_3000P")
                             {
@@ -724,7 +720,7 @@ namespace RalriNia.UserCtrl
                 // The combo index starts at 0 while the reference number starts at 1, so index 0
                 // reads reference 1.
                 int refNo = combo_RefNo.SelectedIndex + 1;
-                FiberLaser.Read_Forward_VRef(DradaVan.DradaVan.ModuleEnum.COMBINER, refNo);
+                FiberLaser.Read_Forward_VRef(DradaVan.DradaVan.ModuleEnum.ALL, refNo);
             }
         }
         #endregion
@@ -829,10 +825,10 @@ namespace RalriNia.UserCtrl
                     // Simulation control is written to the COMBINER, or to SLAVE in the 1-to-1
                     // group, when the calibration window closes, provided the laser is still
                     // connected.
-                    DradaVan.DradaVan.ModuleEnum buf_module = DradaVan.DradaVan.ModuleEnum.COMBINER;
-                    if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum._1_to_1)
+                    DradaVan.DradaVan.ModuleEnum buf_module = DradaVan.DradaVan.ModuleEnum.ALL;
+                    if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.High_Power_高功率)
                     {
-                        buf_module = DradaVan.DradaVan.ModuleEnum.SLAVE;
+                        buf_module = DradaVan.DradaVan.ModuleEnum.MainCtrlBoard;
                     }
                     FiberLaser.Write_Simulation_Ctrl(buf_module, (DradaVan.DradaVan.SwitchEnum)0x55);
                 }

@@ -1,5 +1,6 @@
 #pragma warning disable 1591
 namespace RalriNia.UserCtrl {
+    using DradaVan = global::DradaVan.DradaVan;
     using System;
     using System.Data;
     using System.Drawing;
@@ -22,7 +23,7 @@ namespace RalriNia.UserCtrl {
     /// <summary>
     /// MySetting.xaml 的交互逻辑
     /// </summary>
-    public partial class MySetting : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
+    public partial class MySetting : System.Windows.Controls.UserControl {
         /// <summary>
         /// Login handler, also called from the Enter key with null arguments. It checks for empty
         /// input, tries an engineering login and then an after-sales login, and grants the matching
@@ -255,7 +256,7 @@ namespace RalriNia.UserCtrl {
                 this.grid_Pwd.Visibility = System.Windows.Visibility.Hidden;
                 grid_Setting.Visibility = System.Windows.Visibility.Visible;
 
-                MainWindow.userType = DradaVan.UserType.Produce;
+                MainWindow.userType = DradaVan.UserType.Manufacturer;
                 if (enable_Second) {
                     grid_BaseInfo.Visibility = System.Windows.Visibility.Visible;
                     grid_Admin_Pwd.Visibility = System.Windows.Visibility.Hidden;
@@ -274,7 +275,7 @@ namespace RalriNia.UserCtrl {
                 this.grid_Pwd.Visibility = System.Windows.Visibility.Visible;
                 this.grid_Setting.Visibility = System.Windows.Visibility.Hidden;
 
-                MainWindow.userType = DradaVan.UserType.Support;
+                MainWindow.userType = DradaVan.UserType.Agent;
                 grid_BaseInfo.Visibility = System.Windows.Visibility.Hidden;
                 grid_Admin_Pwd.Visibility = System.Windows.Visibility.Visible;
 
@@ -342,7 +343,7 @@ namespace RalriNia.UserCtrl {
                 this.grid_Pwd.Visibility = System.Windows.Visibility.Hidden;
                 grid_Setting.Visibility = System.Windows.Visibility.Visible;
 
-                MainWindow.userType = DradaVan.UserType.Produce;
+                MainWindow.userType = DradaVan.UserType.Manufacturer;
                 if (enable_Second) {
                     grid_Admin_Pwd.Visibility = System.Windows.Visibility.Hidden;
 
@@ -366,7 +367,7 @@ namespace RalriNia.UserCtrl {
                 this.grid_Pwd.Visibility = System.Windows.Visibility.Visible;
                 this.grid_Setting.Visibility = System.Windows.Visibility.Hidden;
 
-                MainWindow.userType = DradaVan.UserType.Support;
+                MainWindow.userType = DradaVan.UserType.Agent;
                 grid_BaseInfo.Visibility = System.Windows.Visibility.Hidden;
                 grid_Admin_Pwd.Visibility = System.Windows.Visibility.Visible;
 
@@ -465,7 +466,7 @@ namespace RalriNia.UserCtrl {
             if ((!this.FiberLaser.selectedMod.HasValue)) {
                 return;
             }
-            if ((this.FiberLaser.selectedMod.Value == DradaVan.ModuleEnum.Main)) {
+            if ((this.FiberLaser.selectedMod.Value == DradaVan.ModuleEnum.MainCtrlBoard)) {
                 this.FiberLaser.Write_Enable_BaseInfo_MB(this.FiberLaser.selectedMod.Value);
             }
             else {
@@ -481,13 +482,13 @@ namespace RalriNia.UserCtrl {
         /// </summary>
         private void FiberLaser_CallBack_Enable_BaseInfo(DradaVan.ModuleEnum mod, bool enable) {
             #region
-            if (this.FiberLaser.myGroup == DradaVan.GroupEnum.G1) {
-                if ((mod != DradaVan.ModuleEnum.Local)) {
+            if (this.FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率) {
+                if ((mod != DradaVan.ModuleEnum.ALL)) {
                     return;
                 }
             }
-            else if (this.FiberLaser.myGroup == DradaVan.GroupEnum.G1_MB) {
-                if ((mod != DradaVan.ModuleEnum.Main)) {
+            else if (this.FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率) {
+                if ((mod != DradaVan.ModuleEnum.MainCtrlBoard)) {
                     return;
                 }
             }
@@ -541,11 +542,11 @@ namespace RalriNia.UserCtrl {
                 bool? now_Enable = null;
                 // For a group other than G1 or G1_MB, now_Enable stays null and is treated as an
                 // unknown state.
-                if (this.FiberLaser.myGroup == DradaVan.GroupEnum.G1) {
-                    now_Enable = this.FiberLaser.dic_Module[DradaVan.ModuleEnum.Local].Enable_BaseInfo;
+                if (this.FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率) {
+                    now_Enable = this.FiberLaser.dic_Module[DradaVan.ModuleEnum.ALL].Enable_BaseInfo;
                 }
-                else if (this.FiberLaser.myGroup == DradaVan.GroupEnum.G1_MB) {
-                    now_Enable = this.FiberLaser.dic_Module[DradaVan.ModuleEnum.Main].Enable_BaseInfo;
+                else if (this.FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率) {
+                    now_Enable = this.FiberLaser.dic_Module[DradaVan.ModuleEnum.MainCtrlBoard].Enable_BaseInfo;
                 }
 
                 // Comparing nullables: null equals null, so an unknown state that stays unknown is
@@ -587,12 +588,12 @@ namespace RalriNia.UserCtrl {
         /// </summary>
         private void myButton_Admin_Enable_Click(object sender, EventArgs e) {
             #region
-            if (this.FiberLaser.myGroup == DradaVan.GroupEnum.G1) {
-                this.FiberLaser.Write_Enable_BaseInfo(DradaVan.ModuleEnum.Local);
+            if (this.FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率) {
+                this.FiberLaser.Write_Enable_BaseInfo(DradaVan.ModuleEnum.ALL);
                 this.SaveRecord("基本信息设置权限", "ON");
             }
-            else if (this.FiberLaser.myGroup == DradaVan.GroupEnum.G1_MB) {
-                this.FiberLaser.Write_Enable_BaseInfo_MB(DradaVan.ModuleEnum.Main);
+            else if (this.FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率) {
+                this.FiberLaser.Write_Enable_BaseInfo_MB(DradaVan.ModuleEnum.MainCtrlBoard);
                 this.SaveRecord("基本信息设置权限", "ON");
             }
             #endregion
@@ -786,7 +787,7 @@ namespace RalriNia.UserCtrl {
 
                 str += GetItemStr(-1, "机型", this.FiberLaser.dic_MachineType[mod].ToString());
                 // The main board has no numeric module ID, so fixed text is written in its place.
-                if ((mod == DradaVan.ModuleEnum.Main)) {
+                if ((mod == DradaVan.ModuleEnum.MainCtrlBoard)) {
                     str += GetItemStr(-1, "模块ID", "主控板");
                 }
                 else {

@@ -7,6 +7,7 @@ using DradaVan;
 
 namespace RalriNia.UserCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
     /// <summary>
     /// MySetting.xaml 的交互逻辑
     /// </summary>
@@ -58,7 +59,7 @@ namespace RalriNia.UserCtrl
                 DradaVan.ModuleEnum modEnum = FiberLaser.selectedMod.Value;
                 // For Module machines, rows 7, 13 and 71 are expanded from stored module values
                 // rather than from the single value now shown on screen.
-                if (modEnum == DradaVan.ModuleEnum.Module)
+                if (modEnum == DradaVan.ModuleEnum.MainCtrlBoard)
                 {
                     //合束器正向参考点 
                     {

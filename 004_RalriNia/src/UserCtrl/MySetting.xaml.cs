@@ -1,6 +1,4 @@
 using DradaVan;
-using LiveCharts;
-using LiveCharts.Wpf;
 using RalriNia.AppCtrl;
 using RalriNia.MyClass;
 using NPOI.SS.UserModel;
@@ -14,6 +12,7 @@ using System.Windows.Controls;
 
 namespace RalriNia.UserCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
     /// <summary>
     /// MySetting.xaml 的交互逻辑
     /// </summary>

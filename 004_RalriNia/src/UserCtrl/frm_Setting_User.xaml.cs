@@ -3,20 +3,14 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using ModuleDll;
-using static ModuleDll.ModuleClass;
-using static RalriNia.DBClass;
-using static RalriNia.UserCtrl.FiberLaser;
 using DradaVan;
 using static DradaVan.DradaVan;
 using static RalriNia.ExcelClass;
-using HCZ_Module;
-using EldaTro;
 using static RalriNia.MainWindow;
-using static RalriNia.UserCtrl.MainWindow_Ctrl;
 
 namespace RalriNia.UserCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
     /// <summary>
     /// frm_Setting_User.xaml 的交互逻辑
     /// </summary>
@@ -53,7 +47,7 @@ namespace RalriNia.UserCtrl
             if (mod != FiberLaser.selectedMod)
                 return;
 
-            if (mod == ModuleEnum.Single)
+            if (mod == ModuleEnum.MainCtrlBoard)
                 return;
 
             Dispatcher.Invoke(() =>
@@ -162,7 +156,7 @@ namespace RalriNia.UserCtrl
         {
             if (mod != FiberLaser.selectedMod)
                 return;
-            if (mod != ModuleEnum.Single && mod != ModuleEnum.Double)
+            if (mod != ModuleEnum.MainCtrlBoard && mod != ModuleEnum.ALL)
                 return;
 
             string str = "";
@@ -212,7 +206,7 @@ namespace RalriNia.UserCtrl
         {
             if (mod != FiberLaser.selectedMod)
                 return;
-            if (mod != ModuleEnum.Single && mod != ModuleEnum.Double)
+            if (mod != ModuleEnum.MainCtrlBoard && mod != ModuleEnum.ALL)
                 return;
 
             string str = "";
@@ -250,7 +244,7 @@ namespace RalriNia.UserCtrl
         {
             if (mod != FiberLaser.selectedMod)
                 return;
-            if (mod != ModuleEnum.Single && mod != ModuleEnum.Double)
+            if (mod != ModuleEnum.MainCtrlBoard && mod != ModuleEnum.ALL)
                 return;
 
             UpdateValue(myTimeSpanPicker_MachineTime, obj);
@@ -259,7 +253,7 @@ namespace RalriNia.UserCtrl
         {
             if (mod != FiberLaser.selectedMod)
                 return;
-            if (mod != ModuleEnum.Single && mod != ModuleEnum.Double)
+            if (mod != ModuleEnum.MainCtrlBoard && mod != ModuleEnum.ALL)
                 return;
 
             UpdateValue(datePicker_MachineDate, obj);
@@ -289,25 +283,25 @@ namespace RalriNia.UserCtrl
                 return;
             // Under the PLT_3000P logo, ML_3000P is displayed as PLT_3000P. Types not listed fall
             // through to the enum-name lookup.
-            if(logoType == LogoType.PLT_3000P)
+            if(logoType == LogoType.PLT)
             {
-                if (obj == TypeEnum.PLT_1000P)
+                if (obj == TypeEnum.MFSC_800W)
                 {
                     UpdateValue(combo_Type, "PLT_1000P");
                 }
-                else if (obj == TypeEnum.PLT_1500P)
+                else if (obj == TypeEnum.MFSC_1000W)
                 {
                     UpdateValue(combo_Type, "PLT_1500P");
                 }
-                else if (obj == TypeEnum.PLT_2000P)
+                else if (obj == TypeEnum.MFSC_1500W)
                 {
                     UpdateValue(combo_Type, "PLT_2000P");
                 }
-                else if (obj == TypeEnum.PLT_3000P)
+                else if (obj == TypeEnum.MFSC_3000W)
                 {
                     UpdateValue(combo_Type, "PLT_3000P");
                 }
-                else if (obj == TypeEnum.ML_3000P)
+                else if (obj == TypeEnum.MFMC_2500W)
                 {
                     UpdateValue(combo_Type, "PLT_3000P");
                 }
@@ -372,7 +366,7 @@ namespace RalriNia.UserCtrl
 
             // SN_old keeps the last serial reported for Single or Double. A null serial clears it
             // instead of keeping the previous one.
-            if (mod == ModuleEnum.Double || mod == ModuleEnum.Single)
+            if (mod == ModuleEnum.ALL || mod == ModuleEnum.MainCtrlBoard)
             {
                 if (obj == null)
                 {
@@ -395,7 +389,7 @@ namespace RalriNia.UserCtrl
         {
             if (mod != FiberLaser.selectedMod)
                 return;
-            if (mod == ModuleEnum.Double)
+            if (mod == ModuleEnum.ALL)
             {
                 UpdateValue(combo_ID, obj);
             }
@@ -758,7 +752,7 @@ namespace RalriNia.UserCtrl
                     // The lock count is written only to a Double module that is not FPGA_B. The
                     // byte cast keeps the value to 0–255. The change is logged even when nothing
                     // was written.
-                    if (FiberLaser.selectedMod == ModuleEnum.Double)
+                    if (FiberLaser.selectedMod == ModuleEnum.ALL)
                     {
                         if (!FiberLaser.IsFPGA_B(FiberLaser.selectedMod)) 
                             FiberLaser.Write_Fwd_Lock_Count((ModuleEnum)FiberLaser.selectedMod, (int)(byte)v);
@@ -770,7 +764,7 @@ namespace RalriNia.UserCtrl
             myNumericUpDown_Fwd_Lock_Count.Enable = false;
             if (isFinish)
             {
-                if (FiberLaser.selectedMod == ModuleEnum.Double)
+                if (FiberLaser.selectedMod == ModuleEnum.ALL)
                 {
                     if (!FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
                         FiberLaser.Read_Lock_Count((ModuleEnum)FiberLaser.selectedMod);
@@ -796,8 +790,8 @@ namespace RalriNia.UserCtrl
                         // This register differs by hardware. A G3 Double with FPGA_B uses the
                         // 3000B command, and a G3_single Single uses the plain one. Any other
                         // combination writes nothing but is still logged.
-                        if (FiberLaser.myGroup == GroupEnum.G3
-                            && FiberLaser.selectedMod == ModuleEnum.Double
+                        if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率
+                            && FiberLaser.selectedMod == ModuleEnum.ALL
                             )
                         {
                             if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
@@ -806,8 +800,8 @@ namespace RalriNia.UserCtrl
                                 isFinish = true;
                             }
                         }
-                        else if (FiberLaser.myGroup == GroupEnum.G3_single
-                            && FiberLaser.selectedMod == ModuleEnum.Single
+                        else if (FiberLaser.myGroup == GroupEnum.High_Power_高功率
+                            && FiberLaser.selectedMod == ModuleEnum.MainCtrlBoard
                             )
                         {
                             FiberLaser.Write_Bwd_no_load_Volt((ModuleEnum)FiberLaser.selectedMod, v);
@@ -823,8 +817,8 @@ namespace RalriNia.UserCtrl
             myNumericUpDown_Bwd_no_load_Volt.Enable = false;
             if (isFinish)
             {
-                if (FiberLaser.myGroup == GroupEnum.G3
-                    && FiberLaser.selectedMod == ModuleEnum.Double
+                if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率
+                    && FiberLaser.selectedMod == ModuleEnum.ALL
                      )
                 {
                     if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
@@ -832,8 +826,8 @@ namespace RalriNia.UserCtrl
                         FiberLaser.Read_3000B_Bwd_no_load_Volt((ModuleEnum)FiberLaser.selectedMod);
                     }
                 }
-                else if (FiberLaser.myGroup == GroupEnum.G3_single
-                    && FiberLaser.selectedMod == ModuleEnum.Single
+                else if (FiberLaser.myGroup == GroupEnum.High_Power_高功率
+                    && FiberLaser.selectedMod == ModuleEnum.MainCtrlBoard
                     )
                 {
                     FiberLaser.Read_Bwd_no_load_Volt((ModuleEnum)FiberLaser.selectedMod);
@@ -857,13 +851,13 @@ namespace RalriNia.UserCtrl
                         double v = myNumericUpDown_Back.Value;
                         // This routes the same way as the no-load voltage: the plain command for
                         // G3_single Single, and the 3000B command for G3 Double with FPGA_B.
-                        if (FiberLaser.myGroup == GroupEnum.G3_single && FiberLaser.selectedMod == ModuleEnum.Single)
+                        if (FiberLaser.myGroup == GroupEnum.High_Power_高功率 && FiberLaser.selectedMod == ModuleEnum.MainCtrlBoard)
                         {
                             FiberLaser.Write_Back_VRef((ModuleEnum)FiberLaser.selectedMod, v);
                             isFinish = true;
                         }
-                        else if (FiberLaser.myGroup == GroupEnum.G3
-                            && FiberLaser.selectedMod == ModuleEnum.Double 
+                        else if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率
+                            && FiberLaser.selectedMod == ModuleEnum.ALL 
                             )
                         {
                             if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
@@ -880,12 +874,12 @@ namespace RalriNia.UserCtrl
             myNumericUpDown_Back.Enable = false;
             if (isFinish)
             {
-                if (FiberLaser.myGroup == GroupEnum.G3_single && FiberLaser.selectedMod == ModuleEnum.Single)
+                if (FiberLaser.myGroup == GroupEnum.High_Power_高功率 && FiberLaser.selectedMod == ModuleEnum.MainCtrlBoard)
                 {
                     FiberLaser.Read_Back_VRef((ModuleEnum)FiberLaser.selectedMod);
                 }
-                else if (FiberLaser.myGroup == GroupEnum.G3
-                    && FiberLaser.selectedMod == ModuleEnum.Double
+                else if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率
+                    && FiberLaser.selectedMod == ModuleEnum.ALL
                     )
                 {
                     if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
