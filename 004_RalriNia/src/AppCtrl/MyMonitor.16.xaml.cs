@@ -27,11 +27,17 @@ namespace RalriNia.AppCtrl
                 }
                 // The alarm state is computed on the calling thread, and only the LED update is
                 // marshalled to the UI thread. Invoke blocks until the update is applied.
+                // 预警（报警优先）
+                bool isEarly_Warning = FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].Early_Warning_EWBT == true;
                 Dispatcher.Invoke(new Action(() =>
                 {
                     if (isAlarm)
                     {
                         myLED_EWBT_Single.Red();
+                    }
+                    else if (isEarly_Warning)
+                    {
+                        myLED_EWBT_Single.Blue();
                     }
                     else
                     {
@@ -129,12 +135,18 @@ namespace RalriNia.AppCtrl
                 {
                     isAlarm = true;
                 }
+                // 预警（报警优先）
+                bool isEarly_Warning = FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].Early_Warning_QBHT == true;
                 Dispatcher.Invoke(new Action(() =>
                 {
                     myLED_QBHT_Single.Text = str;
                     if (isAlarm)
                     {
                         myLED_QBHT_Single.Red();
+                    }
+                    else if (isEarly_Warning)
+                    {
+                        myLED_QBHT_Single.Blue();
                     }
                     else
                     {
@@ -497,11 +509,17 @@ namespace RalriNia.AppCtrl
                 {
                     isAlarm = true;
                 }
+                // 预警（报警优先）
+                bool isEarly_Warning = FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].Early_Warning_CouplerT == true;
                 Dispatcher.Invoke(new Action(() =>
                 {
                     if (isAlarm)
                     {
                         myLED_CombinerT_Single.Red();
+                    }
+                    else if (isEarly_Warning)
+                    {
+                        myLED_CombinerT_Single.Blue();
                     }
                     else
                     {
@@ -981,11 +999,17 @@ namespace RalriNia.AppCtrl
                 {
                     isAlarm = true;
                 }
+                // 预警（报警优先）
+                bool isEarly_Warning = FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].Early_Warning_OMH == true;
                 Dispatcher.Invoke(new Action(() =>
                 {
                     if (isAlarm)
                     {
                         myLED_OMH_Single.Orange();
+                    }
+                    else if (isEarly_Warning)
+                    {
+                        myLED_OMH_Single.Blue();
                     }
                     else
                     {
@@ -1045,11 +1069,17 @@ namespace RalriNia.AppCtrl
                 {
                     isAlarm = true;
                 }
+                // 预警（报警优先）
+                bool isEarly_Warning = FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].Early_Warning_OMT == true;
                 Dispatcher.Invoke(new Action(() =>
                 {
                     if (isAlarm)
                     {
                         myLED_OMT_Single.Orange();
+                    }
+                    else if (isEarly_Warning)
+                    {
+                        myLED_OMT_Single.Blue();
                     }
                     else
                     {
