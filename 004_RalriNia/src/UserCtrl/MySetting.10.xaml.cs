@@ -599,9 +599,9 @@ namespace RalriNia.UserCtrl
                             }
                             else
                             {
-                                if (this.FiberLaser.dic_MachineType[mod] == DradaVan.DradaVan.TypeEnum.MO)
+                                if (DradaVan.DradaVan.IsMFMC(this.FiberLaser.dic_MachineType[mod]))
                                 {
-                                    // For MO modules, row 7 becomes one report row per combo_RefNo
+                                    // For multi-module (MFMC) machines, row 7 becomes one report row per combo_RefNo
                                     // item, with item i read from property Fwd_Ref(i+1). An item
                                     // with no matching property throws inside the try and is
                                     // skipped. A value that is not a double is reported as null.
@@ -683,7 +683,7 @@ namespace RalriNia.UserCtrl
                                         }
                                     }
                                 }
-                                else if (this.FiberLaser.IsFPGA(this.FiberLaser.dic_MachineType[mod]))
+                                else if (DradaVan.DradaVan.IsFPGA(this.FiberLaser.dic_MachineType[mod]))
                                 {
                                     if (rowIndex == 61)
                                     {

@@ -101,7 +101,7 @@ namespace RalriNia.UserCtrl
 
                 // The over-current upper limit depends on the variant. The G3 25W variant allows
                 // up to 5, and every other module allows up to 2.5.
-                if (FiberLaser.IsMFSC_G3_25W(FiberLaser.selectedMod))
+                if (FiberLaser.IsG3_25W(FiberLaser.selectedMod))
                 {
                     myNumericUpDown_OverCurr.SetRange(0, 5);
                 }
@@ -157,7 +157,7 @@ namespace RalriNia.UserCtrl
                                 // FPGA_B hardware hides the hardware-version row and its gap,
                                 // overriding the 36 px height set just above. This check must stay
                                 // after the header heights are assigned.
-                                if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
+                                if (FiberLaser.IsFPGA(FiberLaser.selectedMod))
                                 {
                                     row_HardVer.Height = gridLen_Dis;
                                     row_Gap_Ver.Height = gridLen_Dis;
@@ -574,10 +574,10 @@ namespace RalriNia.UserCtrl
                                                 row_Thr_WaterTemp.Height = gridLen_Dis;
                                                 row_Gap_WaterTemp.Height = gridLen_Dis;
 
-                                                // QBH rows are dropped only for the MID machine
+                                                // QBH rows are dropped only for the MFSC_S1500W machine
                                                 // type. Other machine types keep the QBH rows chosen
                                                 // above.
-                                                if (FiberLaser.dic_MachineType[FiberLaser.selectedMod.Value] == TypeEnum.MID)
+                                                if (FiberLaser.dic_MachineType[FiberLaser.selectedMod.Value] == TypeEnum.MFSC_S1500W)
                                                 {
                                                     row_Thr_QBHT.Height = gridLen_Dis;
                                                     row_Gap_QBHT.Height = gridLen_Dis;
@@ -2159,7 +2159,7 @@ namespace RalriNia.UserCtrl
                                 // HasValue is checked because the default case can run with no
                                 // module selected. The checks below then skip cleanly instead of
                                 // reading the value of an empty nullable.
-                                if (FiberLaser.selectedMod.HasValue && FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
+                                if (FiberLaser.selectedMod.HasValue && FiberLaser.IsFPGA(FiberLaser.selectedMod))
                                 {
                                     row_HardVer.Height = gridLen_Dis;
                                     row_Gap_Ver.Height = gridLen_Dis;

@@ -331,7 +331,7 @@ namespace RalriNia.UserCtrl
             }
             else
             {
-                if (FiberLaser.IsFPGA_B(mod))
+                if (FiberLaser.IsFPGA(mod))
                 {
 
                     UpdateValue(myNumericUpDown_Bwd_no_load_Volt, value);
@@ -348,7 +348,7 @@ namespace RalriNia.UserCtrl
             }
 
             // Back reference voltage exists only on the combined module or FPGA_B modules.
-            if (mod == ModuleEnum.ALL || FiberLaser.IsFPGA_B(mod))
+            if (mod == ModuleEnum.ALL || FiberLaser.IsFPGA(mod))
             {
 
                 UpdateValue(myNumericUpDown_Back, value);
@@ -365,7 +365,7 @@ namespace RalriNia.UserCtrl
 
             // Only FPGA_B modules report the backlight alarm time, and the combined module is not
             // accepted here.
-            if (FiberLaser.IsFPGA_B(mod))
+            if (FiberLaser.IsFPGA(mod))
             {
 
                 UpdateValue(myNumericUpDown_Back_Time, value);
@@ -619,7 +619,7 @@ namespace RalriNia.UserCtrl
                 return;
             }
 
-            if (mod == ModuleEnum.ALL || FiberLaser.IsFPGA_B(mod))
+            if (mod == ModuleEnum.ALL || FiberLaser.IsFPGA(mod))
             {
                 UpdateValue(myNumericUpDown_K, value);
             }
@@ -632,7 +632,7 @@ namespace RalriNia.UserCtrl
                 return;
             }
 
-            if (mod == ModuleEnum.ALL || FiberLaser.IsFPGA_B(mod))
+            if (mod == ModuleEnum.ALL || FiberLaser.IsFPGA(mod))
             {
                 UpdateValue(myNumericUpDown_B, value);
             }
@@ -847,7 +847,7 @@ namespace RalriNia.UserCtrl
             }
 
             // The row appears and the value is shown only for FPGA_B modules.
-            if (FiberLaser.IsFPGA_B(mod))
+            if (FiberLaser.IsFPGA(mod))
             {
 
                 Dispatcher.Invoke(() => {

@@ -26,7 +26,7 @@ namespace RalriNia.UserCtrl {
                 return;
             }
 
-            if (FiberLaser.IsFPGA_B(mod)) {
+            if (FiberLaser.IsFPGA(mod)) {
                 // Controls may only be touched on the UI thread. Invoke waits there until the
                 // block has run.
                 this.Dispatcher.Invoke(() => {
@@ -74,7 +74,7 @@ namespace RalriNia.UserCtrl {
                 return;
             }
 
-            if (FiberLaser.IsFPGA_B(mod)) {
+            if (FiberLaser.IsFPGA(mod)) {
                 this.Dispatcher.Invoke(() => {
                     if (row_Power_Calibration_Enable.Height.Value == 0) {
                         row_Power_Calibration_Enable.Height = new GridLength(36);
@@ -131,7 +131,7 @@ namespace RalriNia.UserCtrl {
                 return;
             }
 
-            if (FiberLaser.IsFPGA_B(mod)) {
+            if (FiberLaser.IsFPGA(mod)) {
                 this.Dispatcher.Invoke(() => {
                     if (row_Ref_Pump_Idle_Current.Height.Value == 0) {
                         row_Ref_Pump_Idle_Current.Height = new GridLength(36);
@@ -339,7 +339,7 @@ namespace RalriNia.UserCtrl {
                     }
                 });
             } else {
-                if (FiberLaser.IsFPGA_B(mod)) {
+                if (FiberLaser.IsFPGA(mod)) {
                     this.Dispatcher.Invoke(() => {
                         if (combo_FPGA_Back_Enable.IsEnabled)
                             return;
@@ -382,7 +382,7 @@ namespace RalriNia.UserCtrl {
 
                     // Modules that are not FPGA_B get an 8 gap under the row instead of 3. The row
                     // height itself is always 38.
-                    if (!FiberLaser.IsFPGA_B(mod)) {
+                    if (!FiberLaser.IsFPGA(mod)) {
                         height_Thr_Gap = new GridLength(8);
                     }
 
@@ -396,7 +396,7 @@ namespace RalriNia.UserCtrl {
                         }
                     });
 
-                    if (!FiberLaser.IsFPGA_B(mod)) {
+                    if (!FiberLaser.IsFPGA(mod)) {
                         bool verCut = false;
                         // A missing version entry leaves verCut false, and the Switch2 combos are
                         // then not updated.
@@ -433,7 +433,7 @@ namespace RalriNia.UserCtrl {
                     GridLength height_Thr_Row = new GridLength(38);
                     GridLength height_Thr_Gap = new GridLength(3);
 
-                    if (!FiberLaser.IsFPGA_B(mod)) {
+                    if (!FiberLaser.IsFPGA(mod)) {
                         height_Thr_Gap = new GridLength(8);
                     }
 
@@ -448,7 +448,7 @@ namespace RalriNia.UserCtrl {
                             }
                         });
 
-                        if (!FiberLaser.IsFPGA_B(mod)) {
+                        if (!FiberLaser.IsFPGA(mod)) {
                             bool verCut = false;
                             if (FiberLaser.dic_Version[mod] != null) {
                                 //設定功能變更的版號作介面顯示判斷 START
@@ -485,7 +485,7 @@ namespace RalriNia.UserCtrl {
                                     }
                                 });
                             }
-                        }//if (!FiberLaser.IsFPGA_B(mod))
+                        }//if (!FiberLaser.IsFPGA(mod))
 
                     }//if (mod == DradaVan.DradaVan.ModuleEnum.MainCtrlBoard)
 
@@ -655,7 +655,7 @@ namespace RalriNia.UserCtrl {
             }
 
             // The water threshold is shown for the whole unit or for FPGA_B modules only.
-            if (mod == DradaVan.DradaVan.ModuleEnum.ALL || FiberLaser.IsFPGA_B(mod)) {
+            if (mod == DradaVan.DradaVan.ModuleEnum.ALL || FiberLaser.IsFPGA(mod)) {
                 UpdateValue(myNumericUpDown_Water, value);
             }
         }

@@ -95,7 +95,7 @@ namespace RalriNia.UserCtrl
                         // isWrite stays false.
                         if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                         {
-                            if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
+                            if (FiberLaser.IsFPGA(FiberLaser.selectedMod))
                             {
                                 // The cast drops the fraction, so 150.7 ms is sent as 150 ms.
                                 FiberLaser.Write_3000B_Back_AlarmTime(FiberLaser.selectedMod.Value, (int)time);
@@ -115,7 +115,7 @@ namespace RalriNia.UserCtrl
                 // was just written.
                 if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                 {
-                    if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
+                    if (FiberLaser.IsFPGA(FiberLaser.selectedMod))
                     {
                         FiberLaser.Read_3000B_Back_AlarmTime(FiberLaser.selectedMod.Value);
                     }
@@ -139,7 +139,7 @@ namespace RalriNia.UserCtrl
                     {
                         if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                         {
-                            if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
+                            if (FiberLaser.IsFPGA(FiberLaser.selectedMod))
                             {
                                 bool update = false;
                                 // In this combo, index 0 enables the alarm and index 1 disables
@@ -174,7 +174,7 @@ namespace RalriNia.UserCtrl
             {
                 if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                 {
-                    if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
+                    if (FiberLaser.IsFPGA(FiberLaser.selectedMod))
                     {
                         FiberLaser.Read_3000B_Back_Alarm_Enable(FiberLaser.selectedMod.Value);
                     }
@@ -205,7 +205,7 @@ namespace RalriNia.UserCtrl
                     }
                     else if (FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                     {
-                        if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
+                        if (FiberLaser.IsFPGA(FiberLaser.selectedMod))
                         {
                             FiberLaser.Write_3000B_Bwd_Lock_Num(FiberLaser.selectedMod.Value, (byte)count);
                         }
@@ -231,7 +231,7 @@ namespace RalriNia.UserCtrl
                 }
                 else if (FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                 {
-                    if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
+                    if (FiberLaser.IsFPGA(FiberLaser.selectedMod))
                     {
                         // On FPGA B the count is read back through the combined lock-control read.
                         // The lock-cycle setting reads back through that same call.
@@ -560,7 +560,7 @@ namespace RalriNia.UserCtrl
                         {
                             if (FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                             {
-                                if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
+                                if (FiberLaser.IsFPGA(FiberLaser.selectedMod))
                                 {
                                     FiberLaser.Write_3000B_K_Value(FiberLaser.selectedMod.Value, k);
                                 }
@@ -591,7 +591,7 @@ namespace RalriNia.UserCtrl
                 {
                     if (FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                     {
-                        if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
+                        if (FiberLaser.IsFPGA(FiberLaser.selectedMod))
                         {
                             FiberLaser.Read_3000B_K_Value(FiberLaser.selectedMod.Value);
                         }
@@ -626,7 +626,7 @@ namespace RalriNia.UserCtrl
                         {
                             if (FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                             {
-                                if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
+                                if (FiberLaser.IsFPGA(FiberLaser.selectedMod))
                                 {
                                     FiberLaser.Write_3000B_B_Value(FiberLaser.selectedMod.Value, b);
                                 }
@@ -654,7 +654,7 @@ namespace RalriNia.UserCtrl
                 {
                     if (FiberLaser.selectedMod == DradaVan.ModuleEnum.ALL)
                     {
-                        if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
+                        if (FiberLaser.IsFPGA(FiberLaser.selectedMod))
                         {
                             FiberLaser.Read_3000B_B_Value(FiberLaser.selectedMod.Value);
                         }

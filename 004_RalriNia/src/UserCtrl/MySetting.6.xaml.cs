@@ -780,7 +780,7 @@ namespace RalriNia.UserCtrl
                 //如果MFMC_0.5换了其他的需要写一下SN重启
                 //两种情况：重启时报警，这时一定要写SN
                 //写旧机型，改新机型，写SN，重启
-                if (FiberLaser.IsFPGA_P12(t2) != FiberLaser.IsFPGA_P12(mt_old) || FiberLaser.IsFPGA_P24(t2) != FiberLaser.IsFPGA_P24(mt_old))
+                if (DradaVan.DradaVan.IsFPGA_P12(t2) != DradaVan.DradaVan.IsFPGA_P12(mt_old) || DradaVan.DradaVan.IsFPGA_P24(t2) != DradaVan.DradaVan.IsFPGA_P24(mt_old))
                 {
                     // When the P12/P24 FPGA family or the MFMC_DW flag changes, the SN is written
                     // here, before the restart, so the device restarts with the new SN matching
@@ -790,7 +790,7 @@ namespace RalriNia.UserCtrl
                     window_Restart.TipType(0);
                     window_Restart.ShowDialog();                       //重启
                 }
-                else if (FiberLaser.IsMFMC_DW(t2) != FiberLaser.IsMFMC_DW(mt_old))
+                else if (DradaVan.DradaVan.IsMFMC_DW(t2) != DradaVan.DradaVan.IsMFMC_DW(mt_old))
                 {
                     FiberLaser.Write_SN(FiberLaser.selectedMod.Value, SN);   //重启前写SN，导致机型与SN不匹配
                     SaveRecord(label_SN.Content.ToString(), buf_SN + "  ->  " + SN);

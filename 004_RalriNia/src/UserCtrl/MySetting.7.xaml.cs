@@ -330,31 +330,31 @@ namespace RalriNia.UserCtrl
             // tests, for example moving into or out of an FPGA type. The checks are an else-if
             // chain, so only the first differing test decides, and every branch gives true.
             bool revalue = false;
-            if ((FiberLaser.IsFPGA(type) == true && FiberLaser.IsFPGA(oldType) == false) || (FiberLaser.IsFPGA(type) == false && FiberLaser.IsFPGA(oldType) == true))
+            if ((DradaVan.DradaVan.IsFPGA(type) == true && DradaVan.DradaVan.IsFPGA(oldType) == false) || (DradaVan.DradaVan.IsFPGA(type) == false && DradaVan.DradaVan.IsFPGA(oldType) == true))
             {
                 revalue = true;
             }
-            else if ((FiberLaser.IsFPGA_P12(type) == true && FiberLaser.IsFPGA_P12(oldType) == false) || (FiberLaser.IsFPGA_P12(type) == false && FiberLaser.IsFPGA_P12(oldType) == true))
+            else if ((DradaVan.DradaVan.IsFPGA_P12(type) == true && DradaVan.DradaVan.IsFPGA_P12(oldType) == false) || (DradaVan.DradaVan.IsFPGA_P12(type) == false && DradaVan.DradaVan.IsFPGA_P12(oldType) == true))
             {
                 revalue = true;
             }
-            else if ((FiberLaser.IsFPGA_P24(type) == true && FiberLaser.IsFPGA_P24(oldType) == false) || (FiberLaser.IsFPGA_P24(type) == false && FiberLaser.IsFPGA_P24(oldType) == true))
+            else if ((DradaVan.DradaVan.IsFPGA_P24(type) == true && DradaVan.DradaVan.IsFPGA_P24(oldType) == false) || (DradaVan.DradaVan.IsFPGA_P24(type) == false && DradaVan.DradaVan.IsFPGA_P24(oldType) == true))
             {
                 revalue = true;
             }
-            else if ((FiberLaser.IsFPGA_P24_25W(type) == true && FiberLaser.IsFPGA_P24_25W(oldType) == false) || (FiberLaser.IsFPGA_P24_25W(type) == false && FiberLaser.IsFPGA_P24_25W(oldType) == true))
+            else if ((DradaVan.DradaVan.IsFPGA_P24_25W(type) == true && DradaVan.DradaVan.IsFPGA_P24_25W(oldType) == false) || (DradaVan.DradaVan.IsFPGA_P24_25W(type) == false && DradaVan.DradaVan.IsFPGA_P24_25W(oldType) == true))
             {
                 revalue = true;
             }
-            else if ((FiberLaser.IsFPGA_S(type) == true && FiberLaser.IsFPGA_S(oldType) == false) || (FiberLaser.IsFPGA_S(type) == false && FiberLaser.IsFPGA_S(oldType) == true))
+            else if ((DradaVan.DradaVan.IsFPGA_S(type) == true && DradaVan.DradaVan.IsFPGA_S(oldType) == false) || (DradaVan.DradaVan.IsFPGA_S(type) == false && DradaVan.DradaVan.IsFPGA_S(oldType) == true))
             {
                 revalue = true;
             }
-            else if ((FiberLaser.IsMFMC_DW(type) == true && FiberLaser.IsMFMC_DW(oldType) == false) || (FiberLaser.IsMFMC_DW(type) == false && FiberLaser.IsMFMC_DW(oldType) == true))
+            else if ((DradaVan.DradaVan.IsMFMC_DW(type) == true && DradaVan.DradaVan.IsMFMC_DW(oldType) == false) || (DradaVan.DradaVan.IsMFMC_DW(type) == false && DradaVan.DradaVan.IsMFMC_DW(oldType) == true))
             {
                 revalue = true;
             }
-            else if ((FiberLaser.IsMFMC_10K_MFSC(type) == true && FiberLaser.IsMFMC_10K_MFSC(oldType) == false) || (FiberLaser.IsMFMC_10K_MFSC(type) == false && FiberLaser.IsMFMC_10K_MFSC(oldType) == true))
+            else if ((DradaVan.DradaVan.IsMFMC_10K_MFSC(type) == true && DradaVan.DradaVan.IsMFMC_10K_MFSC(oldType) == false) || (DradaVan.DradaVan.IsMFMC_10K_MFSC(type) == false && DradaVan.DradaVan.IsMFMC_10K_MFSC(oldType) == true))
             {
                 revalue = true;
             }
@@ -790,8 +790,7 @@ namespace RalriNia.UserCtrl
                 frm_KB.Init(FiberLaser);
                 // The window is shown from a pool thread after 200 ms, marshalled back to the UI
                 // thread; frm_KB may be cleared by then, hence the null check.
-                Action aciton = ShowFrmKB;
-                aciton.BeginInvoke(null, null);
+                ThreadPool.QueueUserWorkItem(o => ShowFrmKB());
             }
         }
 

@@ -120,7 +120,7 @@ namespace RalriNia.UserCtrl
                         }
                     }
                 }
-                else if (FiberLaser.dic_MachineType[modEnum] != null && FiberLaser.IsFPGA(FiberLaser.dic_MachineType[modEnum]))
+                else if (FiberLaser.dic_MachineType[modEnum] != null && DradaVan.IsFPGA(FiberLaser.dic_MachineType[modEnum]))
                 {
                     //PD增益-多个PD
                     {

@@ -51,7 +51,7 @@ namespace RalriNia.UserCtrl
                 // Without Report.dll next to the executable the report button stays disabled, so
                 // no report can be generated; the file is checked only once, when the control is
                 // built.
-                myEditButton_Report.myIsEnabled = false;
+                myEditButton_Report.Enable = false;
             }
         }
     }

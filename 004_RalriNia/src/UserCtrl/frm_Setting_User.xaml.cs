@@ -346,7 +346,7 @@ namespace RalriNia.UserCtrl
             {
                 // The over-current reference range depends on the module: 0–5 V for MFSC_G3_25W
                 // and 0–2.5 V for all others. It is set on every type report.
-                if (FiberLaser.IsMFSC_G3_25W(mod))
+                if (FiberLaser.IsG3_25W(mod))
                 {
                     myNumericUpDown_OverCurr.SetRange(0, 5);
                 }
@@ -754,7 +754,7 @@ namespace RalriNia.UserCtrl
                     // was written.
                     if (FiberLaser.selectedMod == ModuleEnum.ALL)
                     {
-                        if (!FiberLaser.IsFPGA_B(FiberLaser.selectedMod)) 
+                        if (!FiberLaser.IsFPGA(FiberLaser.selectedMod)) 
                             FiberLaser.Write_Fwd_Lock_Count((ModuleEnum)FiberLaser.selectedMod, (int)(byte)v);
                     }
                     SaveRecord(label_Fwd_Lock_Count, myNumericUpDown_Fwd_Lock_Count, "");
@@ -766,7 +766,7 @@ namespace RalriNia.UserCtrl
             {
                 if (FiberLaser.selectedMod == ModuleEnum.ALL)
                 {
-                    if (!FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
+                    if (!FiberLaser.IsFPGA(FiberLaser.selectedMod))
                         FiberLaser.Read_Lock_Count((ModuleEnum)FiberLaser.selectedMod);
                 }
             }
@@ -794,7 +794,7 @@ namespace RalriNia.UserCtrl
                             && FiberLaser.selectedMod == ModuleEnum.ALL
                             )
                         {
-                            if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
+                            if (FiberLaser.IsFPGA(FiberLaser.selectedMod))
                             {
                                 FiberLaser.Write_3000B_Bwd_no_load_Volt((ModuleEnum)FiberLaser.selectedMod, v);
                                 isFinish = true;
@@ -821,7 +821,7 @@ namespace RalriNia.UserCtrl
                     && FiberLaser.selectedMod == ModuleEnum.ALL
                      )
                 {
-                    if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
+                    if (FiberLaser.IsFPGA(FiberLaser.selectedMod))
                     {
                         FiberLaser.Read_3000B_Bwd_no_load_Volt((ModuleEnum)FiberLaser.selectedMod);
                     }
@@ -860,7 +860,7 @@ namespace RalriNia.UserCtrl
                             && FiberLaser.selectedMod == ModuleEnum.ALL 
                             )
                         {
-                            if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
+                            if (FiberLaser.IsFPGA(FiberLaser.selectedMod))
                             {
                                 FiberLaser.Write_3000B_Back_VRef((ModuleEnum)FiberLaser.selectedMod, v);
                                 isFinish = true;
@@ -882,7 +882,7 @@ namespace RalriNia.UserCtrl
                     && FiberLaser.selectedMod == ModuleEnum.ALL
                     )
                 {
-                    if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
+                    if (FiberLaser.IsFPGA(FiberLaser.selectedMod))
                     {
                         FiberLaser.Read_3000B_Back_VRef((ModuleEnum)FiberLaser.selectedMod);
                     }
