@@ -476,12 +476,12 @@
 
               PlaceRow(grid_BaseInfo, row_PN, label_PN = NewLabel("PN"), myEditButton_PN = new MyEditButton(), text_PN = NewTextBox());
               PlaceRow(grid_BaseInfo, row_SN, label_SN = NewLabel("SN"), myEditButton_SN = new MyEditButton(), text_SN = NewTextBox());
-              PlaceRow(grid_BaseInfo, row_ID, label_ID = NewLabel("ID"), myEditButton_ID = new MyEditButton(), combo_ID = NewCombo("Module_1", "Module_2", "Module_3", "Module_4", "Module_5", "Module_6", "Module_7", "Module_8", "Module_9", "Module_10", "Module_11", "Module_12"));
-              PlaceRow(grid_BaseInfo, row_Type, label_Type = NewLabel("机型"), myEditButton_Type = new MyEditButton(), combo_Type = new ComboBox());
+              PlaceRow(grid_BaseInfo, row_ID, label_ID = NewLabel("ID"), myEditButton_ID = new MyEditButton(), combo_ID = NewBaseInfoCombo("Module_1", "Module_2", "Module_3", "Module_4", "Module_5", "Module_6", "Module_7", "Module_8", "Module_9", "Module_10", "Module_11", "Module_12"));
+              PlaceRow(grid_BaseInfo, row_Type, label_Type = NewLabel("机型"), myEditButton_Type = new MyEditButton(), combo_Type = NewBaseInfoCombo());
               PlaceRow(grid_BaseInfo, row_HardVer, label_Version = NewLabel("硬件版本"), myEditButton_Version = new MyEditButton(), text_Version = NewTextBox());
-              PlaceRow(grid_BaseInfo, row_MakeDate, label_ProductionDate = NewLabel("生产日期"), myEditButton_ProductionDate = new MyEditButton(), datePicker_ProductionDate = new DatePicker { IsEnabled = false }, myButton_ProductionDate_Today = new MyButton { Text = "今天" });
-              PlaceRow(grid_BaseInfo, row_MachineDate, label_MachineDate = NewLabel("机器日期"), myEditButton_MachineDate = new MyEditButton(), datePicker_MachineDate = new DatePicker { IsEnabled = false }, myButton_MachineDate_Today = new MyButton { Text = "今天" });
-              PlaceRow(grid_BaseInfo, row_MachineTime, label_MachineTime = NewLabel("机器时间"), myEditButton_MachineTime = new MyEditButton(), myTimeSpanPicker_MachineTime = new MyTimeSpanPicker { IsEnabled = false }, myButton_L_TM = new MyButton { Text = "现在" });
+              PlaceRow(grid_BaseInfo, row_MakeDate, label_ProductionDate = NewLabel("生产日期"), myEditButton_ProductionDate = new MyEditButton(), datePicker_ProductionDate = new DatePicker { IsEnabled = false }, myButton_ProductionDate_Today = new MyButton { Text = "今天", Enable = false });
+              PlaceRow(grid_BaseInfo, row_MachineDate, label_MachineDate = NewLabel("机器日期"), myEditButton_MachineDate = new MyEditButton(), datePicker_MachineDate = new DatePicker { IsEnabled = false }, myButton_MachineDate_Today = new MyButton { Text = "今天", Enable = false });
+              PlaceRow(grid_BaseInfo, row_MachineTime, label_MachineTime = NewLabel("机器时间"), myEditButton_MachineTime = new MyEditButton(), myTimeSpanPicker_MachineTime = new MyTimeSpanPicker { IsEnabled = false }, myButton_L_TM = new MyButton { Text = "现在", Enable = false });
               PlaceRow(grid_BaseInfo, row_Flag, label_Flag = NewLabel("加密状态"), null, text_Flag = NewTextBox(), NewPanel(myButton_Marking = new MyButton { Text = "加密" }, myButton_ClearFlag = new MyButton { Text = "清除" }));
               PlaceRow(grid_BaseInfo, row_FirstFlag, label_FirstLock = NewLabel("出厂锁定"), null, text_FirstLock = NewTextBox(), myButton_FirstLock = new MyButton { Text = "锁定" });
               PlaceRow(grid_BaseInfo, row_AccTime, label_AccTime = NewLabel("累计时间"), null, text_AccTime = NewTextBox(), myButton_AccTime = new MyButton { Text = "刷新" });
@@ -813,7 +813,7 @@
 
           private static TextBox NewTextBox()
           {
-              return new TextBox { IsReadOnly = true, VerticalContentAlignment = VerticalAlignment.Center };
+              return new TextBox { IsReadOnly = true, IsHitTestVisible = false, VerticalContentAlignment = VerticalAlignment.Center };
           }
 
           /// <summary>
@@ -824,6 +824,18 @@
               ComboBox combo = new ComboBox { IsEnabled = false, MinWidth = 80 };
               foreach (string item in items)
                   combo.Items.Add(item);
+              return combo;
+          }
+
+          /// <summary>
+          /// 基本信息的选择框：编辑时 IsHitTestVisible 为 true
+          /// </summary>
+          private ComboBox NewBaseInfoCombo(params string[] items)
+          {
+              ComboBox combo = NewCombo(items);
+              combo.IsEnabled = true;
+              combo.IsHitTestVisible = false;
+              combo.Background = brush_Disable;
               return combo;
           }
 
