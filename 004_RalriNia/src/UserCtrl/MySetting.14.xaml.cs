@@ -108,7 +108,7 @@ namespace RalriNia.UserCtrl
         }
         private void myEditButton_QBHT_Lock_Count_Apply_CallBack(object sender, bool isOK)
         {
-            Apply_NumericUpDown(isOK, myNumericUpDown_QBHT_Lock_Count, label_QBHT_Lock_Count, "", (mod, v) => FiberLaser.Write_QBHT_Lock_Count(mod, (int)v), FiberLaser.Read_MFSC_QBHT_Lock_Ctrl);
+            Apply_NumericUpDown(isOK, myNumericUpDown_QBHT_Lock_Count, label_QBHT_Lock_Count, "", (mod, v) => FiberLaser.Write_QBHT_Lock_Count(mod, (int)v), FiberLaser.Read_Lock_Count);
         }
 
         private void myEditButton_QBHT_Lock_Cycle_Edit_CallBack(object sender)
