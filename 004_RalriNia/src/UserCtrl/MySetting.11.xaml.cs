@@ -433,10 +433,12 @@
               //管理员及基本信息
               Grid grid_Info = new Grid { Width = 420 };
               row_ModName = NewRow(grid_Info);
+              NewRow(grid_Info);
               row_BaseInfo = NewRow(grid_Info);
 
+              grid_Info.Children.Add(lb_ModName = new Label());
               StackPanel panel_Admin = new StackPanel();
-              panel_Admin.Children.Add(lb_ModName = new Label());
+              Grid.SetRow(panel_Admin, 1);
               grid_Admin_Pwd = new Grid();
               StackPanel panel_Admin_Pwd = new StackPanel();
               panel_Admin_Pwd.Children.Add(lb_Admin_Tip = NewLabel("请输入管理员密码"));
@@ -457,7 +459,7 @@
 
               //基本信息：第0行为表头，奇数行为参数，偶数行为间隔；列：0 名称，1 数值，2 按钮，3 编辑
               grid_BaseInfo = new Grid { Visibility = Visibility.Hidden };
-              Grid.SetRow(grid_BaseInfo, 1);
+              Grid.SetRow(grid_BaseInfo, 2);
               grid_Info.Children.Add(grid_BaseInfo);
               AddColumns(grid_BaseInfo, 0, 160, -1, -1);
 
