@@ -1863,7 +1863,9 @@ namespace DradaVan
             Norvenia_Manage,
             CAPSTONE,
             Dade,
-            PLT
+            PLT,
+            GARROZO,
+            PRIVITIX
         } 
         #endregion
 

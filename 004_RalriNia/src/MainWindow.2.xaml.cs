@@ -142,7 +142,7 @@ namespace RalriNia
                         case 0: //TELDEDOR
                             FiberLaser.myGroup = GroupEnum.Mid_Power_中功率;
                             ModuleEnum mod = ModuleEnum.ALL;
-                            FiberLaser.dic_MachineType[mod] = TypeEnum.TELDEDOR;
+                            FiberLaser.dic_MachineType[mod] = TypeEnum.MFSC_1000W;
                             // Index 2 of the version array is set by hand, so version-gated
                             // features behave as on real firmware of that generation. Star models
                             // use 7.99 or 9.99.
@@ -151,13 +151,13 @@ namespace RalriNia
                         case 1: //P2
                             FiberLaser.myGroup = GroupEnum.Mid_Power_中功率;
                             ModuleEnum mod2 = ModuleEnum.ALL;
-                            FiberLaser.dic_MachineType[mod2] = TypeEnum.P2;
+                            FiberLaser.dic_MachineType[mod2] = TypeEnum.MFSC_2000W;
                             FiberLaser.dic_Version[mod2][2] = 7.99;
                             break;
                         case 2: //G3-S 3000W
                             FiberLaser.myGroup = GroupEnum.Mid_Power_中功率;
                             ModuleEnum mod3 = ModuleEnum.ALL;
-                            FiberLaser.dic_MachineType[mod3] = TypeEnum.MFSC;
+                            FiberLaser.dic_MachineType[mod3] = TypeEnum.MFSC_3000W;
                             FiberLaser.dic_Version[mod3][2] = 9.99;
                             // Every G3-S demo type is marked Pac1Pfc4. FiberLaser_CallBack_PN
                             // treats that as the single-station 3000W layout when the module is
@@ -167,35 +167,35 @@ namespace RalriNia
                         case 3: //G3-S 5000 8000 10000
                             FiberLaser.myGroup = GroupEnum.Mid_Power_中功率;
                             ModuleEnum mod4 = ModuleEnum.ALL;
-                            FiberLaser.dic_MachineType[mod4] = TypeEnum.MFSC_8000W_P2;
+                            FiberLaser.dic_MachineType[mod4] = TypeEnum.MFSC_8000W;
                             FiberLaser.dic_Version[mod4][2] = 9.99;
                             FiberLaser.dic_MFSC_3000W[mod4] = MFSC_3000W_Type.Pac1Pfc4;
                             break;
                         case 4: //G3-S 12000 15kw
                             FiberLaser.myGroup = GroupEnum.Mid_Power_中功率;
                             ModuleEnum mod5 = ModuleEnum.ALL;
-                            FiberLaser.dic_MachineType[mod5] = TypeEnum.MFSC_15KW_MAXINIB;
+                            FiberLaser.dic_MachineType[mod5] = TypeEnum.MFSC_12000M;
                             FiberLaser.dic_Version[mod5][2] = 9.99;
                             FiberLaser.dic_MFSC_3000W[mod5] = MFSC_3000W_Type.Pac1Pfc4;
                             break;
                         case 5: //G3-S 20KW
                             FiberLaser.myGroup = GroupEnum.Mid_Power_中功率;
                             ModuleEnum mod6 = ModuleEnum.ALL;
-                            FiberLaser.dic_MachineType[mod6] = TypeEnum.MFSC_20KW_GARROZO2;
+                            FiberLaser.dic_MachineType[mod6] = TypeEnum.MFMC_20000W;
                             FiberLaser.dic_Version[mod6][2] = 9.99;
                             FiberLaser.dic_MFSC_3000W[mod6] = MFSC_3000W_Type.Pac1Pfc4;
                             break;
                         case 6: //G3-S 30KW
                             FiberLaser.myGroup = GroupEnum.Mid_Power_中功率;
                             ModuleEnum mod7 = ModuleEnum.ALL;
-                            FiberLaser.dic_MachineType[mod7] = TypeEnum.MFSC_30KW_GARROZO1;
+                            FiberLaser.dic_MachineType[mod7] = TypeEnum.MFMC_30000W;
                             FiberLaser.dic_Version[mod7][2] = 9.99;
                             FiberLaser.dic_MFSC_3000W[mod7] = MFSC_3000W_Type.Pac1Pfc4;
                             break;
                         case 7: //G3-2000M-A
                             FiberLaser.myGroup = GroupEnum.High_Power_高功率;
                             ModuleEnum mod8 = ModuleEnum.MainCtrlBoard;
-                            FiberLaser.dic_MachineType[mod8] = TypeEnum.TELDEDOR_BOARD;
+                            FiberLaser.dic_MachineType[mod8] = TypeEnum.MFMC_2000W;
                             FiberLaser.dic_Version[mod8][2] = 7.99;
                             // Board-group models also set selectedMod explicitly. The star cases
                             // do not.
@@ -204,14 +204,14 @@ namespace RalriNia
                         case 8: //G3-2000M-B
                             FiberLaser.myGroup = GroupEnum.High_Power_高功率;
                             ModuleEnum mod9 = ModuleEnum.MainCtrlBoard;
-                            FiberLaser.dic_MachineType[mod9] = TypeEnum.FP;
+                            FiberLaser.dic_MachineType[mod9] = TypeEnum.MFMC_2000W;
                             FiberLaser.dic_Version[mod9][2] = 7.99;
                             FiberLaser.selectedMod = ModuleEnum.MainCtrlBoard;
                             break;
                         case 9: //G3-2000M-A PN20
                             FiberLaser.myGroup = GroupEnum.High_Power_高功率;
                             ModuleEnum mod10 = ModuleEnum.MainCtrlBoard;
-                            FiberLaser.dic_MachineType[mod10] = TypeEnum.TELDEDOR_BOARD;
+                            FiberLaser.dic_MachineType[mod10] = TypeEnum.MFMC_2000W;
                             FiberLaser.dic_Version[mod10][2] = 10.99;
                             // PN20 demos fill the version string as well as the number, so checks
                             // that read either form get the same version.
@@ -221,7 +221,7 @@ namespace RalriNia
                         case 10: //G3-2000M-B PN20
                             FiberLaser.myGroup = GroupEnum.High_Power_高功率;
                             ModuleEnum mod11 = ModuleEnum.MainCtrlBoard;
-                            FiberLaser.dic_MachineType[mod11] = TypeEnum.MFSC_BOARD;
+                            FiberLaser.dic_MachineType[mod11] = TypeEnum.MFMC_2000W;
                             FiberLaser.dic_Version[mod11][2] = 9.99;
                             FiberLaser.dic_VersionStr[mod11][2] = "9.99.99";
                             FiberLaser.selectedMod = ModuleEnum.MainCtrlBoard;

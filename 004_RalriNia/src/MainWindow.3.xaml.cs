@@ -307,7 +307,7 @@ namespace RalriNia
                 {
                     if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                     {
-                        if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
+                        if (FiberLaser.IsFPGA(FiberLaser.selectedMod))
                         {
                             win_Running.myMonitor1.Save_Sampled_Data_MFSC_FPGA();
                         }

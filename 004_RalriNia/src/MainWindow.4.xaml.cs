@@ -410,7 +410,7 @@ namespace RalriNia
                                                     {
                                                         // selectedMod.Value throws if nothing is selected;
                                                         // the outer catch then ends the pass.
-                                                        if (FiberLaser.dic_MachineType[FiberLaser.selectedMod.Value] == TypeEnum.MAX_3000I_Lite)
+                                                        if (FiberLaser.dic_MachineType[FiberLaser.selectedMod.Value] == TypeEnum.MFSC_3000X_W_G4_8)
                                                         {
                                                             FiberLaser.Read_QBHT(mod);
                                                         }
@@ -512,10 +512,10 @@ namespace RalriNia
                                                     // full MO/PA calibration and temperature thresholds.
                                                     if (FiberLaser.IsFPGA_S(FiberLaser.selectedMod) && isS_Abridged)
                                                     {
-                                                        if (FiberLaser.dic_MachineType[FiberLaser.selectedMod.Value] == TypeEnum.MAX_3000I_Lite)
+                                                        if (FiberLaser.dic_MachineType[FiberLaser.selectedMod.Value] == TypeEnum.MFSC_3000X_W_G4_8)
                                                         {
                                                             FiberLaser.Read_QBHT_Thr(mod);
-                                                            FiberLaser.Read_3000B_QBHT_Lock_Ctrl(mod);
+                                                            FiberLaser.Read_MFSC_QBHT_Lock_Ctrl(mod);
                                                         }
                                                     }
                                                     else
@@ -534,7 +534,7 @@ namespace RalriNia
                                                         FiberLaser.Read_3000B_Pout_MO(mod);
 
                                                         FiberLaser.Read_QBHT_Thr(mod);
-                                                        FiberLaser.Read_3000B_QBHT_Lock_Ctrl(mod);  
+                                                        FiberLaser.Read_MFSC_QBHT_Lock_Ctrl(mod);  
 
                                                         FiberLaser.Read_PumpT_Thr(mod);
                                                         FiberLaser.Read_3000B_CouplerT_Thr(mod);
@@ -623,7 +623,7 @@ namespace RalriNia
                                             if (isEnable_Smart)
                                             {
                                                 FiberLaser.Read_FPGA_Early_Warning(mod);
-                                                FiberLaser.Read_FPGA_Alarm2(mod);
+                                                FiberLaser.Read_Alarm2(mod);
 
                                                 if (mixedSignal)
                                                 {
@@ -890,9 +890,9 @@ namespace RalriNia
                                                     FiberLaser.Read_QBHT_Thr(ModuleEnum.Module_2);
                                                     FiberLaser.Read_Alarm_Switch(ModuleEnum.Module_2);
                                                     FiberLaser.Read_Electric_Enable_Switch(ModuleEnum.Module_2);
-                                                    FiberLaser.Read_3000B_QBHT_Lock_Ctrl(ModuleEnum.Module_2);
+                                                    FiberLaser.Read_MFSC_QBHT_Lock_Ctrl(ModuleEnum.Module_2);
 
-                                                    FiberLaser.Read_3000B_QBHT_Lock_Ctrl(ModuleEnum.Module_2);
+                                                    FiberLaser.Read_MFSC_QBHT_Lock_Ctrl(ModuleEnum.Module_2);
 
                                                 }
 
@@ -1385,7 +1385,7 @@ namespace RalriNia
                                             if (isEnable_Smart)
                                             {
                                                 FiberLaser.Read_FPGA_Early_Warning(mod);
-                                                FiberLaser.Read_FPGA_Alarm2(mod);
+                                                FiberLaser.Read_Alarm2(mod);
 
                                                 if (Enable_Read_Smart())
                                                 {

@@ -353,7 +353,7 @@ namespace RalriNia
                             if (FiberLaser.selectedMod != DradaVan.ModuleEnum.MainCtrlBoard)
                             {
                                 FiberLaser.selectedMod = DradaVan.ModuleEnum.MainCtrlBoard;
-                                while (FiberLaser.is_Switching_Module || FiberLaser.SwitchingMod)
+                                while (FiberLaser.SwitchingMod)
                                 {
 
                                 }
@@ -393,12 +393,12 @@ namespace RalriNia
                                         mod = (DradaVan.ModuleEnum)Enum.Parse(typeof(DradaVan.ModuleEnum), breakMod);
                                         FiberLaser.selectedMod = mod;
 
-                                        if (FiberLaser.IsFPGA_B(mod))
+                                        if (FiberLaser.IsFPGA(mod))
                                         {
                                             win_Running.win_PDs.combo_Mod.SelectedIndex = index - 1;
                                             win_Running.win_Register.combo_Mod.SelectedIndex = index - 1;
                                         }
-                                        while (FiberLaser.is_Switching_Module || FiberLaser.SwitchingMod)
+                                        while (FiberLaser.SwitchingMod)
                                         {
 
                                         }
@@ -446,7 +446,7 @@ namespace RalriNia
                         else
                         {
 
-                            if (FiberLaser.IsFPGA_B(FiberLaser.selectedMod))
+                            if (FiberLaser.IsFPGA(FiberLaser.selectedMod))
                             {
                                 if (win_Running.myHeader1.myHeaderButton_Setting.Visibility == Visibility.Visible)
                                 {

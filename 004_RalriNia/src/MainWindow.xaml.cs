@@ -541,7 +541,7 @@ namespace RalriNia
             FiberLaser.CallBack_ModSwitches += FiberLaser_CallBack_ModSwitches;
             FiberLaser.CallBack_Hardware_Version += FiberLaser_CallBack_Hardware_Version;
             win_ResetID.Show();
-            FiberLaser.Read_ModSwitch(ModuleEnum.MainCtrlBoard);
+            FiberLaser.Read_ModSwitch();
         }
 
         private void menu_Restore_Click(object sender, RoutedEventArgs e)
