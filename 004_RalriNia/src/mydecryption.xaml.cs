@@ -173,11 +173,11 @@ namespace RalriNia
                 BackgroundWorkerUpdate.ReportProgress(0);
                 isDecoding = true;
 
-                // HHG-group lasers are addressed as the G_HHG module; all others as M_Fiber.
-                DradaVan.ModuleEnum mod = DradaVan.ModuleEnum.M_Fiber;                
-                if (FiberLaser.myGroup == DradaVan.GroupEnum.HHG)
+                // High-power lasers are addressed at the main control board; all others as ALL.
+                DradaVan.ModuleEnum mod = DradaVan.ModuleEnum.ALL;                
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                 {
-                    mod = DradaVan.ModuleEnum.G_HHG;
+                    mod = DradaVan.ModuleEnum.MainCtrlBoard;
                 }
 
                 string resultstr = null;
@@ -322,25 +322,25 @@ namespace RalriNia
             {
                 if (FiberLaser != null)
                 {
-                    DradaVan.ModuleEnum mod = DradaVan.ModuleEnum.M_Fiber;
-                    if (FiberLaser.myGroup == DradaVan.GroupEnum.HHG)
+                    DradaVan.ModuleEnum mod = DradaVan.ModuleEnum.ALL;
+                    if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                     {
-                        mod = DradaVan.ModuleEnum.G_HHG;
+                        mod = DradaVan.ModuleEnum.MainCtrlBoard;
                     }
 
-                    FiberLaser.Read_Manufacturer_TimeLimit(mod, DradaVan.LimitRowEnum.Row0);
-                    FiberLaser.Read_Manufacturer_TimeLimit(mod, DradaVan.LimitRowEnum.Row1);
-                    FiberLaser.Read_Manufacturer_TimeLimit(mod, DradaVan.LimitRowEnum.Row2);
-                    FiberLaser.Read_Manufacturer_TimeLimit(mod, DradaVan.LimitRowEnum.Row3);
-                    FiberLaser.Read_Manufacturer_TimeLimit(mod, DradaVan.LimitRowEnum.Row4);
-                    FiberLaser.Read_Manufacturer_TimeLimit(mod, DradaVan.LimitRowEnum.Row5);
+                    FiberLaser.Read_Manufacturer_TimeLimit(mod, DradaVan.LimitRowEnum.Row_1);
+                    FiberLaser.Read_Manufacturer_TimeLimit(mod, DradaVan.LimitRowEnum.Row_2);
+                    FiberLaser.Read_Manufacturer_TimeLimit(mod, DradaVan.LimitRowEnum.Row_3);
+                    FiberLaser.Read_Manufacturer_TimeLimit(mod, DradaVan.LimitRowEnum.Row_4);
+                    FiberLaser.Read_Manufacturer_TimeLimit(mod, DradaVan.LimitRowEnum.Row_5);
+                    FiberLaser.Read_Manufacturer_TimeLimit(mod, DradaVan.LimitRowEnum.Row_6);
 
-                    FiberLaser.Read_Agent_TimeLimit(mod, DradaVan.LimitRowEnum.Row0);
-                    FiberLaser.Read_Agent_TimeLimit(mod, DradaVan.LimitRowEnum.Row1);
-                    FiberLaser.Read_Agent_TimeLimit(mod, DradaVan.LimitRowEnum.Row2);
-                    FiberLaser.Read_Agent_TimeLimit(mod, DradaVan.LimitRowEnum.Row3);
-                    FiberLaser.Read_Agent_TimeLimit(mod, DradaVan.LimitRowEnum.Row4);
-                    FiberLaser.Read_Agent_TimeLimit(mod, DradaVan.LimitRowEnum.Row5);
+                    FiberLaser.Read_Agent_TimeLimit(mod, DradaVan.LimitRowEnum.Row_1);
+                    FiberLaser.Read_Agent_TimeLimit(mod, DradaVan.LimitRowEnum.Row_2);
+                    FiberLaser.Read_Agent_TimeLimit(mod, DradaVan.LimitRowEnum.Row_3);
+                    FiberLaser.Read_Agent_TimeLimit(mod, DradaVan.LimitRowEnum.Row_4);
+                    FiberLaser.Read_Agent_TimeLimit(mod, DradaVan.LimitRowEnum.Row_5);
+                    FiberLaser.Read_Agent_TimeLimit(mod, DradaVan.LimitRowEnum.Row_6);
                 }
             }
             catch (Exception e2)
@@ -368,10 +368,10 @@ namespace RalriNia
 
                 if (log_CallBack != null)
                 {
-                    DradaVan.ModuleEnum mod = DradaVan.ModuleEnum.M_Fiber;
-                    if (FiberLaser.myGroup == DradaVan.GroupEnum.HHG)
+                    DradaVan.ModuleEnum mod = DradaVan.ModuleEnum.ALL;
+                    if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                     {
-                        mod = DradaVan.ModuleEnum.G_HHG;
+                        mod = DradaVan.ModuleEnum.MainCtrlBoard;
                     }
 
                     string value = "解密";
