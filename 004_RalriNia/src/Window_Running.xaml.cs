@@ -95,8 +95,6 @@ namespace RalriNia
             myCharts1.Init(fiberLaser);
             win_PDs.Init(fiberLaser);
             win_Register.Init(fiberLaser);
-            win_PDs.Owner = this;
-            win_Register.Owner = this;
 
             Check_Version();
             dt_Start = DateTime.Now;

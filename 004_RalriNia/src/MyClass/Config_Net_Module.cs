@@ -46,6 +46,11 @@ namespace RalriNia.MyClass
 
         public void Search_Dev()
         {
+            // 断开连接时 Stop 关闭了套接字，再次搜索时重新打开
+            if (udp == null)
+            {
+                Start();
+            }
             Send("SEARCH", new IPEndPoint(SearchAddress, DevicePort));
         }
 
