@@ -151,6 +151,67 @@ namespace Tests
         }
 
         [Fact]
+        public void Alarm_word_raises_the_alarm_event_after_repeated_reads_and_sets_IsAlarming()
+        {
+            var stub = new LaserStub(true, 1);
+            stub.Set(LaserStub.Module_1, 0x80, 0x01, 0x00, 0x00, 0x00);
+            var (_, laser) = Connect(stub);
+            var seen = new List<bool>();
+            // as the monitor panel does (MyMonitor.9): the event sets the flag IsAlarming reads
+            laser.CallBack_Alarm_OverVoltage += (m, on) => { laser.alarmTimes[m].OverVoltage = on; lock (seen) seen.Add(on); };
+            try
+            {
+                laser.Read_Type(ModuleEnum.Module_1);
+                Assert.True(WaitFor(() => laser.dic_MachineType[ModuleEnum.Module_1] != null));
+                for (int i = 0; i < laser.maxAlarmTimes; i++)
+                    laser.Read_Alarm_Value(ModuleEnum.Module_1);
+                Assert.True(WaitFor(() => { lock (seen) return seen.Count == 1; }));
+                Assert.True(seen[0]);
+                Assert.True(laser.IsAlarming(ModuleEnum.Module_1));
+                stub.Set(LaserStub.Module_1, 0x80, 0x00, 0x00, 0x00, 0x00);
+                for (int i = 0; i < laser.maxAlarmTimes; i++)
+                    laser.Read_Alarm_Value(ModuleEnum.Module_1);
+                Assert.True(WaitFor(() => { lock (seen) return seen.Count == 2; }));
+                Assert.False(seen[1]);
+                Assert.NotEqual(true, laser.IsAlarming(ModuleEnum.Module_1));
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+
+        [Fact]
+        public void Pump_current_is_scaled_by_the_module_family()
+        {
+            var stub = new LaserStub(true, 3);
+            stub.Set(LaserStub.Module_1 + 1, 0x05, 7);      // MFSC_3000W: FPGA
+            stub.Set(LaserStub.Module_1 + 2, 0x05, 0xd1);   // MFSC_1500C_G6_0: G3 45W
+            for (int i = 0; i < 3; i++)
+                stub.Set((byte)(LaserStub.Module_1 + i), 0x50, 0xFF, 0x0F);   // ILD1 = 4095
+            var (_, laser) = Connect(stub);
+            var mods = new[] { ModuleEnum.Module_1, ModuleEnum.Module_2, ModuleEnum.Module_3 };
+            var amps = new Dictionary<ModuleEnum, double>();
+            laser.CallBack_ILD += (m, n, a) => { if (n == 1) lock (amps) amps[m] = a; };
+            try
+            {
+                foreach (var m in mods)
+                    laser.Read_Type(m);
+                Assert.True(WaitFor(() => mods.All(m => laser.dic_MachineType[m] != null)));
+                foreach (var m in mods)
+                    laser.Read_Current(m);
+                Assert.True(WaitFor(() => { lock (amps) return amps.Count == 3; }));
+                Assert.Equal(new[] { 33.0, 25.0, 40.95 }, mods.Select(m => amps[m]));
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+
+        [Fact]
         public void SD_day_without_log_is_reported_as_such()
         {
             var stub = new LaserStub(false);

@@ -65,8 +65,96 @@ namespace DradaVan
                 return;
             }
 
+            // FPGA 模块的 PD1..PD8 与 CombinerTemp/TLD1..4 共用 0x5c..0x63
+            if (mod != ModuleEnum.MainCtrlBoard && cmd >= (byte)CmmdEnum.CMD_3000B_PD1 && cmd < (byte)CmmdEnum.CMD_3000B_PD1 + 8 && IsFPGA(mod))
+            {
+                Do_PD(mod, cmd - (byte)CmmdEnum.CMD_3000B_PD1 + 1, ArrayToInt(data));
+                return;
+            }
+            // 泵浦电流 ILD1..12 (0x50..0x5b), ILD13..24 (0xa0..0xab); 主控板上 0x50..0x58 是其他设置
+            if (mod != ModuleEnum.MainCtrlBoard && cmd >= (byte)CmmdEnum.CMD_ILD1 && cmd <= (byte)CmmdEnum.CMD_ILD12)
+            {
+                Do_Current_Pump(mod, cmd - (byte)CmmdEnum.CMD_ILD1 + 1, ArrayToInt(data));
+                return;
+            }
+            if (mod != ModuleEnum.MainCtrlBoard && cmd >= (byte)CmmdEnum.CMD_ILD13 && cmd <= (byte)CmmdEnum.CMD_ILD24)
+            {
+                Do_Current_Pump(mod, cmd - (byte)CmmdEnum.CMD_ILD13 + 13, ArrayToInt(data));
+                return;
+            }
+            // 泵浦温度 TLD1..12 (0x60..0x6b)
+            if (mod != ModuleEnum.MainCtrlBoard && cmd >= (byte)CmmdEnum.CMD_TLD1 && cmd <= (byte)CmmdEnum.CMD_TLD12)
+            {
+                Do_Temp_Pump(mod, cmd - (byte)CmmdEnum.CMD_TLD1 + 1, ArrayToInt(data));
+                return;
+            }
+
             switch ((CmmdEnum)cmd)
             {
+                #region 报警 状态
+                case CmmdEnum.CMD_Alarm:
+                    Do_Alarm(mod, (uint)ArrayToInt(data));
+                    break;
+                case CmmdEnum.CMD_MainCtrlBoard_Alarm:
+                    // 低4字节 + 高4字节
+                    Do_MainBoard_Alarm(mod, (uint)ArrayToInt(data, 0, 4), (uint)ArrayToInt(data, 4, 4));
+                    break;
+                case CmmdEnum.CMD_Alarm2:
+                    Do_Alarm2(mod, (uint)ArrayToInt(data));
+                    break;
+                case CmmdEnum.CMD_FPGA_Early_Warning:
+                    Do_Early_Warning(mod, (uint)ArrayToInt(data));
+                    break;
+                case CmmdEnum.CMD_MST:
+                    Do_MST(mod, ArrayToInt(data));
+                    break;
+                case CmmdEnum.CMD_MST2:
+                    Do_MST2(mod, ArrayToInt(data));
+                    break;
+                case CmmdEnum.CMD_Alarm_Switch:
+                    Do_Alarm_Switch(mod, ArrayToInt(data));
+                    break;
+                case CmmdEnum.CMD_Pout_915nm:
+                    Do_Electric_Enable_Switch(mod, ArrayToInt(data));
+                    break;
+                #endregion
+
+                #region 采样
+                case CmmdEnum.CMD_Water_Flow:
+                    Do_Water_Flow(mod, ArrayToInt(data));
+                    break;
+                case CmmdEnum.CMD_EWBT:
+                    dic_Module[mod].EWBT = Do_WBT(mod, CallBack_EWBT, ArrayToInt(data));
+                    break;
+                case CmmdEnum.CMD_OWBT:
+                    dic_Module[mod].OWBT = Do_WBT(mod, CallBack_OWBT, ArrayToInt(data));
+                    break;
+                case CmmdEnum.CMD_QBH_Temp:
+                    dic_Module[mod].QBHT = Do_WBT(mod, CallBack_QBH_Temp, ArrayToInt(data));
+                    break;
+                case CmmdEnum.CMD_CombinerTemp1:
+                    dic_Module[mod].MB_CombinerT1 = Do_WBT(mod, CallBack_CombinerTemp1, ArrayToInt(data));
+                    break;
+                case CmmdEnum.CMD_CombinerTemp2:
+                    dic_Module[mod].MB_CombinerT2 = Do_WBT(mod, CallBack_CombinerTemp2, ArrayToInt(data));
+                    break;
+                case CmmdEnum.CMD_OMT:
+                    Do_OMT(mod, (short)ArrayToInt(data));
+                    break;
+                case CmmdEnum.CMD_OMH:
+                    Do_OMH(mod, ArrayToInt(data));
+                    break;
+                case CmmdEnum.CMD_Fwd_PD:
+                    Do_Fwd_PD(mod, ArrayToInt(data));
+                    break;
+                case CmmdEnum.CMD_Bwd_PD:
+                    Do_Bwd_PD(mod, ArrayToInt(data));
+                    break;
+                case CmmdEnum.CMD_Red_Curr:
+                    Do_Red_Current(mod, ArrayToInt(data));
+                    break;
+                #endregion
+
                 case CmmdEnum.CMD_PN:
                     dic_Module[mod].PN = ArrayToText(data);
                     if (CallBack_PN != null)
@@ -140,6 +228,17 @@ namespace DradaVan
                     break;
                 #endregion
             }
+        }
+
+        /// <summary>
+        /// 小端整数: 从 start 起最多 count 个字节（应答数据可为 1~4 字节）
+        /// </summary>
+        private static int ArrayToInt(byte[] data, int start = 0, int count = 4)
+        {
+            int value = 0;
+            for (int i = Math.Min(start + count, data.Length) - 1; i >= start; i--)
+                value = (value << 8) | data[i];
+            return value;
         }
 
         /// <summary>
