@@ -53,6 +53,14 @@ namespace Stubs
                 Set(a, CMD_Type, 4);
                 SetVersion(a, CMD_Firmware_Version, "6.20");
                 SetVersion(a, CMD_Hardware_Version, "1.00");
+                // time limits and passwords of rows 1..6 start unset (all 0xFF), as on a new board
+                for (byte row = 0; row < 6; row++)
+                {
+                    Set(a, (byte)(0x0d + row), 0xFF);
+                    Set(a, (byte)(0x19 + row), 0xFF);
+                    Set(a, (byte)(0x13 + row), 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF);
+                    Set(a, (byte)(0x1f + row), 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF);
+                }
             }
         }
 

@@ -212,6 +212,53 @@ namespace Tests
         }
 
         [Fact]
+        public void Threshold_written_is_read_back_scaled()
+        {
+            var (stub, laser) = Connect(new LaserStub(true));
+            var got = new List<double>();
+            laser.CallBack_WBT_Thr += (m, v) => { lock (got) got.Add(v); };
+            try
+            {
+                laser.Write_WBT_Thr(ModuleEnum.MainCtrlBoard, 28.5);
+                Assert.True(WaitFor(() => stub.Get(LaserStub.MainCtrlBoard, 0x82) != null));
+                Assert.Equal(new byte[] { 0x22, 0x0B }, stub.Get(LaserStub.MainCtrlBoard, 0x82));
+                laser.Read_WBT_Thr(ModuleEnum.MainCtrlBoard);
+                Assert.True(WaitFor(() => { lock (got) return got.Count == 2; }));
+                Assert.Equal(28.5, got[1]);
+                Assert.Equal(28.5, laser.dic_Module[ModuleEnum.MainCtrlBoard].WBT_Thr);
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+
+        [Fact]
+        public void Time_limit_row_is_written_read_and_counted()
+        {
+            var (stub, laser) = Connect(new LaserStub(false));
+            var rows = new Dictionary<int, int>();
+            laser.CallBack_TimeLimit_Manf += (m, row, months) => { lock (rows) rows[row] = months; };
+            try
+            {
+                Assert.Null(laser.Valid_Pwd_Count_Manf());
+                laser.Write_Manufacturer_TimeLimit(ModuleEnum.ALL, LimitRowEnum.Row_3, 12);
+                lock (rows) rows.Clear();
+                laser.Read_Manufacturer_TimeLimit(ModuleEnum.ALL);
+                Assert.True(WaitFor(() => { lock (rows) return rows.Count == 6; }));
+                Assert.Equal(12, rows[3]);
+                Assert.Equal(0, rows[1]);
+                Assert.Equal(1, laser.Valid_Pwd_Count_Manf());
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+
+        [Fact]
         public void SD_day_without_log_is_reported_as_such()
         {
             var stub = new LaserStub(false);

@@ -89,8 +89,248 @@ namespace DradaVan
                 return;
             }
 
+            // 期限 1..6 行 (厂家: 月, 1字节; 代理: 月1字节 或 天2字节) 与密码 1..6 行 (6个ASCII)
+            if (cmd >= (byte)CmmdEnum.CMD_Manufacturer_TimeLimit1 && cmd < (byte)CmmdEnum.CMD_Manufacturer_TimeLimit1 + 6)
+            {
+                int row = cmd - (byte)CmmdEnum.CMD_Manufacturer_TimeLimit1;
+                time_Limit_Manf[row] = ArrayToTimeLimit_Months(data);
+                if (CallBack_TimeLimit_Manf != null)
+                    CallBack_TimeLimit_Manf(mod, row + 1, time_Limit_Manf[row].Value);
+                return;
+            }
+            if (cmd >= (byte)CmmdEnum.CMD_Agent_TimeLimit1 && cmd < (byte)CmmdEnum.CMD_Agent_TimeLimit1 + 6)
+            {
+                int row = cmd - (byte)CmmdEnum.CMD_Agent_TimeLimit1;
+                accuracy_Agent = data.Length == 2;
+                time_Limit_Agent[row] = data.Length == 2 ? ArrayToTimeLimit_Days(data) : ArrayToTimeLimit_Months(data);
+                if (CallBack_TimeLimit_Agent != null)
+                    CallBack_TimeLimit_Agent(mod, row + 1, time_Limit_Agent[row].Value);
+                return;
+            }
+            if (cmd >= (byte)CmmdEnum.CMD_Manufacturer_Password1 && cmd < (byte)CmmdEnum.CMD_Manufacturer_Password1 + 6)
+            {
+                if (CallBack_Password_Manf != null)
+                    CallBack_Password_Manf(mod, cmd - (byte)CmmdEnum.CMD_Manufacturer_Password1 + 1, ArrayToPassword(data));
+                return;
+            }
+            if (cmd >= (byte)CmmdEnum.CMD_Agent_Password1 && cmd < (byte)CmmdEnum.CMD_Agent_Password1 + 6)
+            {
+                if (CallBack_Password_Agent != null)
+                    CallBack_Password_Agent(mod, cmd - (byte)CmmdEnum.CMD_Agent_Password1 + 1, ArrayToPassword(data));
+                return;
+            }
+
             switch ((CmmdEnum)cmd)
             {
+                #region 基本信息 期限
+                case CmmdEnum.CMD_ModuleID:
+                    dic_Module[mod].Module_ID = Enum.IsDefined(typeof(ModuleEnum), (int)data[0]) ? (ModuleEnum?)data[0] : null;
+                    if (CallBack_ModuleID != null)
+                        CallBack_ModuleID(mod, dic_Module[mod].Module_ID);
+                    break;
+                case CmmdEnum.CMD_Production_Date:
+                    // 年(低,高) 月 日
+                    dic_Module[mod].Production_Date = ArrayToDate(data);
+                    if (CallBack_Production_Date != null)
+                        CallBack_Production_Date(mod, dic_Module[mod].Production_Date);
+                    break;
+                case CmmdEnum.CMD_Machine_Date:
+                    dic_Module[mod].Machine_Date = ArrayToDate(data);
+                    if (CallBack_Machine_Date != null)
+                        CallBack_Machine_Date(mod, dic_Module[mod].Machine_Date);
+                    break;
+                case CmmdEnum.CMD_Machine_Time:
+                    // 时 分 秒
+                    dic_Module[mod].Machine_Time = data.Length >= 3 && data[0] < 24 && data[1] < 60 && data[2] < 60 ? DateTime.Today.Add(new TimeSpan(data[0], data[1], data[2])) : (DateTime?)null;
+                    if (dic_Module[mod].Machine_Date != null && dic_Module[mod].Machine_Time != null)
+                        DateTimeMCU = dic_Module[mod].Machine_Date.Value.Date + dic_Module[mod].Machine_Time.Value.TimeOfDay;
+                    if (CallBack_Machine_Time != null)
+                        CallBack_Machine_Time(mod, dic_Module[mod].Machine_Time);
+                    break;
+                case CmmdEnum.CMD_ExpiryDate:
+                    // ASCII yyyyMMdd
+                    dic_Module[mod].Expiry_Time = IsNullValue(data) || data.Length < 8 ? (DateTime?)null : ArrayToDateTime(data);
+                    if (CallBack_Expiry_Date != null)
+                        CallBack_Expiry_Date(mod, dic_Module[mod].Expiry_Time);
+                    break;
+                case CmmdEnum.CMD_Language:
+                    if (CallBack_Language != null)
+                        CallBack_Language((LanguageEnum)data[0]);
+                    break;
+                case CmmdEnum.CMD_Manufacturer_Super_Password:
+                    if (CallBack_Super_Password_Manf != null)
+                        CallBack_Super_Password_Manf(mod, ArrayToPassword(data));
+                    break;
+                case CmmdEnum.CMD_Agent_Super_Password:
+                    if (CallBack_Super_Password_Agent != null)
+                        CallBack_Super_Password_Agent(mod, ArrayToPassword(data));
+                    break;
+                case CmmdEnum.CMD_DueInfo:
+                    // 到期的行号 (0 = 未到期): 厂家, 代理
+                    {
+                        int manf = data[0], agent = data.Length > 1 ? data[1] : 0;
+                        if (mod == ModuleEnum.MainCtrlBoard)
+                        {
+                            mainBoard_AlarmTimes.Due_Manufacturer = manf > 0;
+                            mainBoard_AlarmTimes.Due_Agent = agent > 0;
+                        }
+                        else
+                        {
+                            alarmTimes[mod].Due_Manufacturer = manf > 0;
+                            alarmTimes[mod].Due_Agent = agent > 0;
+                        }
+                        if (CallBack_Due_Manufacturer != null)
+                            CallBack_Due_Manufacturer(mod, manf);
+                        if (CallBack_Due_Agent != null)
+                            CallBack_Due_Agent(mod, agent);
+                    }
+                    break;
+                case CmmdEnum.CMD_LimitFlag:
+                    // 0x55 加密使能, 0x00 未使能
+                    if (CallBack_LimitFlag != null)
+                        CallBack_LimitFlag(mod, data[0] == 0x55 ? true : data[0] == 0x00 ? false : (bool?)null);
+                    break;
+                case CmmdEnum.CMD_Time_Summary_Total:
+                    // 运行秒数, 出光秒数 (各4字节)
+                    dic_Module[mod].Run_Time_Total_Seconds = (uint)ArrayToInt(data, 0, 4);
+                    dic_Module[mod].Output_Time_Total_Seconds = (uint)ArrayToInt(data, 4, 4);
+                    if (CallBack_Run_Time_Total != null)
+                        CallBack_Run_Time_Total(mod, dic_Module[mod].Run_Time_Total_Seconds.Value);
+                    if (CallBack_Output_Time_Total != null)
+                        CallBack_Output_Time_Total(mod, dic_Module[mod].Output_Time_Total_Seconds.Value);
+                    break;
+                case CmmdEnum.CMD_Time_Summary_ThisTime:
+                    dic_Module[mod].Run_Time_ThisTime_Seconds = (uint)ArrayToInt(data, 0, 4);
+                    dic_Module[mod].Output_Time_ThisTime_Seconds = (uint)ArrayToInt(data, 4, 4);
+                    if (CallBack_Run_Time_ThisTime != null)
+                        CallBack_Run_Time_ThisTime(mod, dic_Module[mod].Run_Time_ThisTime_Seconds.Value);
+                    if (CallBack_Output_Time_ThisTime != null)
+                        CallBack_Output_Time_ThisTime(mod, dic_Module[mod].Output_Time_ThisTime_Seconds.Value);
+                    break;
+                case CmmdEnum.CMD_First_Leave_Factory_Lock:
+                    dic_Module[mod].First_Leave_Factory_Lock = data[0] == 0x5A;
+                    if (CallBack_First_Leave_Factory_Lock != null)
+                        CallBack_First_Leave_Factory_Lock(mod, data[0] == 0x5A);
+                    break;
+                case CmmdEnum.CMD_Enable_BaseInfo:
+                    dic_Module[mod].Enable_BaseInfo = data[0] == 0xAA;
+                    if (CallBack_Enable_BaseInfo != null)
+                        CallBack_Enable_BaseInfo(mod, data[0] == 0xAA);
+                    break;
+                #endregion
+
+                #region 阈值 (值×100, 2字节小端)
+                case CmmdEnum.CMD_QBHT_Thr:
+                    dic_Module[mod].QBHT_Thr = ArrayToInt(data) / 100.0;
+                    if (CallBack_QBHT_Thr != null)
+                        CallBack_QBHT_Thr(mod, dic_Module[mod].QBHT_Thr.Value);
+                    break;
+                case CmmdEnum.CMD_WBT_Thr:
+                    if (IsFPGA(mod))
+                    {
+                        dic_Module[mod].EWBT_Thr = ArrayToInt(data) / 100.0;
+                        if (CallBack_EWBT_Thr != null)
+                            CallBack_EWBT_Thr(mod, dic_Module[mod].EWBT_Thr.Value);
+                    }
+                    else
+                    {
+                        dic_Module[mod].WBT_Thr = ArrayToInt(data) / 100.0;
+                        if (CallBack_WBT_Thr != null)
+                            CallBack_WBT_Thr(mod, dic_Module[mod].WBT_Thr.Value);
+                    }
+                    break;
+                case CmmdEnum.CMD_OMT_Thr:
+                    dic_Module[mod].OMT_Thr = ArrayToInt(data) / 100.0;
+                    if (CallBack_OMT_Thr != null)
+                        CallBack_OMT_Thr(mod, dic_Module[mod].OMT_Thr.Value);
+                    break;
+                case CmmdEnum.CMD_OMH_Thr:
+                    dic_Module[mod].OMH_Thr = ArrayToInt(data) / 100.0;
+                    if (CallBack_OMH_Thr != null)
+                        CallBack_OMH_Thr(mod, dic_Module[mod].OMH_Thr.Value);
+                    break;
+                case CmmdEnum.CMD_PumpT_Thr:
+                    dic_Module[mod].PumpT_Thr = ArrayToInt(data) / 100.0;
+                    if (CallBack_PumpT_Thr != null)
+                        CallBack_PumpT_Thr(mod, dic_Module[mod].PumpT_Thr.Value);
+                    break;
+                case CmmdEnum.CMD_3000B_CpsT_Thr:
+                    dic_Module[mod].CPST_Thr = ArrayToInt(data) / 100.0;
+                    if (CallBack_CpsT_Thr != null)
+                        CallBack_CpsT_Thr(mod, dic_Module[mod].CPST_Thr.Value);
+                    break;
+                case CmmdEnum.CMD_3000B_CouplerT_Thr:
+                    dic_Module[mod].CombinerT_Thr = ArrayToInt(data) / 100.0;
+                    if (CallBack_CouplerT_Thr != null)
+                        CallBack_CouplerT_Thr(mod, dic_Module[mod].CombinerT_Thr.Value);
+                    break;
+                #endregion
+
+                #region 功率 开关
+                case CmmdEnum.CMD_Pout:
+                    // 0..100 %
+                    dic_Module[mod].Pout = data[0];
+                    if (CallBack_Pout != null)
+                        CallBack_Pout(mod, data[0]);
+                    break;
+                case CmmdEnum.CMD_Mode_Switch:
+                    if (CallBack_Mode != null)
+                        CallBack_Mode(mod, (SwitchEnum)data[0]);
+                    break;
+                case CmmdEnum.CMD_Red_Switch:
+                    if (CallBack_Red_Switch != null)
+                        CallBack_Red_Switch(mod, data[0] == (byte)SwitchEnum.ON);
+                    break;
+                case CmmdEnum.CMD_SIM_Ctrl:
+                    if (CallBack_SIM_Ctrl != null)
+                        CallBack_SIM_Ctrl(mod, data[0] == (byte)SwitchEnum.ON);
+                    break;
+                case CmmdEnum.CMD_SIM_EN:
+                    dic_Module[mod].Enable = data[0] == (byte)SwitchEnum.ON;
+                    if (CallBack_SIM_EN != null)
+                        CallBack_SIM_EN(mod, data[0] == (byte)SwitchEnum.ON);
+                    break;
+                case CmmdEnum.CMD_SIM_MOD_FREQ:
+                    dic_Module[mod].Freq = ArrayToInt(data);
+                    if (CallBack_SIM_MOD_FREQ != null)
+                        CallBack_SIM_MOD_FREQ(mod, dic_Module[mod].Freq.Value);
+                    break;
+                case CmmdEnum.CMD_SIM_MOD_PW:
+                    dic_Module[mod].PWM = ArrayToInt(data);
+                    if (CallBack_SIM_MOD_PW != null)
+                        CallBack_SIM_MOD_PW(mod, dic_Module[mod].PWM.Value);
+                    break;
+                case CmmdEnum.CMD_915nm_Switch:
+                    dic_Module[mod]._915nm_Switch = data[0] == (byte)SwitchEnum.ON;
+                    if (CallBack_915nm_Switch != null)
+                        CallBack_915nm_Switch(mod, data[0] == (byte)SwitchEnum.ON);
+                    break;
+                case CmmdEnum.CMD_Pump_Select:
+                    // 每个泵一位 (2 或 4 字节)
+                    dic_Module[mod].Pump_Switch = (uint)ArrayToInt(data);
+                    if (CallBack_Pump_Select != null)
+                        CallBack_Pump_Select(mod, dic_Module[mod].Pump_Switch.Value);
+                    break;
+                case CmmdEnum.CMD_Switch_Modules:
+                    if (!IsFPGA(mod))
+                    {
+                        dic_Module[mod].Mod_Switch = (uint)ArrayToInt(data);
+                        if (CallBack_ModSwitches != null)
+                            CallBack_ModSwitches(mod, dic_Module[mod].Mod_Switch.Value);
+                    }
+                    break;
+                case CmmdEnum.CMD_PowerADC:
+                    dic_Module[mod].Power_AD = ArrayToInt(data);
+                    if (CallBack_Power_AD != null)
+                        CallBack_Power_AD(mod, dic_Module[mod].Power_AD.Value);
+                    break;
+                case CmmdEnum.CMD_Power_W:
+                    dic_Module[mod].Power_W = ArrayToInt(data);
+                    if (CallBack_Power_W != null)
+                        CallBack_Power_W(mod, dic_Module[mod].Power_W.Value);
+                    break;
+                #endregion
+
                 #region 报警 状态
                 case CmmdEnum.CMD_Alarm:
                     Do_Alarm(mod, (uint)ArrayToInt(data));
@@ -239,6 +479,16 @@ namespace DradaVan
             for (int i = Math.Min(start + count, data.Length) - 1; i >= start; i--)
                 value = (value << 8) | data[i];
             return value;
+        }
+
+        /// <summary>
+        /// 日期: 年(低,高) 月 日, 全 0xFF 为未设置
+        /// </summary>
+        private DateTime? ArrayToDate(byte[] data)
+        {
+            if (data.Length < 4 || IsNullValue(data))
+                return null;
+            return GetDateTime(data[0] + data[1] * 256, data[2], data[3]);
         }
 
         /// <summary>
