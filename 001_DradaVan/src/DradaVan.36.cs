@@ -369,24 +369,6 @@ namespace DradaVan
         {
             switch ((CmmdEnum)cmd)
             {
-                case CmmdEnum.CMD_Pout:
-                    dic_Module[mod].Pout = data[0];
-                    if (CallBack_Pout != null)
-                        CallBack_Pout(mod, data[0]);
-                    return true;
-                case CmmdEnum.CMD_Mode_Switch:
-                    if (CallBack_InnerCtrl != null)
-                        CallBack_InnerCtrl(mod, data[0] == (byte)SwitchEnum.ON);
-                    return true;
-                case CmmdEnum.CMD_Red_Switch:
-                    if (CallBack_Red_Switch != null)
-                        CallBack_Red_Switch(mod, data[0] == (byte)SwitchEnum.ON);
-                    return true;
-                case CmmdEnum.CMD_SIM_Ctrl:
-                    dic_Module[mod].StartKey = data[0] == (byte)SwitchEnum.ON;
-                    if (CallBack_SIM_Ctrl != null)
-                        CallBack_SIM_Ctrl(mod, data[0] == (byte)SwitchEnum.ON);
-                    return true;
                 case CmmdEnum.CMD_Forward_VRef:
                     dic_Module[mod].Fwd_Ref1 = Bytes_To_VRef(data);
                     if (CallBack_Forward_VRef != null)

@@ -285,6 +285,9 @@ namespace DradaVan
                 case CmmdEnum.CMD_Mode_Switch:
                     if (CallBack_Mode != null)
                         CallBack_Mode(mod, (SwitchEnum)data[0]);
+                    // ON = 内控（Write_Mode_Switch）
+                    if (CallBack_InnerCtrl != null)
+                        CallBack_InnerCtrl(mod, data[0] == (byte)SwitchEnum.ON);
                     break;
                 case CmmdEnum.CMD_Red_Switch:
                     if (CallBack_Red_Switch != null)
