@@ -14,6 +14,8 @@ namespace Stubs
                     return NetModuleStub.Main_NetModule(rest);
                 case "waveboard":
                     return WaveBoardStub.Run(rest);
+                case "laser":
+                    return LaserStub.Run(rest);
                 default:
                     Console.WriteLine("usage: Stubs <device> [options]");
                     return 1;

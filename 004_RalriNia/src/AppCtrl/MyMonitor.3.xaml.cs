@@ -2,6 +2,8 @@ using DradaVan;
 using System.Windows.Controls;
 
 namespace RalriNia.AppCtrl {
+    using DradaVan = global::DradaVan.DradaVan;
+
 
 
     public partial class MyMonitor : UserControl {
@@ -9,14 +11,14 @@ namespace RalriNia.AppCtrl {
         /// Assigned only in Init. Every subscription below goes through it, so Init must be called
         /// before the panel can show any controller data.
         /// </summary>
-        private DradaVan.DradaVan FiberLaser;
+        private DradaVan FiberLaser;
         /// <summary>
         /// Wires this panel to one laser controller and must run once per instance. Every line adds
         /// handlers with +=, so a second call would subscribe them all again and each notification
         /// would then be handled twice. The helper windows are set up before any subscription, so a
         /// callback that arrives during wiring finds them already built.
         /// </summary>
-        public void Init(DradaVan.DradaVan fiberLaser) {
+        public void Init(DradaVan fiberLaser) {
             FiberLaser = fiberLaser;
             Init_UI();
             InitLockWindow();
@@ -38,7 +40,7 @@ namespace RalriNia.AppCtrl {
             FiberLaser.CallBack_Alarm_QBHT_Lock += FiberLaser_CallBack_Alarm_QBHT_Lock;
             FiberLaser.CallBack_Dewed += FiberLaser_CallBack_Dewed;
 
-            FiberLaser.CallBack_Alarm_Air_COMM += FiberLaser_CallBack_Alarm_Air_COMM;
+            FiberLaser.CallBack_COMM_AirConditioner += FiberLaser_CallBack_Alarm_Air_COMM;
             FiberLaser.CallBack_Alarm_Air_Alarm += FiberLaser_CallBack_Alarm_Air_Alarm;
 
             FiberLaser.CallBack_COMM_Dehumidifier += FiberLaser_CallBack_COMM_Dehumidifier;
@@ -49,7 +51,7 @@ namespace RalriNia.AppCtrl {
             FiberLaser.CallBack_Alarm_Chiller += FiberLaser_CallBack_Alarm_Chiller;
 
             FiberLaser.CallBack_Alarm_SafeLock += FiberLaser_CallBack_Alarm_SafeLock;
-            FiberLaser.CallBack_Alarm_SafeLock2 += FiberLaser_CallBack_Alarm_SafeLock2;
+            FiberLaser.CallBack_MST_SafeLock2 += FiberLaser_CallBack_Alarm_SafeLock2;
 
             FiberLaser.CallBack_COMM_SD_Card += FiberLaser_CallBack_COMM_SD_Card;
             FiberLaser.CallBack_Warning_RTC += FiberLaser_CallBack_Warning_RTC;
@@ -172,7 +174,7 @@ namespace RalriNia.AppCtrl {
             FiberLaser.CallBack_SN += FiberLaser_CallBack_SN;
             FiberLaser.CallBack_Type += FiberLaser_CallBack_Type;
             FiberLaser.CallBack_Firmware_Version += FiberLaser_CallBack_Firmware_Version;
-            FiberLaser.CallBack_Firmware_VersionStr += FiberLaser_CallBack_Firmware_VersionStr;
+            FiberLaser.CallBack_MCU_VersionStr += FiberLaser_CallBack_Firmware_VersionStr;
             FiberLaser.CallBack_FPGA_Version += FiberLaser_CallBack_FPGA_Version;
             FiberLaser.CallBack_FPGA_VersionStr += FiberLaser_CallBack_FPGA_VersionStr;
             FiberLaser.CallBack_Hardware_Version += FiberLaser_CallBack_Hardware_Version;

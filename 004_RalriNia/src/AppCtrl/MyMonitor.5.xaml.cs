@@ -1,13 +1,13 @@
 using DradaVan;
-using G3_Series;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using static G3_Series.MyPub;
 using static DradaVan.DradaVan;
 
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     /// <summary>
     /// MyMonitor.xaml 的交互逻辑
     /// </summary>
@@ -35,14 +35,14 @@ namespace RalriNia.AppCtrl
                 {
                     // Single-module family. It hides the main column and row grids and shows the
                     // single-module grid instead.
-                    case ModuleEnum.MFSC_3000W:
+                    case ModuleEnum.ALL:
                         //Adapt
                         grid_Main_Column.Visibility = Visibility.Hidden;
                         grid_Main_Row.Visibility = Visibility.Hidden;
                         grid_MainCtrl.Visibility = Visibility.Hidden;
                         grid_Single.Visibility = Visibility.Visible;
 
-                        // In this family all four info fields use the enabled brushes. MFSC_ALL
+                        // In this family all four info fields use the enabled brushes. MainCtrlBoard
                         // greys out only the ID, and the default case greys out all four.
                         lb_ID.Foreground = brush_Black;
                         txt_ID.Foreground = brush_Fg;
@@ -710,7 +710,7 @@ namespace RalriNia.AppCtrl
                     // Multi-module view. The power-run and red-light LEDs are collapsed, and the
                     // emergency-stop, lock and expiry LEDs take their place. The default case
                     // reverses this.
-                    case ModuleEnum.MFSC_ALL:
+                    case ModuleEnum.MainCtrlBoard:
                         ///////////////////////////////////////////
                         //下方板子通讯异常，不显示激光器状态
                         ///////////////////////////////////////////
@@ -729,7 +729,7 @@ namespace RalriNia.AppCtrl
                         grid_MainCtrl.Visibility = Visibility.Visible;
                         grid_Single.Visibility = Visibility.Hidden;
 
-                        // Runs once for the lifetime of this control. Later selections of MFSC_ALL
+                        // Runs once for the lifetime of this control. Later selections of MainCtrlBoard
                         // keep the collapsed red row and the PD grid size, even if another case
                         // changed them in between.
                         if (!loaded)
@@ -1612,7 +1612,7 @@ namespace RalriNia.AppCtrl
                             }
                         }
 
-                        // Restores the split alarm layout of 33 + 33 only if MFSC_ALL had
+                        // Restores the split alarm layout of 33 + 33 only if MainCtrlBoard had
                         // collapsed the extra line to 0, so repeated calls do not reset it.
                         if (FiberLaser.IsMFMC_DW())
                         {

@@ -3,6 +3,8 @@ using System.Windows;
 using System.Windows.Controls;
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     /// <summary>
     /// MyMonitor.xaml 的交互逻辑
     /// </summary>
@@ -24,49 +26,49 @@ namespace RalriNia.AppCtrl
             }
             if (FiberLaser.Connected)
             {
-                if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Single)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
                 {
-                    ret = FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Unknown].SD_Card;
+                    ret = FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].SD_Card;
                 }
-                else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Multi)
+                else if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                 {
                     // In a Multi group with the main board selected, the board's own flag is shown
                     // unless a module reports false, in which case that module's fault overrides
                     // it.
-                    if (FiberLaser.selectedMod == DradaVan.DradaVan.ModuleEnum.Main_Board)
+                    if (FiberLaser.selectedMod == DradaVan.ModuleEnum.MainCtrlBoard)
                     {
                         ret = FiberLaser.mainBoard_AlarmTimes.SD_Card;
                         // Modules are only scanned when the main board reads true; a false or null
                         // board value is returned as is, without a module number.
                         if (ret == true)
                         {
-                            // Only the first faulty module from Mod1 to Mod12 is named; for
-                            // example, Mod3 and Mod7 both false gives "SD卡(模块3)" or
+                            // Only the first faulty module from Module_1 to Module_12 is named; for
+                            // example, Module_3 and Module_7 both false gives "SD卡(模块3)" or
                             // "SD-Card(mod3)". Zero means no module reported false.
                             int errorIndex = 0;
-                            if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod1].SD_Card == false)
+                            if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_1].SD_Card == false)
                             { errorIndex = 1; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod2].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_2].SD_Card == false)
                             { errorIndex = 2; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod3].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_3].SD_Card == false)
                             { errorIndex = 3; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod4].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_4].SD_Card == false)
                             { errorIndex = 4; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod5].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_5].SD_Card == false)
                             { errorIndex = 5; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod6].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_6].SD_Card == false)
                             { errorIndex = 6; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod7].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_7].SD_Card == false)
                             { errorIndex = 7; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod8].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_8].SD_Card == false)
                             { errorIndex = 8; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod9].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_9].SD_Card == false)
                             { errorIndex = 9; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod10].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_10].SD_Card == false)
                             { errorIndex = 10; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod11].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_11].SD_Card == false)
                             { errorIndex = 11; }
-                            else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod12].SD_Card == false)
+                            else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_12].SD_Card == false)
                             { errorIndex = 12; }
                             if (errorIndex > 0)
                             {
@@ -97,11 +99,11 @@ namespace RalriNia.AppCtrl
         /// <summary>
         /// SafeLock状态-CallBack_1
         /// </summary>
-        private void FiberLaser_CallBack_Alarm_SafeLock(DradaVan.DradaVan.ModuleEnum mod, bool isOn)
+        private void FiberLaser_CallBack_Alarm_SafeLock(DradaVan.ModuleEnum mod, bool isOn)
         {
-            // Only the single-laser entry (Unknown) and the main board are tracked, unless
+            // Only the single-laser entry (ALL) and the main board are tracked, unless
             // IsMFMC_DW() is true, in which case every module's lock state is recorded too.
-            if (mod == DradaVan.DradaVan.ModuleEnum.Unknown || mod == DradaVan.DradaVan.ModuleEnum.Main_Board ||
+            if (mod == DradaVan.ModuleEnum.ALL || mod == DradaVan.ModuleEnum.MainCtrlBoard ||
                 FiberLaser.IsMFMC_DW())
             {
                 string obj = "互锁";
@@ -113,20 +115,20 @@ namespace RalriNia.AppCtrl
                 // Each source keeps its last state so that only changes are logged. The first
                 // report (null) is logged only when the lock is on, so startup does not write an
                 // "off" entry.
-                if (mod == DradaVan.DradaVan.ModuleEnum.Main_Board)
+                if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
                 {
-                    if (FiberLaser.mainBoard_AlarmTimes.SafeLock == null)
+                    if (FiberLaser.mainBoard_AlarmTimes.Alarm_SafeLock == null)
                     {
                         if (isOn)
                         {
                             SaveRecord_Alarm(mod, obj, isOn);
                         }
-                        FiberLaser.mainBoard_AlarmTimes.SafeLock = isOn;
+                        FiberLaser.mainBoard_AlarmTimes.Alarm_SafeLock = isOn;
                     }
-                    else if (FiberLaser.mainBoard_AlarmTimes.SafeLock.Value != isOn)
+                    else if (FiberLaser.mainBoard_AlarmTimes.Alarm_SafeLock.Value != isOn)
                     {
                         SaveRecord_Alarm(mod, obj, isOn);
-                        FiberLaser.mainBoard_AlarmTimes.SafeLock = isOn;
+                        FiberLaser.mainBoard_AlarmTimes.Alarm_SafeLock = isOn;
                     }
                     else
                     {
@@ -137,18 +139,18 @@ namespace RalriNia.AppCtrl
                 }
                 else
                 {
-                    if (FiberLaser.alarmTimes[mod].SafeLock == null)
+                    if (FiberLaser.alarmTimes[mod].Alarm_SafeLock == null)
                     {
                         if (isOn)
                         {
                             SaveRecord_Alarm(mod, obj, isOn);
                         }
-                        FiberLaser.alarmTimes[mod].SafeLock = isOn;
+                        FiberLaser.alarmTimes[mod].Alarm_SafeLock = isOn;
                     }
-                    else if (FiberLaser.alarmTimes[mod].SafeLock.Value != isOn)
+                    else if (FiberLaser.alarmTimes[mod].Alarm_SafeLock.Value != isOn)
                     {
                         SaveRecord_Alarm(mod, obj, isOn);
-                        FiberLaser.alarmTimes[mod].SafeLock = isOn;
+                        FiberLaser.alarmTimes[mod].Alarm_SafeLock = isOn;
                     }
                     else
                     {
@@ -163,11 +165,11 @@ namespace RalriNia.AppCtrl
         /// <summary>
         /// SafeLock状态-CallBack_2
         /// </summary>
-        private void FiberLaser_CallBack_Alarm_SafeLock2(DradaVan.DradaVan.ModuleEnum mod, bool isOn)
+        private void FiberLaser_CallBack_Alarm_SafeLock2(DradaVan.ModuleEnum mod, bool isOn)
         {
             // Same change-only logging as the first lock callback, but for the second lock input
             // stored in SafeLock2.
-            if (mod == DradaVan.DradaVan.ModuleEnum.Unknown || mod == DradaVan.DradaVan.ModuleEnum.Main_Board ||
+            if (mod == DradaVan.ModuleEnum.ALL || mod == DradaVan.ModuleEnum.MainCtrlBoard ||
                 FiberLaser.IsMFMC_DW())
             {
                 string obj = "互锁2";
@@ -175,20 +177,20 @@ namespace RalriNia.AppCtrl
                 {
                     obj = "EX LOCK2";
                 }
-                if (mod == DradaVan.DradaVan.ModuleEnum.Main_Board)
+                if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
                 {
-                    if (FiberLaser.mainBoard_AlarmTimes.SafeLock2 == null)
+                    if (FiberLaser.mainBoard_AlarmTimes.MST_SafeLock2 == null)
                     {
                         if (isOn)
                         {
                             SaveRecord_Alarm(mod, obj, isOn);
                         }
-                        FiberLaser.mainBoard_AlarmTimes.SafeLock2 = isOn;
+                        FiberLaser.mainBoard_AlarmTimes.MST_SafeLock2 = isOn;
                     }
-                    else if (FiberLaser.mainBoard_AlarmTimes.SafeLock2.Value != isOn)
+                    else if (FiberLaser.mainBoard_AlarmTimes.MST_SafeLock2.Value != isOn)
                     {
                         SaveRecord_Alarm(mod, obj, isOn);
-                        FiberLaser.mainBoard_AlarmTimes.SafeLock2 = isOn;
+                        FiberLaser.mainBoard_AlarmTimes.MST_SafeLock2 = isOn;
                     }
                     else
                     {
@@ -197,18 +199,18 @@ namespace RalriNia.AppCtrl
                 }
                 else
                 {
-                    if (FiberLaser.alarmTimes[mod].SafeLock2 == null)
+                    if (FiberLaser.alarmTimes[mod].MST_SafeLock2 == null)
                     {
                         if (isOn)
                         {
                             SaveRecord_Alarm(mod, obj, isOn);
                         }
-                        FiberLaser.alarmTimes[mod].SafeLock2 = isOn;
+                        FiberLaser.alarmTimes[mod].MST_SafeLock2 = isOn;
                     }
-                    else if (FiberLaser.alarmTimes[mod].SafeLock2.Value != isOn)
+                    else if (FiberLaser.alarmTimes[mod].MST_SafeLock2.Value != isOn)
                     {
                         SaveRecord_Alarm(mod, obj, isOn);
-                        FiberLaser.alarmTimes[mod].SafeLock2 = isOn;
+                        FiberLaser.alarmTimes[mod].MST_SafeLock2 = isOn;
                     }
                     else
                     {
@@ -235,9 +237,9 @@ namespace RalriNia.AppCtrl
                     row_Expire.Height = new GridLength(33);
                     row_SafeLock.Height = new GridLength(33);
                 }
-                if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Single)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
                 {
-                    if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Unknown].SafeLock == true)
+                    if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].Alarm_SafeLock == true)
                     {
                         myLED_SafeLock.Red();
                     }
@@ -255,11 +257,11 @@ namespace RalriNia.AppCtrl
                     }
                     // The first lock takes priority: when both are on, the label shows the plain
                     // name without the "2" suffix.
-                    if (FiberLaser.mainBoard_AlarmTimes.SafeLock == true)
+                    if (FiberLaser.mainBoard_AlarmTimes.Alarm_SafeLock == true)
                     {
                         myLED_SafeLock.Red();
                     }
-                    else if (FiberLaser.mainBoard_AlarmTimes.SafeLock2 == true)
+                    else if (FiberLaser.mainBoard_AlarmTimes.MST_SafeLock2 == true)
                     {
                         myLED_SafeLock.Red();
                         txt = txt + "2";
@@ -295,13 +297,13 @@ namespace RalriNia.AppCtrl
                 {
                     txt = "EX LOCK";
                 }
-                if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Single)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
                 {
-                    if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Unknown].SafeLock == true)
+                    if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].Alarm_SafeLock == true)
                     {
                         isAlarm = true;
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Unknown].SafeLock2 == true)
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].MST_SafeLock2 == true)
                     {
                         isAlarm = true;
                         txt = txt + "2";
@@ -313,11 +315,11 @@ namespace RalriNia.AppCtrl
                 }
                 else
                 {
-                    if (FiberLaser.mainBoard_AlarmTimes.SafeLock == true)
+                    if (FiberLaser.mainBoard_AlarmTimes.Alarm_SafeLock == true)
                     {
                         isAlarm = true;
                     }
-                    else if (FiberLaser.mainBoard_AlarmTimes.SafeLock2 == true)
+                    else if (FiberLaser.mainBoard_AlarmTimes.MST_SafeLock2 == true)
                     {
                         isAlarm = true;
                         txt = txt + "2";
@@ -361,13 +363,13 @@ namespace RalriNia.AppCtrl
                 {
                     txt = "EX LOCK";
                 }
-                if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Single)
+                if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
                 {
-                    if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Unknown].SafeLock == true)
+                    if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].Alarm_SafeLock == true)
                     {
                         isAlarm = true;
                     }
-                    else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Unknown].SafeLock2 == true)
+                    else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.ALL].MST_SafeLock2 == true)
                     {
                         isAlarm = true;
                         txt = txt + "2";
@@ -379,11 +381,11 @@ namespace RalriNia.AppCtrl
                 }
                 else
                 {
-                    if (FiberLaser.mainBoard_AlarmTimes.SafeLock == true)
+                    if (FiberLaser.mainBoard_AlarmTimes.Alarm_SafeLock == true)
                     {
                         isAlarm = true;
                     }
-                    else if (FiberLaser.mainBoard_AlarmTimes.SafeLock2 == true)
+                    else if (FiberLaser.mainBoard_AlarmTimes.MST_SafeLock2 == true)
                     {
                         isAlarm = true;
                         txt = txt + "2";
@@ -393,26 +395,26 @@ namespace RalriNia.AppCtrl
                         isAlarm = false;
                     }
                     // Module locks are checked only when the main board shows no lock and
-                    // IsMFMC_DW() is true. Only Mod1 and Mod2 are checked, and the first match
-                    // wins: "EX LOCK(Mod2-1)" means module 2, input 1.
+                    // IsMFMC_DW() is true. Only Module_1 and Module_2 are checked, and the first match
+                    // wins: "EX LOCK(Module_2-1)" means module 2, input 1.
                     if (isAlarm == false && FiberLaser.IsMFMC_DW())
                     {
-                        if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod1].SafeLock == true)
+                        if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_1].Alarm_SafeLock == true)
                         {
                             isAlarm = true;
                             txt = txt + "(Mod1-1)";
                         }
-                        else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod1].SafeLock2 == true)
+                        else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_1].MST_SafeLock2 == true)
                         {
                             isAlarm = true;
                             txt = txt + "(Mod1-2)";
                         }
-                        else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod2].SafeLock == true)
+                        else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_2].Alarm_SafeLock == true)
                         {
                             isAlarm = true;
                             txt = txt + "(Mod2-1)";
                         }
-                        else if (FiberLaser.alarmTimes[DradaVan.DradaVan.ModuleEnum.Mod2].SafeLock2 == true)
+                        else if (FiberLaser.alarmTimes[DradaVan.ModuleEnum.Module_2].MST_SafeLock2 == true)
                         {
                             isAlarm = true;
                             txt = txt + "(Mod2-2)";
@@ -438,11 +440,11 @@ namespace RalriNia.AppCtrl
         /// <summary>
         /// Dewed
         /// </summary>
-        private void FiberLaser_CallBack_Dewed(DradaVan.DradaVan.ModuleEnum mod, bool isOn)
+        private void FiberLaser_CallBack_Dewed(DradaVan.ModuleEnum mod, bool isOn)
         {
             // Only main-board reports are handled; other modules' condensation reports are
             // ignored.
-            if (mod == DradaVan.DradaVan.ModuleEnum.Main_Board)
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 string record = "结露";
                 if (MainWindow.isEnglish)
@@ -490,9 +492,9 @@ namespace RalriNia.AppCtrl
         /// Variant driving myLED_Dewed, with the same logging as FiberLaser_CallBack_Dewed. Both
         /// write mainBoard_AlarmTimes.Dewed, so with both attached only the first logs a change.
         /// </summary>
-        private void FiberLaser_CallBack_Dewed3(DradaVan.DradaVan.ModuleEnum mod, bool isOn)
+        private void FiberLaser_CallBack_Dewed3(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod == DradaVan.DradaVan.ModuleEnum.Main_Board)
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 string record = "结露";
                 if (MainWindow.isEnglish)
@@ -593,7 +595,7 @@ namespace RalriNia.AppCtrl
         /// Called for manufacturer expiry. The panel is refreshed on every call, but obj at or
         /// below zero raises no dialog and writes no record.
         /// </summary>
-        private void FiberLaser_CallBack_Due_Manufacturer(DradaVan.DradaVan.ModuleEnum mod, int obj)
+        private void FiberLaser_CallBack_Due_Manufacturer(DradaVan.ModuleEnum mod, int obj)
         {
             Refresh_Expire();
             if (obj > 0)
@@ -630,7 +632,7 @@ namespace RalriNia.AppCtrl
         /// <summary>
         /// Same as the manufacturer callback, but for the agent expiry and with agent wording.
         /// </summary>
-        private void FiberLaser_CallBack_Due_Agent(DradaVan.DradaVan.ModuleEnum mod, int obj)
+        private void FiberLaser_CallBack_Due_Agent(DradaVan.ModuleEnum mod, int obj)
         {
             Refresh_Expire();
             if (obj > 0)
@@ -663,23 +665,23 @@ namespace RalriNia.AppCtrl
         /// <summary>
         /// 锁机
         /// </summary>
-        private void FiberLaser_CallBack_Alarm_Lock_Old(DradaVan.DradaVan.ModuleEnum mod, bool isOn)
+        private void FiberLaser_CallBack_Alarm_Lock_Old(DradaVan.ModuleEnum mod, bool isOn)
         {
         }
         /// <summary>
         /// Forward-light lock: every module except the main board has its own entry in alarmTimes;
         /// the main board uses mainBoard_AlarmTimes.
         /// </summary>
-        private void FiberLaser_CallBack_Alarm_Lock(DradaVan.DradaVan.ModuleEnum mod, bool isOn)
+        private void FiberLaser_CallBack_Alarm_Lock(DradaVan.ModuleEnum mod, bool isOn)
         {
             string record = "锁机：连续前向光报警";
             if (MainWindow.isEnglish)
             {
                 record = "Machine Locked: Continuous Forward Light Alarm";
             }
-            // Any module other than Main_Board indexes alarmTimes directly, so a module without an
+            // Any module other than MainCtrlBoard indexes alarmTimes directly, so a module without an
             // entry would throw here.
-            if (mod != DradaVan.DradaVan.ModuleEnum.Main_Board)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[mod].Fwd_LockFlag == null)
                 {
@@ -718,16 +720,16 @@ namespace RalriNia.AppCtrl
         /// <summary>
         /// 背光锁机
         /// </summary>
-        private void FiberLaser_CallBack_Alarm_Bwd_Lock(DradaVan.DradaVan.ModuleEnum mod, bool isOn)
+        private void FiberLaser_CallBack_Alarm_Bwd_Lock(DradaVan.ModuleEnum mod, bool isOn)
         {
             string record = "锁机：连续回光报警";
             if (MainWindow.isEnglish)
             {
                 record = "Machine Locked: Continuous Backlight Alarm";
             }
-            // Back-light lock is tracked only for Unknown and Main_Board; reports from other
+            // Back-light lock is tracked only for ALL and MainCtrlBoard; reports from other
             // modules change nothing but still trigger the refresh.
-            if (mod == DradaVan.DradaVan.ModuleEnum.Unknown)
+            if (mod == DradaVan.ModuleEnum.ALL)
             {
                 if (FiberLaser.alarmTimes[mod].Bwd_LockFlag == null)
                 {
@@ -743,7 +745,7 @@ namespace RalriNia.AppCtrl
                     FiberLaser.alarmTimes[mod].Bwd_LockFlag = isOn;
                 }
             }
-            else if (mod == DradaVan.DradaVan.ModuleEnum.Main_Board)
+            else if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.mainBoard_AlarmTimes.Bwd_LockFlag == null)
                 {
@@ -765,18 +767,18 @@ namespace RalriNia.AppCtrl
         /// <summary>
         /// QBH温度锁机
         /// </summary>
-        private void FiberLaser_CallBack_Alarm_QBHT_Lock(DradaVan.DradaVan.ModuleEnum mod, bool isOn)
+        private void FiberLaser_CallBack_Alarm_QBHT_Lock(DradaVan.ModuleEnum mod, bool isOn)
         {
             string record = "锁机：连续QBH温度报警";
             if (MainWindow.isEnglish)
             {
                 record = "Machine Locked: Continuous QBH Temperature Alarm";
             }
-            // When IsMFMC_DW() is true, only Mod2 reports are tracked and Unknown and main-board
-            // reports are dropped; otherwise only Unknown and Main_Board are tracked.
+            // When IsMFMC_DW() is true, only Module_2 reports are tracked and ALL and main-board
+            // reports are dropped; otherwise only ALL and MainCtrlBoard are tracked.
             if (FiberLaser.IsMFMC_DW())
             {
-                if (mod == DradaVan.DradaVan.ModuleEnum.Mod2)
+                if (mod == DradaVan.ModuleEnum.Module_2)
                 {
                     if (FiberLaser.alarmTimes[mod].QBHT_LockFlag == null)
                     {
@@ -795,7 +797,7 @@ namespace RalriNia.AppCtrl
             }
             else
             {
-                if (mod == DradaVan.DradaVan.ModuleEnum.Unknown)
+                if (mod == DradaVan.ModuleEnum.ALL)
                 {
                     if (FiberLaser.alarmTimes[mod].QBHT_LockFlag == null)
                     {
@@ -811,7 +813,7 @@ namespace RalriNia.AppCtrl
                         FiberLaser.alarmTimes[mod].QBHT_LockFlag = isOn;
                     }
                 }
-                else if (mod == DradaVan.DradaVan.ModuleEnum.Main_Board)
+                else if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.QBHT_LockFlag == null)
                     {
