@@ -151,6 +151,114 @@ namespace Tests
         }
 
         [Fact]
+        public void Alarm_word_raises_the_alarm_event_after_repeated_reads_and_sets_IsAlarming()
+        {
+            var stub = new LaserStub(true, 1);
+            stub.Set(LaserStub.Module_1, 0x80, 0x01, 0x00, 0x00, 0x00);
+            var (_, laser) = Connect(stub);
+            var seen = new List<bool>();
+            // as the monitor panel does (MyMonitor.9): the event sets the flag IsAlarming reads
+            laser.CallBack_Alarm_OverVoltage += (m, on) => { laser.alarmTimes[m].OverVoltage = on; lock (seen) seen.Add(on); };
+            try
+            {
+                laser.Read_Type(ModuleEnum.Module_1);
+                Assert.True(WaitFor(() => laser.dic_MachineType[ModuleEnum.Module_1] != null));
+                for (int i = 0; i < laser.maxAlarmTimes; i++)
+                    laser.Read_Alarm_Value(ModuleEnum.Module_1);
+                Assert.True(WaitFor(() => { lock (seen) return seen.Count == 1; }));
+                Assert.True(seen[0]);
+                Assert.True(laser.IsAlarming(ModuleEnum.Module_1));
+                stub.Set(LaserStub.Module_1, 0x80, 0x00, 0x00, 0x00, 0x00);
+                for (int i = 0; i < laser.maxAlarmTimes; i++)
+                    laser.Read_Alarm_Value(ModuleEnum.Module_1);
+                Assert.True(WaitFor(() => { lock (seen) return seen.Count == 2; }));
+                Assert.False(seen[1]);
+                Assert.NotEqual(true, laser.IsAlarming(ModuleEnum.Module_1));
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+
+        [Fact]
+        public void Pump_current_is_scaled_by_the_module_family()
+        {
+            var stub = new LaserStub(true, 3);
+            stub.Set(LaserStub.Module_1 + 1, 0x05, 7);      // MFSC_3000W: FPGA
+            stub.Set(LaserStub.Module_1 + 2, 0x05, 0xd1);   // MFSC_1500C_G6_0: G3 45W
+            for (int i = 0; i < 3; i++)
+                stub.Set((byte)(LaserStub.Module_1 + i), 0x50, 0xFF, 0x0F);   // ILD1 = 4095
+            var (_, laser) = Connect(stub);
+            var mods = new[] { ModuleEnum.Module_1, ModuleEnum.Module_2, ModuleEnum.Module_3 };
+            var amps = new Dictionary<ModuleEnum, double>();
+            laser.CallBack_ILD += (m, n, a) => { if (n == 1) lock (amps) amps[m] = a; };
+            try
+            {
+                foreach (var m in mods)
+                    laser.Read_Type(m);
+                Assert.True(WaitFor(() => mods.All(m => laser.dic_MachineType[m] != null)));
+                foreach (var m in mods)
+                    laser.Read_Current(m);
+                Assert.True(WaitFor(() => { lock (amps) return amps.Count == 3; }));
+                Assert.Equal(new[] { 33.0, 25.0, 40.95 }, mods.Select(m => amps[m]));
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+
+        [Fact]
+        public void Threshold_written_is_read_back_scaled()
+        {
+            var (stub, laser) = Connect(new LaserStub(true));
+            var got = new List<double>();
+            laser.CallBack_WBT_Thr += (m, v) => { lock (got) got.Add(v); };
+            try
+            {
+                laser.Write_WBT_Thr(ModuleEnum.MainCtrlBoard, 28.5);
+                Assert.True(WaitFor(() => stub.Get(LaserStub.MainCtrlBoard, 0x82) != null));
+                Assert.Equal(new byte[] { 0x22, 0x0B }, stub.Get(LaserStub.MainCtrlBoard, 0x82));
+                laser.Read_WBT_Thr(ModuleEnum.MainCtrlBoard);
+                Assert.True(WaitFor(() => { lock (got) return got.Count == 2; }));
+                Assert.Equal(28.5, got[1]);
+                Assert.Equal(28.5, laser.dic_Module[ModuleEnum.MainCtrlBoard].WBT_Thr);
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+
+        [Fact]
+        public void Time_limit_row_is_written_read_and_counted()
+        {
+            var (stub, laser) = Connect(new LaserStub(false));
+            var rows = new Dictionary<int, int>();
+            laser.CallBack_TimeLimit_Manf += (m, row, months) => { lock (rows) rows[row] = months; };
+            try
+            {
+                Assert.Null(laser.Valid_Pwd_Count_Manf());
+                laser.Write_Manufacturer_TimeLimit(ModuleEnum.ALL, LimitRowEnum.Row_3, 12);
+                lock (rows) rows.Clear();
+                laser.Read_Manufacturer_TimeLimit(ModuleEnum.ALL);
+                Assert.True(WaitFor(() => { lock (rows) return rows.Count == 6; }));
+                Assert.Equal(12, rows[3]);
+                Assert.Equal(0, rows[1]);
+                Assert.Equal(1, laser.Valid_Pwd_Count_Manf());
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+
+        [Fact]
         public void SD_day_without_log_is_reported_as_such()
         {
             var stub = new LaserStub(false);
