@@ -4,11 +4,17 @@ using Xunit;
 
 namespace Tests
 {
+    [Collection("FixedPorts")]
     public class NetModuleTests
     {
+        /// <summary>Login by a found network module (IP1), as MainWindow does it: search, Config
+        /// gives the module's address, the laser is reached there (TCP 4196) and answers TestConnect.</summary>
         [Fact]
-        public void Search_finds_the_module_and_Config_hands_back_its_address()
+        public void Search_finds_the_module_and_the_laser_is_reached_at_the_address_Config_hands_back()
         {
+            var stub = new LaserStub();
+            stub.StartTcp();
+            var laser = new global::DradaVan.DradaVan();
             var dev = new NetModuleStub("ZLAN-7", "Laser7", "127.0.0.1");
             dev.Start(0);
             Config_Net_Module.LocalPort = 0;
@@ -27,6 +33,9 @@ namespace Tests
                 Assert.Equal("ZLAN-7/Laser7", got);
                 Assert.True(net.Config("ZLAN-7", out ip));
                 Assert.Equal("127.0.0.1", ip);
+                Assert.Null(laser.ConnectToServer(ip));
+                laser.TestConnect();
+                Assert.True(DradaVanTests.WaitFor(() => laser.Connected));
                 net.ChangeName("ZLAN-7", "Bench");
                 net.Search_Dev();
                 Assert.True(found.TryTake(out got, 2000));
@@ -36,6 +45,8 @@ namespace Tests
             {
                 net.Stop();
                 dev.Stop();
+                laser.Close();
+                stub.Stop();
             }
         }
     }
