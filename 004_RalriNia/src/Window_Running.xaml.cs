@@ -69,6 +69,7 @@ namespace RalriNia
             myMonitor1.log_CallBack += Write_Log;
             myDecryption1.log_CallBack += Write_Log;
             myMonitor1.Alarm_CallBack += MyMonitor1_Alarm_CallBack;
+            mySetting1.Jurisdiction_CallBack += MySetting1_Jurisdiction_CallBack;
 
             lb_Tip_Report.Content = MainWindow.isEnglish ? "Generating the report..." : "正在生成报告...";
             Connected = false;
@@ -226,6 +227,15 @@ namespace RalriNia
                 lb_Alarm.Content = isAlarm == true ? (MainWindow.isEnglish ? "Alarm" : "报警") : (MainWindow.isEnglish ? "Normal" : "正常");
                 lb_Alarm.Foreground = isAlarm == true ? brush_Red : brush_Green;
             });
+        }
+
+        /// <summary>
+        /// 设置页登陆后：记录用户（日志用）并显示在状态栏，附剩余天数
+        /// </summary>
+        private void MySetting1_Jurisdiction_CallBack(bool enable_First, bool enable_Second, string userInfo, int remainDays)
+        {
+            MainWindow.userInfo = userInfo;
+            lb_UserInfo.Content = userInfo == "" ? MainWindow.userType.ToString() : userInfo + (remainDays >= 0 ? "（" + remainDays + (MainWindow.isEnglish ? " days）" : "天）") : "");
         }
 
         private void Header_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
