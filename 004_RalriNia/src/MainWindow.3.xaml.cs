@@ -133,8 +133,7 @@ namespace RalriNia
         }
         /// <summary>
         /// Restart: modules are disabled while the link is still open, the link is torn down, then
-        /// a new instance is started from the current working directory and this one shuts down. If
-        /// the working directory is not the executable's folder, the new process is not found.
+        /// a new instance of this program is started and this one shuts down.
         /// </summary>
         private void MySetting1_Restart()
         {
@@ -159,9 +158,7 @@ namespace RalriNia
             Stop();
 
             //重启程序，关闭当前程序
-            string exeDirectory = System.IO.Directory.GetCurrentDirectory();
-
-            System.Diagnostics.Process.Start(exeDirectory + "\\G3_Series.exe");
+            System.Diagnostics.Process.Start(Environment.ProcessPath);
 
             Application.Current.Shutdown(0);
         }
