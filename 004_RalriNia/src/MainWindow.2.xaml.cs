@@ -235,7 +235,7 @@ namespace RalriNia
                 {
                     //出现提示框·········
                     Window_Logo f = new Window_Logo();
-                    // The logo splash is shown only for FENTALIN. For other logos it is created and
+                    // The logo splash is shown only for TeldeDor. For other logos it is created and
                     // then closed without being shown.
                     if (logoType == LogoType.TeldeDor) f.Show();
                     Hide();
@@ -248,7 +248,7 @@ namespace RalriNia
                     {
                         win_Running = new Window_Running();
 
-                        // The logo image and its size are set per brand. FENTALIN keeps the default
+                        // The logo image and its size are set per brand. TeldeDor keeps the default
                         // image from the window.
                         switch (logoType)
                         {
@@ -481,7 +481,7 @@ namespace RalriNia
             try
             {
                 // The layout changes below apply only to the single-station 3000W case: group
-                // G3_1000MA, an FPGA module and type Pac1Pfc4. Nothing changes otherwise.
+                // Mid_Power_中功率, an FPGA module and type Pac1Pfc4. Nothing changes otherwise.
                 bool is_3000W_Single = false;//单工位3000W机型
                 if (FiberLaser.myGroup == GroupEnum.Mid_Power_中功率)
                 {

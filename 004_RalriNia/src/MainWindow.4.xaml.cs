@@ -57,7 +57,7 @@ namespace RalriNia
                                 { //查询所有    
                                     
                                     // In the laser group all readings come from the combined
-                                    // Mod_All address, so passes for individual modules are
+                                    // ALL address, so passes for individual modules are
                                     // dropped here.
                                     if (mod != ModuleEnum.ALL)
                                     {
@@ -113,8 +113,8 @@ namespace RalriNia
                                 }
                                 else
                                 {
-                                    // Outside the laser group the opposite rule holds: Mod_All is
-                                    // never polled, only concrete modules and the Mod_None main
+                                    // Outside the laser group the opposite rule holds: ALL is
+                                    // never polled, only concrete modules and the MainCtrlBoard main
                                     // board.
                                     if (mod == ModuleEnum.ALL)
                                     {
@@ -192,7 +192,7 @@ namespace RalriNia
                                                         FiberLaser.Read_OMH(mod);
 
                                                         // On dual-wave MFMC units the QBH temperature sits
-                                                        // on module Mod_102, not on the main board.
+                                                        // on module Module_2, not on the main board.
                                                         if (FiberLaser.IsMFMC_DW())
                                                         {
                                                             FiberLaser.Read_QBHT(ModuleEnum.Module_2);
@@ -326,7 +326,7 @@ namespace RalriNia
                             { //查询所有
                                   
                                 // In serial mode the laser group also polls only the combined
-                                // Mod_All address.
+                                // ALL address.
                                 if (mod != ModuleEnum.ALL)
                                 {
                                     return;
@@ -765,7 +765,7 @@ namespace RalriNia
                             }
                             else
                             {
-                                // In serial mode outside the laser group, Mod_All is never polled.
+                                // In serial mode outside the laser group, ALL is never polled.
                                 if (mod == ModuleEnum.ALL)
                                 {
                                     return;
@@ -797,7 +797,7 @@ namespace RalriNia
                                     }
                                 }
 
-                                // Mod_None is the main board. Its path reads the board, the
+                                // MainCtrlBoard is the main board. Its path reads the board, the
                                 // environment units (air, chiller, dehumidifier) and unit-wide
                                 // alarms.
                                 if (mod == ModuleEnum.MainCtrlBoard)
@@ -884,7 +884,7 @@ namespace RalriNia
 
                                                 // On dual-wave units the QBH threshold, alarm
                                                 // switch, current enable and QBH lock settings are
-                                                // read from Mod_102, where that sensor sits.
+                                                // read from Module_2, where that sensor sits.
                                                 if (FiberLaser.IsMFMC_DW())
                                                 {
                                                     FiberLaser.Read_QBHT_Thr(ModuleEnum.Module_2);
@@ -1013,7 +1013,7 @@ namespace RalriNia
                                         FiberLaser.Read_OMT(mod);
                                         FiberLaser.Read_OMH(mod);
                                         // The same dual-wave rule applies to the live value: the
-                                        // QBH temperature comes from Mod_102.
+                                        // QBH temperature comes from Module_2.
                                         if (FiberLaser.IsMFMC_DW())
                                         {
                                             FiberLaser.Read_QBHT(ModuleEnum.Module_2);
@@ -1055,8 +1055,8 @@ namespace RalriNia
 
                                     {
                                         // On dual-wave units the output, frequency, pulse width
-                                        // and simulation state are read for both modules, Mod_101
-                                        // and Mod_102. Otherwise they are read from the board
+                                        // and simulation state are read for both modules, Module_1
+                                        // and Module_2. Otherwise they are read from the board
                                         // itself.
                                         if (FiberLaser.IsMFMC_DW())
                                         {
@@ -1198,7 +1198,7 @@ namespace RalriNia
 
                                                     if (Enable_Read_Setting())
                                                     {
-                                                        // On dual-wave units Mod_102 also reports its
+                                                        // On dual-wave units Module_2 also reports its
                                                         // current enable switch.
                                                         if (FiberLaser.IsMFMC_DW() && mod == ModuleEnum.Module_2)
                                                         {

@@ -16,7 +16,7 @@ namespace RalriNia
     {
         /// <summary>
         /// Setting reads are allowed on every tick while first is set (startup or the first 10
-        /// seconds after dt_Start). After that they are allowed only for an MPT user with the
+        /// seconds after dt_Start). After that they are allowed only for a Manufacturer user with the
         /// Setting header button checked. The nullable IsChecked is cast directly, so a null value
         /// would throw.
         /// </summary>
@@ -61,8 +61,8 @@ namespace RalriNia
             }
         }
         /// <summary>
-        /// Records sampled data only for MPT users. A G3_3000W group records only when MainControl
-        /// is FPGA-based in the Client role. A G3_12000W_24000W group always records the switch
+        /// Records sampled data only for Manufacturer users. A Mid_Power_中功率 group records only when ALL
+        /// is FPGA-based in the Client role. A High_Power_高功率 group always records the switch
         /// module. Any other group records nothing.
         /// </summary>
         private void Recording_Sampled_Data()
@@ -191,8 +191,8 @@ namespace RalriNia
                                     }
                                     // The module number comes from the enum name. For example,
                                     // Module_5 gives num 5 and tests bit 4 (value 16) of
-                                    // Mod_Switch. Every enum name except MainControl and
-                                    // Module_Switch must be of the form "Module_<int>".
+                                    // Mod_Switch. Every enum name except ALL and
+                                    // MainCtrlBoard must be of the form "Module_<int>".
                                     int num = Convert.ToInt32(mod.ToString().Replace("Module_", ""));
                                     // A set bit means the module is switched on and is read. A
                                     // cleared bit resets its alarm counters and blanks its 12
@@ -641,8 +641,8 @@ namespace RalriNia
 
         /// <summary>
         /// Main fast timer handler. On disconnect it shows the last receive times and clears the
-        /// current buffers. It then re-reads serial numbers from MainControl and then
-        /// Module_Switch, whatever the group, even if none was known before.
+        /// current buffers. It then re-reads serial numbers from ALL and then
+        /// MainCtrlBoard, whatever the group, even if none was known before.
         /// </summary>
         private void timer_Fast_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
