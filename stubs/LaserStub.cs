@@ -14,7 +14,7 @@ namespace Stubs
 {
     public class LaserStub
     {
-        public const byte ALL = 0xFF, MainCtrlBoard = 0xFE, Module_1 = 0x65;
+        public const byte ALL = 0xFF, MainCtrlBoard = 0xFE, Module_1 = 0x65, ExternalDevice = 0x01;
         const byte CMD_PN = 0x03, CMD_SN = 0x04, CMD_Type = 0x05, CMD_Firmware_Version = 0x06, CMD_Hardware_Version = 0x07;
         const byte CMD_Mode_Switch = 0x3a;
 
@@ -37,8 +37,9 @@ namespace Stubs
         public int Port { get; private set; }
 
         /// <summary>
-        /// highPower: a main control board (address 0xFE) answers; otherwise the whole laser
-        /// answers at 0xFF. modules: numbered modules 0x65.. that answer too.
+        /// highPower: a main control board (address 0xFE) answers, with the external device
+        /// behind it (address 0x01: air conditioner, chiller, dehumidifier); otherwise the whole
+        /// laser answers at 0xFF. modules: numbered modules 0x65.. that answer too.
         /// </summary>
         public LaserStub(bool highPower = true, int modules = 0)
         {
@@ -61,6 +62,19 @@ namespace Stubs
                     Set(a, (byte)(0x13 + row), 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF);
                     Set(a, (byte)(0x1f + row), 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF);
                 }
+            }
+            if (highPower)
+            {
+                // external device: air target 25 C / 50 %, temperatures, humidities and flows x 10
+                state[ExternalDevice] = new Dictionary<byte, byte[]>();
+                var ext = new Dictionary<byte, int> { { 0x03, 240 }, { 0x04, 450 }, { 0x06, 265 }, { 0x07, 220 },
+                    { 0x0a, 10 }, { 0x0b, 350 }, { 0x0c, 300 }, { 0x0d, 200 }, { 0x0f, 250 }, { 0x10, 500 }, { 0x11, 140 }, { 0x13, 150 } };
+                foreach (var kv in ext)
+                    Set(ExternalDevice, kv.Key, (byte)kv.Value, (byte)(kv.Value >> 8));
+                Set(ExternalDevice, 0x01, 25, 0);
+                Set(ExternalDevice, 0x02, 50, 0);
+                Set(ExternalDevice, 0x08, 20, 0, 25, 0);
+                Set(ExternalDevice, 0x0e, 0xAA);
             }
         }
 

@@ -259,6 +259,29 @@ namespace Tests
         }
 
         [Fact]
+        public void External_device_value_is_read_and_written_at_its_own_address()
+        {
+            var (stub, laser) = Connect(new LaserStub(true));
+            var got = new List<(string, double)>();
+            laser.CallBack_Chiller_High_Temp += (m, v) => { lock (got) got.Add(("high", v)); };
+            laser.CallBack_Chiller_Thr_Temp += (m, v) => { lock (got) got.Add(("thr", v)); };
+            try
+            {
+                laser.Read_Chiller_High_Temp(ModuleEnum.MainCtrlBoard);
+                laser.Write_Chiller_Thr_Temp(ModuleEnum.MainCtrlBoard, 38.5);
+                Assert.True(WaitFor(() => { lock (got) return got.Count == 2; }));
+                Assert.Equal(new[] { ("high", 26.5), ("thr", 38.5) }, got);
+                Assert.Equal(new byte[] { 0x81, 0x01 }, stub.Get(LaserStub.ExternalDevice, 0x0b));
+                Assert.Null(stub.Get(LaserStub.MainCtrlBoard, 0x0b));   // the board itself got no write
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+
+        [Fact]
         public void SD_day_without_log_is_reported_as_such()
         {
             var stub = new LaserStub(false);

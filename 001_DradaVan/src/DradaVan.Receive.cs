@@ -34,6 +34,13 @@ namespace DradaVan
                 times_Receive[cmd]++;
             last_TimeStr_Receive_Checked = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + "\t" + (data.Length + 6).ToString() + " bytes";
 
+            // 主控板后面的外部设备（空调、冷水机、除湿机）: 指令码与模块指令重叠, 先按地址分派
+            if (addr == (byte)External_Device_Addr.Device1)
+            {
+                if (data.Length > 0)
+                    Receive_External_Device(cmd, data);
+                return;
+            }
             if (!Enum.IsDefined(typeof(ModuleEnum), (int)addr))
                 return;
             ModuleEnum mod = (ModuleEnum)addr;
@@ -467,6 +474,72 @@ namespace DradaVan
                         CallBack_Send_EOT(mod, data[0] == 0xAA);
                     break;
                 #endregion
+            }
+        }
+
+        /// <summary>
+        /// 外部设备的应答 (温度/湿度/流量 ×10, 2字节小端; 空调目标值为整数), 事件的模块为主控板
+        /// </summary>
+        void Receive_External_Device(byte cmd, byte[] data)
+        {
+            ModuleEnum mod = ModuleEnum.MainCtrlBoard;
+            double tenth = ArrayToInt(data, 0, 2) / 10.0;
+            switch (cmd)
+            {
+                case 0x01:
+                    if (CallBack_Air_Target_Temp != null) CallBack_Air_Target_Temp(mod, data[0]);
+                    break;
+                case 0x02:
+                    if (CallBack_Air_Target_Humi != null) CallBack_Air_Target_Humi(mod, data[0]);
+                    break;
+                case 0x03:
+                    if (CallBack_Air_Current_Temp != null) CallBack_Air_Current_Temp(mod, tenth);
+                    break;
+                case 0x04:
+                    if (CallBack_Air_Current_Humi != null) CallBack_Air_Current_Humi(mod, tenth);
+                    break;
+                case 0x06:
+                    if (CallBack_Chiller_High_Temp != null) CallBack_Chiller_High_Temp(mod, tenth);
+                    break;
+                case 0x07:
+                    if (CallBack_Chiller_Low_Temp != null) CallBack_Chiller_Low_Temp(mod, tenth);
+                    break;
+                case 0x08:
+                    // 低温回路流量, 高温回路流量
+                    if (CallBack_Chiller_Flow_Low != null) CallBack_Chiller_Flow_Low(mod, tenth);
+                    if (data.Length >= 4 && CallBack_Chiller_Flow_High != null) CallBack_Chiller_Flow_High(mod, ArrayToInt(data, 2, 2) / 10.0);
+                    break;
+                case 0x0a:
+                    if (CallBack_Chiller_Thr_Flow != null) CallBack_Chiller_Thr_Flow(mod, tenth);
+                    break;
+                case 0x0b:
+                    if (CallBack_Chiller_Thr_Temp != null) CallBack_Chiller_Thr_Temp(mod, tenth);
+                    break;
+                case 0x0c:
+                    if (CallBack_Chiller_Target_High_Temp != null) CallBack_Chiller_Target_High_Temp(mod, tenth);
+                    break;
+                case 0x0d:
+                    if (CallBack_Chiller_Target_Low_Temp != null) CallBack_Chiller_Target_Low_Temp(mod, tenth);
+                    break;
+                case 0x0e:
+                    dic_Module[mod].Dehumidifier_Working = data[0] == (byte)SwitchEnum.ON;
+                    if (CallBack_Dehumidifier_RunState != null) CallBack_Dehumidifier_RunState(mod, data[0] == (byte)SwitchEnum.ON);
+                    break;
+                case 0x0f:
+                    if (CallBack_Dehumidifier_Current_Temp != null) CallBack_Dehumidifier_Current_Temp(mod, tenth);
+                    break;
+                case 0x10:
+                    if (CallBack_Dehumidifier_Current_Humi != null) CallBack_Dehumidifier_Current_Humi(mod, tenth);
+                    break;
+                case 0x11:
+                    if (CallBack_Dehumidifier_Current_DewTemp != null) CallBack_Dehumidifier_Current_DewTemp(mod, tenth);
+                    break;
+                case 0x12:
+                    if (CallBack_Alarm_Dehumidifier != null) CallBack_Alarm_Dehumidifier(mod, data[0] != 0);
+                    break;
+                case 0x13:
+                    if (CallBack_Dehumidifier_Thr_DewTemp != null) CallBack_Dehumidifier_Thr_DewTemp(mod, tenth);
+                    break;
             }
         }
 
