@@ -10,19 +10,19 @@ namespace DradaVan
         /// <summary>
         /// 数值版本：[1] FPGA 版本，[2] MCU 版本（由版本应答填写）
         /// </summary>
-        public Dictionary<ModuleEnum, double?[]> dic_Version = Enum.GetValues(typeof(ModuleEnum)).Cast<ModuleEnum>().ToDictionary(m => m, m => new double?[3]);
+        public Dictionary<ModuleEnum, double?[]> dic_Version = Enum.GetValues(typeof(ModuleEnum)).Cast<ModuleEnum>().Distinct().ToDictionary(m => m, m => new double?[3]);
         /// <summary>
         /// 文本版本（新格式版本才有）：[1] FPGA 版本，[2] MCU 版本
         /// </summary>
-        public Dictionary<ModuleEnum, string[]> dic_VersionStr = Enum.GetValues(typeof(ModuleEnum)).Cast<ModuleEnum>().ToDictionary(m => m, m => new string[3]);
+        public Dictionary<ModuleEnum, string[]> dic_VersionStr = Enum.GetValues(typeof(ModuleEnum)).Cast<ModuleEnum>().Distinct().ToDictionary(m => m, m => new string[3]);
         /// <summary>
         /// G4 模块：true，G3 模块：false，未知：null（Get_G3_or_G4 填写）
         /// </summary>
-        public Dictionary<ModuleEnum, bool?> dic_G4_Flag = Enum.GetValues(typeof(ModuleEnum)).Cast<ModuleEnum>().ToDictionary(m => m, m => (bool?)null);
+        public Dictionary<ModuleEnum, bool?> dic_G4_Flag = Enum.GetValues(typeof(ModuleEnum)).Cast<ModuleEnum>().Distinct().ToDictionary(m => m, m => (bool?)null);
         /// <summary>
         /// 3000W 机型的子类型，未知为 null
         /// </summary>
-        public Dictionary<ModuleEnum, MFSC_3000W_Type?> dic_MFSC_3000W = Enum.GetValues(typeof(ModuleEnum)).Cast<ModuleEnum>().ToDictionary(m => m, m => (MFSC_3000W_Type?)null);
+        public Dictionary<ModuleEnum, MFSC_3000W_Type?> dic_MFSC_3000W = Enum.GetValues(typeof(ModuleEnum)).Cast<ModuleEnum>().Distinct().ToDictionary(m => m, m => (MFSC_3000W_Type?)null);
         /// <summary>
         /// 主程序正在重新读取全部信息
         /// </summary>
