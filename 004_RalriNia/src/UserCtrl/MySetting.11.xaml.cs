@@ -433,10 +433,12 @@
               //管理员及基本信息
               Grid grid_Info = new Grid { Width = 420 };
               row_ModName = NewRow(grid_Info);
+              NewRow(grid_Info);
               row_BaseInfo = NewRow(grid_Info);
 
+              grid_Info.Children.Add(lb_ModName = new Label());
               StackPanel panel_Admin = new StackPanel();
-              panel_Admin.Children.Add(lb_ModName = new Label());
+              Grid.SetRow(panel_Admin, 1);
               grid_Admin_Pwd = new Grid();
               StackPanel panel_Admin_Pwd = new StackPanel();
               panel_Admin_Pwd.Children.Add(lb_Admin_Tip = NewLabel("请输入管理员密码"));
@@ -457,7 +459,7 @@
 
               //基本信息：第0行为表头，奇数行为参数，偶数行为间隔；列：0 名称，1 数值，2 按钮，3 编辑
               grid_BaseInfo = new Grid { Visibility = Visibility.Hidden };
-              Grid.SetRow(grid_BaseInfo, 1);
+              Grid.SetRow(grid_BaseInfo, 2);
               grid_Info.Children.Add(grid_BaseInfo);
               AddColumns(grid_BaseInfo, 0, 160, -1, -1);
 
@@ -476,12 +478,12 @@
 
               PlaceRow(grid_BaseInfo, row_PN, label_PN = NewLabel("PN"), myEditButton_PN = new MyEditButton(), text_PN = NewTextBox());
               PlaceRow(grid_BaseInfo, row_SN, label_SN = NewLabel("SN"), myEditButton_SN = new MyEditButton(), text_SN = NewTextBox());
-              PlaceRow(grid_BaseInfo, row_ID, label_ID = NewLabel("ID"), myEditButton_ID = new MyEditButton(), combo_ID = NewCombo("Module_1", "Module_2", "Module_3", "Module_4", "Module_5", "Module_6", "Module_7", "Module_8", "Module_9", "Module_10", "Module_11", "Module_12"));
-              PlaceRow(grid_BaseInfo, row_Type, label_Type = NewLabel("机型"), myEditButton_Type = new MyEditButton(), combo_Type = new ComboBox());
+              PlaceRow(grid_BaseInfo, row_ID, label_ID = NewLabel("ID"), myEditButton_ID = new MyEditButton(), combo_ID = NewBaseInfoCombo("Module_1", "Module_2", "Module_3", "Module_4", "Module_5", "Module_6", "Module_7", "Module_8", "Module_9", "Module_10", "Module_11", "Module_12"));
+              PlaceRow(grid_BaseInfo, row_Type, label_Type = NewLabel("机型"), myEditButton_Type = new MyEditButton(), combo_Type = NewBaseInfoCombo());
               PlaceRow(grid_BaseInfo, row_HardVer, label_Version = NewLabel("硬件版本"), myEditButton_Version = new MyEditButton(), text_Version = NewTextBox());
-              PlaceRow(grid_BaseInfo, row_MakeDate, label_ProductionDate = NewLabel("生产日期"), myEditButton_ProductionDate = new MyEditButton(), datePicker_ProductionDate = new DatePicker { IsEnabled = false }, myButton_ProductionDate_Today = new MyButton { Text = "今天" });
-              PlaceRow(grid_BaseInfo, row_MachineDate, label_MachineDate = NewLabel("机器日期"), myEditButton_MachineDate = new MyEditButton(), datePicker_MachineDate = new DatePicker { IsEnabled = false }, myButton_MachineDate_Today = new MyButton { Text = "今天" });
-              PlaceRow(grid_BaseInfo, row_MachineTime, label_MachineTime = NewLabel("机器时间"), myEditButton_MachineTime = new MyEditButton(), myTimeSpanPicker_MachineTime = new MyTimeSpanPicker { IsEnabled = false }, myButton_L_TM = new MyButton { Text = "现在" });
+              PlaceRow(grid_BaseInfo, row_MakeDate, label_ProductionDate = NewLabel("生产日期"), myEditButton_ProductionDate = new MyEditButton(), datePicker_ProductionDate = new DatePicker { IsEnabled = false }, myButton_ProductionDate_Today = new MyButton { Text = "今天", Enable = false });
+              PlaceRow(grid_BaseInfo, row_MachineDate, label_MachineDate = NewLabel("机器日期"), myEditButton_MachineDate = new MyEditButton(), datePicker_MachineDate = new DatePicker { IsEnabled = false }, myButton_MachineDate_Today = new MyButton { Text = "今天", Enable = false });
+              PlaceRow(grid_BaseInfo, row_MachineTime, label_MachineTime = NewLabel("机器时间"), myEditButton_MachineTime = new MyEditButton(), myTimeSpanPicker_MachineTime = new MyTimeSpanPicker { IsEnabled = false }, myButton_L_TM = new MyButton { Text = "现在", Enable = false });
               PlaceRow(grid_BaseInfo, row_Flag, label_Flag = NewLabel("加密状态"), null, text_Flag = NewTextBox(), NewPanel(myButton_Marking = new MyButton { Text = "加密" }, myButton_ClearFlag = new MyButton { Text = "清除" }));
               PlaceRow(grid_BaseInfo, row_FirstFlag, label_FirstLock = NewLabel("出厂锁定"), null, text_FirstLock = NewTextBox(), myButton_FirstLock = new MyButton { Text = "锁定" });
               PlaceRow(grid_BaseInfo, row_AccTime, label_AccTime = NewLabel("累计时间"), null, text_AccTime = NewTextBox(), myButton_AccTime = new MyButton { Text = "刷新" });
@@ -813,7 +815,7 @@
 
           private static TextBox NewTextBox()
           {
-              return new TextBox { IsReadOnly = true, VerticalContentAlignment = VerticalAlignment.Center };
+              return new TextBox { IsReadOnly = true, IsHitTestVisible = false, VerticalContentAlignment = VerticalAlignment.Center };
           }
 
           /// <summary>
@@ -824,6 +826,18 @@
               ComboBox combo = new ComboBox { IsEnabled = false, MinWidth = 80 };
               foreach (string item in items)
                   combo.Items.Add(item);
+              return combo;
+          }
+
+          /// <summary>
+          /// 基本信息的选择框：编辑时 IsHitTestVisible 为 true
+          /// </summary>
+          private ComboBox NewBaseInfoCombo(params string[] items)
+          {
+              ComboBox combo = NewCombo(items);
+              combo.IsEnabled = true;
+              combo.IsHitTestVisible = false;
+              combo.Background = brush_Disable;
               return combo;
           }
 
