@@ -11,7 +11,7 @@ namespace RalriNia.AppCtrl
     using DradaVan = global::DradaVan.DradaVan;
 
     /// <summary>
-    /// 监控窗口各数值面板的公共部分：按行显示激光器某个模块的数值（每秒刷新，窗口可见时请求读取），
+    /// 监控窗口各数值面板的公共部分：按行显示激光器某个模块的数值（可见时每秒请求读取并刷新），
     /// 清空显示、解除绑定、写入一键检测报告
     /// </summary>
     public class MyValuePanel : UserControl
@@ -120,13 +120,23 @@ namespace RalriNia.AppCtrl
 
         public void Refresh_Alarm()
         {
-            Dispatcher.Invoke(Refresh);
+            Dispatcher.Invoke(() =>
+            {
+                if (IsVisible)
+                {
+                    Refresh();
+                }
+            });
         }
 
         private void Timer_Tick(object sender, EventArgs e)
         {
+            if (!IsVisible)
+            {
+                return;
+            }
             DradaVan.ModuleEnum? mod = Get_Mod();
-            if (IsVisible && mod != null && FiberLaser != null && FiberLaser.Connected)
+            if (mod != null && FiberLaser != null && FiberLaser.Connected)
             {
                 try
                 {
