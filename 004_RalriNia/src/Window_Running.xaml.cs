@@ -132,9 +132,7 @@ namespace RalriNia
                 DradaVan.ModuleEnum? mod = FiberLaser.selectedMod;
                 if (mod != null)
                 {
-                    string mcu = FiberLaser.dic_Ver_MCU.ContainsKey(mod.Value) && FiberLaser.dic_Ver_MCU[mod.Value] != null ? FiberLaser.dic_Ver_MCU[mod.Value].ToString() : "--";
-                    string fpga = FiberLaser.dic_Ver_FPGA.ContainsKey(mod.Value) && FiberLaser.dic_Ver_FPGA[mod.Value] != null ? FiberLaser.dic_Ver_FPGA[mod.Value].ToString() : "--";
-                    lb_Version.Content = "MCU " + mcu + "  FPGA " + fpga;
+                    lb_Version.Content = "MCU " + Version_Text(mod.Value, 2) + "  FPGA " + Version_Text(mod.Value, 1);
                 }
                 bool smart = MainWindow.isEnable_Smart && (userType == DradaVan.UserType.Manufacturer || MainWindow.isEnable_Smart_Client);
                 myHeader1.myHeaderButton_Smart.Visibility = smart ? Visibility.Visible : Visibility.Collapsed;
@@ -149,6 +147,18 @@ namespace RalriNia
                 myPublicPart_DW1.Visibility = dw ? Visibility.Visible : Visibility.Collapsed;
                 myPublicPart1.Visibility = dw ? Visibility.Collapsed : Visibility.Visible;
             });
+        }
+
+        /// <summary>
+        /// 版本表的文本（新格式）或数值：index 1 = FPGA, 2 = MCU
+        /// </summary>
+        private string Version_Text(DradaVan.ModuleEnum mod, int index)
+        {
+            if (FiberLaser.dic_VersionStr[mod][index] != null)
+            {
+                return FiberLaser.dic_VersionStr[mod][index];
+            }
+            return FiberLaser.dic_Version[mod][index] == null ? "--" : FiberLaser.dic_Version[mod][index].ToString();
         }
 
         /// <summary>
@@ -183,7 +193,7 @@ namespace RalriNia
             {
                 return;
             }
-            bool charts = MainWindow.isDrawCharts && FiberLaser.dic_Ver_MCU.ContainsKey(mod) && FiberLaser.dic_Ver_MCU[mod] != null;
+            bool charts = MainWindow.isDrawCharts && FiberLaser.dic_Version[mod][2] != null;
             Dispatcher.Invoke(() =>
             {
                 myHeader1.myHeaderButton_Charts.Visibility = charts ? Visibility.Visible : Visibility.Collapsed;
