@@ -71,13 +71,13 @@ namespace RalriNia
         }
 
         /// <summary>
-        /// In TCP server mode, closing only detaches the selected client and hides its window;
-        /// otherwise fast polling stops and the exit dialog is shown. Cancelling the dialog
-        /// restarts polling.
+        /// In TCP server mode, closing the running window only detaches the selected client and
+        /// hides it; otherwise (and on the login window) fast polling stops and the exit dialog is
+        /// shown. Cancelling the dialog restarts polling.
         /// </summary>
         private void mySystemBtn_Close_Close_CallBack()
         {
-            if (isTCP_Server)
+            if (isTCP_Server && win_Running != null)
             {
                 win_Running.Hide();
                 FiberLaser.SelectedUser = null;
