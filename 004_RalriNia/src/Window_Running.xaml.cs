@@ -69,6 +69,7 @@ namespace RalriNia
             myMonitor1.log_CallBack += Write_Log;
             myDecryption1.log_CallBack += Write_Log;
             myMonitor1.Alarm_CallBack += MyMonitor1_Alarm_CallBack;
+            mySetting1.Jurisdiction_CallBack += MySetting1_Jurisdiction_CallBack;
 
             lb_Tip_Report.Content = MainWindow.isEnglish ? "Generating the report..." : "正在生成报告...";
             Connected = false;
@@ -131,9 +132,7 @@ namespace RalriNia
                 DradaVan.ModuleEnum? mod = FiberLaser.selectedMod;
                 if (mod != null)
                 {
-                    string mcu = FiberLaser.dic_Ver_MCU.ContainsKey(mod.Value) && FiberLaser.dic_Ver_MCU[mod.Value] != null ? FiberLaser.dic_Ver_MCU[mod.Value].ToString() : "--";
-                    string fpga = FiberLaser.dic_Ver_FPGA.ContainsKey(mod.Value) && FiberLaser.dic_Ver_FPGA[mod.Value] != null ? FiberLaser.dic_Ver_FPGA[mod.Value].ToString() : "--";
-                    lb_Version.Content = "MCU " + mcu + "  FPGA " + fpga;
+                    lb_Version.Content = "MCU " + Version_Text(mod.Value, 2) + "  FPGA " + Version_Text(mod.Value, 1);
                 }
                 bool smart = MainWindow.isEnable_Smart && (userType == DradaVan.UserType.Manufacturer || MainWindow.isEnable_Smart_Client);
                 myHeader1.myHeaderButton_Smart.Visibility = smart ? Visibility.Visible : Visibility.Collapsed;
@@ -148,6 +147,18 @@ namespace RalriNia
                 myPublicPart_DW1.Visibility = dw ? Visibility.Visible : Visibility.Collapsed;
                 myPublicPart1.Visibility = dw ? Visibility.Collapsed : Visibility.Visible;
             });
+        }
+
+        /// <summary>
+        /// 版本表的文本（新格式）或数值：index 1 = FPGA, 2 = MCU
+        /// </summary>
+        private string Version_Text(DradaVan.ModuleEnum mod, int index)
+        {
+            if (FiberLaser.dic_VersionStr[mod][index] != null)
+            {
+                return FiberLaser.dic_VersionStr[mod][index];
+            }
+            return FiberLaser.dic_Version[mod][index] == null ? "--" : FiberLaser.dic_Version[mod][index].ToString();
         }
 
         /// <summary>
@@ -182,7 +193,7 @@ namespace RalriNia
             {
                 return;
             }
-            bool charts = MainWindow.isDrawCharts && FiberLaser.dic_Ver_MCU.ContainsKey(mod) && FiberLaser.dic_Ver_MCU[mod] != null;
+            bool charts = MainWindow.isDrawCharts && FiberLaser.dic_Version[mod][2] != null;
             Dispatcher.Invoke(() =>
             {
                 myHeader1.myHeaderButton_Charts.Visibility = charts ? Visibility.Visible : Visibility.Collapsed;
@@ -226,6 +237,15 @@ namespace RalriNia
                 lb_Alarm.Content = isAlarm == true ? (MainWindow.isEnglish ? "Alarm" : "报警") : (MainWindow.isEnglish ? "Normal" : "正常");
                 lb_Alarm.Foreground = isAlarm == true ? brush_Red : brush_Green;
             });
+        }
+
+        /// <summary>
+        /// 设置页登陆后：记录用户（日志用）并显示在状态栏，附剩余天数
+        /// </summary>
+        private void MySetting1_Jurisdiction_CallBack(bool enable_First, bool enable_Second, string userInfo, int remainDays)
+        {
+            MainWindow.userInfo = userInfo;
+            lb_UserInfo.Content = userInfo == "" ? MainWindow.userType.ToString() : userInfo + (remainDays >= 0 ? "（" + remainDays + (MainWindow.isEnglish ? " days）" : "天）") : "");
         }
 
         private void Header_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
