@@ -335,7 +335,7 @@ namespace RalriNia.AppCtrl
                                     // Indexed by selectedMod.Value, so the dictionary must hold an
                                     // entry for every module that reaches this branch.
                                     TypeEnum? mte= FiberLaser.dic_MachineType[FiberLaser.selectedMod.Value];
-                                    if(mte==TypeEnum.CompactDuo)
+                                    if(DradaVan.IsG3_35W_C2(mte))
                                     {//猛牛的合束器温度就是QBHT
                                         // These two elements are only ever hidden in this method.
                                         // Nothing here makes them visible again for a later
