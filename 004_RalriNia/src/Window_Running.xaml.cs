@@ -68,6 +68,7 @@ namespace RalriNia
 
             myMonitor1.log_CallBack += Write_Log;
             myDecryption1.log_CallBack += Write_Log;
+            mySetting1.log_CallBack += Write_Log;
             myMonitor1.Alarm_CallBack += MyMonitor1_Alarm_CallBack;
             mySetting1.Jurisdiction_CallBack += MySetting1_Jurisdiction_CallBack;
 
