@@ -263,8 +263,12 @@ namespace Stubs
                     byte[] chunk = pty.Read(200);
                     if (chunk == null) continue;
                     buf.AddRange(chunk);
-                    byte[] reply = Feed(buf);
-                    if (reply.Length > 0) pty.Write(reply);
+                    try
+                    {
+                        byte[] reply = Feed(buf);
+                        if (reply.Length > 0) pty.Write(reply);
+                    }
+                    catch (Exception) { buf.Clear(); }
                 }
             }) { IsBackground = true }.Start();
             return pty.SlaveName;

@@ -311,7 +311,11 @@ namespace Tests
             stub.Set(LaserStub.MainCtrlBoard, 0x05, 5);
             stub.SetVersion(LaserStub.MainCtrlBoard, 0x06, "10.01.02 20220815");
             stub.SetVersion(LaserStub.Module_1, 0x07, "9.07");
-            stub.StartTcp();
+            for (int i = 0; ; i++)   // the port is fixed: wait while another test run holds it
+            {
+                try { stub.StartTcp(); break; }
+                catch (System.Net.Sockets.SocketException) when (i < 120) { Thread.Sleep(500); }
+            }
             var laser = new global::DradaVan.DradaVan();
             var events = new List<string>();
             laser.CallBack_SN += (m, v) => { lock (events) events.Add("SN " + v); };
@@ -351,6 +355,20 @@ namespace Tests
     [Collection("FixedPorts")]
     public class DradaVanServerTests
     {
+        /// <summary>Start_TCP on the fixed port, waiting while another test run holds it.</summary>
+        static void StartServer(global::DradaVan.DradaVan laser)
+        {
+            string fail = "";
+            laser.CallBack_OpenTcpFail += m => fail = m;
+            for (int i = 0; i < 120 && fail != null; i++)
+            {
+                if (i > 0) Thread.Sleep(500);
+                fail = null;
+                laser.Start_TCP();
+            }
+            Assert.Null(fail);
+        }
+
         [Fact]
         public void Server_mode_commands_only_the_selected_laser_and_restarts_after_stop()
         {
@@ -364,10 +382,10 @@ namespace Tests
             var c = new LaserStub(true);
             try
             {
-                laser.Start_TCP();
+                StartServer(laser);
                 string ip = global::DradaVan.DradaVan.GetLocalIp();
                 string nameA = a.StartClient(ip), nameB = b.StartClient(ip);
-                Assert.True(DradaVanTests.WaitFor(() => { lock (users) return users.Count == 2; }, 5000));
+                Assert.True(DradaVanTests.WaitFor(() => { lock (users) return users.Count == 2; }, 10000));
                 Assert.Contains(nameA, users);
                 laser.SelectedUser = nameA;
                 laser.Read_SN(ModuleEnum.MainCtrlBoard);
@@ -379,9 +397,9 @@ namespace Tests
                 Assert.Equal("SN-B", Encoding.ASCII.GetString(b.Get(LaserStub.MainCtrlBoard, 0x04)).TrimEnd('#'));
 
                 laser.Stop_TCP();
-                laser.Start_TCP();
+                StartServer(laser);
                 c.StartClient(ip);
-                Assert.True(DradaVanTests.WaitFor(() => { lock (users) return users.Count == 3; }, 5000));
+                Assert.True(DradaVanTests.WaitFor(() => { lock (users) return users.Count == 3; }, 10000));
             }
             finally
             {

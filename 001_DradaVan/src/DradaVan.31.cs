@@ -1037,7 +1037,7 @@ namespace DradaVan
             while (true)
             {
 
-                Task<TcpClient> iar = Task.Run(() => { TcpClient c; ListenClient(out c); return c; }); //开始监听客户端的连接请求  
+                Task<TcpClient> iar = Task.Factory.StartNew(() => { TcpClient c; ListenClient(out c); return c; }, TaskCreationOptions.LongRunning); //开始监听客户端的连接请求  
                 // The loop polls every 250 ms so that isExit can stop the wait.
                 while (!iar.IsCompleted)//监听等待过程中, 可主动取消....
                 {
