@@ -190,10 +190,10 @@ namespace Tests
             a.Set(LaserStub.MainCtrlBoard, 0x7C, 0, 0, 0, 0, 0x01, 0, 0, 0);
             try
             {
-                laser.Start_TCP();
+                DradaVanServerTests.StartServer(laser);
                 string ip = global::DradaVan.DradaVan.GetLocalIp();
                 string nameA = a.StartClient(ip), nameB = b.StartClient(ip);
-                Assert.True(WaitFor(() => { lock (users) return users.Count == 2; }, 5000));
+                Assert.True(WaitFor(() => { lock (users) return users.Count == 2; }, 10000));
                 laser.SelectedUser = nameA;
 
                 laser.Read_GPRS_SignalStrength(nameA, ModuleEnum.MainCtrlBoard);

@@ -356,7 +356,7 @@ namespace Tests
     public class DradaVanServerTests
     {
         /// <summary>Start_TCP on the fixed port, waiting while another test run holds it.</summary>
-        static void StartServer(global::DradaVan.DradaVan laser)
+        internal static void StartServer(global::DradaVan.DradaVan laser)
         {
             string fail = "";
             laser.CallBack_OpenTcpFail += m => fail = m;
