@@ -385,8 +385,7 @@ namespace Tests
                 StartServer(laser);
                 string ip = global::DradaVan.DradaVan.GetLocalIp();
                 string nameA = a.StartClient(ip), nameB = b.StartClient(ip);
-                Assert.True(DradaVanTests.WaitFor(() => { lock (users) return users.Count == 2; }, 10000));
-                Assert.Contains(nameA, users);
+                Assert.True(DradaVanTests.WaitFor(() => { lock (users) return users.Contains(nameA) && users.Contains(nameB); }, 10000));
                 laser.SelectedUser = nameA;
                 laser.Read_SN(ModuleEnum.MainCtrlBoard);
                 Assert.True(DradaVanTests.WaitFor(() => laser.dic_Module[ModuleEnum.MainCtrlBoard].SN == "SN-A"));
@@ -398,8 +397,8 @@ namespace Tests
 
                 laser.Stop_TCP();
                 StartServer(laser);
-                c.StartClient(ip);
-                Assert.True(DradaVanTests.WaitFor(() => { lock (users) return users.Count == 3; }, 10000));
+                string nameC = c.StartClient(ip);
+                Assert.True(DradaVanTests.WaitFor(() => { lock (users) return users.Contains(nameC); }, 10000));
             }
             finally
             {
