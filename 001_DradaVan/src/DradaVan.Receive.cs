@@ -72,6 +72,9 @@ namespace DradaVan
                 return;
             }
 
+            // FPGA 模块 (3000B) 的采样与功率另有一套指令码含义 (Control.cs)
+            if (mod != ModuleEnum.MainCtrlBoard && IsFPGA(mod) && Receive_FPGA(mod, cmd, data))
+                return;
             // FPGA 模块的 PD1..PD8 与 CombinerTemp/TLD1..4 共用 0x5c..0x63
             if (mod != ModuleEnum.MainCtrlBoard && cmd >= (byte)CmmdEnum.CMD_3000B_PD1 && cmd < (byte)CmmdEnum.CMD_3000B_PD1 + 8 && IsFPGA(mod))
             {
@@ -367,6 +370,34 @@ namespace DradaVan
                 #endregion
 
                 #region 采样
+                case CmmdEnum.CMD_Temp_MainCtrlBoard:
+                    // 主控板温湿度 ×100
+                    dic_Module[mod].MB_Temp = (short)ArrayToInt(data, 0, 2) / 100.0;
+                    if (CallBack_MainBoard_Temp != null)
+                        CallBack_MainBoard_Temp(mod, dic_Module[mod].MB_Temp.Value);
+                    break;
+                case CmmdEnum.CMD_Humi_MainCtrlBoard:
+                    dic_Module[mod].MB_Humi = ArrayToInt(data) / 100.0;
+                    if (CallBack_MainBoard_Humi != null)
+                        CallBack_MainBoard_Humi(mod, dic_Module[mod].MB_Humi.Value);
+                    break;
+                case CmmdEnum.CMD_MB_CPST:
+                    // 两路 CPS 温度 AD (各2字节)
+                    dic_Module[mod].CPST1 = Do_WBT(mod, CallBack_CPST1, ArrayToInt(data, 0, 2));
+                    if (data.Length >= 4)
+                        dic_Module[mod].CPST2 = Do_WBT(mod, CallBack_CPST2, ArrayToInt(data, 2, 2));
+                    break;
+                case CmmdEnum.CMD_FPGA_Risk_Value_PD1:
+                    // 主控板与 G3 25W 上为露点(仓内)温度 ×100 (Read_DewTemp)
+                    if (CallBack_DewTemp != null)
+                        CallBack_DewTemp(mod, (short)ArrayToInt(data, 0, 2) / 100.0);
+                    break;
+                case CmmdEnum.CMD_Drive1_Power_43V:
+                case CmmdEnum.CMD_Drive2_Power_43V:
+                case CmmdEnum.CMD_Drive3_Power_43V:
+                case CmmdEnum.CMD_Drive4_Power_43V:
+                    Do_Drive_Volt(mod, cmd, data);
+                    break;
                 case CmmdEnum.CMD_Water_Flow:
                     Do_Water_Flow(mod, ArrayToInt(data));
                     break;
@@ -474,6 +505,115 @@ namespace DradaVan
                         CallBack_Send_EOT(mod, data[0] == 0xAA);
                     break;
                 #endregion
+            }
+        }
+
+        /// <summary>
+        /// FPGA 模块 (3000B) 上含义不同的应答; 返回 false 时按通用含义处理
+        /// </summary>
+        bool Receive_FPGA(ModuleEnum mod, byte cmd, byte[] data)
+        {
+            int value = ArrayToInt(data);
+            switch ((CmmdEnum)cmd)
+            {
+                case CmmdEnum.CMD_TLD8:
+                    dic_Module[mod].PumpT2_Second = DoTemp_Punctate(mod, false, CallBack_PumpT2_35W, value);
+                    return true;
+                case CmmdEnum.CMD_TLD9:
+                    dic_Module[mod].PumpT_Second = DoTemp_Punctate(mod, false, CallBack_PumpT_Second, value);
+                    return true;
+                case CmmdEnum.CMD_TLD10:
+                    dic_Module[mod].WBT_First = Do_WBT(mod, CallBack_WBT_First, value);
+                    return true;
+                case CmmdEnum.CMD_TLD11:
+                    dic_Module[mod].WBT_Second = Do_WBT(mod, CallBack_WBT_Second, value);
+                    return true;
+                case CmmdEnum.CMD_TLD12:
+                    // OCLD: 没有对应的事件
+                    return true;
+                case CmmdEnum.CMD_OWBT:
+                    dic_Module[mod].CombinerT = Do_WBT(mod, CallBack_CouplerT, value);
+                    return true;
+                case CmmdEnum.CMD_Fwd_PD:
+                    dic_Module[mod].CPST1 = Do_WBT(mod, CallBack_CPST1, value);
+                    return true;
+                case CmmdEnum.CMD_Bwd_PD:
+                    dic_Module[mod].CPST2 = Do_WBT(mod, CallBack_CPST2, value);
+                    return true;
+                case CmmdEnum.CMD_MB_PD7:
+                    // 箱体温湿度 ×100
+                    dic_Module[mod].BoxT = (short)value / 100.0;
+                    if (CallBack_BoxT != null)
+                        CallBack_BoxT(mod, dic_Module[mod].BoxT.Value);
+                    return true;
+                case CmmdEnum.CMD_3000B_BoxH:
+                    dic_Module[mod].BoxH = value / 100.0;
+                    if (CallBack_BoxH != null)
+                        CallBack_BoxH(mod, dic_Module[mod].BoxH.Value);
+                    return true;
+                case CmmdEnum.CMD_MB_QBHT_Lock_Cycle:
+                    // MO 功率 (1080nm) 0..100
+                    dic_Module[mod].Pout_MO = data[0];
+                    dic_Module[mod].Pout_MO_1080nm = data[0];
+                    if (CallBack_Pout_MO != null)
+                        CallBack_Pout_MO(mod, data[0]);
+                    if (CallBack_Pout_MO_1080nm != null)
+                        CallBack_Pout_MO_1080nm(mod, data[0]);
+                    return true;
+                case CmmdEnum.CMD_Pout_915nm:
+                    dic_Module[mod].Pout_MO_915nm = data[0];
+                    if (CallBack_Pout_MO_915nm != null)
+                        CallBack_Pout_MO_915nm(mod, data[0]);
+                    return true;
+                case CmmdEnum.CMD_MB_QBHT_Lock_Flag:
+                    // 就绪标志 (绿灯)
+                    dic_ReadyFlag[mod] = data[0] == (byte)SwitchEnum.ON;
+                    if (CallBack_Ready != null)
+                        CallBack_Ready(mod, data[0] == (byte)SwitchEnum.ON);
+                    return true;
+                case CmmdEnum.CMD_MB_PD5:
+                    // 电源报警: bit0..3 AC1..4, bit4..7 DC1..4
+                    dReceive_Bool[] ps = { CallBack_Alarm_Power_AC1, CallBack_Alarm_Power_AC2, CallBack_Alarm_Power_AC3, CallBack_Alarm_Power_AC4,
+                                           CallBack_Alarm_Power_DC1, CallBack_Alarm_Power_DC2, CallBack_Alarm_Power_DC3, CallBack_Alarm_Power_DC4 };
+                    for (int i = 0; i < ps.Length; i++)
+                    {
+                        if (ps[i] != null)
+                            ps[i](mod, (value & (1 << i)) != 0);
+                    }
+                    return true;
+                case CmmdEnum.CMD_Case_Temp_Thr:
+                    dic_Module[mod].PumpI_Thr = value / 100.0;
+                    if (CallBack_PumpI_Thr != null)
+                        CallBack_PumpI_Thr(mod, dic_Module[mod].PumpI_Thr.Value);
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// 驱动 43V 电压 ×100
+        /// </summary>
+        void Do_Drive_Volt(ModuleEnum mod, byte cmd, byte[] data)
+        {
+            double v = ArrayToInt(data) / 100.0;
+            switch ((CmmdEnum)cmd)
+            {
+                case CmmdEnum.CMD_Drive1_Power_43V:
+                    dic_Module[mod].Drive1_Volt = v;
+                    if (CallBack_Drive1_43V != null) CallBack_Drive1_43V(mod, v);
+                    break;
+                case CmmdEnum.CMD_Drive2_Power_43V:
+                    dic_Module[mod].Drive2_Volt = v;
+                    if (CallBack_Drive2_43V != null) CallBack_Drive2_43V(mod, v);
+                    break;
+                case CmmdEnum.CMD_Drive3_Power_43V:
+                    dic_Module[mod].Drive3_Volt = v;
+                    if (CallBack_Drive3_43V != null) CallBack_Drive3_43V(mod, v);
+                    break;
+                case CmmdEnum.CMD_Drive4_Power_43V:
+                    dic_Module[mod].Drive4_Volt = v;
+                    if (CallBack_Drive4_43V != null) CallBack_Drive4_43V(mod, v);
+                    break;
             }
         }
 
