@@ -27,6 +27,8 @@ namespace Stubs
         public int BlockSize = 128;
         bool sdMode;
         byte[] sdFile;
+        /// <summary>Wave programs by (address, route, wave number).</summary>
+        readonly Dictionary<(byte, byte, byte), byte[]> waves = new Dictionary<(byte, byte, byte), byte[]>();
 
         TcpListener listener;
         readonly List<TcpClient> clients = new List<TcpClient>();
@@ -181,6 +183,27 @@ namespace Stubs
                 case 0x96: // clear the card
                     SdLogs.Clear();
                     return new byte[] { 0x5A };
+                case 0xDF: // batch read: [command, length, data] for each listed command that fits
+                    {
+                        var r = new List<byte>();
+                        foreach (byte c in data)
+                        {
+                            byte[] v = Answer(addr, true, c, new byte[0]);
+                            if (v != null && r.Count + 2 + v.Length <= 250)
+                            {
+                                r.Add(c);
+                                r.Add((byte)v.Length);
+                                r.AddRange(v);
+                            }
+                        }
+                        return r.Count > 0 ? r.ToArray() : new byte[] { 0xAA };
+                    }
+                case 0xD2: // wave program {route, wave number, parameters...}
+                    if (data.Length < 2)
+                        break;
+                    if (!read)
+                        return waves[(addr, data[0], data[1])] = data;
+                    return waves.TryGetValue((addr, data[0], data[1]), out var wave) ? wave : data.Take(2).Concat(new byte[150]).ToArray();
             }
             if (read)
                 return regs.TryGetValue(cmd, out var value) ? value : new byte[] { 0x00 };

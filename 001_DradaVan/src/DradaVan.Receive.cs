@@ -130,6 +130,9 @@ namespace DradaVan
                 return;
             }
 
+            if (cmd >= (byte)CmmdEnum.CMD_PS_SN && Receive_PS(mod, cmd, data))
+                return;
+
             switch ((CmmdEnum)cmd)
             {
                 #region 基本信息 期限
@@ -338,6 +341,39 @@ namespace DradaVan
                     dic_Module[mod].Power_W = ArrayToInt(data);
                     if (CallBack_Power_W != null)
                         CallBack_Power_W(mod, dic_Module[mod].Power_W.Value);
+                    break;
+                #endregion
+
+                #region 复合指令 波形程序
+                case CmmdEnum.CMD_Multiple_Instructions:
+                    // 应答即表示支持复合指令; 数据为若干段 [指令, 长度, 数据], 每段按单条应答处理
+                    dic_Module[mod].Enable_Multiple_Instructions = true;
+                    for (int i = 0; i + 2 <= data.Length && i + 2 + data[i + 1] <= data.Length; i += 2 + data[i + 1])
+                    {
+                        if (data[i + 1] > 0)
+                            Receive(port, addr, data[i], data.Skip(i + 2).Take(data[i + 1]).ToArray());
+                    }
+                    break;
+                case CmmdEnum.CMD_MB_WaveProgram_Statue:
+                    // 最后一个字节: 0xAA 运行, 0x55 停止
+                    if (CallBack_WaveProgram_Statue != null)
+                        CallBack_WaveProgram_Statue(mod, data[data.Length - 1] == 0xAA ? true : data[data.Length - 1] == 0x55 ? false : (bool?)null);
+                    break;
+                case CmmdEnum.CMD_MB_WaveProgram_No:
+                    if (CallBack_WaveProgram_No != null)
+                        CallBack_WaveProgram_No(mod, data);
+                    break;
+                case CmmdEnum.CMD_MB_WaveProgram_Param:
+                    // 路(101起) 波形号 参数...
+                    if (data.Length >= 2)
+                    {
+                        if (dic_Module[mod].list_Wave == null)
+                            dic_Module[mod].list_Wave = new List<WAVE>();
+                        dic_Module[mod].list_Wave.RemoveAll(w => w.route == (byte)(data[0] - 101) && w.waveNo == data[1]);
+                        dic_Module[mod].list_Wave.Add(new WAVE((byte)(data[0] - 101), data[1], data));
+                    }
+                    if (CallBack_WaveProgram_Param != null)
+                        CallBack_WaveProgram_Param(mod, data);
                     break;
                 #endregion
 
@@ -588,6 +624,75 @@ namespace DradaVan
                     return true;
             }
             return false;
+        }
+
+        /// <summary>
+        /// 电源单元 (0xE0..0xFC): SN/型号为 ASCII, 版本 ×100, 电压/电流/温度 ×100 (2字节小端)
+        /// </summary>
+        bool Receive_PS(ModuleEnum mod, byte cmd, byte[] data)
+        {
+            double hundredth = ArrayToInt(data, 0, 2) / 100.0;
+            dReceive_Double value = null;
+            switch ((CmmdEnum)cmd)
+            {
+                case CmmdEnum.CMD_PS_SN:
+                    if (CallBack_PS_SN != null) CallBack_PS_SN(mod, ArrayToText(data));
+                    return true;
+                case CmmdEnum.CMD_PS_Addr:
+                    if (CallBack_PS_Addr != null) CallBack_PS_Addr(mod, Enum.IsDefined(typeof(ModuleEnum), (int)data[0]) ? (ModuleEnum?)data[0] : null);
+                    return true;
+                case CmmdEnum.CMD_PS_Type:
+                    if (CallBack_PS_Type != null) CallBack_PS_Type(mod, ArrayToText(data));
+                    return true;
+                case CmmdEnum.CMD_PS_Version:
+                    if (CallBack_PS_Version != null) CallBack_PS_Version(mod, new VersionInfo(data).ToString());
+                    return true;
+                case CmmdEnum.CMD_PS_Production_Date:
+                    if (CallBack_PS_Production_Date != null) CallBack_PS_Production_Date(mod, ArrayToDate(data));
+                    return true;
+                case CmmdEnum.CMD_PS_Output_Voltage_Range:
+                    if (CallBack_PS_Output_Voltage_Range != null) CallBack_PS_Output_Voltage_Range(mod, hundredth, ArrayToInt(data, 2, 2) / 100.0);
+                    return true;
+                case CmmdEnum.CMD_PS_Output_Switch:
+                    if (CallBack_PS_Output_Switch != null) CallBack_PS_Output_Switch(mod, data[0] == (byte)SwitchEnum.ON);
+                    return true;
+                case CmmdEnum.CMD_PMOS_Alarm_Lock_Flag_Position:
+                    if (CallBack_PMOS_Alarm_Lock_Flag_Position != null) CallBack_PMOS_Alarm_Lock_Flag_Position(mod, data[0] == (byte)SwitchEnum.ON);
+                    return true;
+                case CmmdEnum.CMD_PS_Statue:
+                    // bit0 交流输入正常, bit1 直流输出正常
+                    if (CallBack_PS_Statue_Input_AC != null) CallBack_PS_Statue_Input_AC(mod, (data[0] & 0x01) != 0);
+                    if (CallBack_PS_Statue_Output_DC != null) CallBack_PS_Statue_Output_DC(mod, (data[0] & 0x02) != 0);
+                    return true;
+                case CmmdEnum.CMD_PS_Alarm:
+                    {
+                        dReceive_Bool[] alarms = { CallBack_PS_Alarm_Input_UnderVoltage, CallBack_PS_Alarm_Input_OverVoltage, CallBack_PS_Alarm_OverTemp,
+                                                   CallBack_PS_Alarm_Output_ShortCircuit, CallBack_PS_Alarm_Output_OverVoltage, CallBack_PS_Alarm_Output_OverCurrent, CallBack_PS_Alarm_Constant_Power };
+                        int bits = ArrayToInt(data);
+                        for (int i = 0; i < alarms.Length; i++)
+                        {
+                            if (alarms[i] != null)
+                                alarms[i](mod, (bits & (1 << i)) != 0);
+                        }
+                    }
+                    return true;
+                case CmmdEnum.CMD_PS_Nominal_Output_Voltage: value = CallBack_PS_Nominal_Output_Voltage; break;
+                case CmmdEnum.CMD_PS_Nominal_Output_Current: value = CallBack_PS_Nominal_Output_Current; break;
+                case CmmdEnum.CMD_PS_Thr_Temp: value = CallBack_PS_Thr_Temp; break;
+                case CmmdEnum.CMD_PS_Thr_Output_OverVoltage: value = CallBack_PS_Thr_Output_OverVoltage; break;
+                case CmmdEnum.CMD_PS_Preset_Output_Voltage: value = CallBack_PS_Preset_Output_Voltage; break;
+                case CmmdEnum.CMD_PS_Input_Voltage: value = CallBack_PS_Input_Voltage; break;
+                case CmmdEnum.CMD_PS_Output_Voltage: value = CallBack_PS_Output_Voltage; break;
+                case CmmdEnum.CMD_PS_Output_Current: value = CallBack_PS_Output_Current; break;
+                case CmmdEnum.CMD_PS_Floor_Temp: value = CallBack_PS_Floor_Temp; break;
+                case CmmdEnum.CMD_PMOS_Alarm_Time: value = CallBack_PMOS_Alarm_Time; break;
+                case CmmdEnum.CMD_PMOS_Lockout_Times: value = CallBack_PMOS_Lockout_Times; break;
+                default:
+                    return false;
+            }
+            if (value != null)
+                value(mod, hundredth);
+            return true;
         }
 
         /// <summary>
