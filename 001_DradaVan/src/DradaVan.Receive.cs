@@ -230,9 +230,33 @@ namespace DradaVan
                     if (CallBack_Enable_BaseInfo != null)
                         CallBack_Enable_BaseInfo(mod, data[0] == 0xAA);
                     break;
+                case CmmdEnum.CMD_Lease_Mode_Enable:
+                    dic_Module[mod].Lease_Mode_Enable = data[0] == 0xAA ? true : data[0] == 0x55 ? false : (bool?)null;
+                    if (CallBack_Lease_Mode_Enable != null)
+                        CallBack_Lease_Mode_Enable(mod, dic_Module[mod].Lease_Mode_Enable);
+                    break;
+                case CmmdEnum.CMD_Reset:
+                    if (CallBack_Reset != null)
+                        CallBack_Reset(mod, data[0] == 0x5A || data[0] == 0x55);
+                    break;
                 #endregion
 
                 #region 阈值 (值×100, 2字节小端)
+                case CmmdEnum.CMD_Thr_LowTemp:
+                    dic_Module[mod].Thr_LowTemp = (short)ArrayToInt(data, 0, 2) / 100.0;
+                    if (CallBack_Thr_LowTemp != null)
+                        CallBack_Thr_LowTemp(mod, dic_Module[mod].Thr_LowTemp.Value);
+                    break;
+                case CmmdEnum.CMD_MB_Regular_Maintenance_Interval:
+                    dic_Module[mod].Regular_Maintenance_Interval = ArrayToInt(data, 0, 2);
+                    if (CallBack_Regular_Maintenance_Interval != null)
+                        CallBack_Regular_Maintenance_Interval(mod, dic_Module[mod].Regular_Maintenance_Interval.Value);
+                    break;
+                case CmmdEnum.CMD_Power_Closed_Loop_Enable:
+                    dic_Module[mod].Power_Closed_Loop_Enable = data[0] == (byte)SwitchEnum.ON;
+                    if (CallBack_Power_Closed_Loop_Enable != null)
+                        CallBack_Power_Closed_Loop_Enable(mod, data[0] == (byte)SwitchEnum.ON);
+                    break;
                 case CmmdEnum.CMD_QBHT_Thr:
                     dic_Module[mod].QBHT_Thr = ArrayToInt(data) / 100.0;
                     if (CallBack_QBHT_Thr != null)
@@ -617,6 +641,91 @@ namespace DradaVan
                             ps[i](mod, (value & (1 << i)) != 0);
                     }
                     return true;
+                case CmmdEnum.CMD_3000B_Pump_Idle_Current:
+                    // 电流 = AD × 25 / 4095, 第3字节为泵浦品牌
+                    dic_Module[mod].Pump_Idle_Current = ALG.Round(ArrayToInt(data, 0, 2) * 25.0 / 4095, 3);
+                    dic_Module[mod].Pump_Brand = data.Length > 2 ? data[2] : (int?)null;
+                    if (CallBack_Pump_Idle_Current != null)
+                        CallBack_Pump_Idle_Current(mod, dic_Module[mod].Pump_Brand ?? 0, dic_Module[mod].Pump_Idle_Current.Value);
+                    return true;
+                case CmmdEnum.CMD_FPGA_Pwd_PD_Volt:
+                    // 0..5V = AD × 5 / 4095
+                    dic_Module[mod].FPGA_Pwd_PD_Volt = ALG.Round(value * 5.0 / 4095, 3);
+                    if (CallBack_FPGA_Pwd_PD_Volt != null)
+                        CallBack_FPGA_Pwd_PD_Volt(mod, dic_Module[mod].FPGA_Pwd_PD_Volt.Value);
+                    return true;
+                case CmmdEnum.CMD_FPGA_Thr_Condensation_Time:
+                    dic_Module[mod].FPGA_Thr_Condensation_Time = data[0];
+                    if (CallBack_FPGA_Thr_Condensation_Time != null)
+                        CallBack_FPGA_Thr_Condensation_Time(mod, data[0]);
+                    return true;
+                case CmmdEnum.CMD_FPGA_Thr_OMH_Slope:
+                    dic_Module[mod].FPGA_Thr_OMH_Slope = data[0] / 100.0;
+                    if (CallBack_FPGA_Thr_OMH_Slope != null)
+                        CallBack_FPGA_Thr_OMH_Slope(mod, data[0] / 100.0);
+                    return true;
+                case CmmdEnum.CMD_FPGA_Thr_EMH_Slope:
+                    dic_Module[mod].FPGA_Thr_EMH_Slope = data[0] / 100.0;
+                    if (CallBack_FPGA_Thr_EMH_Slope != null)
+                        CallBack_FPGA_Thr_EMH_Slope(mod, data[0] / 100.0);
+                    return true;
+                case CmmdEnum.CMD_FPGA_MO_DAC_Enable:
+                    dic_Module[mod].MO_DAC_Enable = data[0] == 0xAA;
+                    if (CallBack_MO_DAC_Enable != null)
+                        CallBack_MO_DAC_Enable(mod, data[0] == 0xAA);
+                    return true;
+                case CmmdEnum.CMD_S_External_Control_Power_Correction:
+                    dic_Module[mod].FPGA_S_External_Control_Power_Correction = value;
+                    if (CallBack_FPGA_S_External_Control_Power_Correction != null)
+                        CallBack_FPGA_S_External_Control_Power_Correction(mod, value);
+                    return true;
+                case CmmdEnum.CMD_S_Current_Beforehand_1:
+                    dic_Module[mod].FPGA_S_Current_Beforehand_1 = value / 10.0;
+                    if (CallBack_FPGA_S_Current_Beforehand_1 != null)
+                        CallBack_FPGA_S_Current_Beforehand_1(mod, value / 10.0);
+                    return true;
+                case CmmdEnum.CMD_3000B_OWBT_Thr:
+                    dic_Module[mod].OWBT_Thr = value / 100.0;
+                    if (CallBack_OWBT_Thr != null)
+                        CallBack_OWBT_Thr(mod, value / 100.0);
+                    return true;
+                case CmmdEnum.CMD_3000B_WaterTemp_Thr:
+                    dic_Module[mod].WaterTemp_Thr = data[0] / 10.0;
+                    if (CallBack_WaterTemp_Thr != null)
+                        CallBack_WaterTemp_Thr(mod, data[0] / 10.0);
+                    return true;
+                case CmmdEnum.CMD_3000B_Power_Calibration_Coefficient:
+                    dic_Module[mod].Power_Calibration_Coefficient = data[0];
+                    if (CallBack_Power_Calibration_Coefficient != null)
+                        CallBack_Power_Calibration_Coefficient(mod, data[0]);
+                    return true;
+                case CmmdEnum.CMD_3000B_Register_State:
+                    dic_Module[mod].Register_State = (uint)value;
+                    if (CallBack_Register_State != null)
+                        CallBack_Register_State(mod, (uint)value);
+                    return true;
+                case CmmdEnum.CMD_FPGA_Risk_Value_Burning_Fiber:
+                    dic_Module[mod].FPGA_Risk_Value_Burning_Fiber = value;
+                    if (CallBack_FPGA_Risk_Value_Burning_Fiber != null)
+                        CallBack_FPGA_Risk_Value_Burning_Fiber(mod, value);
+                    return true;
+                case CmmdEnum.CMD_FPGA_Risk_Value_PD_SD1:
+                    // 风险值 (各2字节): 开, 关
+                    Do_Risk_Value(mod, data, CallBack_FPGA_Risk_Value_PD_SD1_Open, CallBack_FPGA_Risk_Value_PD_SD1_Close);
+                    return true;
+                case CmmdEnum.CMD_FPGA_Risk_Value_PD1:
+                    Do_Risk_Value(mod, data, CallBack_FPGA_Risk_Value_PD1_Open, CallBack_FPGA_Risk_Value_PD1_Close);
+                    return true;
+                case CmmdEnum.CMD_FPGA_Risk_Value_PD2:
+                    Do_Risk_Value(mod, data, CallBack_FPGA_Risk_Value_PD2_Open, CallBack_FPGA_Risk_Value_PD2_Close);
+                    return true;
+                case CmmdEnum.CMD_FPGA_Risk_Value_Bwd:
+                    Do_Risk_Value(mod, data, CallBack_FPGA_Risk_Value_Bwd, CallBack_FPGA_Risk_Value_Bwd_Strong);
+                    return true;
+                case CmmdEnum.CMD_FPGA_Ratio_Power_Attenuation:
+                    if (CallBack_FPGA_Ratio_Power_Attenuation != null)
+                        CallBack_FPGA_Ratio_Power_Attenuation(mod, value);
+                    return true;
                 case CmmdEnum.CMD_Case_Temp_Thr:
                     dic_Module[mod].PumpI_Thr = value / 100.0;
                     if (CallBack_PumpI_Thr != null)
@@ -693,6 +802,17 @@ namespace DradaVan
             if (value != null)
                 value(mod, hundredth);
             return true;
+        }
+
+        /// <summary>
+        /// FPGA 风险值: 两个值各2字节小端
+        /// </summary>
+        void Do_Risk_Value(ModuleEnum mod, byte[] data, dReceive_Double first, dReceive_Double second)
+        {
+            if (first != null)
+                first(mod, ArrayToInt(data, 0, 2));
+            if (data.Length >= 4 && second != null)
+                second(mod, ArrayToInt(data, 2, 2));
         }
 
         /// <summary>
