@@ -252,6 +252,67 @@ namespace DradaVan
                     if (CallBack_Regular_Maintenance_Interval != null)
                         CallBack_Regular_Maintenance_Interval(mod, dic_Module[mod].Regular_Maintenance_Interval.Value);
                     break;
+                case CmmdEnum.CMD_MB_Lock_Count:
+                    // 高功率主控板: QBHT 次数, 背向次数; 中功率: 前向次数, 背向次数
+                    if (mod == ModuleEnum.MainCtrlBoard && IsEnable_Bwd_and_QBHT_Lock())
+                    {
+                        dic_Module[mod].Lock_Count_QBHT = data[0];
+                        if (CallBack_QBHT_Lock_Count != null)
+                            CallBack_QBHT_Lock_Count(mod, data[0]);
+                    }
+                    else
+                    {
+                        dic_Module[mod].Lock_Count_Fwd = data[0];
+                        if (CallBack_Fwd_Lock_Count != null)
+                            CallBack_Fwd_Lock_Count(mod, data[0]);
+                    }
+                    if (data.Length > 1)
+                    {
+                        dic_Module[mod].Lock_Count_Bwd = data[1];
+                        if (CallBack_Bwd_Lock_Count != null)
+                            CallBack_Bwd_Lock_Count(mod, data[1]);
+                    }
+                    break;
+                case CmmdEnum.CMD_MB_QBHT_Lock_Cycle:
+                    dic_Module[mod].Lock_Hour_QBHT = data[0];
+                    if (CallBack_QBHT_Lock_Cycle != null)
+                        CallBack_QBHT_Lock_Cycle(mod, data[0]);
+                    break;
+                case CmmdEnum.CMD_MB_QBH_Install_Alarm_Enable:
+                    dic_Module[mod].QBH_Install_Alarm_Enable = data[0] == 0xAA ? true : data[0] == 0x55 ? false : (bool?)null;
+                    if (CallBack_QBH_Install_Alarm_Enable != null)
+                        CallBack_QBH_Install_Alarm_Enable(mod, dic_Module[mod].QBH_Install_Alarm_Enable);
+                    break;
+                case CmmdEnum.CMD_QBHT_BackLight_Alarm_Enable:
+                    // 背向报警使能, QBHT报警使能, 背向报警延时(2字节)
+                    dic_Module[mod].Bwd_Alarm_Enable = data[0] == 0xAA ? true : data[0] == 0x55 ? false : (bool?)null;
+                    if (CallBack_BackLight_Alarm_Enable != null)
+                        CallBack_BackLight_Alarm_Enable(mod, dic_Module[mod].Bwd_Alarm_Enable);
+                    if (data.Length > 1)
+                    {
+                        dic_Module[mod].QBH_Temp_Alarm_Enable = data[1] == 0xAA ? true : data[1] == 0x55 ? false : (bool?)null;
+                        if (CallBack_QBHT_Alarm_Enable != null)
+                            CallBack_QBHT_Alarm_Enable(mod, dic_Module[mod].QBH_Temp_Alarm_Enable);
+                    }
+                    if (data.Length > 2)
+                    {
+                        dic_Module[mod].Bwd_Alarm_Delay = ArrayToInt(data, 2, 2);
+                        if (CallBack_BackLight_Alarm_Delay != null)
+                            CallBack_BackLight_Alarm_Delay(mod, ArrayToInt(data, 2, 2));
+                    }
+                    break;
+                case CmmdEnum.CMD_MB_Signal_Source:
+                    // bit0 内部功率, bit1 内部PWM, bit2 内部使能
+                    inner_Power = (data[0] & 0x1) != 0;
+                    inner_PWM = (data[0] & 0x2) != 0;
+                    inner_Enable = (data[0] & 0x4) != 0;
+                    if (CallBack_Inner_Power != null)
+                        CallBack_Inner_Power(mod, inner_Power.Value);
+                    if (CallBack_Inner_PWM != null)
+                        CallBack_Inner_PWM(mod, inner_PWM.Value);
+                    if (CallBack_Inner_Enable != null)
+                        CallBack_Inner_Enable(mod, inner_Enable.Value);
+                    break;
                 case CmmdEnum.CMD_Power_Closed_Loop_Enable:
                     dic_Module[mod].Power_Closed_Loop_Enable = data[0] == (byte)SwitchEnum.ON;
                     if (CallBack_Power_Closed_Loop_Enable != null)
@@ -639,6 +700,18 @@ namespace DradaVan
                     {
                         if (ps[i] != null)
                             ps[i](mod, (value & (1 << i)) != 0);
+                    }
+                    return true;
+                case CmmdEnum.CMD_MB_QBH_Install_Alarm_Enable:
+                    // 光源开/关延时
+                    dic_Module[mod].Source_Open_Delay = data[0];
+                    if (CallBack_Source_Open_Delay != null)
+                        CallBack_Source_Open_Delay(mod, data[0]);
+                    if (data.Length > 1)
+                    {
+                        dic_Module[mod].Source_Close_Delay = data[1];
+                        if (CallBack_Source_Close_Delay != null)
+                            CallBack_Source_Close_Delay(mod, data[1]);
                     }
                     return true;
                 case CmmdEnum.CMD_3000B_Pump_Idle_Current:
