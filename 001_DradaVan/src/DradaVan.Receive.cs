@@ -252,6 +252,44 @@ namespace DradaVan
                     if (CallBack_Regular_Maintenance_Interval != null)
                         CallBack_Regular_Maintenance_Interval(mod, dic_Module[mod].Regular_Maintenance_Interval.Value);
                     break;
+                #region 主控板设置 (与泵浦电流共用指令码) 与 K/B
+                case CmmdEnum.CMD_ILD1:
+                case CmmdEnum.CMD_ILD2:
+                case CmmdEnum.CMD_ILD3:
+                    // 功率曲线系数 A/B/C (float)
+                    if (data.Length >= 4)
+                    {
+                        float f = BitConverter.ToSingle(data, 0);
+                        dReceive_Float power = cmd == (byte)CmmdEnum.CMD_ILD1 ? CallBack_PowerA : cmd == (byte)CmmdEnum.CMD_ILD2 ? CallBack_PowerB : CallBack_PowerC;
+                        if (power != null)
+                            power(mod, f);
+                    }
+                    break;
+                case CmmdEnum.CMD_ILD5:
+                    dic_Module[mod].MB_Thr_Humi_Slope = data[0] / 100.0;
+                    if (CallBack_MB_Thr_Humi_Slope != null)
+                        CallBack_MB_Thr_Humi_Slope(mod, data[0] / 100.0);
+                    break;
+                case CmmdEnum.CMD_ILD6:
+                    dic_Module[mod].MB_Thr_Condensation_Time = data[0];
+                    if (CallBack_MB_Thr_Condensation_Time != null)
+                        CallBack_MB_Thr_Condensation_Time(mod, data[0]);
+                    break;
+                case CmmdEnum.CMD_ILD7:
+                    dic_Module[mod].Thr_LowTemp = (short)ArrayToInt(data, 0, 2) / 100.0;
+                    if (CallBack_Thr_LowTemp != null)
+                        CallBack_Thr_LowTemp(mod, dic_Module[mod].Thr_LowTemp.Value);
+                    break;
+                case CmmdEnum.CMD_K:
+                case CmmdEnum.CMD_B:
+                    if (data.Length >= 4)
+                    {
+                        double kb = BitConverter.ToSingle(data, 0);
+                        if (cmd == (byte)CmmdEnum.CMD_K) { dic_Module[mod].Line_K = kb; if (CallBack_K_value != null) CallBack_K_value(mod, kb); }
+                        else { dic_Module[mod].Line_B = kb; if (CallBack_B_value != null) CallBack_B_value(mod, kb); }
+                    }
+                    break;
+                #endregion
                 case CmmdEnum.CMD_MB_Lock_Count:
                     // 高功率主控板: QBHT 次数, 背向次数; 中功率: 前向次数, 背向次数
                     if (mod == ModuleEnum.MainCtrlBoard && IsEnable_Bwd_and_QBHT_Lock())
@@ -713,6 +751,62 @@ namespace DradaVan
                         if (CallBack_Source_Close_Delay != null)
                             CallBack_Source_Close_Delay(mod, data[1]);
                     }
+                    return true;
+                case CmmdEnum.CMD_TLD5:
+                    // 背向参考电压 = AD × 5 / 4095
+                    dic_Module[mod].Bwd_Ref = ALG.Round(value * 5.0 / 4095, 3);
+                    if (CallBack_Back_VRef != null)
+                        CallBack_Back_VRef(mod, dic_Module[mod].Bwd_Ref.Value);
+                    return true;
+                case CmmdEnum.CMD_TLD6:
+                    if (CallBack_BackLight_AlarmTime != null)
+                        CallBack_BackLight_AlarmTime(mod, value);
+                    return true;
+                case CmmdEnum.CMD_TLD7:
+                    dic_Module[mod].Bwd_Alarm_Enable = data[0] == 0xAA;
+                    if (CallBack_BackLight_Alarm_Enable != null)
+                        CallBack_BackLight_Alarm_Enable(mod, data[0] == 0xAA);
+                    return true;
+                case CmmdEnum.CMD_WATER_FLOW_THR:
+                    dic_Module[mod].Water_Thr = data[0] / 10.0;
+                    if (CallBack_Water_Thr != null)
+                        CallBack_Water_Thr(mod, data[0] / 10.0);
+                    return true;
+                case CmmdEnum.CMD_Temp_MainCtrlBoard:
+                    dic_Module[mod].PD1_Open_Delay = data[0];
+                    if (CallBack_PD1_Open_Delay != null)
+                        CallBack_PD1_Open_Delay(mod, data[0]);
+                    return true;
+                case CmmdEnum.CMD_Humi_MainCtrlBoard:
+                    dic_Module[mod].PD1_Close_Delay = data[0];
+                    if (CallBack_PD1_Close_Delay != null)
+                        CallBack_PD1_Close_Delay(mod, data[0]);
+                    return true;
+                case CmmdEnum.CMD_3000B_BoxT_Alarm_Enable_and_Thr:
+                case CmmdEnum.CMD_3000B_BoxH_Alarm_Enable_and_Thr:
+                    {
+                        // [使能,] 阈值×100 (2字节)
+                        bool boxT = cmd == (byte)CmmdEnum.CMD_3000B_BoxT_Alarm_Enable_and_Thr;
+                        bool? enable = data.Length >= 3 ? data[0] == 0xAA : (bool?)null;
+                        double thr = ArrayToInt(data, data.Length >= 3 ? 1 : 0, 2) / 100.0;
+                        if (boxT) { dic_Module[mod].BoxT_Thr = thr; dic_Module[mod].BoxT_Alarm_Enable = enable ?? dic_Module[mod].BoxT_Alarm_Enable; }
+                        else { dic_Module[mod].BoxH_Thr = thr; dic_Module[mod].BoxH_Alarm_Enable = enable ?? dic_Module[mod].BoxH_Alarm_Enable; }
+                        dReceive_Bool en = boxT ? CallBack_BoxT_Alarm_Enable : CallBack_BoxH_Alarm_Enable;
+                        dReceive_Double th = boxT ? CallBack_BoxT_Thr : CallBack_BoxH_Thr;
+                        if (enable != null && en != null)
+                            en(mod, enable.Value);
+                        if (th != null)
+                            th(mod, thr);
+                    }
+                    return true;
+                case CmmdEnum.CMD_Pwr_Calibration_Outer:
+                    dic_Module[mod].Pwr_Calibration_MO = value;
+                    if (CallBack_Pwr_Calibration_MO != null)
+                        CallBack_Pwr_Calibration_MO(mod, value);
+                    return true;
+                case CmmdEnum.CMD_Pwr_Calibration_Inner:
+                    if (CallBack_Pwr_Calibration_PA != null)
+                        CallBack_Pwr_Calibration_PA(mod, value);
                     return true;
                 case CmmdEnum.CMD_3000B_Pump_Idle_Current:
                     // 电流 = AD × 25 / 4095, 第3字节为泵浦品牌
