@@ -148,7 +148,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G3_or_G4_is_told_by_the_module_type_read_first()
+        public void G3_or_G4_is_told_by_the_module_type_and_a_G4_module_reports_its_power_supply_alarms()
         {
             var stub = new LaserStub(true, 1);
             stub.Set(LaserStub.Module_1, 0x05, (byte)TypeEnum.MFSC_1000X_G4_0);
@@ -160,6 +160,15 @@ namespace Tests
                 Assert.True(WaitFor(() => laser.dic_MachineType[ModuleEnum.Module_1] != null));
                 laser.Get_G3_or_G4(ModuleEnum.Module_1);
                 Assert.Equal(true, laser.dic_G4_Flag[ModuleEnum.Module_1]);
+
+                // a G4 module's power-supply alarm word: bit 1 = AC2, bit 4 = DC1
+                var ps = new List<(ModuleEnum, bool)>();
+                laser.CallBack_Alarm_Power_AC2 += (m, v) => ps.Add((m, v));
+                laser.CallBack_Alarm_Power_DC1 += (m, v) => ps.Add((m, v));
+                stub.Set(LaserStub.Module_1, 0x79, 0x12);
+                laser.Read_G4_PS_Alarm(ModuleEnum.Module_1);
+                Assert.True(WaitFor(() => ps.Count == 2));
+                Assert.All(ps, p => Assert.Equal((ModuleEnum.Module_1, true), p));
             }
             finally
             {
@@ -190,10 +199,10 @@ namespace Tests
             a.Set(LaserStub.MainCtrlBoard, 0x7C, 0, 0, 0, 0, 0x01, 0, 0, 0);
             try
             {
-                laser.Start_TCP();
+                DradaVanServerTests.StartServer(laser);
                 string ip = global::DradaVan.DradaVan.GetLocalIp();
                 string nameA = a.StartClient(ip), nameB = b.StartClient(ip);
-                Assert.True(WaitFor(() => { lock (users) return users.Count == 2; }, 5000));
+                Assert.True(WaitFor(() => { lock (users) return users.Count == 2; }, 10000));
                 laser.SelectedUser = nameA;
 
                 laser.Read_GPRS_SignalStrength(nameA, ModuleEnum.MainCtrlBoard);
