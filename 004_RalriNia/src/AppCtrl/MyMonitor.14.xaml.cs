@@ -5,6 +5,8 @@ using System.Windows.Threading;
 
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     public partial class MyMonitor
     {
         private void Write_Report_BaseInfo()
@@ -61,17 +63,18 @@ namespace RalriNia.AppCtrl
                                 //Show DeviceStatus
                                 if (grid_BaseInfo.RowDefinitions.ElementAt(int_c).ActualHeight > 0)
                                 {
-                                    // On G2, row 1 of column group 2 is always left out of the
-                                    // report, whatever the module.
-                                    if (FiberLaser.myGroup == DradaVan.GroupEnum.G2)
+                                    // On a multi-module laser, row 1 of column group 2 (ID) is
+                                    // always left out of the report, whatever the module.
+                                    if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                                         if (int_c == 1 && grid_R == 2)
                                             continue;
                                     //IO板卡 且 不uvleduv則不顯示UV
-                                    if ((FiberLaser.myGroup == DradaVan.GroupEnum.G2) && myModule != DradaVan.ModuleEnum.uv)
+                                    if ((FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率) && myModule != DradaVan.ModuleEnum.MainCtrlBoard)
                                     {
-                                        // On G2 with any module other than uv, three more cells
-                                        // hold UV readings and are left out: row 0 of group 4, and
-                                        // row 1 of groups 3 and 4.
+                                        // On a multi-module laser with any module other than the
+                                        // main board, three more cells (expiry date, machine date
+                                        // and time) are left out: row 0 of group 4, and row 1 of
+                                        // groups 3 and 4.
                                         if (((int_c == 0 && grid_R == 4) ||
                                             (int_c == 1 && grid_R == 3) ||
                                             (int_c == 1 && grid_R == 4)))
@@ -92,7 +95,7 @@ namespace RalriNia.AppCtrl
                     //抓取Port_3d
                     int intRow = 2;
                     // Row 2 of groups 1 and up is written after all rows 0 and 1, so those
-                    // readings come last in the report. The G2 and module skips are not applied
+                    // readings come last in the report. The High_Power_高功率 and module skips are not applied
                     // here.
                     if (grid_BaseInfo.RowDefinitions.ElementAt(intRow).ActualHeight > 0)
                     {

@@ -1,7 +1,4 @@
 using DradaVan;
-using FennoTix.Common;
-using RalriNia.Com;
-using RalriNia.Config;
 using RalriNia.Tool;
 using System;
 using System.ComponentModel;
@@ -11,7 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
-using WPF_LiveChart;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
@@ -21,6 +17,8 @@ using NPOI.SS.Util;
 
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     /// <summary>
     /// MyMonitor.xaml 的交互逻辑
     /// </summary>
@@ -297,21 +295,21 @@ namespace RalriNia.AppCtrl
         private void FiberLaser_Init_FPGA_MB_CallBack()
         {
             // Layout depends on the selected module and its versions, so nothing changes until
-            // FiberLaser exists, a module is selected and that module is MC.
+            // FiberLaser exists, a module is selected and that module is MainCtrlBoard.
             if (this.FiberLaser == null)
                 return;
 
             if (this.FiberLaser.selectedMod == null)
                 return;
 
-            if (this.FiberLaser.selectedMod.Value != DradaVan.DradaVan.ModuleEnum.MC)
+            if (this.FiberLaser.selectedMod.Value != DradaVan.ModuleEnum.MainCtrlBoard)
                 return;
 
-            // Set when the MC version string at index 2 exists, or when the numeric MC version at
+            // Set when the MainCtrlBoard version string at index 2 exists, or when the numeric MainCtrlBoard version at
             // index 2 is at least 6.19 (6.18 leaves it false, 6.19 sets it). A present string wins
             // without any numeric check.
             bool mcVersionEnable = false;  //满足条件表示满足大于等于V6.19
-            DradaVan.DradaVan.ModuleEnum mod = DradaVan.DradaVan.ModuleEnum.MC;
+            DradaVan.ModuleEnum mod = DradaVan.ModuleEnum.MainCtrlBoard;
             if (this.FiberLaser.dic_VersionStr[mod][2] != null)
             {
                 mcVersionEnable = true;
@@ -330,7 +328,7 @@ namespace RalriNia.AppCtrl
                 }
             }
 
-            // With neither the FPGA motherboard data nor a new enough MC version, the panel keeps
+            // With neither the FPGA motherboard data nor a new enough MainCtrlBoard version, the panel keeps
             // its current layout.
             if (this.FiberLaser.init_FPGA_MB == false && mcVersionEnable == false)
             {
@@ -459,10 +457,10 @@ namespace RalriNia.AppCtrl
                             row_MB_CPST.Height = new GridLength(0);
                         }
 
-                        // For MC V9 up to V9.99 (for example 9.5, but not 10.0) the dehumidifier
+                        // For MainCtrlBoard V9 up to V9.99 (for example 9.5, but not 10.0) the dehumidifier
                         // temperature and humidity replace the air readings. The dew point row is
                         // shown in both cases.
-                        if (this.FiberLaser.MB_Version_Enable(mod, 9, 9.99))  //满足条件表示满足大于等于V9且小于等于V9.99
+                        if (this.FiberLaser.MB_Version_Enable(mod, 9, 0, 9, 99))  //满足条件表示满足大于等于V9且小于等于V9.99
                         {
                             row_MB_Air_Temp.Height = new GridLength(0);
                             row_MB_Air_Humi.Height = new GridLength(0);
@@ -604,9 +602,9 @@ namespace RalriNia.AppCtrl
                         }
                       
 
-                        // The same V9 to V9.99 rule as the MC-only case, so both layouts pick the
+                        // The same V9 to V9.99 rule as the MainCtrlBoard-only case, so both layouts pick the
                         // same environment rows.
-                        if (this.FiberLaser.MB_Version_Enable(mod, 9, 9.99))  //满足条件表示满足大于等于V9且小于等于V9.99
+                        if (this.FiberLaser.MB_Version_Enable(mod, 9, 0, 9, 99))  //满足条件表示满足大于等于V9且小于等于V9.99
                         {
                             row_MB_Air_Temp.Height = new GridLength(0);
                             row_MB_Air_Humi.Height = new GridLength(0);

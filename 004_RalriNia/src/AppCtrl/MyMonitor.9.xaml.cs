@@ -11,6 +11,8 @@ using System.Windows.Media.Animation;
 
 namespace RalriNia.AppCtrl
 {
+    using DradaVan = global::DradaVan.DradaVan;
+
     /// <summary>
     /// MyMonitor.xaml 的交互逻辑
     /// </summary>
@@ -24,7 +26,7 @@ namespace RalriNia.AppCtrl
         {
             // The combined module has no per-module pump temperature entry here, so reports for it
             // are dropped before alarmTimes is indexed.
-            if (mod == DradaVan.ModuleEnum.combinedModule) { return; }//跳过合束模块
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard) { return; }//跳过合束模块
             string txt = "泵源";
             if (MainWindow.isEnglish)
             {
@@ -62,7 +64,7 @@ namespace RalriNia.AppCtrl
         }
         private void FiberLaser_CallBack_Alarm_I(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod == DradaVan.ModuleEnum.combinedModule) { return; }//跳过合束模块
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard) { return; }//跳过合束模块
             if (FiberLaser.alarmTimes[mod].Pump_I == null)
             {
                 if (isOn)
@@ -83,7 +85,7 @@ namespace RalriNia.AppCtrl
         }
         private void FiberLaser_CallBack_Alarm_ForwardLight(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod == DradaVan.ModuleEnum.combinedModule) { return; }//跳过合束模块
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard) { return; }//跳过合束模块
             if (FiberLaser.alarmTimes[mod].ForwardLight == null)
             {
                 if (isOn)
@@ -107,7 +109,7 @@ namespace RalriNia.AppCtrl
             // Return-light reports from the combined module are kept in mainBoard_AlarmTimes. All
             // other modules use their own entry in alarmTimes. Both paths log with the same LED
             // label.
-            if (mod != DradaVan.ModuleEnum.combinedModule)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[mod].ReturnLight == null)
                 {
@@ -154,7 +156,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_CombinerReturnLightWarning(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod == DradaVan.ModuleEnum.combinedModule)
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 string txt = "合束器回光过强预警";
                 if (MainWindow.isEnglish)
@@ -188,7 +190,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_CombinerUltraStrongReturnLightAlarm(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod == DradaVan.ModuleEnum.combinedModule)
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 string txt = "合束器超强回光报警";
                 if (MainWindow.isEnglish)
@@ -220,7 +222,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_WaterFlow(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != DradaVan.ModuleEnum.combinedModule)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[mod].WaterFlow == null)
                 {
@@ -265,7 +267,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_RedCurr(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != DradaVan.ModuleEnum.combinedModule)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[mod].RedCurr == null)
                 {
@@ -313,12 +315,12 @@ namespace RalriNia.AppCtrl
             {
                 txt = "QBH temperature";
             }
-            // In MFMC_DW mode only the QBH_MAX entry is tracked, and reports from every other
+            // In MFMC_DW mode only the Module_1 entry is tracked, and reports from every other
             // module are ignored. Otherwise the separate module uses alarmTimes, the combined
             // module uses mainBoard_AlarmTimes.QBH_Temp, and any other module is ignored.
             if (FiberLaser.IsMFMC_DW())
             {
-                if (mod == DradaVan.ModuleEnum.QBH_MAX)
+                if (mod == DradaVan.ModuleEnum.Module_1)
                 {
                     if (FiberLaser.alarmTimes[mod].QBH_Temp_Over == null)
                     {
@@ -340,7 +342,7 @@ namespace RalriNia.AppCtrl
             }
             else
             {
-                if (mod == DradaVan.ModuleEnum.separateModule)
+                if (mod == DradaVan.ModuleEnum.ALL)
                 {
                     if (FiberLaser.alarmTimes[mod].QBH_Temp_Over == null)
                     {
@@ -359,7 +361,7 @@ namespace RalriNia.AppCtrl
                         }
                     }
                 }
-                else if (mod == DradaVan.ModuleEnum.combinedModule)
+                else if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
                 {
                     // On the main board the over-temperature state lives in QBH_Temp, not
                     // QBH_Temp_Over.
@@ -392,11 +394,11 @@ namespace RalriNia.AppCtrl
                 txt = "QBH installation";
             }
             // The module selection follows the same mode split as the QBH over-temperature
-            // handler. In MFMC_DW mode only QBH_MAX is tracked, otherwise the separate module and
+            // handler. In MFMC_DW mode only Module_1 is tracked, otherwise the separate module and
             // the combined module are tracked.
             if (FiberLaser.IsMFMC_DW())
             {
-                if (mod == DradaVan.ModuleEnum.QBH_MAX)
+                if (mod == DradaVan.ModuleEnum.Module_1)
                 {
                     if (FiberLaser.alarmTimes[mod].QBH_Miss == null)
                     {
@@ -418,7 +420,7 @@ namespace RalriNia.AppCtrl
             }
             else
             {
-                if (mod == DradaVan.ModuleEnum.separateModule)
+                if (mod == DradaVan.ModuleEnum.ALL)
                 {
                     if (FiberLaser.alarmTimes[mod].QBH_Miss == null)
                     {
@@ -437,7 +439,7 @@ namespace RalriNia.AppCtrl
                         }
                     }
                 }
-                else if (mod == DradaVan.ModuleEnum.combinedModule)
+                else if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.QBH_Miss == null)
                     {
@@ -466,7 +468,7 @@ namespace RalriNia.AppCtrl
             // warning. The log is therefore written only on the first call or after something else
             // has set QBHT65warn back to false, and this handler never records a clear.
             isOn = true;
-            if (mod == DradaVan.ModuleEnum.combinedModule)
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 string T_str = "";
                 if (FiberLaser.dic_Module[mod].QBHT_Thr != null)
@@ -509,7 +511,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_QBHT65warn(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod == DradaVan.ModuleEnum.combinedModule)
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 string txt = "QBH温度";
                 if (MainWindow.isEnglish)
@@ -548,7 +550,7 @@ namespace RalriNia.AppCtrl
                 txt = "QBH Continued 45℃";
             }
             {
-                if (mod == DradaVan.ModuleEnum.combinedModule)
+                if (mod == DradaVan.ModuleEnum.MainCtrlBoard)
                 {
                     if (FiberLaser.mainBoard_AlarmTimes.QBH_Continuous_High_Temp == null)
                     {
@@ -578,7 +580,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_EWBT_Over(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != DradaVan.ModuleEnum.combinedModule)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[mod].EWBT_Over == null)
                 {
@@ -601,7 +603,7 @@ namespace RalriNia.AppCtrl
         }
         private void FiberLaser_CallBack_Alarm_OWBT_Over(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != DradaVan.ModuleEnum.combinedModule)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[mod].OWBT_Over == null)
                 {
@@ -627,7 +629,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_OMT_Over(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != DradaVan.ModuleEnum.combinedModule)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[mod].OMT_Over == null)
                 {
@@ -653,7 +655,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_OMH_Over(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != DradaVan.ModuleEnum.combinedModule)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (FiberLaser.alarmTimes[mod].OMH_Over == null)
                 {
@@ -680,7 +682,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_OverVoltage(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != DradaVan.ModuleEnum.combinedModule)
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 string txt = "主电源电压过压";
                 if (MainWindow.isEnglish)
@@ -713,7 +715,7 @@ namespace RalriNia.AppCtrl
         /// </summary>
         private void FiberLaser_CallBack_Alarm_Outage(DradaVan.ModuleEnum mod, bool isOn)
         {
-            if (mod != DradaVan.ModuleEnum.combinedModule)//跳过合束模块
+            if (mod != DradaVan.ModuleEnum.MainCtrlBoard)//跳过合束模块
             {
                 string txt = "出光异常";
                 if (MainWindow.isEnglish)
