@@ -105,9 +105,9 @@ namespace RalriNia.AppCtrl
         void timer_Elapsed(object sender, ElapsedEventArgs e)
         {
             times++;
-            // Every read, write and alarm-counter reset in this sequence is aimed at the 驱动板
+            // Every read, write and alarm-counter reset in this sequence is aimed at the laser's own (ALL)
             // module.
-            DradaVan.ModuleEnum myMod = DradaVan.ModuleEnum.驱动板;
+            DradaVan.ModuleEnum myMod = DradaVan.ModuleEnum.ALL;
             #region
             this.Dispatcher.Invoke(() =>
             {
@@ -414,7 +414,7 @@ namespace RalriNia.AppCtrl
                     // operator had on stays on.
                     if (detectionClass.isTestRed)
                     {
-                        FiberLaser.Write_Red_Switch(myMod, DradaVan.SwitchEnum.Close);
+                        FiberLaser.Write_Red_Switch(myMod, DradaVan.SwitchEnum.OFF);
                     }
                 }
                 else if (times == 9)
@@ -443,7 +443,7 @@ namespace RalriNia.AppCtrl
             // count and reuse the same timer.
             if (testing == true) return;
 
-            if (FiberLaser.myGroup == DradaVan.GroupEnum.Multi)
+            if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
             {
                 MessageBox.Show("多模自检功能暂未开放！", "未开放", MessageBoxButton.OK);
                 return;
@@ -564,12 +564,12 @@ namespace RalriNia.AppCtrl
 
         /// <summary>
         /// The first false report does not record the state: it opens the light and waits for a
-        /// later true report, so Red_Switch stays null until the light is seen on. With a MainPower
+        /// later true report, so Red_Switch stays null until the light is seen on. From the MainCtrlBoard
         /// module the report is ignored.
         /// </summary>
         void FiberLaser_CallBack_Red_Switch(DradaVan.ModuleEnum module, bool value)
         {
-            if (module != DradaVan.ModuleEnum.MainPower)
+            if (module != DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 if (detectionClass.Red_Switch == null)
                 {
@@ -580,8 +580,8 @@ namespace RalriNia.AppCtrl
                         if (detectionClass.isTestRed == false)//打开红光以便检测
                         {
                             detectionClass.isTestRed = true;
-                            DradaVan.ModuleEnum module1 = DradaVan.ModuleEnum.驱动板;
-                            FiberLaser.Write_Red_Switch(module1, DradaVan.SwitchEnum.Open);
+                            DradaVan.ModuleEnum module1 = DradaVan.ModuleEnum.ALL;
+                            FiberLaser.Write_Red_Switch(module1, DradaVan.SwitchEnum.ON);
                         }
                     }
                     else
@@ -624,7 +624,7 @@ namespace RalriNia.AppCtrl
         {
             // Accepts replies from either module but ignores a null time, so a failed read leaves
             // Machine_Date null and the battery check shows NaN.
-            if (module == DradaVan.ModuleEnum.MainPower || module == DradaVan.ModuleEnum.驱动板)
+            if (module == DradaVan.ModuleEnum.MainCtrlBoard || module == DradaVan.ModuleEnum.ALL)
             {
                 if (time != null)
                 {
@@ -638,7 +638,7 @@ namespace RalriNia.AppCtrl
 
         void FiberLaser_CallBack_QBHT_Alarm_Value(DradaVan.ModuleEnum module, double value)
         {
-            if (module == DradaVan.ModuleEnum.MainPower || module == DradaVan.ModuleEnum.驱动板)
+            if (module == DradaVan.ModuleEnum.MainCtrlBoard || module == DradaVan.ModuleEnum.ALL)
             {
                 if (detectionClass.QBHT_Alarm_Value == null)
                 {
@@ -649,7 +649,7 @@ namespace RalriNia.AppCtrl
 
         void FiberLaser_CallBack_QBH_Temp(DradaVan.ModuleEnum module, bool? isNormal, double? value)
         {
-            if (module == DradaVan.ModuleEnum.MainPower || module == DradaVan.ModuleEnum.驱动板)
+            if (module == DradaVan.ModuleEnum.MainCtrlBoard || module == DradaVan.ModuleEnum.ALL)
             {
                 if (detectionClass.QBH_Temp == null)
                 {
@@ -665,7 +665,7 @@ namespace RalriNia.AppCtrl
 
         void FiberLaser_CallBack_Alarm_QBH_Temp_Over(DradaVan.ModuleEnum module, bool value)
         {
-            if (module == DradaVan.ModuleEnum.MainPower || module == DradaVan.ModuleEnum.驱动板)
+            if (module == DradaVan.ModuleEnum.MainCtrlBoard || module == DradaVan.ModuleEnum.ALL)
             {
                 if (detectionClass.Alarm_QBH_Temp_Over == null)
                 {
@@ -676,7 +676,7 @@ namespace RalriNia.AppCtrl
 
         void FiberLaser_CallBack_Alarm_QBH_Miss(DradaVan.ModuleEnum mod, bool value)
         {
-            if (mod == DradaVan.ModuleEnum.MainPower || mod == DradaVan.ModuleEnum.驱动板)
+            if (mod == DradaVan.ModuleEnum.MainCtrlBoard || mod == DradaVan.ModuleEnum.ALL)
             {
                 if (detectionClass.Alarm_QBH_Miss == null)
                 {
@@ -742,7 +742,7 @@ namespace RalriNia.AppCtrl
         //主电源
         void FiberLaser_CallBack_Drive4_43V(DradaVan.ModuleEnum module, double value)
         {
-            if (module == DradaVan.ModuleEnum.MainPower)
+            if (module == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 return;
             }
@@ -754,7 +754,7 @@ namespace RalriNia.AppCtrl
 
         void FiberLaser_CallBack_Drive3_43V(DradaVan.ModuleEnum module, double value)
         {
-            if (module == DradaVan.ModuleEnum.MainPower)
+            if (module == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 return;
             }
@@ -766,7 +766,7 @@ namespace RalriNia.AppCtrl
 
         void FiberLaser_CallBack_Drive2_43V(DradaVan.ModuleEnum module, double value)
         {
-            if (module == DradaVan.ModuleEnum.MainPower)
+            if (module == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 return;
             }
@@ -778,7 +778,7 @@ namespace RalriNia.AppCtrl
 
         void FiberLaser_CallBack_Drive1_43V(DradaVan.ModuleEnum module, double value)
         {
-            if (module == DradaVan.ModuleEnum.MainPower)
+            if (module == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 return;
             }

@@ -44,7 +44,7 @@ namespace RalriNia.AppCtrl
         {
             // A single-group laser has no wattage or AD readout, so those labels are hidden.
             // Timer_Work checks the AD label's visibility to decide which log columns to fill.
-            if (fiberLaser.myGroup == DradaVan.GroupEnum.Single)
+            if (fiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
             {
                 label_Power_Small.Visibility = Visibility.Hidden;
                 label_Power_Small_Unit.Visibility = Visibility.Hidden;
@@ -96,16 +96,16 @@ namespace RalriNia.AppCtrl
         {
             switch (FiberLaser.selectedMod)
             {
-                case DradaVan.ModuleEnum.None:
+                case DradaVan.ModuleEnum.ALL:
                     if (mod == null)
                     {
-                        mod = DradaVan.ModuleEnum.None;
+                        mod = DradaVan.ModuleEnum.ALL;
                     }
                     break;
                 default:
                     if (mod == null)
                     {
-                        mod = DradaVan.ModuleEnum.Single;
+                        mod = DradaVan.ModuleEnum.MainCtrlBoard;
                     }
                     break;
             }
@@ -114,7 +114,7 @@ namespace RalriNia.AppCtrl
         {
             // Device values are applied only while the input is not being edited, so a poll cannot
             // overwrite what the user is typing.
-            if ((FiberLaser.myGroup == DradaVan.GroupEnum.Multi && module == DradaVan.ModuleEnum.Single) || (FiberLaser.myGroup == DradaVan.GroupEnum.Single && module==DradaVan.ModuleEnum.None))
+            if ((FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率 && module == DradaVan.ModuleEnum.MainCtrlBoard) || (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && module==DradaVan.ModuleEnum.ALL))
             {
                 this.Dispatcher.Invoke(new Action(delegate
                 {
@@ -130,7 +130,7 @@ namespace RalriNia.AppCtrl
         }
         private void FiberLaser_CallBack_SIM_MOD_FREQ(DradaVan.ModuleEnum module, int value)
         {
-            if ((FiberLaser.myGroup == DradaVan.GroupEnum.Multi && module == DradaVan.ModuleEnum.Single) || (FiberLaser.myGroup == DradaVan.GroupEnum.Single && module == DradaVan.ModuleEnum.None))
+            if ((FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率 && module == DradaVan.ModuleEnum.MainCtrlBoard) || (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && module == DradaVan.ModuleEnum.ALL))
             {
                 this.Dispatcher.Invoke(new Action(delegate
                 {
@@ -146,7 +146,7 @@ namespace RalriNia.AppCtrl
         }
         private void FiberLaser_CallBack_Pout(DradaVan.ModuleEnum module, int value)
         {
-            if ((FiberLaser.myGroup == DradaVan.GroupEnum.Multi && module == DradaVan.ModuleEnum.Single) || (FiberLaser.myGroup == DradaVan.GroupEnum.Single && module == DradaVan.ModuleEnum.None))
+            if ((FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率 && module == DradaVan.ModuleEnum.MainCtrlBoard) || (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && module == DradaVan.ModuleEnum.ALL))
             {
                 this.Dispatcher.Invoke(new Action(delegate
                 {
@@ -170,7 +170,7 @@ namespace RalriNia.AppCtrl
         }
         private void FiberLaser_CallBack_Power_W(DradaVan.ModuleEnum mod, double value)
         {
-            if (FiberLaser.myGroup == DradaVan.GroupEnum.Multi && mod == DradaVan.ModuleEnum.Single)
+            if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率 && mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 this.Dispatcher.Invoke(new Action(delegate
                 {
@@ -184,7 +184,7 @@ namespace RalriNia.AppCtrl
         }
         private void FiberLaser_CallBack_Power_AD(DradaVan.ModuleEnum mod, double value)
         {
-            if (FiberLaser.myGroup == DradaVan.GroupEnum.Multi && mod == DradaVan.ModuleEnum.Single)
+            if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率 && mod == DradaVan.ModuleEnum.MainCtrlBoard)
             {
                 this.Dispatcher.Invoke(new Action(delegate
                 {
@@ -198,21 +198,21 @@ namespace RalriNia.AppCtrl
         }
         private void FiberLaser_CallBack_SIM_EN(DradaVan.ModuleEnum module, bool isOn)
         {
-            if ((FiberLaser.myGroup == DradaVan.GroupEnum.Multi && module == DradaVan.ModuleEnum.Single) || (FiberLaser.myGroup == DradaVan.GroupEnum.Single && module == DradaVan.ModuleEnum.None))
+            if ((FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率 && module == DradaVan.ModuleEnum.MainCtrlBoard) || (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && module == DradaVan.ModuleEnum.ALL))
             {
                 UpdateValue(this.mySwitchBtn_Enable, "Enable", isOn);
             }
         }
         private void FiberLaser_CallBack_SIM_Ctrl(DradaVan.ModuleEnum module, bool isOn)
         {
-            if ((FiberLaser.myGroup == DradaVan.GroupEnum.Multi && module == DradaVan.ModuleEnum.Single) || (FiberLaser.myGroup == DradaVan.GroupEnum.Single && module == DradaVan.ModuleEnum.None))
+            if ((FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率 && module == DradaVan.ModuleEnum.MainCtrlBoard) || (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && module == DradaVan.ModuleEnum.ALL))
             {
                 UpdateValue(this.mySwitchButton_Start, "Start Key", isOn);
             }
         }
         private void FiberLaser_CallBack_InnerCtrl(DradaVan.ModuleEnum module, bool isOn)
         {
-            if ((FiberLaser.myGroup == DradaVan.GroupEnum.Multi && module == DradaVan.ModuleEnum.Single) || (FiberLaser.myGroup == DradaVan.GroupEnum.Single && module == DradaVan.ModuleEnum.None))
+            if ((FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率 && module == DradaVan.ModuleEnum.MainCtrlBoard) || (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && module == DradaVan.ModuleEnum.ALL))
             {
                 this.Dispatcher.Invoke(new Action(delegate
                 {
@@ -252,7 +252,7 @@ namespace RalriNia.AppCtrl
         }
         private void FiberLaser_CallBack_Machine_Time(DradaVan.ModuleEnum mod, DateTime? time)
         {
-            if ((FiberLaser.myGroup == DradaVan.GroupEnum.Multi && mod == DradaVan.ModuleEnum.Single) || (FiberLaser.myGroup == DradaVan.GroupEnum.Single && mod == DradaVan.ModuleEnum.None))
+            if ((FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率 && mod == DradaVan.ModuleEnum.MainCtrlBoard) || (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率 && mod == DradaVan.ModuleEnum.ALL))
             {
                 this.Dispatcher.Invoke(new Action(delegate
                 {
@@ -583,7 +583,7 @@ namespace RalriNia.AppCtrl
                     {
                         string message = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
                         message += "\t" + isConnected.ToString();
-                        if (FiberLaser.myGroup == DradaVan.GroupEnum.Multi)
+                        if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                         {
                             message += "\t多模";
                         }
@@ -697,12 +697,12 @@ namespace RalriNia.AppCtrl
             {
                 if (FiberLaser != null)
                 {
-                    // A multi-group laser is addressed as module Single, and a single-group laser
-                    // as module None. This matches the filters in the device callbacks.
-                    mod = DradaVan.ModuleEnum.Single;
-                    if (FiberLaser.myGroup == DradaVan.GroupEnum.Single)
+                    // A multi-group laser is addressed as MainCtrlBoard, and a single-group laser
+                    // as ALL. This matches the filters in the device callbacks.
+                    mod = DradaVan.ModuleEnum.MainCtrlBoard;
+                    if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
                     {
-                        mod = DradaVan.ModuleEnum.None;
+                        mod = DradaVan.ModuleEnum.ALL;
                     }
                     FiberLaser.Read_Machine_Time(mod);
                     FiberLaser.Read_Mode_Switch(mod);
