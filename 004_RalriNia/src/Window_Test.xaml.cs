@@ -30,10 +30,10 @@ namespace RalriNia
             for (int i = 0; i < count; i++)
             {
                 // Each sample puts random MB_Humi and OMH values in the range 0 to 100 into the
-                // MODULE_ALL entry.
+                // ALL entry.
                 DradaVan fiberlaser = new DradaVan();
-                fiberlaser.myGroup = DradaVan.GroupEnum.MFML_1;
-                fiberlaser.selectedMod = DradaVan.ModuleEnum.MODULE_ALL;
+                fiberlaser.myGroup = DradaVan.GroupEnum.High_Power_高功率;
+                fiberlaser.selectedMod = DradaVan.ModuleEnum.ALL;
                 fiberlaser.dic_Module[fiberlaser.selectedMod.Value].MB_Humi = rd.NextDouble() * 100;
                 fiberlaser.dic_Module[fiberlaser.selectedMod.Value].OMH = rd.NextDouble() * 100;
                 chart_test.Update_Buffer(fiberlaser, dt_Now + new TimeSpan(0, 0, 5 * i));
@@ -53,8 +53,8 @@ namespace RalriNia
             DateTime dt_Now = DateTime.Now;
 
             DradaVan fiberlaser = new DradaVan();
-            fiberlaser.myGroup = DradaVan.GroupEnum.MFML_1;
-            fiberlaser.selectedMod = DradaVan.ModuleEnum.MODULE_ALL;
+            fiberlaser.myGroup = DradaVan.GroupEnum.High_Power_高功率;
+            fiberlaser.selectedMod = DradaVan.ModuleEnum.ALL;
             fiberlaser.dic_Module[fiberlaser.selectedMod.Value].MB_Humi = rd.NextDouble() * 100;
             fiberlaser.dic_Module[fiberlaser.selectedMod.Value].OMH = rd.NextDouble() * 100;
             chart_test.Update_Buffer(fiberlaser, dt_Now);
