@@ -81,6 +81,7 @@ namespace RalriNia
         }
         private void mySystemBtn_Close_Close_CallBack()
         {
+            this.Hide();
         }
 
         private void mySystemBtn_Min_Minimize_CallBack()

@@ -155,7 +155,7 @@ namespace RalriNia.UserCtrl
             }
 
             // Polling starts here at a 500 ms interval.
-            timer.Elapsed += timer_Elapsed;
+            timer.Elapsed += timer_Elapsed2;
             timer.Start();
         }
         public void Init(string ip, string name)
@@ -180,7 +180,7 @@ namespace RalriNia.UserCtrl
                 tb_PW.ToolTip = "0 - 100，双击编辑";
             }
 
-            timer.Elapsed += timer_Elapsed;
+            timer.Elapsed += timer_Elapsed2;
             timer.Start();
         }
 
@@ -293,26 +293,26 @@ namespace RalriNia.UserCtrl
 
             if (FiberLaser != null)
             {
-                if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Type_Single)
+                if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
                 {
-                    Read_Info(DradaVan.DradaVan.ModuleEnum.Module_All);
+                    Read_Info(DradaVan.DradaVan.ModuleEnum.ALL);
                 }
                 else
                 {
-                    Read_Info(DradaVan.DradaVan.ModuleEnum.Module_Self);
+                    Read_Info(DradaVan.DradaVan.ModuleEnum.MainCtrlBoard);
 
                     foreach (var item in Enum.GetNames(typeof(DradaVan.DradaVan.ModuleEnum)))
                     {
                         DradaVan.DradaVan.ModuleEnum temp = (DradaVan.DradaVan.ModuleEnum)Enum.Parse(typeof(DradaVan.DradaVan.ModuleEnum), item);
 
-                        if (temp == DradaVan.DradaVan.ModuleEnum.Module_All || temp == DradaVan.DradaVan.ModuleEnum.Module_Self)
+                        if (temp == DradaVan.DradaVan.ModuleEnum.ALL || temp == DradaVan.DradaVan.ModuleEnum.MainCtrlBoard)
                         {
                             continue;
                         }
 
-                        // Until the Self module has reported its switch mask, no sub-module is
+                        // Until the MainCtrlBoard has reported its switch mask, no sub-module is
                         // read or reset on this pass.
-                        if (!FiberLaser.dic_Module[DradaVan.DradaVan.ModuleEnum.Module_Self].Mod_Switch.HasValue)
+                        if (!FiberLaser.dic_Module[DradaVan.DradaVan.ModuleEnum.MainCtrlBoard].Mod_Switch.HasValue)
                         {
                             break;
                         }
@@ -320,7 +320,7 @@ namespace RalriNia.UserCtrl
                         // Convert.ToInt32 throws on any other form, and index - 1 is used below as
                         // the buffer slot.
                         int index = Convert.ToInt32(temp.ToString().Replace("Module_", ""));
-                        long? Mod_Switch = FiberLaser.dic_Module[DradaVan.DradaVan.ModuleEnum.Module_Self].Mod_Switch;
+                        long? Mod_Switch = FiberLaser.dic_Module[DradaVan.DradaVan.ModuleEnum.MainCtrlBoard].Mod_Switch;
                         // Builds the mask for this module's bit in Mod_Switch. Module_3 gives
                         // index 3 and flag 1 << 2 = 4; with Mod_Switch 5 (binary 101) the AND is
                         // 4, so module 3 is read. The shift is done in int before it is widened to
@@ -375,9 +375,9 @@ namespace RalriNia.UserCtrl
             {
                 if (FiberLaser != null)
                 {
-                    if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Type_Single)
+                    if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
                     {
-                        if (mod != DradaVan.DradaVan.ModuleEnum.Module_All)
+                        if (mod != DradaVan.DradaVan.ModuleEnum.ALL)
                         {
                             return;
                         }
@@ -493,13 +493,13 @@ namespace RalriNia.UserCtrl
                     }
                     else
                     {
-                        // In a multi-module group, Module_All is never read. Self carries the
+                        // In a multi-module group, ALL is never read. MainCtrlBoard carries the
                         // group-wide values and the numbered modules their own.
-                        if (mod == DradaVan.DradaVan.ModuleEnum.Module_All)
+                        if (mod == DradaVan.DradaVan.ModuleEnum.ALL)
                         {
                             return;
                         }
-                        else if (mod == DradaVan.DradaVan.ModuleEnum.Module_Self)
+                        else if (mod == DradaVan.DradaVan.ModuleEnum.MainCtrlBoard)
                         {
                             if (gap == 0)
                             {
@@ -648,10 +648,10 @@ namespace RalriNia.UserCtrl
             }
 
             // A single-module laser is sampled only for FPGA 3000W hardware; a multi-module group
-            // is always sampled through Self.
-            if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Type_Single)
+            // is always sampled through MainCtrlBoard.
+            if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
             {
-                DradaVan.DradaVan.ModuleEnum mod = DradaVan.DradaVan.ModuleEnum.Module_All;
+                DradaVan.DradaVan.ModuleEnum mod = DradaVan.DradaVan.ModuleEnum.ALL;
 
                 if (FiberLaser.IsFPGA(mod))
                 {
@@ -661,9 +661,9 @@ namespace RalriNia.UserCtrl
                     }
                 }
             }
-            else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Type_Multiple)
+            else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.High_Power_高功率)
             {
-                Recording_Sampled_Data(DradaVan.DradaVan.ModuleEnum.Module_Self);
+                Recording_Sampled_Data(DradaVan.DradaVan.ModuleEnum.MainCtrlBoard);
             }
         }
 
@@ -732,7 +732,7 @@ namespace RalriNia.UserCtrl
                     data_Buf.Append(FiberLaser.dic_Module[mod].SN + ",");
                     data_Buf.Append(FiberLaser.dic_Module[mod].Power_AD + ",");
                     data_Buf.Append(FiberLaser.dic_Module[mod].Power_W + ",");
-                    if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Type_Single)
+                    if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
                     {
                         if (FiberLaser.IsFPGA(mod))
                         {
@@ -790,11 +790,11 @@ namespace RalriNia.UserCtrl
                     }
                     else
                     {
-                        if (mod == DradaVan.DradaVan.ModuleEnum.Module_All)
+                        if (mod == DradaVan.DradaVan.ModuleEnum.ALL)
                         {
                             return;
                         }
-                        else if (mod == DradaVan.DradaVan.ModuleEnum.Module_Self)
+                        else if (mod == DradaVan.DradaVan.ModuleEnum.MainCtrlBoard)
                         {
                             this.Dispatcher.Invoke(() =>
                             {
@@ -834,14 +834,14 @@ namespace RalriNia.UserCtrl
 
         public void Save_Sampled_Data_Action()
         {
-            if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Type_Single)
+            if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
             {
                 // BeginInvoke on the delegate runs the save on a thread-pool thread, and the
                 // polling tick goes on at once.
                 Action action = Save_Sampled_Data_MFSC_FPGA;
                 action.BeginInvoke(null, null);
             }
-            else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Type_Multiple)
+            else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.High_Power_高功率)
             {
                 Action action = Save_Sampled_Data_MFMC;
                 action.BeginInvoke(null, null);
@@ -879,13 +879,13 @@ namespace RalriNia.UserCtrl
                 }
 
                 string SN = null;
-                if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Type_Single)
+                if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
                 {
-                    SN = FiberLaser.dic_Module[DradaVan.DradaVan.ModuleEnum.Module_All].SN;
+                    SN = FiberLaser.dic_Module[DradaVan.DradaVan.ModuleEnum.ALL].SN;
                 }
-                else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Type_Multiple)
+                else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.High_Power_高功率)
                 {
-                    SN = FiberLaser.dic_Module[DradaVan.DradaVan.ModuleEnum.Module_Self].SN;
+                    SN = FiberLaser.dic_Module[DradaVan.DradaVan.ModuleEnum.MainCtrlBoard].SN;
                 }
 
                 // With no serial number yet, nothing is written and the buffer is kept for the
@@ -973,13 +973,13 @@ namespace RalriNia.UserCtrl
                 }
 
                 string SN = null;
-                if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Type_Single)
+                if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
                 {
-                    SN = FiberLaser.dic_Module[DradaVan.DradaVan.ModuleEnum.Module_All].SN;
+                    SN = FiberLaser.dic_Module[DradaVan.DradaVan.ModuleEnum.ALL].SN;
                 }
-                else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Type_Multiple)
+                else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.High_Power_高功率)
                 {
-                    SN = FiberLaser.dic_Module[DradaVan.DradaVan.ModuleEnum.Module_Self].SN;
+                    SN = FiberLaser.dic_Module[DradaVan.DradaVan.ModuleEnum.MainCtrlBoard].SN;
                 }
 
                 if (SN != null)
@@ -1072,18 +1072,18 @@ namespace RalriNia.UserCtrl
         }
 
         /// <summary>
-        /// myMod is the module whose callbacks this row displays: Self for a multi-module group,
+        /// myMod is the module whose callbacks this row displays: MainCtrlBoard for a multi-module group,
         /// All otherwise. The callbacks below drop reports for other modules.
         /// </summary>
         public void InitFiber()
         {
-            if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Type_Multiple)
+            if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.High_Power_高功率)
             {
-                myMod = DradaVan.DradaVan.ModuleEnum.Module_Self;
+                myMod = DradaVan.DradaVan.ModuleEnum.MainCtrlBoard;
             }
             else
             {
-                myMod = DradaVan.DradaVan.ModuleEnum.Module_All;
+                myMod = DradaVan.DradaVan.ModuleEnum.ALL;
             }
 
             FiberLaser.CallBack_LaserOn += new DradaVan.DradaVan.dReceive_Bool(FiberLaser_CallBack_LaserOn);
