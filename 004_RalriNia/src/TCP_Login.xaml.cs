@@ -14,10 +14,9 @@ namespace RalriNia
     public partial class TCP_Login : Window
     {
         /// <summary>
-        /// Created eagerly, so the null check in the close handler never runs and its Cancel and
-        /// Exit handlers are never attached to this instance.
+        /// Created on the first close click, where its Cancel and Exit handlers are attached.
         /// </summary>
-        private Window_Exit window_Exit = new Window_Exit();
+        private Window_Exit window_Exit = null;
         private ImageSource img_COM_Enter = Algorithm.BitmapToImageSource(Properties.Resources.login_Enter);
         private ImageSource img_COM_Normal = Algorithm.BitmapToImageSource(Properties.Resources.login_Normal);
         private string password = "PASSWORD_PLACEHOLDER";
