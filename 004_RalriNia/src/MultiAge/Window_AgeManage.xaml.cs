@@ -1,4 +1,5 @@
 using RalriNia.MyClass;
+using RalriNia.UserCtrl;
 using System;
 using System.Collections.Generic;
 using System.Linq;

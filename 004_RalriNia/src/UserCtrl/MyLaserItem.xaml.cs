@@ -242,6 +242,9 @@ namespace RalriNia.UserCtrl
                 {
                     Refresh_COMM();
 
+                    // 老化计时与步骤下发
+                    Do_Age();
+
                     // Marks the link for a new send round on every tick, before any request of
                     // this pass is queued.
                     FiberLaser.roundSend = true;
@@ -1422,6 +1425,11 @@ namespace RalriNia.UserCtrl
 
         private void UserControl_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
+            if (devID != null && sender == lb_Name)
+            {
+                Edit_Name();
+                return;
+            }
             if (CallBack_Selected != null)
             {
                 CallBack_Selected(this);
