@@ -406,6 +406,7 @@ namespace RalriNia
                         win_Running.myPublicPart1.Unbind();
                         win_Running.myPublicPart_DW1.Unbind();
                         win_Running.myDetection1.Unbind();
+                        win_Running.myPowerTest1.Unbind();
                         win_Running.mySmart1.Unbind();
                         win_Running.mySmart_MB1.Unbind();
                         win_Running.mySetting1.Unbind();

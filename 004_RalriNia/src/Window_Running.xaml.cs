@@ -52,7 +52,7 @@ namespace RalriNia
             {
                 element.Visibility = Visibility.Collapsed;
             }
-            foreach (MyHeaderButton btn in new MyHeaderButton[] { myHeader1.myHeaderButton_Monitor, myHeader1.myHeaderButton_Smart, myHeader1.myHeaderButton_Charts, myHeader1.myHeaderButton_Setting, myHeader1.myHeaderButton_Decryption, myHeader1.myHeaderButton_Self_Test })
+            foreach (MyHeaderButton btn in new MyHeaderButton[] { myHeader1.myHeaderButton_Monitor, myHeader1.myHeaderButton_Smart, myHeader1.myHeaderButton_Charts, myHeader1.myHeaderButton_Setting, myHeader1.myHeaderButton_Decryption, myHeader1.myHeaderButton_Self_Test, myHeader1.myHeaderButton_Control })
             {
                 btn.Visibility = Visibility.Visible;
             }
@@ -62,6 +62,8 @@ namespace RalriNia
             myHeader1.Setting_Click += (s, e) => Show_Page(mySetting1);
             myHeader1.Decryption_Click += (s, e) => Show_Page(myDecryption1);
             myHeader1.Self_Test_Click += (s, e) => Show_Page(myDetection1);
+            // 控制页签：内控/外控、功率、频率、脉宽与循环出光测试
+            myHeader1.Block_Click += (s, e) => { if (myHeader1.selectedBlock == myHeader1.myHeaderButton_Control.Name) Show_Page(myPowerTest1); };
             myHeader1.Min_Click += (s, e) => WindowState = WindowState.Minimized;
             myHeader1.myHeaderButton_Monitor.IsChecked = true;
             page_Current = myMonitor1;
@@ -87,6 +89,7 @@ namespace RalriNia
             myMonitor1.Init(fiberLaser);
             mySetting1.Init(fiberLaser);
             myDetection1.Init(fiberLaser);
+            myPowerTest1.Init(fiberLaser);
             myDecryption1.Init(fiberLaser);
             mySmart1.Init(fiberLaser);
             mySmart_MB1.Init(fiberLaser);
