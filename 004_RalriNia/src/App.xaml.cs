@@ -17,6 +17,12 @@ namespace RalriNia
             System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
             // Covers only exceptions raised on the UI dispatcher thread.
             this.DispatcherUnhandledException += App_DispatcherUnhandledException;
+            // 启动参数 -age：打开老化工具（Window_AgeType，关闭即退出）而不是登录窗口
+            if (Array.Exists(e.Args, arg => string.Equals(arg, "-age", StringComparison.OrdinalIgnoreCase)))
+            {
+                this.StartupUri = null;
+                new MultiAge.Window_AgeType().Show();
+            }
         }
 
         private void App_DispatcherUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
