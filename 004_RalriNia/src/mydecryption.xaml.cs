@@ -173,7 +173,7 @@ namespace RalriNia
                 BackgroundWorkerUpdate.ReportProgress(0);
                 isDecoding = true;
 
-                // HHG-group lasers are addressed as the G_HHG module; all others as M_Fiber.
+                // High-power lasers are addressed at the main control board; all others as ALL.
                 DradaVan.ModuleEnum mod = DradaVan.ModuleEnum.ALL;                
                 if (FiberLaser.myGroup == DradaVan.GroupEnum.High_Power_高功率)
                 {

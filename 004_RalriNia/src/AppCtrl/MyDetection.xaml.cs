@@ -105,8 +105,8 @@ namespace RalriNia.AppCtrl
         void timer_Elapsed(object sender, ElapsedEventArgs e)
         {
             times++;
-            // Every read, write and alarm-counter reset in this sequence is aimed at the laser's own (ALL)
-            // module.
+            // Every read, write and alarm-counter reset in this sequence is aimed at the whole
+            // (single-module) laser.
             DradaVan.ModuleEnum myMod = DradaVan.ModuleEnum.ALL;
             #region
             this.Dispatcher.Invoke(() =>
