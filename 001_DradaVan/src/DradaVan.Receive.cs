@@ -80,6 +80,7 @@ namespace DradaVan
 
             if (Receive_Members(mod, cmd, data))
                 return;
+
             // FPGA 模块的 PD1..PD8 与 CombinerTemp/TLD1..4 共用 0x5c..0x63
             if (mod != ModuleEnum.MainCtrlBoard && cmd >= (byte)CmmdEnum.CMD_3000B_PD1 && cmd < (byte)CmmdEnum.CMD_3000B_PD1 + 8 && IsFPGA(mod))
             {
@@ -291,6 +292,9 @@ namespace DradaVan
                 case CmmdEnum.CMD_Mode_Switch:
                     if (CallBack_Mode != null)
                         CallBack_Mode(mod, (SwitchEnum)data[0]);
+                    // ON = 内控（Write_Mode_Switch）
+                    if (CallBack_InnerCtrl != null)
+                        CallBack_InnerCtrl(mod, data[0] == (byte)SwitchEnum.ON);
                     break;
                 case CmmdEnum.CMD_Red_Switch:
                     if (CallBack_Red_Switch != null)
