@@ -37,7 +37,7 @@ namespace RalriNia.UserCtrl
         private int age_Step = -1;
 
         /// <summary>
-        /// 老化用：网络模块 ID、名称、IP，列宽与 Window_AgeManage 的表头一致
+        /// 老化用：网络模块 ID、名称、IP，列宽与 Window_AgeManage 的表头一致（可选列由 Show_* 设置）
         /// </summary>
         public void Init(string devID, string name, string ip)
         {
@@ -52,13 +52,6 @@ namespace RalriNia.UserCtrl
             column_CtrlMode.Width = new GridLength(80);
             column_Start_or_Stop.Width = new GridLength(80);
             column_Abort.Width = new GridLength(60);
-            Show_ID = true;
-            Show_Name = true;
-            Show_CtrlSignal = true;
-            Show_TotalTime = true;
-            Show_RemainTime = true;
-            Show_Progress = true;
-            Show_SN = true;
             Refresh_Age();
             Init(ip, name);
         }

@@ -1095,6 +1095,7 @@ namespace RalriNia.UserCtrl
             FiberLaser.CallBack_Pout += new DradaVan.DradaVan.dReceive_Int32(FiberLaser_CallBack_Pout);
             FiberLaser.CallBack_SIM_MOD_FREQ += new DradaVan.DradaVan.dReceive_Int32(FiberLaser_CallBack_SIM_MOD_FREQ);
             FiberLaser.CallBack_SIM_MOD_PW += new DradaVan.DradaVan.dReceive_Int32(FiberLaser_CallBack_SIM_MOD_PW);
+            FiberLaser.CallBack_SN += new DradaVan.DradaVan.dReceive_Str(FiberLaser_CallBack_SN);
         }
 
         public void Unbind()
@@ -1109,6 +1110,7 @@ namespace RalriNia.UserCtrl
                 FiberLaser.CallBack_Pout -= new DradaVan.DradaVan.dReceive_Int32(FiberLaser_CallBack_Pout);
                 FiberLaser.CallBack_SIM_MOD_FREQ -= new DradaVan.DradaVan.dReceive_Int32(FiberLaser_CallBack_SIM_MOD_FREQ);
                 FiberLaser.CallBack_SIM_MOD_PW -= new DradaVan.DradaVan.dReceive_Int32(FiberLaser_CallBack_SIM_MOD_PW);
+                FiberLaser.CallBack_SN -= new DradaVan.DradaVan.dReceive_Str(FiberLaser_CallBack_SN);
             }
         }
 
@@ -1315,6 +1317,19 @@ namespace RalriNia.UserCtrl
                         tb_Power.Text = value.ToString();
                     }
                 }
+            });
+        }
+
+        private void FiberLaser_CallBack_SN(DradaVan.DradaVan.ModuleEnum mod, string value)
+        {
+            if (mod != myMod)
+            {
+                return;
+            }
+
+            this.Dispatcher.Invoke(() =>
+            {
+                lb_SN.Content = value;
             });
         }
 
