@@ -30,7 +30,7 @@ namespace RalriNia
             for (int i = 0; i < count; i++)
             {
                 // Each sample puts random MB_Humi and OMH values in the range 0 to 100 into the
-                // MODULE_ALL entry.
+                // ALL entry.
                 DradaVan fiberlaser = new DradaVan();
                 fiberlaser.myGroup = DradaVan.GroupEnum.High_Power_高功率;
                 fiberlaser.selectedMod = DradaVan.ModuleEnum.ALL;

@@ -564,7 +564,7 @@ namespace RalriNia.AppCtrl
 
         /// <summary>
         /// The first false report does not record the state: it opens the light and waits for a
-        /// later true report, so Red_Switch stays null until the light is seen on. With a MainPower
+        /// later true report, so Red_Switch stays null until the light is seen on. From the MainCtrlBoard
         /// module the report is ignored.
         /// </summary>
         void FiberLaser_CallBack_Red_Switch(DradaVan.ModuleEnum module, bool value)

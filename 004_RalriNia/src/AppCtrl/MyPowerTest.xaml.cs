@@ -697,8 +697,8 @@ namespace RalriNia.AppCtrl
             {
                 if (FiberLaser != null)
                 {
-                    // A multi-group laser is addressed as module Single, and a single-group laser
-                    // as module None. This matches the filters in the device callbacks.
+                    // A multi-group laser is addressed as MainCtrlBoard, and a single-group laser
+                    // as ALL. This matches the filters in the device callbacks.
                     mod = DradaVan.ModuleEnum.MainCtrlBoard;
                     if (FiberLaser.myGroup == DradaVan.GroupEnum.Mid_Power_中功率)
                     {

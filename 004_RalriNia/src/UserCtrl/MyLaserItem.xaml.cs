@@ -155,7 +155,7 @@ namespace RalriNia.UserCtrl
             }
 
             // Polling starts here at a 500 ms interval.
-            timer.Elapsed += timer_Elapsed;
+            timer.Elapsed += timer_Elapsed2;
             timer.Start();
         }
         public void Init(string ip, string name)
@@ -180,7 +180,7 @@ namespace RalriNia.UserCtrl
                 tb_PW.ToolTip = "0 - 100，双击编辑";
             }
 
-            timer.Elapsed += timer_Elapsed;
+            timer.Elapsed += timer_Elapsed2;
             timer.Start();
         }
 
@@ -241,6 +241,9 @@ namespace RalriNia.UserCtrl
                 if (FiberLaser != null)
                 {
                     Refresh_COMM();
+
+                    // 老化计时与步骤下发
+                    Do_Age();
 
                     // Marks the link for a new send round on every tick, before any request of
                     // this pass is queued.
@@ -310,7 +313,7 @@ namespace RalriNia.UserCtrl
                             continue;
                         }
 
-                        // Until the Self module has reported its switch mask, no sub-module is
+                        // Until the MainCtrlBoard has reported its switch mask, no sub-module is
                         // read or reset on this pass.
                         if (!FiberLaser.dic_Module[DradaVan.DradaVan.ModuleEnum.MainCtrlBoard].Mod_Switch.HasValue)
                         {
@@ -493,7 +496,7 @@ namespace RalriNia.UserCtrl
                     }
                     else
                     {
-                        // In a multi-module group, Module_All is never read. Self carries the
+                        // In a multi-module group, ALL is never read. MainCtrlBoard carries the
                         // group-wide values and the numbered modules their own.
                         if (mod == DradaVan.DradaVan.ModuleEnum.ALL)
                         {
@@ -648,7 +651,7 @@ namespace RalriNia.UserCtrl
             }
 
             // A single-module laser is sampled only for FPGA 3000W hardware; a multi-module group
-            // is always sampled through Self.
+            // is always sampled through MainCtrlBoard.
             if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
             {
                 DradaVan.DradaVan.ModuleEnum mod = DradaVan.DradaVan.ModuleEnum.ALL;
@@ -1072,7 +1075,7 @@ namespace RalriNia.UserCtrl
         }
 
         /// <summary>
-        /// myMod is the module whose callbacks this row displays: Self for a multi-module group,
+        /// myMod is the module whose callbacks this row displays: MainCtrlBoard for a multi-module group,
         /// All otherwise. The callbacks below drop reports for other modules.
         /// </summary>
         public void InitFiber()
@@ -1092,6 +1095,7 @@ namespace RalriNia.UserCtrl
             FiberLaser.CallBack_Pout += new DradaVan.DradaVan.dReceive_Int32(FiberLaser_CallBack_Pout);
             FiberLaser.CallBack_SIM_MOD_FREQ += new DradaVan.DradaVan.dReceive_Int32(FiberLaser_CallBack_SIM_MOD_FREQ);
             FiberLaser.CallBack_SIM_MOD_PW += new DradaVan.DradaVan.dReceive_Int32(FiberLaser_CallBack_SIM_MOD_PW);
+            FiberLaser.CallBack_SN += new DradaVan.DradaVan.dReceive_Str(FiberLaser_CallBack_SN);
         }
 
         public void Unbind()
@@ -1106,6 +1110,7 @@ namespace RalriNia.UserCtrl
                 FiberLaser.CallBack_Pout -= new DradaVan.DradaVan.dReceive_Int32(FiberLaser_CallBack_Pout);
                 FiberLaser.CallBack_SIM_MOD_FREQ -= new DradaVan.DradaVan.dReceive_Int32(FiberLaser_CallBack_SIM_MOD_FREQ);
                 FiberLaser.CallBack_SIM_MOD_PW -= new DradaVan.DradaVan.dReceive_Int32(FiberLaser_CallBack_SIM_MOD_PW);
+                FiberLaser.CallBack_SN -= new DradaVan.DradaVan.dReceive_Str(FiberLaser_CallBack_SN);
             }
         }
 
@@ -1315,6 +1320,19 @@ namespace RalriNia.UserCtrl
             });
         }
 
+        private void FiberLaser_CallBack_SN(DradaVan.DradaVan.ModuleEnum mod, string value)
+        {
+            if (mod != myMod)
+            {
+                return;
+            }
+
+            this.Dispatcher.Invoke(() =>
+            {
+                lb_SN.Content = value;
+            });
+        }
+
         private int num_PW = 0;
         private int min_PW = 0;
 
@@ -1422,6 +1440,11 @@ namespace RalriNia.UserCtrl
 
         private void UserControl_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
+            if (devID != null && sender == lb_Name)
+            {
+                Edit_Name();
+                return;
+            }
             if (CallBack_Selected != null)
             {
                 CallBack_Selected(this);
