@@ -75,6 +75,21 @@ namespace DradaVan
             // FPGA 模块 (3000B) 的采样与功率另有一套指令码含义 (Control.cs)
             if (mod != ModuleEnum.MainCtrlBoard && IsFPGA(mod) && Receive_FPGA(mod, cmd, data))
                 return;
+            // 主控板 (FPGA 主控) 的 PD1..PD7 与 PD 增益 1..10 (0x60..0x69)
+            if (mod == ModuleEnum.MainCtrlBoard)
+            {
+                int pd = Array.IndexOf(MB_PD_Cmds, cmd);
+                if (pd >= 0)
+                {
+                    Do_PD(mod, pd + 1, ArrayToInt(data));
+                    return;
+                }
+                if (cmd >= (byte)CmmdEnum.CMD_MB_PD1_Gain && cmd < (byte)CmmdEnum.CMD_MB_PD1_Gain + 10)
+                {
+                    Do_PD_Gain_MB(cmd - (byte)CmmdEnum.CMD_MB_PD1_Gain + 1, data[0]);
+                    return;
+                }
+            }
             // FPGA 模块的 PD1..PD8 与 CombinerTemp/TLD1..4 共用 0x5c..0x63
             if (mod != ModuleEnum.MainCtrlBoard && cmd >= (byte)CmmdEnum.CMD_3000B_PD1 && cmd < (byte)CmmdEnum.CMD_3000B_PD1 + 8 && IsFPGA(mod))
             {
@@ -668,13 +683,51 @@ namespace DradaVan
         }
 
         /// <summary>
+        /// 主控板 PD1..PD7 的读取指令码 (Read_MB_PD)
+        /// </summary>
+        private static readonly byte[] MB_PD_Cmds = { (byte)CmmdEnum.CMD_Drive1_Power_43V, (byte)CmmdEnum.CMD_Drive2_Power_43V, (byte)CmmdEnum.CMD_Drive3_Power_43V,
+            (byte)CmmdEnum.CMD_Drive4_Power_43V, (byte)CmmdEnum.CMD_MB_PD5, (byte)CmmdEnum.CMD_K, (byte)CmmdEnum.CMD_MB_PD7 };
+
+        /// <summary>
         /// FPGA 模块 (3000B) 上含义不同的应答; 返回 false 时按通用含义处理
         /// </summary>
         bool Receive_FPGA(ModuleEnum mod, byte cmd, byte[] data)
         {
             int value = ArrayToInt(data);
+            // PD1..PD8 增益 (0x44..0x4b, 1字节)
+            if (cmd >= (byte)CmmdEnum.CMD_3000B_PD1_Gain && cmd < (byte)CmmdEnum.CMD_3000B_PD1_Gain + 8)
+            {
+                int num = cmd - (byte)CmmdEnum.CMD_3000B_PD1_Gain + 1;
+                buf_Module b = dic_Module[mod];
+                switch (num)
+                {
+                    case 1: b.PD1_Gain = data[0]; break;
+                    case 2: b.PD2_Gain = data[0]; break;
+                    case 3: b.PD3_Gain = data[0]; break;
+                    case 4: b.PD4_Gain = data[0]; break;
+                    case 5: b.PD5_Gain = data[0]; break;
+                    case 6: b.PD6_Gain = data[0]; break;
+                    case 7: b.PD7_Gain = data[0]; break;
+                    case 8: b.PD8_Gain = data[0]; break;
+                }
+                if (CallBack_PD_Gain != null)
+                    CallBack_PD_Gain(mod, num, data[0]);
+                return true;
+            }
             switch ((CmmdEnum)cmd)
             {
+                case CmmdEnum.CMD_915nm_Switch:
+                    // 功率校准使能 0xAA/0x55
+                    dic_Module[mod].Power_Calibration_Enable = data[0] == 0xAA ? true : data[0] == 0x55 ? false : (bool?)null;
+                    if (CallBack_Power_Calibration_Enable != null)
+                        CallBack_Power_Calibration_Enable(mod, dic_Module[mod].Power_Calibration_Enable);
+                    return true;
+                case CmmdEnum.CMD_3000B_Power_Calibration_Range:
+                    // 0x55 = 5, 0x88 = 8, 0xAA = 10
+                    dic_Module[mod].Power_Calibration_Range = data[0] == 0x55 ? 5 : data[0] == 0x88 ? 8 : data[0] == 0xAA ? 10 : 0;
+                    if (CallBack_Power_Calibration_Range != null)
+                        CallBack_Power_Calibration_Range(mod, dic_Module[mod].Power_Calibration_Range.Value);
+                    return true;
                 case CmmdEnum.CMD_TLD8:
                     dic_Module[mod].PumpT2_Second = DoTemp_Punctate(mod, false, CallBack_PumpT2_35W, value);
                     return true;
