@@ -56,6 +56,13 @@ namespace Stubs
                 Set(a, CMD_Type, 4);
                 SetVersion(a, CMD_Firmware_Version, "6.20");
                 SetVersion(a, CMD_Hardware_Version, "1.00");
+                // sensors start at room values: water flow 8.0, WBT/QBH AD 2000, OMT 25.00, OMH 40.00 %
+                Set(a, 0x6c, 80, 0);
+                Set(a, 0x6d, 0xD0, 0x07);
+                Set(a, 0x6e, 0xD0, 0x07);
+                Set(a, 0x74, 0xD0, 0x07);
+                Set(a, 0x6f, 0xC4, 0x09);
+                Set(a, 0x70, 0xA0, 0x0F);
                 // time limits and passwords of rows 1..6 start unset (all 0xFF), as on a new board
                 for (byte row = 0; row < 6; row++)
                 {
