@@ -1066,10 +1066,12 @@ namespace DradaVan
                     System.Threading.Thread.Sleep(1000);
                     p.PkgOut += Receive;
                     list_pkgBreaker.Add(p);
-                    AddTcpLog(String.Format("[{0}]进入", newClient.Client.RemoteEndPoint));
+                    // The user's name is its endpoint string; the socket may already be closed
+                    // after the pause (Stop_TCP), so it is not read again here.
+                    AddTcpLog(String.Format("[{0}]进入", user.userName));
                     AddTcpLog(String.Format("当前连接用户数：{0}", userList.Count));
                     if (CallBack_Add_User != null)
-                        CallBack_Add_User(newClient.Client.RemoteEndPoint.ToString());
+                        CallBack_Add_User(user.userName);
                 }
                 else
                 {
