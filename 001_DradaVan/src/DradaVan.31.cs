@@ -1111,9 +1111,11 @@ namespace DradaVan
                     // on.
                     if (receiveData == null)//user 退出(本地无网络, 对方连接突然断开)
                     {
-                        if (!isExit)
+                        // A user already removed (Stop_TCP) ends here too, even when the server
+                        // has been started again since.
+                        if (!isExit && userList.Contains(user))
                         {
-                            AddTcpLog(string.Format("与{0}失去联系，已终止接收该用户信息", myTcpClient.Client.RemoteEndPoint));
+                            AddTcpLog(string.Format("与{0}失去联系，已终止接收该用户信息", user.userName));
                             RemoveUser(user);
                         }
                         return;
