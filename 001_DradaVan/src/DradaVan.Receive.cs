@@ -313,7 +313,43 @@ namespace DradaVan
                         else { dic_Module[mod].Line_B = kb; if (CallBack_B_value != null) CallBack_B_value(mod, kb); }
                     }
                     break;
+                case CmmdEnum.CMD_ILD8:
+                    // 主控板漏光报警: 使能 0xAA/0x55, 时间 ms (2字节)
+                    Do_Light_Leak(mod, data[0], null, data.Length >= 3 ? ArrayToInt(data, 1, 2) : (int?)null);
+                    break;
+                case CmmdEnum.CMD_ILD9:
+                    // 主控板漏光参考电压 mV (2字节)
+                    Do_Light_Leak(mod, null, ArrayToInt(data, 0, 2), null);
+                    break;
                 #endregion
+                case CmmdEnum.CMD_Mod_Light_Leak_Enable_VRef_TimeThr:
+                    // 模块防漏光: 使能, 参考电压 mV (2字节), 时间 ms (2字节)
+                    Do_Light_Leak(mod, data[0], data.Length >= 3 ? ArrayToInt(data, 1, 2) : (int?)null, data.Length >= 5 ? ArrayToInt(data, 3, 2) : (int?)null);
+                    break;
+                case CmmdEnum.CMD_10Percent_VRef:
+                    // 高功率主控板上是背向锁光周期 (小时, Write_Bwd_Lock_Cycle); 其他板的 10% 参考电压由 Receive_Members 处理
+                    if (mod == ModuleEnum.MainCtrlBoard)
+                    {
+                        dic_Module[mod].Lock_Hour_Bwd = data[0];
+                        if (CallBack_Bwd_Lock_Cycle != null)
+                            CallBack_Bwd_Lock_Cycle(mod, data[0]);
+                    }
+                    break;
+                case CmmdEnum.CMD_Iover_VRef:
+                    // 高功率主控板上是现场总线 (Read_Field_Bus): 系统/模式/状态各一字节, 码段互不重叠
+                    if (mod == ModuleEnum.MainCtrlBoard)
+                    {
+                        foreach (byte b in data)
+                        {
+                            if (Enum.IsDefined(typeof(Bus_System), (int)b) && CallBack_Bus_System != null)
+                                CallBack_Bus_System(mod, ((Bus_System)b).ToString());
+                            else if (Enum.IsDefined(typeof(Bus_Mode), (int)b) && CallBack_Bus_Mode != null)
+                                CallBack_Bus_Mode(mod, ((Bus_Mode)b).ToString());
+                            else if (Enum.IsDefined(typeof(Bus_State), (int)b) && CallBack_Bus_State != null)
+                                CallBack_Bus_State(mod, ((Bus_State)b).ToString());
+                        }
+                    }
+                    break;
                 case CmmdEnum.CMD_MB_Lock_Count:
                     // 高功率主控板: QBHT 次数, 背向次数; 中功率: 前向次数, 背向次数
                     if (mod == ModuleEnum.MainCtrlBoard && IsEnable_Bwd_and_QBHT_Lock())
@@ -1046,6 +1082,31 @@ namespace DradaVan
                 first(mod, ArrayToInt(data, 0, 2));
             if (data.Length >= 4 && second != null)
                 second(mod, ArrayToInt(data, 2, 2));
+        }
+
+        /// <summary>
+        /// 漏光报警: 使能 (0xAA/0x55), 参考电压 mV, 时间 ms; null = 该应答不含此项
+        /// </summary>
+        void Do_Light_Leak(ModuleEnum mod, byte? enable, int? refVolt, int? time)
+        {
+            if (enable != null)
+            {
+                dic_Module[mod].Light_Leak_Alarm_Enable = enable == 0xAA ? true : enable == 0x55 ? false : (bool?)null;
+                if (CallBack_Light_Leak_Alarm_Enable != null)
+                    CallBack_Light_Leak_Alarm_Enable(mod, dic_Module[mod].Light_Leak_Alarm_Enable);
+            }
+            if (refVolt != null)
+            {
+                dic_Module[mod].Light_Leak_RefVolt = refVolt;
+                if (CallBack_Light_Leak_RefVolt != null)
+                    CallBack_Light_Leak_RefVolt(mod, refVolt.Value);
+            }
+            if (time != null)
+            {
+                dic_Module[mod].Light_Leak_Time = time;
+                if (CallBack_Light_Leak_Time != null)
+                    CallBack_Light_Leak_Time(mod, time.Value);
+            }
         }
 
         /// <summary>

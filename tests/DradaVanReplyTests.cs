@@ -1,0 +1,50 @@
+using Stubs;
+using Xunit;
+using static DradaVan.DradaVan;
+using static Tests.DradaVanTests;
+
+namespace Tests
+{
+    /// <summary>Replies whose command code means something else on another board, decoded by
+    /// DradaVan against the laser stand-in (pseudo-terminal).</summary>
+    public class DradaVanReplyTests
+    {
+        [Fact]
+        public void Main_board_light_leak_field_bus_and_lock_cycle_are_told_from_the_module_meanings()
+        {
+            var stub = new LaserStub(true);
+            stub.Set(LaserStub.MainCtrlBoard, 0x05, 0x42);                 // MFSC_10000W
+            stub.Set(LaserStub.MainCtrlBoard, 0x32, 0x31, 0x23, 0x18);     // BECKHOFF, ECAT_DAC, OP
+            var (_, laser) = Connect(stub);
+            var got = new List<string>();
+            void Add(string s) { lock (got) got.Add(s); }
+            laser.CallBack_Light_Leak_Alarm_Enable += (m, v) => Add("enable " + v);
+            laser.CallBack_Light_Leak_Time += (m, v) => Add("time " + v);
+            laser.CallBack_Light_Leak_RefVolt += (m, v) => Add("ref " + v);
+            laser.CallBack_Bus_System += (m, v) => Add(v);
+            laser.CallBack_Bus_Mode += (m, v) => Add(v);
+            laser.CallBack_Bus_State += (m, v) => Add(v);
+            laser.CallBack_Bwd_Lock_Cycle += (m, v) => Add("cycle " + v);
+            laser.CallBack_10Percent_VRef += (m, v) => Add("vref " + v);
+            laser.CallBack_Iover_VRef += (m, v) => Add("vref " + v);
+            try
+            {
+                laser.Read_Type(ModuleEnum.MainCtrlBoard);
+                Assert.True(WaitFor(() => laser.dic_MachineType[ModuleEnum.MainCtrlBoard] != null));
+                laser.Write_MB_Light_Leak_Enable_Time(ModuleEnum.MainCtrlBoard, true, 300);
+                laser.Write_MB_Light_Leak_RefVolt(ModuleEnum.MainCtrlBoard, 2500);
+                laser.Read_Field_Bus(ModuleEnum.MainCtrlBoard);
+                laser.Write_Bwd_Lock_Cycle(ModuleEnum.MainCtrlBoard, 24);
+                Assert.True(WaitFor(() => { lock (got) return got.Count >= 7; }));
+                Thread.Sleep(200);
+                Assert.Equal(new[] { "enable True", "time 300", "ref 2500", "BECKHOFF", "ECAT_DAC", "OP", "cycle 24" }, got);
+                Assert.Equal(300, laser.dic_Module[ModuleEnum.MainCtrlBoard].Light_Leak_Time);
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+    }
+}
