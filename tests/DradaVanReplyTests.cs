@@ -46,5 +46,41 @@ namespace Tests
                 stub.Stop();
             }
         }
+
+        [Fact]
+        public void Module_family_settings_are_read_back_in_their_own_scale()
+        {
+            var stub = new LaserStub(true, 2);
+            stub.Set(LaserStub.Module_1, 0x05, 14);                  // MFSC_1000X: not FPGA
+            stub.SetVersion(LaserStub.Module_1, 0x06, "7.03");
+            stub.Set(LaserStub.Module_1 + 1, 0x05, 0x32);            // MFSC_S1500W: FPGA S
+            var (_, laser) = Connect(stub);
+            var got = new List<string>();
+            void Add(string s) { lock (got) got.Add(s); }
+            laser.CallBack_EWBT_Thr += (m, v) => Add("ewbt " + v);
+            laser.CallBack_WaterTemp_Thr += (m, v) => Add("water " + v);
+            laser.CallBack_WaterTemp_Thr2 += (m, v) => Add("water2 " + v);
+            laser.CallBack_FPGA_S_Current_Beforehand_2 += (m, v) => Add("before2 " + v);
+            laser.CallBack_FPGA_S_Current_Beforehand_TIM += (m, v) => Add("tim " + v);
+            try
+            {
+                laser.Read_Type(ModuleEnum.Module_1);
+                laser.Read_Type(ModuleEnum.Module_2);
+                laser.Read_FirmwareVersion(ModuleEnum.Module_1);
+                Assert.True(WaitFor(() => laser.dic_MachineType[ModuleEnum.Module_2] != null && laser.dic_Ver_MCU[ModuleEnum.Module_1] != null));
+                laser.Write_1000X_EWBT_Thr(ModuleEnum.Module_1, 45.5);
+                laser.Write_1000X_WaterTemp_Thr(ModuleEnum.Module_1, 6);
+                laser.Write_1000X_WaterTemp_Thr2(ModuleEnum.Module_1, 3.5);
+                laser.Write_FPGA_S_Current_Beforehand_2(ModuleEnum.Module_2, 2.5);
+                laser.Write_FPGA_S_Current_Beforehand_TIM(ModuleEnum.Module_2, 3);
+                Assert.True(WaitFor(() => { lock (got) return got.Count >= 5; }));
+                Assert.Equal(new[] { "ewbt 45.5", "water 6", "water2 3.5", "before2 2.5", "tim 3" }, got);
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
     }
 }

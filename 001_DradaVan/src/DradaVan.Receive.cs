@@ -455,6 +455,24 @@ namespace DradaVan
                     if (CallBack_CpsT_Thr != null)
                         CallBack_CpsT_Thr(mod, dic_Module[mod].CPST_Thr.Value);
                     break;
+                case CmmdEnum.CMD_1000X_EWBT_Thr:
+                    // 1000X/1500X (非 FPGA) 模块: EWBT 报警阈值 ×100 (2字节); FPGA 模块在 Receive_FPGA 中为 OWBT 阈值
+                    dic_Module[mod].EWBT_Thr = ArrayToInt(data, 0, 2) / 100.0;
+                    if (CallBack_EWBT_Thr != null)
+                        CallBack_EWBT_Thr(mod, dic_Module[mod].EWBT_Thr.Value);
+                    break;
+                case CmmdEnum.CMD_1000X_WaterTemp_Thr:
+                    // 光源工作温度警告临界值 ×10 (1字节)
+                    dic_Module[mod].WaterTemp_Thr = data[0] / 10.0;
+                    if (CallBack_WaterTemp_Thr != null)
+                        CallBack_WaterTemp_Thr(mod, data[0] / 10.0);
+                    break;
+                case CmmdEnum.CMD_1000X_WaterTemp_Thr2:
+                    // 反激源温度阈值 ×10 (1字节)
+                    dic_Module[mod].WaterTemp_Thr2 = data[0] / 10.0;
+                    if (CallBack_WaterTemp_Thr2 != null)
+                        CallBack_WaterTemp_Thr2(mod, data[0] / 10.0);
+                    break;
                 case CmmdEnum.CMD_3000B_CouplerT_Thr:
                     dic_Module[mod].CombinerT_Thr = ArrayToInt(data) / 100.0;
                     if (CallBack_CouplerT_Thr != null)
@@ -952,6 +970,16 @@ namespace DradaVan
                     dic_Module[mod].FPGA_S_Current_Beforehand_1 = value / 10.0;
                     if (CallBack_FPGA_S_Current_Beforehand_1 != null)
                         CallBack_FPGA_S_Current_Beforehand_1(mod, value / 10.0);
+                    return true;
+                case CmmdEnum.CMD_S_Current_Beforehand_2:
+                    dic_Module[mod].FPGA_S_Current_Beforehand_2 = value / 10.0;
+                    if (CallBack_FPGA_S_Current_Beforehand_2 != null)
+                        CallBack_FPGA_S_Current_Beforehand_2(mod, value / 10.0);
+                    return true;
+                case CmmdEnum.CMD_S_Current_Beforehand_TIM:
+                    dic_Module[mod].FPGA_S_Current_Beforehand_TIM = data[0];
+                    if (CallBack_FPGA_S_Current_Beforehand_TIM != null)
+                        CallBack_FPGA_S_Current_Beforehand_TIM(mod, data[0]);
                     return true;
                 case CmmdEnum.CMD_3000B_OWBT_Thr:
                     dic_Module[mod].OWBT_Thr = value / 100.0;
