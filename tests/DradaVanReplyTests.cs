@@ -82,5 +82,43 @@ namespace Tests
                 stub.Stop();
             }
         }
+
+        [Fact]
+        public void Pump_current_over_its_threshold_and_chiller_flow_under_its_threshold_are_flagged()
+        {
+            var stub = new LaserStub(true, 1);
+            stub.Set(LaserStub.Module_1, 0x05, 7);                   // MFSC_3000W: FPGA, 12 pumps
+            stub.Set(LaserStub.Module_1, 0x85, 0xD0, 0x07);          // pump current threshold 20.00 A
+            stub.Set(LaserStub.Module_1, 0x50, 0xFF, 0x0F);          // pump 1: 25 A, the others 0 A
+            stub.Set(LaserStub.ExternalDevice, 0x08, 5, 0, 25, 0);   // flows 0.5 and 2.5, threshold 1.0
+            var (_, laser) = Connect(stub);
+            var pumps = new List<(PumpEnum, bool)>();
+            var flows = new List<bool?>();
+            laser.CallBack_Alarm_I_Single += (m, p, on) => { lock (pumps) pumps.Add((p, on)); };
+            laser.CallBack_Chiller_Flow_Low_Normal += (m, v) => { lock (flows) flows.Add(v); };
+            laser.CallBack_Chiller_Flow_High_Normal += (m, v) => { lock (flows) flows.Add(v); };
+            try
+            {
+                laser.Read_Type(ModuleEnum.Module_1);
+                Assert.True(WaitFor(() => laser.dic_MachineType[ModuleEnum.Module_1] != null));
+                laser.Read_3000B_PumpI_Thr(ModuleEnum.Module_1);
+                Assert.True(WaitFor(() => laser.dic_Module[ModuleEnum.Module_1].PumpI_Thr == 20));
+                for (int i = 0; i < laser.maxAlarmTimes; i++)
+                    laser.Read_Current(ModuleEnum.Module_1);
+                Assert.True(WaitFor(() => { lock (pumps) return pumps.Count == 12; }));
+                Assert.Equal((PumpEnum.pump_1, true), pumps.Single(p => p.Item2));
+
+                laser.Read_Chiller_Flow(ModuleEnum.MainCtrlBoard);    // threshold not known yet
+                laser.Read_Chiller_Thr_Flow(ModuleEnum.MainCtrlBoard);
+                laser.Read_Chiller_Flow(ModuleEnum.MainCtrlBoard);
+                Assert.True(WaitFor(() => { lock (flows) return flows.Count == 4; }));
+                Assert.Equal(new bool?[] { null, null, false, true }, flows);
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
     }
 }

@@ -109,11 +109,13 @@ namespace DradaVan
             if (mod != ModuleEnum.MainCtrlBoard && cmd >= (byte)CmmdEnum.CMD_ILD1 && cmd <= (byte)CmmdEnum.CMD_ILD12)
             {
                 Do_Current_Pump(mod, cmd - (byte)CmmdEnum.CMD_ILD1 + 1, ArrayToInt(data));
+                Do_Alarm_I_Single(mod, cmd - (byte)CmmdEnum.CMD_ILD1 + 1);
                 return;
             }
             if (mod != ModuleEnum.MainCtrlBoard && cmd >= (byte)CmmdEnum.CMD_ILD13 && cmd <= (byte)CmmdEnum.CMD_ILD24)
             {
                 Do_Current_Pump(mod, cmd - (byte)CmmdEnum.CMD_ILD13 + 13, ArrayToInt(data));
+                Do_Alarm_I_Single(mod, cmd - (byte)CmmdEnum.CMD_ILD13 + 13);
                 return;
             }
             // 泵浦温度 TLD1..12 (0x60..0x6b)
@@ -1113,6 +1115,24 @@ namespace DradaVan
         }
 
         /// <summary>
+        /// FPGA 模块单泵电流报警: 电流超过泵浦电流阈值 (Read_3000B_PumpI_Thr) 连续 maxAlarmTimes 次报警, 连续 maxAlarmTimes 次未超过解除
+        /// </summary>
+        void Do_Alarm_I_Single(ModuleEnum mod, int pumpNum)
+        {
+            if (mod == ModuleEnum.ALL || !IsFPGA(mod) || dic_Module[mod].PumpI_Thr == null || buf_Current[(int)mod - 100] == null)
+                return;
+            bool flag = buf_Current[(int)mod - 100][pumpNum - 1] > dic_Module[mod].PumpI_Thr.Value;
+            int[] times = alarmTimes[mod].Pump_I_Single_Times;
+            int i = pumpNum - 1;
+            if (flag)
+                times[i] = times[i] <= 0 ? 1 : times[i] <= maxAlarmTimes ? times[i] + 1 : times[i];
+            else
+                times[i] = times[i] >= 0 ? -1 : times[i] * -1 <= maxAlarmTimes ? times[i] - 1 : times[i];
+            if ((flag ? times[i] : -times[i]) == maxAlarmTimes && CallBack_Alarm_I_Single != null)
+                CallBack_Alarm_I_Single(mod, (PumpEnum)pumpNum, flag);
+        }
+
+        /// <summary>
         /// 漏光报警: 使能 (0xAA/0x55), 参考电压 mV, 时间 ms; null = 该应答不含此项
         /// </summary>
         void Do_Light_Leak(ModuleEnum mod, byte? enable, int? refVolt, int? time)
@@ -1165,6 +1185,11 @@ namespace DradaVan
         }
 
         /// <summary>
+        /// 冷水机流量阈值 L/min (最近一次 0x0a 应答)
+        /// </summary>
+        double? chiller_Thr_Flow;
+
+        /// <summary>
         /// 外部设备的应答 (温度/湿度/流量 ×10, 2字节小端; 空调目标值为整数), 事件的模块为主控板
         /// </summary>
         void Receive_External_Device(byte cmd, byte[] data)
@@ -1192,11 +1217,18 @@ namespace DradaVan
                     if (CallBack_Chiller_Low_Temp != null) CallBack_Chiller_Low_Temp(mod, tenth);
                     break;
                 case 0x08:
-                    // 低温回路流量, 高温回路流量
+                    // 低温回路流量, 高温回路流量; 不低于流量阈值为正常 (阈值未读到时未知)
                     if (CallBack_Chiller_Flow_Low != null) CallBack_Chiller_Flow_Low(mod, tenth);
-                    if (data.Length >= 4 && CallBack_Chiller_Flow_High != null) CallBack_Chiller_Flow_High(mod, ArrayToInt(data, 2, 2) / 10.0);
+                    if (CallBack_Chiller_Flow_Low_Normal != null) CallBack_Chiller_Flow_Low_Normal(mod, chiller_Thr_Flow == null ? null : tenth >= chiller_Thr_Flow);
+                    if (data.Length >= 4)
+                    {
+                        double high = ArrayToInt(data, 2, 2) / 10.0;
+                        if (CallBack_Chiller_Flow_High != null) CallBack_Chiller_Flow_High(mod, high);
+                        if (CallBack_Chiller_Flow_High_Normal != null) CallBack_Chiller_Flow_High_Normal(mod, chiller_Thr_Flow == null ? null : high >= chiller_Thr_Flow);
+                    }
                     break;
                 case 0x0a:
+                    chiller_Thr_Flow = tenth;
                     if (CallBack_Chiller_Thr_Flow != null) CallBack_Chiller_Thr_Flow(mod, tenth);
                     break;
                 case 0x0b:
