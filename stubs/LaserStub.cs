@@ -205,6 +205,11 @@ namespace Stubs
                         }
                         return r.Count > 0 ? r.ToArray() : new byte[] { 0xAA };
                     }
+                case 0xd7:
+                case 0xd8:
+                case 0xd9:
+                case 0xda: // account/password register or verify: refused (0x55) unless preset with Set
+                    return regs.TryGetValue(cmd, out var verdict) ? verdict : new byte[] { 0x55 };
                 case 0xD2: // wave program {route, wave number, parameters...}
                     if (data.Length < 2)
                         break;

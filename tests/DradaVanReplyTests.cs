@@ -120,5 +120,35 @@ namespace Tests
                 stub.Stop();
             }
         }
+
+        [Fact]
+        public void Password_verify_is_refused_unless_the_laser_accepts_it_and_day_account_is_cached()
+        {
+            var (stub, laser) = Connect(new LaserStub(true));
+            var verdicts = new List<bool?>();
+            var names = new List<string>();
+            laser.CallBack_Manufacturer_User_Password += (m, ok) => { lock (verdicts) verdicts.Add(ok); };
+            laser.CallBack_Agent_User_Account_Day += (m, s) => { lock (names) names.Add(s); };
+            try
+            {
+                laser.Write_Manufacturer_User_Password_Verify(ModuleEnum.MainCtrlBoard, "secret");
+                Assert.True(WaitFor(() => { lock (verdicts) return verdicts.Count == 1; }));
+                stub.Set(LaserStub.MainCtrlBoard, 0xd8, 0xAA);
+                laser.Write_Manufacturer_User_Password_Verify(ModuleEnum.MainCtrlBoard, "secret");
+                Assert.True(WaitFor(() => { lock (verdicts) return verdicts.Count == 2; }));
+                Assert.Equal(new bool?[] { false, true }, verdicts);
+                Assert.True(laser.dic_Module[ModuleEnum.MainCtrlBoard].Enable_Manufacturer_User_Password);
+
+                laser.Write_Agent_User_Account_Day(ModuleEnum.MainCtrlBoard, "agent01");
+                laser.Read_Agent_User_Account_Day(ModuleEnum.MainCtrlBoard);
+                Assert.True(WaitFor(() => { lock (names) return names.Count == 2; }));
+                Assert.Equal("agent01", laser.dic_Module[ModuleEnum.MainCtrlBoard].Agent_User_Account_Day);
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
     }
 }

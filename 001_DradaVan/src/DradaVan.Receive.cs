@@ -261,6 +261,63 @@ namespace DradaVan
                     if (CallBack_Lease_Mode_Enable != null)
                         CallBack_Lease_Mode_Enable(mod, dic_Module[mod].Lease_Mode_Enable);
                     break;
+                case CmmdEnum.CMD_Agent_User_Account_Day:
+                case CmmdEnum.CMD_Agent_User_Password_Day:
+                    // 代理账号/密码 (天数): 14个ASCII, '#' 补齐, 全 0xFF 为未设置
+                    {
+                        string text = IsNullValue(data) ? null : ArrayToText(data);
+                        if (cmd == (byte)CmmdEnum.CMD_Agent_User_Account_Day)
+                        {
+                            dic_Module[mod].Agent_User_Account_Day = text;
+                            if (CallBack_Agent_User_Account_Day != null)
+                                CallBack_Agent_User_Account_Day(mod, text);
+                        }
+                        else
+                        {
+                            dic_Module[mod].Agent_User_Password_Day = text;
+                            if (CallBack_Agent_User_Password_Day != null)
+                                CallBack_Agent_User_Password_Day(mod, text);
+                        }
+                    }
+                    break;
+                case CmmdEnum.CMD_Agent_User_Enable_Day:
+                    dic_Module[mod].Agent_User_Enable_Day = data[0] == 0xAA ? true : data[0] == 0x55 ? false : (bool?)null;
+                    if (CallBack_Agent_User_Enable_Day != null)
+                        CallBack_Agent_User_Enable_Day(mod, dic_Module[mod].Agent_User_Enable_Day);
+                    break;
+                case CmmdEnum.CMD_Manufacturer_User_Account:
+                case CmmdEnum.CMD_Manufacturer_User_Password:
+                case CmmdEnum.CMD_Agent_User_Account:
+                case CmmdEnum.CMD_Agent_User_Password:
+                    // 账号/密码 注册或验证的结果: 0xAA 通过, 0x55 未通过; 有应答即表示该板支持此指令
+                    {
+                        bool? ok = data[0] == 0xAA ? true : data[0] == 0x55 ? false : (bool?)null;
+                        buf_Module b = dic_Module[mod];
+                        switch ((CmmdEnum)cmd)
+                        {
+                            case CmmdEnum.CMD_Manufacturer_User_Account:
+                                b.Enable_Manufacturer_User_Account = true;
+                                b.Manufacturer_User_Account = ok;
+                                if (CallBack_Manufacturer_User_Account != null) CallBack_Manufacturer_User_Account(mod, ok);
+                                break;
+                            case CmmdEnum.CMD_Manufacturer_User_Password:
+                                b.Enable_Manufacturer_User_Password = true;
+                                b.Manufacturer_User_Password = ok;
+                                if (CallBack_Manufacturer_User_Password != null) CallBack_Manufacturer_User_Password(mod, ok);
+                                break;
+                            case CmmdEnum.CMD_Agent_User_Account:
+                                b.Enable_Agent_User_Account = true;
+                                b.Agent_User_Account = ok;
+                                if (CallBack_Agent_User_Account != null) CallBack_Agent_User_Account(mod, ok);
+                                break;
+                            default:
+                                b.Enable_Agent_User_Password = true;
+                                b.Agent_User_Password = ok;
+                                if (CallBack_Agent_User_Password != null) CallBack_Agent_User_Password(mod, ok);
+                                break;
+                        }
+                    }
+                    break;
                 case CmmdEnum.CMD_Reset:
                     if (CallBack_Reset != null)
                         CallBack_Reset(mod, data[0] == 0x5A || data[0] == 0x55);
