@@ -150,5 +150,30 @@ namespace Tests
                 stub.Stop();
             }
         }
+
+        [Fact]
+        public void Batch_read_fills_the_power_PD_gain_and_maintenance_flag_the_panels_show()
+        {
+            var stub = new LaserStub(true);
+            stub.Set(LaserStub.MainCtrlBoard, 0x45, 3);
+            stub.Set(LaserStub.MainCtrlBoard, 0xc3, 1);
+            var (_, laser) = Connect(stub);
+            var mb = laser.dic_Module[ModuleEnum.MainCtrlBoard];
+            try
+            {
+                laser.Read_Multiple_Instructions(ModuleEnum.MainCtrlBoard, CmmdEnum.CMD_G3_PowerPD_Gain, CmmdEnum.CMD_EX_Pwr_Display_Calibration);
+                Assert.True(WaitFor(() => mb.Enable_Multiple_Instructions == true));
+                laser.Read_Multiple_Instructions(ModuleEnum.MainCtrlBoard, CmmdEnum.CMD_G3_PowerPD_Gain, CmmdEnum.CMD_EX_Pwr_Display_Calibration);
+                Assert.True(WaitFor(() => mb.Regular_Maintenance_Flag != null));
+                Assert.Equal((byte?)3, mb.PowerPD_Gain);
+                Assert.True(mb.Regular_Maintenance_Flag);
+                Assert.Null(mb.EX_Pwr_Display_Calibration);
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
     }
 }

@@ -372,6 +372,18 @@ namespace DradaVan
                         else { dic_Module[mod].Line_B = kb; if (CallBack_B_value != null) CallBack_B_value(mod, kb); }
                     }
                     break;
+                case CmmdEnum.CMD_EX_Pwr_Display_Calibration:
+                    // 维保标志 (Read_MB/3000B_Regular_Maintenance_Flag 共用此指令码; 外控显示校准由 Receive_Members 处理): 0 = 已清除
+                    dic_Module[mod].Regular_Maintenance_Flag = data[0] != 0;
+                    if (CallBack_Regular_Maintenance_Flag != null)
+                        CallBack_Regular_Maintenance_Flag(mod, data[0] != 0);
+                    break;
+                case CmmdEnum.CMD_G3_PowerPD_Gain:
+                    // 功率 PD 增益 (复合指令读取; FPGA 模块上是 PD2 增益)
+                    dic_Module[mod].PowerPD_Gain = data[0];
+                    if (CallBack_PowerPD_Gain != null)
+                        CallBack_PowerPD_Gain(mod, data[0]);
+                    break;
                 case CmmdEnum.CMD_ILD8:
                     // 主控板漏光报警: 使能 0xAA/0x55, 时间 ms (2字节)
                     Do_Light_Leak(mod, data[0], null, data.Length >= 3 ? ArrayToInt(data, 1, 2) : (int?)null);
