@@ -109,11 +109,13 @@ namespace DradaVan
             if (mod != ModuleEnum.MainCtrlBoard && cmd >= (byte)CmmdEnum.CMD_ILD1 && cmd <= (byte)CmmdEnum.CMD_ILD12)
             {
                 Do_Current_Pump(mod, cmd - (byte)CmmdEnum.CMD_ILD1 + 1, ArrayToInt(data));
+                Do_Alarm_I_Single(mod, cmd - (byte)CmmdEnum.CMD_ILD1 + 1);
                 return;
             }
             if (mod != ModuleEnum.MainCtrlBoard && cmd >= (byte)CmmdEnum.CMD_ILD13 && cmd <= (byte)CmmdEnum.CMD_ILD24)
             {
                 Do_Current_Pump(mod, cmd - (byte)CmmdEnum.CMD_ILD13 + 13, ArrayToInt(data));
+                Do_Alarm_I_Single(mod, cmd - (byte)CmmdEnum.CMD_ILD13 + 13);
                 return;
             }
             // 泵浦温度 TLD1..12 (0x60..0x6b)
@@ -259,6 +261,63 @@ namespace DradaVan
                     if (CallBack_Lease_Mode_Enable != null)
                         CallBack_Lease_Mode_Enable(mod, dic_Module[mod].Lease_Mode_Enable);
                     break;
+                case CmmdEnum.CMD_Agent_User_Account_Day:
+                case CmmdEnum.CMD_Agent_User_Password_Day:
+                    // 代理账号/密码 (天数): 14个ASCII, '#' 补齐, 全 0xFF 为未设置
+                    {
+                        string text = IsNullValue(data) ? null : ArrayToText(data);
+                        if (cmd == (byte)CmmdEnum.CMD_Agent_User_Account_Day)
+                        {
+                            dic_Module[mod].Agent_User_Account_Day = text;
+                            if (CallBack_Agent_User_Account_Day != null)
+                                CallBack_Agent_User_Account_Day(mod, text);
+                        }
+                        else
+                        {
+                            dic_Module[mod].Agent_User_Password_Day = text;
+                            if (CallBack_Agent_User_Password_Day != null)
+                                CallBack_Agent_User_Password_Day(mod, text);
+                        }
+                    }
+                    break;
+                case CmmdEnum.CMD_Agent_User_Enable_Day:
+                    dic_Module[mod].Agent_User_Enable_Day = data[0] == 0xAA ? true : data[0] == 0x55 ? false : (bool?)null;
+                    if (CallBack_Agent_User_Enable_Day != null)
+                        CallBack_Agent_User_Enable_Day(mod, dic_Module[mod].Agent_User_Enable_Day);
+                    break;
+                case CmmdEnum.CMD_Manufacturer_User_Account:
+                case CmmdEnum.CMD_Manufacturer_User_Password:
+                case CmmdEnum.CMD_Agent_User_Account:
+                case CmmdEnum.CMD_Agent_User_Password:
+                    // 账号/密码 注册或验证的结果: 0xAA 通过, 0x55 未通过; 有应答即表示该板支持此指令
+                    {
+                        bool? ok = data[0] == 0xAA ? true : data[0] == 0x55 ? false : (bool?)null;
+                        buf_Module b = dic_Module[mod];
+                        switch ((CmmdEnum)cmd)
+                        {
+                            case CmmdEnum.CMD_Manufacturer_User_Account:
+                                b.Enable_Manufacturer_User_Account = true;
+                                b.Manufacturer_User_Account = ok;
+                                if (CallBack_Manufacturer_User_Account != null) CallBack_Manufacturer_User_Account(mod, ok);
+                                break;
+                            case CmmdEnum.CMD_Manufacturer_User_Password:
+                                b.Enable_Manufacturer_User_Password = true;
+                                b.Manufacturer_User_Password = ok;
+                                if (CallBack_Manufacturer_User_Password != null) CallBack_Manufacturer_User_Password(mod, ok);
+                                break;
+                            case CmmdEnum.CMD_Agent_User_Account:
+                                b.Enable_Agent_User_Account = true;
+                                b.Agent_User_Account = ok;
+                                if (CallBack_Agent_User_Account != null) CallBack_Agent_User_Account(mod, ok);
+                                break;
+                            default:
+                                b.Enable_Agent_User_Password = true;
+                                b.Agent_User_Password = ok;
+                                if (CallBack_Agent_User_Password != null) CallBack_Agent_User_Password(mod, ok);
+                                break;
+                        }
+                    }
+                    break;
                 case CmmdEnum.CMD_Reset:
                     if (CallBack_Reset != null)
                         CallBack_Reset(mod, data[0] == 0x5A || data[0] == 0x55);
@@ -313,7 +372,55 @@ namespace DradaVan
                         else { dic_Module[mod].Line_B = kb; if (CallBack_B_value != null) CallBack_B_value(mod, kb); }
                     }
                     break;
+                case CmmdEnum.CMD_EX_Pwr_Display_Calibration:
+                    // 维保标志 (Read_MB/3000B_Regular_Maintenance_Flag 共用此指令码; 外控显示校准由 Receive_Members 处理): 0 = 已清除
+                    dic_Module[mod].Regular_Maintenance_Flag = data[0] != 0;
+                    if (CallBack_Regular_Maintenance_Flag != null)
+                        CallBack_Regular_Maintenance_Flag(mod, data[0] != 0);
+                    break;
+                case CmmdEnum.CMD_G3_PowerPD_Gain:
+                    // 功率 PD 增益 (复合指令读取; FPGA 模块上是 PD2 增益)
+                    dic_Module[mod].PowerPD_Gain = data[0];
+                    if (CallBack_PowerPD_Gain != null)
+                        CallBack_PowerPD_Gain(mod, data[0]);
+                    break;
+                case CmmdEnum.CMD_ILD8:
+                    // 主控板漏光报警: 使能 0xAA/0x55, 时间 ms (2字节)
+                    Do_Light_Leak(mod, data[0], null, data.Length >= 3 ? ArrayToInt(data, 1, 2) : (int?)null);
+                    break;
+                case CmmdEnum.CMD_ILD9:
+                    // 主控板漏光参考电压 mV (2字节)
+                    Do_Light_Leak(mod, null, ArrayToInt(data, 0, 2), null);
+                    break;
                 #endregion
+                case CmmdEnum.CMD_Mod_Light_Leak_Enable_VRef_TimeThr:
+                    // 模块防漏光: 使能, 参考电压 mV (2字节), 时间 ms (2字节)
+                    Do_Light_Leak(mod, data[0], data.Length >= 3 ? ArrayToInt(data, 1, 2) : (int?)null, data.Length >= 5 ? ArrayToInt(data, 3, 2) : (int?)null);
+                    break;
+                case CmmdEnum.CMD_10Percent_VRef:
+                    // 高功率主控板上是背向锁光周期 (小时, Write_Bwd_Lock_Cycle); 其他板的 10% 参考电压由 Receive_Members 处理
+                    if (mod == ModuleEnum.MainCtrlBoard)
+                    {
+                        dic_Module[mod].Lock_Hour_Bwd = data[0];
+                        if (CallBack_Bwd_Lock_Cycle != null)
+                            CallBack_Bwd_Lock_Cycle(mod, data[0]);
+                    }
+                    break;
+                case CmmdEnum.CMD_Iover_VRef:
+                    // 高功率主控板上是现场总线 (Read_Field_Bus): 系统/模式/状态各一字节, 码段互不重叠
+                    if (mod == ModuleEnum.MainCtrlBoard)
+                    {
+                        foreach (byte b in data)
+                        {
+                            if (Enum.IsDefined(typeof(Bus_System), (int)b) && CallBack_Bus_System != null)
+                                CallBack_Bus_System(mod, ((Bus_System)b).ToString());
+                            else if (Enum.IsDefined(typeof(Bus_Mode), (int)b) && CallBack_Bus_Mode != null)
+                                CallBack_Bus_Mode(mod, ((Bus_Mode)b).ToString());
+                            else if (Enum.IsDefined(typeof(Bus_State), (int)b) && CallBack_Bus_State != null)
+                                CallBack_Bus_State(mod, ((Bus_State)b).ToString());
+                        }
+                    }
+                    break;
                 case CmmdEnum.CMD_MB_Lock_Count:
                     // 高功率主控板: QBHT 次数, 背向次数; 中功率: 前向次数, 背向次数
                     if (mod == ModuleEnum.MainCtrlBoard && IsEnable_Bwd_and_QBHT_Lock())
@@ -418,6 +525,24 @@ namespace DradaVan
                     dic_Module[mod].CPST_Thr = ArrayToInt(data) / 100.0;
                     if (CallBack_CpsT_Thr != null)
                         CallBack_CpsT_Thr(mod, dic_Module[mod].CPST_Thr.Value);
+                    break;
+                case CmmdEnum.CMD_1000X_EWBT_Thr:
+                    // 1000X/1500X (非 FPGA) 模块: EWBT 报警阈值 ×100 (2字节); FPGA 模块在 Receive_FPGA 中为 OWBT 阈值
+                    dic_Module[mod].EWBT_Thr = ArrayToInt(data, 0, 2) / 100.0;
+                    if (CallBack_EWBT_Thr != null)
+                        CallBack_EWBT_Thr(mod, dic_Module[mod].EWBT_Thr.Value);
+                    break;
+                case CmmdEnum.CMD_1000X_WaterTemp_Thr:
+                    // 光源工作温度警告临界值 ×10 (1字节)
+                    dic_Module[mod].WaterTemp_Thr = data[0] / 10.0;
+                    if (CallBack_WaterTemp_Thr != null)
+                        CallBack_WaterTemp_Thr(mod, data[0] / 10.0);
+                    break;
+                case CmmdEnum.CMD_1000X_WaterTemp_Thr2:
+                    // 反激源温度阈值 ×10 (1字节)
+                    dic_Module[mod].WaterTemp_Thr2 = data[0] / 10.0;
+                    if (CallBack_WaterTemp_Thr2 != null)
+                        CallBack_WaterTemp_Thr2(mod, data[0] / 10.0);
                     break;
                 case CmmdEnum.CMD_3000B_CouplerT_Thr:
                     dic_Module[mod].CombinerT_Thr = ArrayToInt(data) / 100.0;
@@ -917,6 +1042,16 @@ namespace DradaVan
                     if (CallBack_FPGA_S_Current_Beforehand_1 != null)
                         CallBack_FPGA_S_Current_Beforehand_1(mod, value / 10.0);
                     return true;
+                case CmmdEnum.CMD_S_Current_Beforehand_2:
+                    dic_Module[mod].FPGA_S_Current_Beforehand_2 = value / 10.0;
+                    if (CallBack_FPGA_S_Current_Beforehand_2 != null)
+                        CallBack_FPGA_S_Current_Beforehand_2(mod, value / 10.0);
+                    return true;
+                case CmmdEnum.CMD_S_Current_Beforehand_TIM:
+                    dic_Module[mod].FPGA_S_Current_Beforehand_TIM = data[0];
+                    if (CallBack_FPGA_S_Current_Beforehand_TIM != null)
+                        CallBack_FPGA_S_Current_Beforehand_TIM(mod, data[0]);
+                    return true;
                 case CmmdEnum.CMD_3000B_OWBT_Thr:
                     dic_Module[mod].OWBT_Thr = value / 100.0;
                     if (CallBack_OWBT_Thr != null)
@@ -1049,6 +1184,49 @@ namespace DradaVan
         }
 
         /// <summary>
+        /// FPGA 模块单泵电流报警: 电流超过泵浦电流阈值 (Read_3000B_PumpI_Thr) 连续 maxAlarmTimes 次报警, 连续 maxAlarmTimes 次未超过解除
+        /// </summary>
+        void Do_Alarm_I_Single(ModuleEnum mod, int pumpNum)
+        {
+            if (mod == ModuleEnum.ALL || !IsFPGA(mod) || dic_Module[mod].PumpI_Thr == null || buf_Current[(int)mod - 100] == null)
+                return;
+            bool flag = buf_Current[(int)mod - 100][pumpNum - 1] > dic_Module[mod].PumpI_Thr.Value;
+            int[] times = alarmTimes[mod].Pump_I_Single_Times;
+            int i = pumpNum - 1;
+            if (flag)
+                times[i] = times[i] <= 0 ? 1 : times[i] <= maxAlarmTimes ? times[i] + 1 : times[i];
+            else
+                times[i] = times[i] >= 0 ? -1 : times[i] * -1 <= maxAlarmTimes ? times[i] - 1 : times[i];
+            if ((flag ? times[i] : -times[i]) == maxAlarmTimes && CallBack_Alarm_I_Single != null)
+                CallBack_Alarm_I_Single(mod, (PumpEnum)pumpNum, flag);
+        }
+
+        /// <summary>
+        /// 漏光报警: 使能 (0xAA/0x55), 参考电压 mV, 时间 ms; null = 该应答不含此项
+        /// </summary>
+        void Do_Light_Leak(ModuleEnum mod, byte? enable, int? refVolt, int? time)
+        {
+            if (enable != null)
+            {
+                dic_Module[mod].Light_Leak_Alarm_Enable = enable == 0xAA ? true : enable == 0x55 ? false : (bool?)null;
+                if (CallBack_Light_Leak_Alarm_Enable != null)
+                    CallBack_Light_Leak_Alarm_Enable(mod, dic_Module[mod].Light_Leak_Alarm_Enable);
+            }
+            if (refVolt != null)
+            {
+                dic_Module[mod].Light_Leak_RefVolt = refVolt;
+                if (CallBack_Light_Leak_RefVolt != null)
+                    CallBack_Light_Leak_RefVolt(mod, refVolt.Value);
+            }
+            if (time != null)
+            {
+                dic_Module[mod].Light_Leak_Time = time;
+                if (CallBack_Light_Leak_Time != null)
+                    CallBack_Light_Leak_Time(mod, time.Value);
+            }
+        }
+
+        /// <summary>
         /// 驱动 43V 电压 ×100
         /// </summary>
         void Do_Drive_Volt(ModuleEnum mod, byte cmd, byte[] data)
@@ -1074,6 +1252,11 @@ namespace DradaVan
                     break;
             }
         }
+
+        /// <summary>
+        /// 冷水机流量阈值 L/min (最近一次 0x0a 应答)
+        /// </summary>
+        double? chiller_Thr_Flow;
 
         /// <summary>
         /// 外部设备的应答 (温度/湿度/流量 ×10, 2字节小端; 空调目标值为整数), 事件的模块为主控板
@@ -1103,11 +1286,18 @@ namespace DradaVan
                     if (CallBack_Chiller_Low_Temp != null) CallBack_Chiller_Low_Temp(mod, tenth);
                     break;
                 case 0x08:
-                    // 低温回路流量, 高温回路流量
+                    // 低温回路流量, 高温回路流量; 不低于流量阈值为正常 (阈值未读到时未知)
                     if (CallBack_Chiller_Flow_Low != null) CallBack_Chiller_Flow_Low(mod, tenth);
-                    if (data.Length >= 4 && CallBack_Chiller_Flow_High != null) CallBack_Chiller_Flow_High(mod, ArrayToInt(data, 2, 2) / 10.0);
+                    if (CallBack_Chiller_Flow_Low_Normal != null) CallBack_Chiller_Flow_Low_Normal(mod, chiller_Thr_Flow == null ? null : tenth >= chiller_Thr_Flow);
+                    if (data.Length >= 4)
+                    {
+                        double high = ArrayToInt(data, 2, 2) / 10.0;
+                        if (CallBack_Chiller_Flow_High != null) CallBack_Chiller_Flow_High(mod, high);
+                        if (CallBack_Chiller_Flow_High_Normal != null) CallBack_Chiller_Flow_High_Normal(mod, chiller_Thr_Flow == null ? null : high >= chiller_Thr_Flow);
+                    }
                     break;
                 case 0x0a:
+                    chiller_Thr_Flow = tenth;
                     if (CallBack_Chiller_Thr_Flow != null) CallBack_Chiller_Thr_Flow(mod, tenth);
                     break;
                 case 0x0b:
