@@ -27,6 +27,8 @@ namespace Stubs
         public int BlockSize = 128;
         bool sdMode;
         byte[] sdFile;
+        /// <summary>Wave programs by (address, route, wave number).</summary>
+        readonly Dictionary<(byte, byte, byte), byte[]> waves = new Dictionary<(byte, byte, byte), byte[]>();
 
         TcpListener listener;
         readonly List<TcpClient> clients = new List<TcpClient>();
@@ -54,6 +56,13 @@ namespace Stubs
                 Set(a, CMD_Type, 4);
                 SetVersion(a, CMD_Firmware_Version, "6.20");
                 SetVersion(a, CMD_Hardware_Version, "1.00");
+                // sensors start at room values: water flow 8.0, WBT/QBH AD 2000, OMT 25.00, OMH 40.00 %
+                Set(a, 0x6c, 80, 0);
+                Set(a, 0x6d, 0xD0, 0x07);
+                Set(a, 0x6e, 0xD0, 0x07);
+                Set(a, 0x74, 0xD0, 0x07);
+                Set(a, 0x6f, 0xC4, 0x09);
+                Set(a, 0x70, 0xA0, 0x0F);
                 // time limits and passwords of rows 1..6 start unset (all 0xFF), as on a new board
                 for (byte row = 0; row < 6; row++)
                 {
@@ -181,6 +190,27 @@ namespace Stubs
                 case 0x96: // clear the card
                     SdLogs.Clear();
                     return new byte[] { 0x5A };
+                case 0xDF: // batch read: [command, length, data] for each listed command that fits
+                    {
+                        var r = new List<byte>();
+                        foreach (byte c in data)
+                        {
+                            byte[] v = Answer(addr, true, c, new byte[0]);
+                            if (v != null && r.Count + 2 + v.Length <= 250)
+                            {
+                                r.Add(c);
+                                r.Add((byte)v.Length);
+                                r.AddRange(v);
+                            }
+                        }
+                        return r.Count > 0 ? r.ToArray() : new byte[] { 0xAA };
+                    }
+                case 0xD2: // wave program {route, wave number, parameters...}
+                    if (data.Length < 2)
+                        break;
+                    if (!read)
+                        return waves[(addr, data[0], data[1])] = data;
+                    return waves.TryGetValue((addr, data[0], data[1]), out var wave) ? wave : data.Take(2).Concat(new byte[150]).ToArray();
             }
             if (read)
                 return regs.TryGetValue(cmd, out var value) ? value : new byte[] { 0x00 };

@@ -183,7 +183,7 @@ namespace DradaVan
             return ALG.Round((data[0] + (data.Length > 1 ? data[1] * 256 : 0)) * 5 / 4095.0, 2);
         }
 
-        // 同一指令码在别的板上另有含义（0x32、0x36、0x45~0x49、0x53、0xc3）：记下本类的读请求，应答按请求解释
+        // 同一指令码在别的板上另有含义（0x32、0x36、0x45~0x49、0x53、0x79、0xc3）：记下本类的读请求，应答按请求解释
         readonly HashSet<int> pending_Reads = new HashSet<int>();
 
         void Read_Pending(ModuleEnum mod, CmmdEnum cmd)
@@ -336,7 +336,7 @@ namespace DradaVan
         /// </summary>
         public void Read_G4_PS_Alarm(ModuleEnum mod)
         {
-            CombineCmd(mod, ReadWriteEnum.Read, CmmdEnum.CMD_3000B_PS_Alarm);
+            Read_Pending(mod, CmmdEnum.CMD_3000B_PS_Alarm);
         }
 
         /// <summary>
@@ -450,6 +450,9 @@ namespace DradaVan
                     if (CallBack_Bwd_no_load_Volt != null)
                         CallBack_Bwd_no_load_Volt(mod, value);
                     break;
+                case CmmdEnum.CMD_3000B_PS_Alarm:
+                    // 电源报警字，解释同 FPGA 模块
+                    return Receive_FPGA(mod, cmd, data);
                 case CmmdEnum.CMD_EX_Pwr_Display_Calibration:
                     dic_Module[mod].EX_Pwr_Display_Calibration = data[0];
                     if (CallBack_EX_Pwr_Display_Calibration != null)

@@ -81,6 +81,24 @@ namespace DradaVan
             if (Receive_Members(mod, cmd, data))
                 return;
 
+            // FPGA 模块 (3000B) 的采样与功率另有一套指令码含义 (Control.cs)
+            if (mod != ModuleEnum.MainCtrlBoard && IsFPGA(mod) && Receive_FPGA(mod, cmd, data))
+                return;
+            // 主控板 (FPGA 主控) 的 PD1..PD7 与 PD 增益 1..10 (0x60..0x69)
+            if (mod == ModuleEnum.MainCtrlBoard)
+            {
+                int pd = Array.IndexOf(MB_PD_Cmds, cmd);
+                if (pd >= 0)
+                {
+                    Do_PD(mod, pd + 1, ArrayToInt(data));
+                    return;
+                }
+                if (cmd >= (byte)CmmdEnum.CMD_MB_PD1_Gain && cmd < (byte)CmmdEnum.CMD_MB_PD1_Gain + 10)
+                {
+                    Do_PD_Gain_MB(cmd - (byte)CmmdEnum.CMD_MB_PD1_Gain + 1, data[0]);
+                    return;
+                }
+            }
             // FPGA 模块的 PD1..PD8 与 CombinerTemp/TLD1..4 共用 0x5c..0x63
             if (mod != ModuleEnum.MainCtrlBoard && cmd >= (byte)CmmdEnum.CMD_3000B_PD1 && cmd < (byte)CmmdEnum.CMD_3000B_PD1 + 8 && IsFPGA(mod))
             {
@@ -135,6 +153,9 @@ namespace DradaVan
                     CallBack_Password_Agent(mod, cmd - (byte)CmmdEnum.CMD_Agent_Password1 + 1, ArrayToPassword(data));
                 return;
             }
+
+            if (cmd >= (byte)CmmdEnum.CMD_PS_SN && Receive_PS(mod, cmd, data))
+                return;
 
             switch ((CmmdEnum)cmd)
             {
@@ -233,9 +254,132 @@ namespace DradaVan
                     if (CallBack_Enable_BaseInfo != null)
                         CallBack_Enable_BaseInfo(mod, data[0] == 0xAA);
                     break;
+                case CmmdEnum.CMD_Lease_Mode_Enable:
+                    dic_Module[mod].Lease_Mode_Enable = data[0] == 0xAA ? true : data[0] == 0x55 ? false : (bool?)null;
+                    if (CallBack_Lease_Mode_Enable != null)
+                        CallBack_Lease_Mode_Enable(mod, dic_Module[mod].Lease_Mode_Enable);
+                    break;
+                case CmmdEnum.CMD_Reset:
+                    if (CallBack_Reset != null)
+                        CallBack_Reset(mod, data[0] == 0x5A || data[0] == 0x55);
+                    break;
                 #endregion
 
                 #region 阈值 (值×100, 2字节小端)
+                case CmmdEnum.CMD_Thr_LowTemp:
+                    dic_Module[mod].Thr_LowTemp = (short)ArrayToInt(data, 0, 2) / 100.0;
+                    if (CallBack_Thr_LowTemp != null)
+                        CallBack_Thr_LowTemp(mod, dic_Module[mod].Thr_LowTemp.Value);
+                    break;
+                case CmmdEnum.CMD_MB_Regular_Maintenance_Interval:
+                    dic_Module[mod].Regular_Maintenance_Interval = ArrayToInt(data, 0, 2);
+                    if (CallBack_Regular_Maintenance_Interval != null)
+                        CallBack_Regular_Maintenance_Interval(mod, dic_Module[mod].Regular_Maintenance_Interval.Value);
+                    break;
+                #region 主控板设置 (与泵浦电流共用指令码) 与 K/B
+                case CmmdEnum.CMD_ILD1:
+                case CmmdEnum.CMD_ILD2:
+                case CmmdEnum.CMD_ILD3:
+                    // 功率曲线系数 A/B/C (float)
+                    if (data.Length >= 4)
+                    {
+                        float f = BitConverter.ToSingle(data, 0);
+                        dReceive_Float power = cmd == (byte)CmmdEnum.CMD_ILD1 ? CallBack_PowerA : cmd == (byte)CmmdEnum.CMD_ILD2 ? CallBack_PowerB : CallBack_PowerC;
+                        if (power != null)
+                            power(mod, f);
+                    }
+                    break;
+                case CmmdEnum.CMD_ILD5:
+                    dic_Module[mod].MB_Thr_Humi_Slope = data[0] / 100.0;
+                    if (CallBack_MB_Thr_Humi_Slope != null)
+                        CallBack_MB_Thr_Humi_Slope(mod, data[0] / 100.0);
+                    break;
+                case CmmdEnum.CMD_ILD6:
+                    dic_Module[mod].MB_Thr_Condensation_Time = data[0];
+                    if (CallBack_MB_Thr_Condensation_Time != null)
+                        CallBack_MB_Thr_Condensation_Time(mod, data[0]);
+                    break;
+                case CmmdEnum.CMD_ILD7:
+                    dic_Module[mod].Thr_LowTemp = (short)ArrayToInt(data, 0, 2) / 100.0;
+                    if (CallBack_Thr_LowTemp != null)
+                        CallBack_Thr_LowTemp(mod, dic_Module[mod].Thr_LowTemp.Value);
+                    break;
+                case CmmdEnum.CMD_K:
+                case CmmdEnum.CMD_B:
+                    if (data.Length >= 4)
+                    {
+                        double kb = BitConverter.ToSingle(data, 0);
+                        if (cmd == (byte)CmmdEnum.CMD_K) { dic_Module[mod].Line_K = kb; if (CallBack_K_value != null) CallBack_K_value(mod, kb); }
+                        else { dic_Module[mod].Line_B = kb; if (CallBack_B_value != null) CallBack_B_value(mod, kb); }
+                    }
+                    break;
+                #endregion
+                case CmmdEnum.CMD_MB_Lock_Count:
+                    // 高功率主控板: QBHT 次数, 背向次数; 中功率: 前向次数, 背向次数
+                    if (mod == ModuleEnum.MainCtrlBoard && IsEnable_Bwd_and_QBHT_Lock())
+                    {
+                        dic_Module[mod].Lock_Count_QBHT = data[0];
+                        if (CallBack_QBHT_Lock_Count != null)
+                            CallBack_QBHT_Lock_Count(mod, data[0]);
+                    }
+                    else
+                    {
+                        dic_Module[mod].Lock_Count_Fwd = data[0];
+                        if (CallBack_Fwd_Lock_Count != null)
+                            CallBack_Fwd_Lock_Count(mod, data[0]);
+                    }
+                    if (data.Length > 1)
+                    {
+                        dic_Module[mod].Lock_Count_Bwd = data[1];
+                        if (CallBack_Bwd_Lock_Count != null)
+                            CallBack_Bwd_Lock_Count(mod, data[1]);
+                    }
+                    break;
+                case CmmdEnum.CMD_MB_QBHT_Lock_Cycle:
+                    dic_Module[mod].Lock_Hour_QBHT = data[0];
+                    if (CallBack_QBHT_Lock_Cycle != null)
+                        CallBack_QBHT_Lock_Cycle(mod, data[0]);
+                    break;
+                case CmmdEnum.CMD_MB_QBH_Install_Alarm_Enable:
+                    dic_Module[mod].QBH_Install_Alarm_Enable = data[0] == 0xAA ? true : data[0] == 0x55 ? false : (bool?)null;
+                    if (CallBack_QBH_Install_Alarm_Enable != null)
+                        CallBack_QBH_Install_Alarm_Enable(mod, dic_Module[mod].QBH_Install_Alarm_Enable);
+                    break;
+                case CmmdEnum.CMD_QBHT_BackLight_Alarm_Enable:
+                    // 背向报警使能, QBHT报警使能, 背向报警延时(2字节)
+                    dic_Module[mod].Bwd_Alarm_Enable = data[0] == 0xAA ? true : data[0] == 0x55 ? false : (bool?)null;
+                    if (CallBack_BackLight_Alarm_Enable != null)
+                        CallBack_BackLight_Alarm_Enable(mod, dic_Module[mod].Bwd_Alarm_Enable);
+                    if (data.Length > 1)
+                    {
+                        dic_Module[mod].QBH_Temp_Alarm_Enable = data[1] == 0xAA ? true : data[1] == 0x55 ? false : (bool?)null;
+                        if (CallBack_QBHT_Alarm_Enable != null)
+                            CallBack_QBHT_Alarm_Enable(mod, dic_Module[mod].QBH_Temp_Alarm_Enable);
+                    }
+                    if (data.Length > 2)
+                    {
+                        dic_Module[mod].Bwd_Alarm_Delay = ArrayToInt(data, 2, 2);
+                        if (CallBack_BackLight_Alarm_Delay != null)
+                            CallBack_BackLight_Alarm_Delay(mod, ArrayToInt(data, 2, 2));
+                    }
+                    break;
+                case CmmdEnum.CMD_MB_Signal_Source:
+                    // bit0 内部功率, bit1 内部PWM, bit2 内部使能
+                    inner_Power = (data[0] & 0x1) != 0;
+                    inner_PWM = (data[0] & 0x2) != 0;
+                    inner_Enable = (data[0] & 0x4) != 0;
+                    if (CallBack_Inner_Power != null)
+                        CallBack_Inner_Power(mod, inner_Power.Value);
+                    if (CallBack_Inner_PWM != null)
+                        CallBack_Inner_PWM(mod, inner_PWM.Value);
+                    if (CallBack_Inner_Enable != null)
+                        CallBack_Inner_Enable(mod, inner_Enable.Value);
+                    break;
+                case CmmdEnum.CMD_Power_Closed_Loop_Enable:
+                    dic_Module[mod].Power_Closed_Loop_Enable = data[0] == (byte)SwitchEnum.ON;
+                    if (CallBack_Power_Closed_Loop_Enable != null)
+                        CallBack_Power_Closed_Loop_Enable(mod, data[0] == (byte)SwitchEnum.ON);
+                    break;
                 case CmmdEnum.CMD_QBHT_Thr:
                     dic_Module[mod].QBHT_Thr = ArrayToInt(data) / 100.0;
                     if (CallBack_QBHT_Thr != null)
@@ -350,6 +494,39 @@ namespace DradaVan
                     break;
                 #endregion
 
+                #region 复合指令 波形程序
+                case CmmdEnum.CMD_Multiple_Instructions:
+                    // 应答即表示支持复合指令; 数据为若干段 [指令, 长度, 数据], 每段按单条应答处理
+                    dic_Module[mod].Enable_Multiple_Instructions = true;
+                    for (int i = 0; i + 2 <= data.Length && i + 2 + data[i + 1] <= data.Length; i += 2 + data[i + 1])
+                    {
+                        if (data[i + 1] > 0)
+                            Receive(port, addr, data[i], data.Skip(i + 2).Take(data[i + 1]).ToArray());
+                    }
+                    break;
+                case CmmdEnum.CMD_MB_WaveProgram_Statue:
+                    // 最后一个字节: 0xAA 运行, 0x55 停止
+                    if (CallBack_WaveProgram_Statue != null)
+                        CallBack_WaveProgram_Statue(mod, data[data.Length - 1] == 0xAA ? true : data[data.Length - 1] == 0x55 ? false : (bool?)null);
+                    break;
+                case CmmdEnum.CMD_MB_WaveProgram_No:
+                    if (CallBack_WaveProgram_No != null)
+                        CallBack_WaveProgram_No(mod, data);
+                    break;
+                case CmmdEnum.CMD_MB_WaveProgram_Param:
+                    // 路(101起) 波形号 参数...
+                    if (data.Length >= 2)
+                    {
+                        if (dic_Module[mod].list_Wave == null)
+                            dic_Module[mod].list_Wave = new List<WAVE>();
+                        dic_Module[mod].list_Wave.RemoveAll(w => w.route == (byte)(data[0] - 101) && w.waveNo == data[1]);
+                        dic_Module[mod].list_Wave.Add(new WAVE((byte)(data[0] - 101), data[1], data));
+                    }
+                    if (CallBack_WaveProgram_Param != null)
+                        CallBack_WaveProgram_Param(mod, data);
+                    break;
+                #endregion
+
                 #region 报警 状态
                 case CmmdEnum.CMD_Alarm:
                     Do_Alarm(mod, (uint)ArrayToInt(data));
@@ -379,6 +556,34 @@ namespace DradaVan
                 #endregion
 
                 #region 采样
+                case CmmdEnum.CMD_Temp_MainCtrlBoard:
+                    // 主控板温湿度 ×100
+                    dic_Module[mod].MB_Temp = (short)ArrayToInt(data, 0, 2) / 100.0;
+                    if (CallBack_MainBoard_Temp != null)
+                        CallBack_MainBoard_Temp(mod, dic_Module[mod].MB_Temp.Value);
+                    break;
+                case CmmdEnum.CMD_Humi_MainCtrlBoard:
+                    dic_Module[mod].MB_Humi = ArrayToInt(data) / 100.0;
+                    if (CallBack_MainBoard_Humi != null)
+                        CallBack_MainBoard_Humi(mod, dic_Module[mod].MB_Humi.Value);
+                    break;
+                case CmmdEnum.CMD_MB_CPST:
+                    // 两路 CPS 温度 AD (各2字节)
+                    dic_Module[mod].CPST1 = Do_WBT(mod, CallBack_CPST1, ArrayToInt(data, 0, 2));
+                    if (data.Length >= 4)
+                        dic_Module[mod].CPST2 = Do_WBT(mod, CallBack_CPST2, ArrayToInt(data, 2, 2));
+                    break;
+                case CmmdEnum.CMD_FPGA_Risk_Value_PD1:
+                    // 主控板与 G3 25W 上为露点(仓内)温度 ×100 (Read_DewTemp)
+                    if (CallBack_DewTemp != null)
+                        CallBack_DewTemp(mod, (short)ArrayToInt(data, 0, 2) / 100.0);
+                    break;
+                case CmmdEnum.CMD_Drive1_Power_43V:
+                case CmmdEnum.CMD_Drive2_Power_43V:
+                case CmmdEnum.CMD_Drive3_Power_43V:
+                case CmmdEnum.CMD_Drive4_Power_43V:
+                    Do_Drive_Volt(mod, cmd, data);
+                    break;
                 case CmmdEnum.CMD_Water_Flow:
                     Do_Water_Flow(mod, ArrayToInt(data));
                     break;
@@ -487,6 +692,386 @@ namespace DradaVan
                         CallBack_Send_EOT(mod, data[0] == 0xAA);
                     break;
                 #endregion
+            }
+        }
+
+        /// <summary>
+        /// 主控板 PD1..PD7 的读取指令码 (Read_MB_PD)
+        /// </summary>
+        private static readonly byte[] MB_PD_Cmds = { (byte)CmmdEnum.CMD_Drive1_Power_43V, (byte)CmmdEnum.CMD_Drive2_Power_43V, (byte)CmmdEnum.CMD_Drive3_Power_43V,
+            (byte)CmmdEnum.CMD_Drive4_Power_43V, (byte)CmmdEnum.CMD_MB_PD5, (byte)CmmdEnum.CMD_K, (byte)CmmdEnum.CMD_MB_PD7 };
+
+        /// <summary>
+        /// FPGA 模块 (3000B) 上含义不同的应答; 返回 false 时按通用含义处理
+        /// </summary>
+        bool Receive_FPGA(ModuleEnum mod, byte cmd, byte[] data)
+        {
+            int value = ArrayToInt(data);
+            // PD1..PD8 增益 (0x44..0x4b, 1字节)
+            if (cmd >= (byte)CmmdEnum.CMD_3000B_PD1_Gain && cmd < (byte)CmmdEnum.CMD_3000B_PD1_Gain + 8)
+            {
+                int num = cmd - (byte)CmmdEnum.CMD_3000B_PD1_Gain + 1;
+                buf_Module b = dic_Module[mod];
+                switch (num)
+                {
+                    case 1: b.PD1_Gain = data[0]; break;
+                    case 2: b.PD2_Gain = data[0]; break;
+                    case 3: b.PD3_Gain = data[0]; break;
+                    case 4: b.PD4_Gain = data[0]; break;
+                    case 5: b.PD5_Gain = data[0]; break;
+                    case 6: b.PD6_Gain = data[0]; break;
+                    case 7: b.PD7_Gain = data[0]; break;
+                    case 8: b.PD8_Gain = data[0]; break;
+                }
+                if (CallBack_PD_Gain != null)
+                    CallBack_PD_Gain(mod, num, data[0]);
+                return true;
+            }
+            switch ((CmmdEnum)cmd)
+            {
+                case CmmdEnum.CMD_915nm_Switch:
+                    // 功率校准使能 0xAA/0x55
+                    dic_Module[mod].Power_Calibration_Enable = data[0] == 0xAA ? true : data[0] == 0x55 ? false : (bool?)null;
+                    if (CallBack_Power_Calibration_Enable != null)
+                        CallBack_Power_Calibration_Enable(mod, dic_Module[mod].Power_Calibration_Enable);
+                    return true;
+                case CmmdEnum.CMD_3000B_Power_Calibration_Range:
+                    // 0x55 = 5, 0x88 = 8, 0xAA = 10
+                    dic_Module[mod].Power_Calibration_Range = data[0] == 0x55 ? 5 : data[0] == 0x88 ? 8 : data[0] == 0xAA ? 10 : 0;
+                    if (CallBack_Power_Calibration_Range != null)
+                        CallBack_Power_Calibration_Range(mod, dic_Module[mod].Power_Calibration_Range.Value);
+                    return true;
+                case CmmdEnum.CMD_TLD8:
+                    dic_Module[mod].PumpT2_Second = DoTemp_Punctate(mod, false, CallBack_PumpT2_35W, value);
+                    return true;
+                case CmmdEnum.CMD_TLD9:
+                    dic_Module[mod].PumpT_Second = DoTemp_Punctate(mod, false, CallBack_PumpT_Second, value);
+                    return true;
+                case CmmdEnum.CMD_TLD10:
+                    dic_Module[mod].WBT_First = Do_WBT(mod, CallBack_WBT_First, value);
+                    return true;
+                case CmmdEnum.CMD_TLD11:
+                    dic_Module[mod].WBT_Second = Do_WBT(mod, CallBack_WBT_Second, value);
+                    return true;
+                case CmmdEnum.CMD_TLD12:
+                    // OCLD: 没有对应的事件
+                    return true;
+                case CmmdEnum.CMD_OWBT:
+                    dic_Module[mod].CombinerT = Do_WBT(mod, CallBack_CouplerT, value);
+                    return true;
+                case CmmdEnum.CMD_Fwd_PD:
+                    dic_Module[mod].CPST1 = Do_WBT(mod, CallBack_CPST1, value);
+                    return true;
+                case CmmdEnum.CMD_Bwd_PD:
+                    dic_Module[mod].CPST2 = Do_WBT(mod, CallBack_CPST2, value);
+                    return true;
+                case CmmdEnum.CMD_MB_PD7:
+                    // 箱体温湿度 ×100
+                    dic_Module[mod].BoxT = (short)value / 100.0;
+                    if (CallBack_BoxT != null)
+                        CallBack_BoxT(mod, dic_Module[mod].BoxT.Value);
+                    return true;
+                case CmmdEnum.CMD_3000B_BoxH:
+                    dic_Module[mod].BoxH = value / 100.0;
+                    if (CallBack_BoxH != null)
+                        CallBack_BoxH(mod, dic_Module[mod].BoxH.Value);
+                    return true;
+                case CmmdEnum.CMD_MB_QBHT_Lock_Cycle:
+                    // MO 功率 (1080nm) 0..100
+                    dic_Module[mod].Pout_MO = data[0];
+                    dic_Module[mod].Pout_MO_1080nm = data[0];
+                    if (CallBack_Pout_MO != null)
+                        CallBack_Pout_MO(mod, data[0]);
+                    if (CallBack_Pout_MO_1080nm != null)
+                        CallBack_Pout_MO_1080nm(mod, data[0]);
+                    return true;
+                case CmmdEnum.CMD_Pout_915nm:
+                    dic_Module[mod].Pout_MO_915nm = data[0];
+                    if (CallBack_Pout_MO_915nm != null)
+                        CallBack_Pout_MO_915nm(mod, data[0]);
+                    return true;
+                case CmmdEnum.CMD_MB_QBHT_Lock_Flag:
+                    // 就绪标志 (绿灯)
+                    dic_ReadyFlag[mod] = data[0] == (byte)SwitchEnum.ON;
+                    if (CallBack_Ready != null)
+                        CallBack_Ready(mod, data[0] == (byte)SwitchEnum.ON);
+                    return true;
+                case CmmdEnum.CMD_MB_PD5:
+                    // 电源报警: bit0..3 AC1..4, bit4..7 DC1..4
+                    dReceive_Bool[] ps = { CallBack_Alarm_Power_AC1, CallBack_Alarm_Power_AC2, CallBack_Alarm_Power_AC3, CallBack_Alarm_Power_AC4,
+                                           CallBack_Alarm_Power_DC1, CallBack_Alarm_Power_DC2, CallBack_Alarm_Power_DC3, CallBack_Alarm_Power_DC4 };
+                    for (int i = 0; i < ps.Length; i++)
+                    {
+                        if (ps[i] != null)
+                            ps[i](mod, (value & (1 << i)) != 0);
+                    }
+                    return true;
+                case CmmdEnum.CMD_MB_QBH_Install_Alarm_Enable:
+                    // 光源开/关延时
+                    dic_Module[mod].Source_Open_Delay = data[0];
+                    if (CallBack_Source_Open_Delay != null)
+                        CallBack_Source_Open_Delay(mod, data[0]);
+                    if (data.Length > 1)
+                    {
+                        dic_Module[mod].Source_Close_Delay = data[1];
+                        if (CallBack_Source_Close_Delay != null)
+                            CallBack_Source_Close_Delay(mod, data[1]);
+                    }
+                    return true;
+                case CmmdEnum.CMD_TLD5:
+                    // 背向参考电压 = AD × 5 / 4095
+                    dic_Module[mod].Bwd_Ref = ALG.Round(value * 5.0 / 4095, 3);
+                    if (CallBack_Back_VRef != null)
+                        CallBack_Back_VRef(mod, dic_Module[mod].Bwd_Ref.Value);
+                    return true;
+                case CmmdEnum.CMD_TLD6:
+                    if (CallBack_BackLight_AlarmTime != null)
+                        CallBack_BackLight_AlarmTime(mod, value);
+                    return true;
+                case CmmdEnum.CMD_TLD7:
+                    dic_Module[mod].Bwd_Alarm_Enable = data[0] == 0xAA;
+                    if (CallBack_BackLight_Alarm_Enable != null)
+                        CallBack_BackLight_Alarm_Enable(mod, data[0] == 0xAA);
+                    return true;
+                case CmmdEnum.CMD_WATER_FLOW_THR:
+                    dic_Module[mod].Water_Thr = data[0] / 10.0;
+                    if (CallBack_Water_Thr != null)
+                        CallBack_Water_Thr(mod, data[0] / 10.0);
+                    return true;
+                case CmmdEnum.CMD_Temp_MainCtrlBoard:
+                    dic_Module[mod].PD1_Open_Delay = data[0];
+                    if (CallBack_PD1_Open_Delay != null)
+                        CallBack_PD1_Open_Delay(mod, data[0]);
+                    return true;
+                case CmmdEnum.CMD_Humi_MainCtrlBoard:
+                    dic_Module[mod].PD1_Close_Delay = data[0];
+                    if (CallBack_PD1_Close_Delay != null)
+                        CallBack_PD1_Close_Delay(mod, data[0]);
+                    return true;
+                case CmmdEnum.CMD_3000B_BoxT_Alarm_Enable_and_Thr:
+                case CmmdEnum.CMD_3000B_BoxH_Alarm_Enable_and_Thr:
+                    {
+                        // [使能,] 阈值×100 (2字节)
+                        bool boxT = cmd == (byte)CmmdEnum.CMD_3000B_BoxT_Alarm_Enable_and_Thr;
+                        bool? enable = data.Length >= 3 ? data[0] == 0xAA : (bool?)null;
+                        double thr = ArrayToInt(data, data.Length >= 3 ? 1 : 0, 2) / 100.0;
+                        if (boxT) { dic_Module[mod].BoxT_Thr = thr; dic_Module[mod].BoxT_Alarm_Enable = enable ?? dic_Module[mod].BoxT_Alarm_Enable; }
+                        else { dic_Module[mod].BoxH_Thr = thr; dic_Module[mod].BoxH_Alarm_Enable = enable ?? dic_Module[mod].BoxH_Alarm_Enable; }
+                        dReceive_Bool en = boxT ? CallBack_BoxT_Alarm_Enable : CallBack_BoxH_Alarm_Enable;
+                        dReceive_Double th = boxT ? CallBack_BoxT_Thr : CallBack_BoxH_Thr;
+                        if (enable != null && en != null)
+                            en(mod, enable.Value);
+                        if (th != null)
+                            th(mod, thr);
+                    }
+                    return true;
+                case CmmdEnum.CMD_Pwr_Calibration_Outer:
+                    dic_Module[mod].Pwr_Calibration_MO = value;
+                    if (CallBack_Pwr_Calibration_MO != null)
+                        CallBack_Pwr_Calibration_MO(mod, value);
+                    return true;
+                case CmmdEnum.CMD_Pwr_Calibration_Inner:
+                    if (CallBack_Pwr_Calibration_PA != null)
+                        CallBack_Pwr_Calibration_PA(mod, value);
+                    return true;
+                case CmmdEnum.CMD_3000B_Pump_Idle_Current:
+                    // 电流 = AD × 25 / 4095, 第3字节为泵浦品牌
+                    dic_Module[mod].Pump_Idle_Current = ALG.Round(ArrayToInt(data, 0, 2) * 25.0 / 4095, 3);
+                    dic_Module[mod].Pump_Brand = data.Length > 2 ? data[2] : (int?)null;
+                    if (CallBack_Pump_Idle_Current != null)
+                        CallBack_Pump_Idle_Current(mod, dic_Module[mod].Pump_Brand ?? 0, dic_Module[mod].Pump_Idle_Current.Value);
+                    return true;
+                case CmmdEnum.CMD_FPGA_Pwd_PD_Volt:
+                    // 0..5V = AD × 5 / 4095
+                    dic_Module[mod].FPGA_Pwd_PD_Volt = ALG.Round(value * 5.0 / 4095, 3);
+                    if (CallBack_FPGA_Pwd_PD_Volt != null)
+                        CallBack_FPGA_Pwd_PD_Volt(mod, dic_Module[mod].FPGA_Pwd_PD_Volt.Value);
+                    return true;
+                case CmmdEnum.CMD_FPGA_Thr_Condensation_Time:
+                    dic_Module[mod].FPGA_Thr_Condensation_Time = data[0];
+                    if (CallBack_FPGA_Thr_Condensation_Time != null)
+                        CallBack_FPGA_Thr_Condensation_Time(mod, data[0]);
+                    return true;
+                case CmmdEnum.CMD_FPGA_Thr_OMH_Slope:
+                    dic_Module[mod].FPGA_Thr_OMH_Slope = data[0] / 100.0;
+                    if (CallBack_FPGA_Thr_OMH_Slope != null)
+                        CallBack_FPGA_Thr_OMH_Slope(mod, data[0] / 100.0);
+                    return true;
+                case CmmdEnum.CMD_FPGA_Thr_EMH_Slope:
+                    dic_Module[mod].FPGA_Thr_EMH_Slope = data[0] / 100.0;
+                    if (CallBack_FPGA_Thr_EMH_Slope != null)
+                        CallBack_FPGA_Thr_EMH_Slope(mod, data[0] / 100.0);
+                    return true;
+                case CmmdEnum.CMD_FPGA_MO_DAC_Enable:
+                    dic_Module[mod].MO_DAC_Enable = data[0] == 0xAA;
+                    if (CallBack_MO_DAC_Enable != null)
+                        CallBack_MO_DAC_Enable(mod, data[0] == 0xAA);
+                    return true;
+                case CmmdEnum.CMD_S_External_Control_Power_Correction:
+                    dic_Module[mod].FPGA_S_External_Control_Power_Correction = value;
+                    if (CallBack_FPGA_S_External_Control_Power_Correction != null)
+                        CallBack_FPGA_S_External_Control_Power_Correction(mod, value);
+                    return true;
+                case CmmdEnum.CMD_S_Current_Beforehand_1:
+                    dic_Module[mod].FPGA_S_Current_Beforehand_1 = value / 10.0;
+                    if (CallBack_FPGA_S_Current_Beforehand_1 != null)
+                        CallBack_FPGA_S_Current_Beforehand_1(mod, value / 10.0);
+                    return true;
+                case CmmdEnum.CMD_3000B_OWBT_Thr:
+                    dic_Module[mod].OWBT_Thr = value / 100.0;
+                    if (CallBack_OWBT_Thr != null)
+                        CallBack_OWBT_Thr(mod, value / 100.0);
+                    return true;
+                case CmmdEnum.CMD_3000B_WaterTemp_Thr:
+                    dic_Module[mod].WaterTemp_Thr = data[0] / 10.0;
+                    if (CallBack_WaterTemp_Thr != null)
+                        CallBack_WaterTemp_Thr(mod, data[0] / 10.0);
+                    return true;
+                case CmmdEnum.CMD_3000B_Power_Calibration_Coefficient:
+                    dic_Module[mod].Power_Calibration_Coefficient = data[0];
+                    if (CallBack_Power_Calibration_Coefficient != null)
+                        CallBack_Power_Calibration_Coefficient(mod, data[0]);
+                    return true;
+                case CmmdEnum.CMD_3000B_Register_State:
+                    dic_Module[mod].Register_State = (uint)value;
+                    if (CallBack_Register_State != null)
+                        CallBack_Register_State(mod, (uint)value);
+                    return true;
+                case CmmdEnum.CMD_FPGA_Risk_Value_Burning_Fiber:
+                    dic_Module[mod].FPGA_Risk_Value_Burning_Fiber = value;
+                    if (CallBack_FPGA_Risk_Value_Burning_Fiber != null)
+                        CallBack_FPGA_Risk_Value_Burning_Fiber(mod, value);
+                    return true;
+                case CmmdEnum.CMD_FPGA_Risk_Value_PD_SD1:
+                    // 风险值 (各2字节): 开, 关
+                    Do_Risk_Value(mod, data, CallBack_FPGA_Risk_Value_PD_SD1_Open, CallBack_FPGA_Risk_Value_PD_SD1_Close);
+                    return true;
+                case CmmdEnum.CMD_FPGA_Risk_Value_PD1:
+                    Do_Risk_Value(mod, data, CallBack_FPGA_Risk_Value_PD1_Open, CallBack_FPGA_Risk_Value_PD1_Close);
+                    return true;
+                case CmmdEnum.CMD_FPGA_Risk_Value_PD2:
+                    Do_Risk_Value(mod, data, CallBack_FPGA_Risk_Value_PD2_Open, CallBack_FPGA_Risk_Value_PD2_Close);
+                    return true;
+                case CmmdEnum.CMD_FPGA_Risk_Value_Bwd:
+                    Do_Risk_Value(mod, data, CallBack_FPGA_Risk_Value_Bwd, CallBack_FPGA_Risk_Value_Bwd_Strong);
+                    return true;
+                case CmmdEnum.CMD_FPGA_Ratio_Power_Attenuation:
+                    if (CallBack_FPGA_Ratio_Power_Attenuation != null)
+                        CallBack_FPGA_Ratio_Power_Attenuation(mod, value);
+                    return true;
+                case CmmdEnum.CMD_Case_Temp_Thr:
+                    dic_Module[mod].PumpI_Thr = value / 100.0;
+                    if (CallBack_PumpI_Thr != null)
+                        CallBack_PumpI_Thr(mod, dic_Module[mod].PumpI_Thr.Value);
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// 电源单元 (0xE0..0xFC): SN/型号为 ASCII, 版本 ×100, 电压/电流/温度 ×100 (2字节小端)
+        /// </summary>
+        bool Receive_PS(ModuleEnum mod, byte cmd, byte[] data)
+        {
+            double hundredth = ArrayToInt(data, 0, 2) / 100.0;
+            dReceive_Double value = null;
+            switch ((CmmdEnum)cmd)
+            {
+                case CmmdEnum.CMD_PS_SN:
+                    if (CallBack_PS_SN != null) CallBack_PS_SN(mod, ArrayToText(data));
+                    return true;
+                case CmmdEnum.CMD_PS_Addr:
+                    if (CallBack_PS_Addr != null) CallBack_PS_Addr(mod, Enum.IsDefined(typeof(ModuleEnum), (int)data[0]) ? (ModuleEnum?)data[0] : null);
+                    return true;
+                case CmmdEnum.CMD_PS_Type:
+                    if (CallBack_PS_Type != null) CallBack_PS_Type(mod, ArrayToText(data));
+                    return true;
+                case CmmdEnum.CMD_PS_Version:
+                    if (CallBack_PS_Version != null) CallBack_PS_Version(mod, new VersionInfo(data).ToString());
+                    return true;
+                case CmmdEnum.CMD_PS_Production_Date:
+                    if (CallBack_PS_Production_Date != null) CallBack_PS_Production_Date(mod, ArrayToDate(data));
+                    return true;
+                case CmmdEnum.CMD_PS_Output_Voltage_Range:
+                    if (CallBack_PS_Output_Voltage_Range != null) CallBack_PS_Output_Voltage_Range(mod, hundredth, ArrayToInt(data, 2, 2) / 100.0);
+                    return true;
+                case CmmdEnum.CMD_PS_Output_Switch:
+                    if (CallBack_PS_Output_Switch != null) CallBack_PS_Output_Switch(mod, data[0] == (byte)SwitchEnum.ON);
+                    return true;
+                case CmmdEnum.CMD_PMOS_Alarm_Lock_Flag_Position:
+                    if (CallBack_PMOS_Alarm_Lock_Flag_Position != null) CallBack_PMOS_Alarm_Lock_Flag_Position(mod, data[0] == (byte)SwitchEnum.ON);
+                    return true;
+                case CmmdEnum.CMD_PS_Statue:
+                    // bit0 交流输入正常, bit1 直流输出正常
+                    if (CallBack_PS_Statue_Input_AC != null) CallBack_PS_Statue_Input_AC(mod, (data[0] & 0x01) != 0);
+                    if (CallBack_PS_Statue_Output_DC != null) CallBack_PS_Statue_Output_DC(mod, (data[0] & 0x02) != 0);
+                    return true;
+                case CmmdEnum.CMD_PS_Alarm:
+                    {
+                        dReceive_Bool[] alarms = { CallBack_PS_Alarm_Input_UnderVoltage, CallBack_PS_Alarm_Input_OverVoltage, CallBack_PS_Alarm_OverTemp,
+                                                   CallBack_PS_Alarm_Output_ShortCircuit, CallBack_PS_Alarm_Output_OverVoltage, CallBack_PS_Alarm_Output_OverCurrent, CallBack_PS_Alarm_Constant_Power };
+                        int bits = ArrayToInt(data);
+                        for (int i = 0; i < alarms.Length; i++)
+                        {
+                            if (alarms[i] != null)
+                                alarms[i](mod, (bits & (1 << i)) != 0);
+                        }
+                    }
+                    return true;
+                case CmmdEnum.CMD_PS_Nominal_Output_Voltage: value = CallBack_PS_Nominal_Output_Voltage; break;
+                case CmmdEnum.CMD_PS_Nominal_Output_Current: value = CallBack_PS_Nominal_Output_Current; break;
+                case CmmdEnum.CMD_PS_Thr_Temp: value = CallBack_PS_Thr_Temp; break;
+                case CmmdEnum.CMD_PS_Thr_Output_OverVoltage: value = CallBack_PS_Thr_Output_OverVoltage; break;
+                case CmmdEnum.CMD_PS_Preset_Output_Voltage: value = CallBack_PS_Preset_Output_Voltage; break;
+                case CmmdEnum.CMD_PS_Input_Voltage: value = CallBack_PS_Input_Voltage; break;
+                case CmmdEnum.CMD_PS_Output_Voltage: value = CallBack_PS_Output_Voltage; break;
+                case CmmdEnum.CMD_PS_Output_Current: value = CallBack_PS_Output_Current; break;
+                case CmmdEnum.CMD_PS_Floor_Temp: value = CallBack_PS_Floor_Temp; break;
+                case CmmdEnum.CMD_PMOS_Alarm_Time: value = CallBack_PMOS_Alarm_Time; break;
+                case CmmdEnum.CMD_PMOS_Lockout_Times: value = CallBack_PMOS_Lockout_Times; break;
+                default:
+                    return false;
+            }
+            if (value != null)
+                value(mod, hundredth);
+            return true;
+        }
+
+        /// <summary>
+        /// FPGA 风险值: 两个值各2字节小端
+        /// </summary>
+        void Do_Risk_Value(ModuleEnum mod, byte[] data, dReceive_Double first, dReceive_Double second)
+        {
+            if (first != null)
+                first(mod, ArrayToInt(data, 0, 2));
+            if (data.Length >= 4 && second != null)
+                second(mod, ArrayToInt(data, 2, 2));
+        }
+
+        /// <summary>
+        /// 驱动 43V 电压 ×100
+        /// </summary>
+        void Do_Drive_Volt(ModuleEnum mod, byte cmd, byte[] data)
+        {
+            double v = ArrayToInt(data) / 100.0;
+            switch ((CmmdEnum)cmd)
+            {
+                case CmmdEnum.CMD_Drive1_Power_43V:
+                    dic_Module[mod].Drive1_Volt = v;
+                    if (CallBack_Drive1_43V != null) CallBack_Drive1_43V(mod, v);
+                    break;
+                case CmmdEnum.CMD_Drive2_Power_43V:
+                    dic_Module[mod].Drive2_Volt = v;
+                    if (CallBack_Drive2_43V != null) CallBack_Drive2_43V(mod, v);
+                    break;
+                case CmmdEnum.CMD_Drive3_Power_43V:
+                    dic_Module[mod].Drive3_Volt = v;
+                    if (CallBack_Drive3_43V != null) CallBack_Drive3_43V(mod, v);
+                    break;
+                case CmmdEnum.CMD_Drive4_Power_43V:
+                    dic_Module[mod].Drive4_Volt = v;
+                    if (CallBack_Drive4_43V != null) CallBack_Drive4_43V(mod, v);
+                    break;
             }
         }
 
