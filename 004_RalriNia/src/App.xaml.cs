@@ -23,6 +23,17 @@ namespace RalriNia
                 this.StartupUri = null;
                 new MultiAge.Window_AgeType().Show();
             }
+            // 启动参数 -block：分块视图（Window_Run_Block）；-tcp：密码登录窗口（TCP_Login）
+            else if (Array.Exists(e.Args, arg => string.Equals(arg, "-block", StringComparison.OrdinalIgnoreCase)))
+            {
+                this.StartupUri = null;
+                new Window_Run_Block().Show();
+            }
+            else if (Array.Exists(e.Args, arg => string.Equals(arg, "-tcp", StringComparison.OrdinalIgnoreCase)))
+            {
+                this.StartupUri = null;
+                new TCP_Login().Show();
+            }
         }
 
         private void App_DispatcherUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
