@@ -282,6 +282,29 @@ namespace Tests
         }
 
         [Fact]
+        public void SD_day_opened_while_the_card_is_busy_answers_minus_one_and_reads_after_a_request()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            var stub = new LaserStub(false);
+            stub.SdLogs[new DateTime(2026, 12, 5)] = Encoding.GetEncoding("GB2312").GetBytes("07:00:00 自检");
+            var (_, laser) = Connect(stub);
+            try
+            {
+                int? first = null;
+                laser.CallBack_Read_SD_File += (m, n) => first ??= n;
+                laser.Read_SD_File(laser.selectedMod.Value, new DateTime(2026, 12, 5));
+                Assert.True(WaitFor(() => first != null));
+                Assert.Equal(-1, first);
+                Assert.Equal("07:00:00 自检", ReadSdDay(laser, new DateTime(2026, 12, 5)));
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+
+        [Fact]
         public void SD_day_without_log_is_reported_as_such()
         {
             var stub = new LaserStub(false);
