@@ -73,6 +73,14 @@ namespace Tests
         }
 
         [Fact]
+        public void Read_in_COM_mode_fails_at_the_TFTP_connect()
+        {
+            // ReadLog hands the COM name to ConTFTP; its false makes the window say so
+            Assert.False(g.ConTFTP("COM3"));
+            Assert.Single(MainWindow.gMain.logger.lines);
+        }
+
+        [Fact]
         public void Connect_by_IP_then_send_and_a_closed_port_gives_error_text()
         {
             var sent = new List<byte[]>();

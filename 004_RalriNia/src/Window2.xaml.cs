@@ -36,6 +36,27 @@ namespace RalriNia
             }
             myWaveProgram1.Init(waveBoard);
             myWaveProgram1.IsEnabled = true;
+            Read_Wave();
+        }
+
+        /// <summary>
+        /// 选中波形后读取该波形（控件自己的处理先记下序号）
+        /// </summary>
+        private void myWaveProgram1_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if ((e.OriginalSource as FrameworkElement)?.Name == "combo_WaveNo")
+            {
+                Read_Wave();
+            }
+        }
+
+        /// <summary>
+        /// 从波形板读出选中的波形并刷新控件，未选波形时不读
+        /// </summary>
+        private void Read_Wave()
+        {
+            myWaveProgram1.Read();
+            myWaveProgram1.Refresh();
         }
 
         private void Window_Closed(object sender, EventArgs e)

@@ -52,7 +52,11 @@ namespace G6SeriesInfoReader
             DataValue.Clear();
             gComm.closeTFTP();//结束上一次读取的接收任务
             if (!gComm.ConTFTP(DataPra.strIP))
+            {
+                //COM方式没有IP，文件只能通过TFTP按IP读取
+                txtState.Text = "Read failed: " + DataPra.strIP + " is not an IP address (files are read by TFTP over IP)";
                 return;
+            }
             gComm.readFlashType = type;
             gComm.CurDateTime = DateTime.Now;
             gComm.bStartSendRead = true;//设备先发文件大小
