@@ -46,6 +46,8 @@ namespace Tests
             report.Add_Row_NonFatal(mod, "Supply", "V", 220.0, true);
             report.Add_Row(mod, "Model", "MFSC", "MFSC", true);
             report.Add_Row(mod, "Pump 3", "A", null, (bool?)null);
+            report.Add_Row(mod, "WBT", "℃", 45.0, 50.0, 44.5);      // a settings row with a range
+            report.Add_Row(mod, "Power A", "", -1.5, null, -1.5);  // and one without
             report.Error_Statistics(mod);
             report.Save();
 
@@ -67,6 +69,9 @@ namespace Tests
             Assert.Equal(MyReport.Result_Fail, rows["Pump 2"].GetCell(5).StringCellValue);
             Assert.Equal(MyReport.Result_Warn, rows["Supply"].GetCell(5).StringCellValue);
             Assert.Equal("-", rows["Pump 3"].GetCell(5).StringCellValue);
+            Assert.Equal(50.0, rows["WBT"].GetCell(4).NumericCellValue);
+            Assert.Equal(-1.5, rows["Power A"].GetCell(3).NumericCellValue);
+            Assert.Equal(CellType.Blank, rows["Power A"].GetCell(4).CellType);
             Assert.Equal(1, rows["致命错误 Fatal"].GetCell(2).NumericCellValue);
             Assert.Equal(1, rows["非致命错误 Non-fatal"].GetCell(2).NumericCellValue);
             Assert.Equal(MyReport.Result_Fail, rows["结论 Conclusion"].GetCell(5).StringCellValue);

@@ -32,8 +32,8 @@ namespace DradaVan
         /// </summary>
         public void CopySample(DradaVan solravio, DradaVan.ModuleEnum mod)
         {
-            // The index addresses buf_Temp and buf_Current. MainCtrlBoard maps to -1, so passing
-            // it reaches buf_Temp[-1] and throws IndexOutOfRangeException on an array.
+            // The index addresses buf_Temp and buf_Current. MainCtrlBoard maps to -1: the main
+            // board has no pump buffers, so its snapshot skips them.
             int modIndex = GetModIndex(mod);
 
             // The casts to double? let GetSampleValue turn any absent reading into 0, so a missing
@@ -53,7 +53,7 @@ namespace DradaVan
 
             // A null buffer for this module leaves every pump temperature field untouched rather
             // than zeroing it.
-            if (solravio.buf_Temp[modIndex] != null)
+            if (modIndex >= 0 && solravio.buf_Temp[modIndex] != null)
             {
                 //G3_25 G3_35 G6_0
                 if ((solravio.IsG3_25W(mod) || solravio.IsG3_35W(mod)) || solravio.IsG3_45W(mod))
@@ -102,7 +102,7 @@ namespace DradaVan
             Curr_Red_Curr = GetSampleValue(solravio.dic_Module[mod].Red_Curr);
             // Pump currents are taken from slots 0 to 11 when the buffer exists, and a null buffer
             // leaves all twelve fields unchanged.
-            if (solravio.buf_Current[modIndex] != null)
+            if (modIndex >= 0 && solravio.buf_Current[modIndex] != null)
             {
                 Curr_PumpA1 = solravio.buf_Current[modIndex][0];
                 Curr_PumpA2 = solravio.buf_Current[modIndex][1];

@@ -31,8 +31,7 @@ namespace DradaVan
         /// </summary>
         public void CopySample(DradaVan solravio, DradaVan.ModuleEnum mod)
         {
-            // MainCtrlBoard yields -1. Because buf_Current is indexed below with no null check,
-            // that value, or a module without a current buffer, makes this method throw.
+            // MainCtrlBoard yields -1: it has no pump buffer, so its snapshot skips the currents.
             int modIndex = GetModIndex(mod);
 
             // The casts to double? let a missing power reading become 0 rather than fail.
@@ -56,21 +55,23 @@ namespace DradaVan
             Humi_OMH = GetSampleValue(solravio.dic_Module[mod].OMH);
 
             Curr_Red_Curr = GetSampleValue(solravio.dic_Module[mod].Red_Curr);
-            // Unlike the 1500W snapshot, there is no null check here. The module's current buffer
-            // must exist and hold at least 12 entries, or this throws NullReferenceException or
-            // IndexOutOfRangeException.
-            Curr_PumpA1 = solravio.buf_Current[modIndex][0];
-            Curr_PumpA2 = solravio.buf_Current[modIndex][1];
-            Curr_PumpA3 = solravio.buf_Current[modIndex][2];
-            Curr_PumpA4 = solravio.buf_Current[modIndex][3];
-            Curr_PumpA5 = solravio.buf_Current[modIndex][4];
-            Curr_PumpA6 = solravio.buf_Current[modIndex][5];
-            Curr_PumpA7 = solravio.buf_Current[modIndex][6];
-            Curr_PumpA8 = solravio.buf_Current[modIndex][7];
-            Curr_PumpA9 = solravio.buf_Current[modIndex][8];
-            Curr_PumpA10 = solravio.buf_Current[modIndex][9];
-            Curr_PumpA11 = solravio.buf_Current[modIndex][10];
-            Curr_PumpA12 = solravio.buf_Current[modIndex][11];
+            // As in the 1500W snapshot, the pump currents are taken only once the module's
+            // current buffer exists; until then they stay 0.
+            if (modIndex >= 0 && solravio.buf_Current[modIndex] != null)
+            {
+                Curr_PumpA1 = solravio.buf_Current[modIndex][0];
+                Curr_PumpA2 = solravio.buf_Current[modIndex][1];
+                Curr_PumpA3 = solravio.buf_Current[modIndex][2];
+                Curr_PumpA4 = solravio.buf_Current[modIndex][3];
+                Curr_PumpA5 = solravio.buf_Current[modIndex][4];
+                Curr_PumpA6 = solravio.buf_Current[modIndex][5];
+                Curr_PumpA7 = solravio.buf_Current[modIndex][6];
+                Curr_PumpA8 = solravio.buf_Current[modIndex][7];
+                Curr_PumpA9 = solravio.buf_Current[modIndex][8];
+                Curr_PumpA10 = solravio.buf_Current[modIndex][9];
+                Curr_PumpA11 = solravio.buf_Current[modIndex][10];
+                Curr_PumpA12 = solravio.buf_Current[modIndex][11];
+            }
 
             // PDs_Volt must hold at least 8 entries. Slot 0 is stored as PD-SD1 and slots 1 to 7
             // are stored as PD1 to PD7, so the index runs one ahead of the PD number.

@@ -76,18 +76,19 @@ namespace RalriNia.MyClass
 
         public static bool ExistUI_MyNumericUpDown(Grid grid, int row, int column, out double value)
         {
-            double warning, realPoint;
+            double? warning;
+            double realPoint;
             return ExistUI_MyNumericUpDown(grid, row, column, out value, out warning, out realPoint);
         }
 
         /// <summary>
-        /// setPoint: 设定值 (Value); warning: 报警上限 (Maximum); realPoint: 显示值 (ShowValue)
+        /// setPoint: 设定值 (Value); warning: 报警上限 (Maximum, 没有范围时为 null); realPoint: 显示值 (ShowValue)
         /// </summary>
-        public static bool ExistUI_MyNumericUpDown(Grid grid, int row, int column, out double setPoint, out double warning, out double realPoint)
+        public static bool ExistUI_MyNumericUpDown(Grid grid, int row, int column, out double setPoint, out double? warning, out double realPoint)
         {
             MyNumericUpDown numeric = Find<MyNumericUpDown>(grid, row, column);
             setPoint = numeric == null ? 0 : numeric.Value;
-            warning = numeric == null ? 0 : numeric.Maximum;
+            warning = numeric == null || numeric.Maximum == double.MaxValue ? (double?)null : numeric.Maximum;
             realPoint = numeric == null ? 0 : numeric.ShowValue;
             return numeric != null;
         }

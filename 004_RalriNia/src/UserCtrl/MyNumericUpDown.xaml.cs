@@ -16,7 +16,8 @@ namespace RalriNia.UserCtrl
     {
         private double value = 0;
         private double last_Value = 0;
-        private double minimum = 0;
+        // 没有范围 (未调用 SetRange/Maximum) 时不限制
+        private double minimum = double.MinValue;
         private double maximum = double.MaxValue;
         private int decimalPlaces = 2;
         private bool enable = false;
@@ -90,7 +91,8 @@ namespace RalriNia.UserCtrl
             get { return maximum; }
             set
             {
-                SetRange(minimum, value);
+                // 只给上限时下限为 0
+                SetRange(minimum == double.MinValue ? 0 : minimum, value);
             }
         }
 

@@ -563,7 +563,7 @@ namespace RalriNia.UserCtrl
                         if (this.grid_Ref.RowDefinitions.ElementAt(rowIndex).ActualHeight > 0)
                         {
                             double setPoint;
-                            double warrning;
+                            double? warrning;
                             double realPoint;
 
                             string str_val_TextBox;
@@ -742,7 +742,7 @@ namespace RalriNia.UserCtrl
                         if (this.grid_Thr.RowDefinitions.ElementAt(rowIndex).ActualHeight > 0)
                         {
                             double setPoint;
-                            double warrning;
+                            double? warrning;
                             double realPoint;
                             if (MyClass.FindUI.ExistUI_MyNumericUpDown(this.grid_Thr, rowIndex, 2, out setPoint, out warrning, out realPoint))
                             {

@@ -77,6 +77,7 @@ namespace RalriNia.UserCtrl
             FiberLaser.CallBack_10Percent_VRef += FiberLaser_CallBack_10Percent_VRef;
             FiberLaser.CallBack_Air_Target_Humi += FiberLaser_CallBack_Air_Target_Humi;
             FiberLaser.CallBack_Air_Target_Temp += FiberLaser_CallBack_Air_Target_Temp;
+            FiberLaser.CallBack_Alarm_Switch += FiberLaser_CallBack_Alarm_Switch;
             FiberLaser.CallBack_B_value += FiberLaser_CallBack_B_value;
             FiberLaser.CallBack_BackLight_AlarmTime += FiberLaser_CallBack_BackLight_AlarmTime;
             FiberLaser.CallBack_BackLight_Alarm_Delay += FiberLaser_CallBack_BackLight_Alarm_Delay;
@@ -105,6 +106,9 @@ namespace RalriNia.UserCtrl
             FiberLaser.CallBack_FPGA_S_External_Control_Power_Correction += FiberLaser_CallBack_FPGA_S_External_Control_Power_Correction;
             FiberLaser.CallBack_First_Leave_Factory_Lock += FiberLaser_CallBack_First_Leave_Factory_Lock;
             FiberLaser.CallBack_Forward_VRef += FiberLaser_CallBack_Forward_VRef;
+            FiberLaser.CallBack_Forward_VRef2 += FiberLaser_CallBack_Forward_VRef2;
+            FiberLaser.CallBack_Forward_VRef3 += FiberLaser_CallBack_Forward_VRef3;
+            FiberLaser.CallBack_Forward_VRef4 += FiberLaser_CallBack_Forward_VRef4;
             FiberLaser.CallBack_Fwd_Lock_Count += FiberLaser_CallBack_Fwd_Lock_Count;
             FiberLaser.CallBack_Hardware_Version += FiberLaser_CallBack_Hardware_Version;
             FiberLaser.CallBack_Iover_VRef += FiberLaser_CallBack_Iover_VRef;
@@ -172,6 +176,7 @@ namespace RalriNia.UserCtrl
                 FiberLaser.CallBack_10Percent_VRef -= FiberLaser_CallBack_10Percent_VRef;
                 FiberLaser.CallBack_Air_Target_Humi -= FiberLaser_CallBack_Air_Target_Humi;
                 FiberLaser.CallBack_Air_Target_Temp -= FiberLaser_CallBack_Air_Target_Temp;
+                FiberLaser.CallBack_Alarm_Switch -= FiberLaser_CallBack_Alarm_Switch;
                 FiberLaser.CallBack_B_value -= FiberLaser_CallBack_B_value;
                 FiberLaser.CallBack_BackLight_AlarmTime -= FiberLaser_CallBack_BackLight_AlarmTime;
                 FiberLaser.CallBack_BackLight_Alarm_Delay -= FiberLaser_CallBack_BackLight_Alarm_Delay;
@@ -200,6 +205,9 @@ namespace RalriNia.UserCtrl
                 FiberLaser.CallBack_FPGA_S_External_Control_Power_Correction -= FiberLaser_CallBack_FPGA_S_External_Control_Power_Correction;
                 FiberLaser.CallBack_First_Leave_Factory_Lock -= FiberLaser_CallBack_First_Leave_Factory_Lock;
                 FiberLaser.CallBack_Forward_VRef -= FiberLaser_CallBack_Forward_VRef;
+                FiberLaser.CallBack_Forward_VRef2 -= FiberLaser_CallBack_Forward_VRef2;
+                FiberLaser.CallBack_Forward_VRef3 -= FiberLaser_CallBack_Forward_VRef3;
+                FiberLaser.CallBack_Forward_VRef4 -= FiberLaser_CallBack_Forward_VRef4;
                 FiberLaser.CallBack_Fwd_Lock_Count -= FiberLaser_CallBack_Fwd_Lock_Count;
                 FiberLaser.CallBack_Hardware_Version -= FiberLaser_CallBack_Hardware_Version;
                 FiberLaser.CallBack_Iover_VRef -= FiberLaser_CallBack_Iover_VRef;

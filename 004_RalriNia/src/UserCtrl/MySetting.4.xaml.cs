@@ -522,6 +522,22 @@ namespace RalriNia.UserCtrl {
             });
         }
 
+        /// <summary>
+        /// 报警开关 (Read_Alarm_Switch 的回读)：各开关行显示该模块报警开关字里的对应位
+        /// </summary>
+        private void FiberLaser_CallBack_Alarm_Switch(DradaVan.DradaVan.ModuleEnum mod, int value) {
+            var module = FiberLaser.dic_Module[mod];
+            FiberLaser_CallBack_Alarm_Switch_Combo(combo_Switch_WBT, mod, module.alarm_Switch_WBT);
+            FiberLaser_CallBack_Alarm_Switch_Combo(combo_Switch_Dew, mod, module.alarm_Switch_Dew);
+            FiberLaser_CallBack_Alarm_Switch_Combo(combo_Switch_PumpT, mod, module.alarm_Switch_PumpT_Second);
+            FiberLaser_CallBack_Alarm_Switch_Combo(combo_Switch_EWBT, mod, module.alarm_Switch_EWBT);
+            FiberLaser_CallBack_Alarm_Switch_Combo(combo_Switch_WBT_MO, mod, module.alarm_Switch_WBT_First);
+            FiberLaser_CallBack_Alarm_Switch_Combo(combo_Switch_WBT_PA, mod, module.alarm_Switch_WBT_Second);
+            FiberLaser_CallBack_Alarm_Switch_Combo(combo_Switch_CouplerT, mod, module.alarm_Switch_CombinerT);
+            FiberLaser_CallBack_Alarm_Switch_Combo(combo_Switch_CPST1, mod, module.alarm_Switch_CPST1);
+            FiberLaser_CallBack_Alarm_Switch_Combo(combo_Switch_CPST2, mod, module.alarm_Switch_CPST2);
+        }
+
         private void FiberLaser_CallBack_QBH_Install_Alarm_Enable(DradaVan.DradaVan.ModuleEnum mod, bool? value) {
             // On DW units QBH install is driven from the Electric_Enable_Switch handler, so this
             // callback is ignored.
