@@ -21,18 +21,12 @@ namespace RalriNia
             if (Array.Exists(e.Args, arg => string.Equals(arg, "-age", StringComparison.OrdinalIgnoreCase)))
             {
                 this.StartupUri = null;
+                // 与登录窗口相同的启动检查，时间异常时提示并退出
+                if (!RalriNia.MainWindow.StartTimeNormal(new MyClass.MyConfig()))
+                {
+                    Environment.Exit(Environment.ExitCode);
+                }
                 new MultiAge.Window_AgeType().Show();
-            }
-            // 启动参数 -block：分块视图（Window_Run_Block）；-tcp：密码登录窗口（TCP_Login）
-            else if (Array.Exists(e.Args, arg => string.Equals(arg, "-block", StringComparison.OrdinalIgnoreCase)))
-            {
-                this.StartupUri = null;
-                new Window_Run_Block().Show();
-            }
-            else if (Array.Exists(e.Args, arg => string.Equals(arg, "-tcp", StringComparison.OrdinalIgnoreCase)))
-            {
-                this.StartupUri = null;
-                new TCP_Login().Show();
             }
         }
 

@@ -163,17 +163,17 @@ namespace RalriNia
         ImageSource img_COM_Enter = Algorithm.BitmapToImageSource(Properties.Resources.login_Enter);
         ImageSource img_COM_Normal = Algorithm.BitmapToImageSource(Properties.Resources.login_Normal);
 
-        public MainWindow()
+        /// <summary>
+        /// 启动检查：电脑时间早于程序文件的时间或上次运行的时间（MyConfig.RunTimeNormal）时提示并返回 false，
+        /// 调用者随即退出。登录窗口和老化工具（App 的 -age）都先做这一检查。
+        /// </summary>
+        public static bool StartTimeNormal(MyClass.MyConfig myConfig)
         {
-            InitializeComponent();
-            image_COM_OK.Source = img_COM_Normal;
-            myProgressBar1.Finished_CallBack += myProgressBar_Old1_Finished_CallBack;
-            string v = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            string ver = (File.GetLastWriteTime(GetType().Assembly.Location)).ToString("yyyy/M/d");
-            DateTime lastTime = File.GetLastWriteTime(GetType().Assembly.Location);
+            DateTime lastTime = File.GetLastWriteTime(typeof(MainWindow).Assembly.Location);
 
-            //判断电脑时间是否异常
-            if (DateTime.Now < lastTime)
+            // RunTimeNormal returns a nullable bool and only an explicit false blocks startup;
+            // null is let through. It is not asked once the program-file check has failed.
+            if (DateTime.Now < lastTime || myConfig.RunTimeNormal() == false)
             {
                 // isEnglish is a static that Window_Loaded sets later through the menu handlers,
                 // so at this point it still holds whatever value was assigned before the window
@@ -186,26 +186,25 @@ namespace RalriNia
                 {
                     MessageBox.Show("电脑时间异常，请修正后重试！", "禁止使用！");
                 }
-                // Execution continues after this call, so the constructor goes on to build the
-                // rest of the window.
+                return false;
+            }
+            return true;
+        }
+
+        public MainWindow()
+        {
+            InitializeComponent();
+            image_COM_OK.Source = img_COM_Normal;
+            myProgressBar1.Finished_CallBack += myProgressBar_Old1_Finished_CallBack;
+            string v = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
+            string ver = (File.GetLastWriteTime(GetType().Assembly.Location)).ToString("yyyy/M/d");
+
+            //判断电脑时间是否异常
+            if (!StartTimeNormal(myConfig))
+            {
                 window_close_Exit();
             }
             txt_IP.Text = myConfig.GetManuIP();
-            // RunTimeNormal returns a nullable bool and only an explicit false blocks startup;
-            // null is let through.
-            bool? i = myConfig.RunTimeNormal();
-            if (i == false)
-            {
-                if (isEnglish)
-                {
-                    MessageBox.Show("Computer time is abnormal, please correct and try again!", "Forbidden!");
-                }
-                else
-                {
-                    MessageBox.Show("电脑时间异常，请修正后重试！", "禁止使用！");
-                }
-                window_close_Exit();
-            }
             if (logoType == LogoType.PRIVITIX)
             {
                 lb_VerInfo.Content = ver + " - " + v + "（zennoren）";
