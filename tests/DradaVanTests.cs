@@ -10,7 +10,7 @@ namespace Tests
     {
         static int comNo = new Random().Next(1000, 9000);
 
-        static string NewCom() => "COM" + Interlocked.Increment(ref comNo);
+        internal static string NewCom() => "COM" + Interlocked.Increment(ref comNo);
 
         internal static bool WaitFor(Func<bool> done, int ms = 3000)
         {
@@ -367,6 +367,48 @@ namespace Tests
                 laser.Start_TCP();
             }
             Assert.Null(fail);
+        }
+
+        /// <summary>The monitor's timer in server mode: its first tick (roundSend on, SN reads)
+        /// comes before any laser has connected and sends nothing, not even to the serial port; a
+        /// laser that connects and is selected then answers the SN read and a live value.</summary>
+        [Fact]
+        public void Server_mode_sends_nothing_before_a_laser_is_selected_then_polls_it()
+        {
+            var laser = new global::DradaVan.DradaVan { singleServer = false };
+            var users = new List<string>();
+            laser.CallBack_Add_User += u => { lock (users) users.Add(u); };
+            double? omt = null;
+            laser.CallBack_OMT += (m, v) => omt = v;
+            var stub = new LaserStub(false);
+            stub.SetText(LaserStub.ALL, 0x04, "SN-MID");
+            string com = DradaVanTests.NewCom();   // the stand-in on the serial port too: a send there would open it
+            stub.StartSerial(com);
+            laser.sp.PortName = com;
+            try
+            {
+                StartServer(laser);
+                laser.roundSend = true;
+                laser.Read_SN(ModuleEnum.ALL);
+                laser.Read_SN(ModuleEnum.MainCtrlBoard);
+                Assert.False(laser.sp.IsOpen);
+                Assert.False(laser.isExistSendBuf());
+
+                string name = stub.StartClient(global::DradaVan.DradaVan.GetLocalIp());
+                Assert.True(DradaVanTests.WaitFor(() => { lock (users) return users.Contains(name); }, 10000));
+                laser.SelectedUser = name;
+                laser.Read_SN(ModuleEnum.ALL);
+                Assert.True(DradaVanTests.WaitFor(() => laser.dic_Module[ModuleEnum.ALL].SN == "SN-MID"));
+                Assert.True(laser.Connected);
+                Assert.Equal(GroupEnum.Mid_Power_中功率, laser.myGroup);
+                laser.Read_OMT(ModuleEnum.ALL);
+                Assert.True(DradaVanTests.WaitFor(() => omt == 25.0));
+            }
+            finally
+            {
+                laser.Stop_TCP();
+                stub.Stop();
+            }
         }
 
         [Fact]

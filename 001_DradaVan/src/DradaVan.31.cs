@@ -653,6 +653,9 @@ namespace DradaVan
         {
             if (Closing)
                 return;
+            // TCP服务器: 没有指定端口也没有选中的用户时不发送（也不落到串口）
+            if (myListener != null && port == null && selectedUser == null)
+                return;
 
 
             // While a module switch is in progress, only the thread named "ReadInfoThread" may
@@ -666,8 +669,9 @@ namespace DradaVan
             // Link watchdog. The link is marked down if more than 5000 ms pass since time_Last, or
             // after more than 500 misses. While a window is loading, a module is switching or data
             // is importing or exporting, the counters are reset instead, so those pauses do not
-            // count as a loss.
-            if (roundSend)
+            // count as a loss. It watches breaker 0 (serial or TCP client); the TCP server's
+            // users are not watched (see Reset_COMM_Counter).
+            if (roundSend && myListener == null)
             {
                 list_pkgBreaker[0].time_Now = DateTime.Now;//*20180911
                 if (window_Loading || switchingMod || importing_and_Exporting)

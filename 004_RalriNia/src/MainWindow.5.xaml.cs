@@ -686,8 +686,11 @@ namespace RalriNia
                             DradaVan.DradaVan.ModuleEnum getMod = DradaVan.DradaVan.ModuleEnum.ALL;
                             // With TCP, each 5-read group spaces its reads by 100 ms, so the two
                             // groups together block this tick for about 1 s. reConnecting stops
-                            // other ticks from re-entering meanwhile.
-                            if (FiberLaser.IsTcpClient)
+                            // other ticks from re-entering meanwhile. The TCP server (whose sends
+                            // each wait for completion and stay in the resend queue until answered
+                            // or dropped after 10 checks) takes the TCP branch as well: 50 reads of
+                            // the address the laser lacks would hold its polling back for minutes.
+                            if (FiberLaser.IsTcpClient || isTCP_Server)
                             {
                                 for (int j = 0; j < 5; j++)
                                 {
@@ -704,7 +707,7 @@ namespace RalriNia
                             }
                             //读通讯开关
                             getMod = DradaVan.DradaVan.ModuleEnum.MainCtrlBoard;
-                            if (FiberLaser.IsTcpClient)
+                            if (FiberLaser.IsTcpClient || isTCP_Server)
                             {
                                 for (int j = 0; j < 5; j++)
                                 {
