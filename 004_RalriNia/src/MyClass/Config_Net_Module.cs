@@ -66,6 +66,11 @@ namespace RalriNia.MyClass
                 if (!dic_Dev.TryGetValue(id, out dev)) return null;
                 dic_IP.Remove(id);
             }
+            // 断开连接时 Stop 关闭了套接字，登录前重新打开（同 Search_Dev）
+            if (udp == null)
+            {
+                Start();
+            }
             event_Config.Reset();
             Send("CONFIG," + id, dev);
             DateTime dt = DateTime.Now;
@@ -134,7 +139,9 @@ namespace RalriNia.MyClass
                     {
                         dic_Dev[parts[1]] = ep;
                     }
-                    CallBack_ZLAN_ID?.Invoke(parts[1], parts[2]);
+                    // 回调在线程池上执行：回调里调用 Config 时，其 CFG 应答仍由本线程接收
+                    string id = parts[1], name = parts[2];
+                    ThreadPool.QueueUserWorkItem(o => CallBack_ZLAN_ID?.Invoke(id, name));
                 }
                 else if (parts[0] == "CFG")
                 {
