@@ -839,15 +839,15 @@ namespace RalriNia.UserCtrl
         {
             if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.Mid_Power_中功率)
             {
-                // BeginInvoke on the delegate runs the save on a thread-pool thread, and the
-                // polling tick goes on at once.
+                // Task.Run runs the save on a thread-pool thread (Delegate.BeginInvoke throws on
+                // .NET), and the polling tick goes on at once.
                 Action action = Save_Sampled_Data_MFSC_FPGA;
-                action.BeginInvoke(null, null);
+                System.Threading.Tasks.Task.Run(action);
             }
             else if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.High_Power_高功率)
             {
                 Action action = Save_Sampled_Data_MFMC;
-                action.BeginInvoke(null, null);
+                System.Threading.Tasks.Task.Run(action);
             }
         }
 
