@@ -815,7 +815,8 @@ namespace RalriNia
         {
             Dispatcher.Invoke(() =>
             {
-                if (win_Running.myMonitor1.lb_SeedWBT_Outlet.Content.ToString() == "NaN")
+                // 3000W 服务器机型没有种子源出水温度时不记录；菜单“温度记录”勾选时照常记录（没有应答填写该值）
+                if (!log_Temp && win_Running.myMonitor1.lb_SeedWBT_Outlet.Content.ToString() == "NaN")
                 {
                     return;
                 }
