@@ -4,7 +4,9 @@
 // and over a serial pseudo-terminal linked as ./COMn, or, as a laser behind a network module,
 // connects to DradaVan's TCP server (port 8889) and speaks hex-ASCII frames. Per address it keeps what was written for
 // each command and answers a read with it, or with the value it starts with. Reply data has the
-// layout of the library's write for that command. The SD card holds one log text per day.
+// layout of the library's write for that command; a module's all-read (0x01) is answered with its
+// live registers as [command, length, data] segments, the form of a batch read (0xDF), an assumed
+// layout. The SD card holds one log text per day.
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
@@ -190,21 +192,12 @@ namespace Stubs
                 case 0x96: // clear the card
                     SdLogs.Clear();
                     return new byte[] { 0x5A };
+                case 0x01: // a module's all-read (Read_All): its live registers in the batch form below
+                    if (addr == ExternalDevice || !read)
+                        break;
+                    return Batch(addr, LiveRegisters);
                 case 0xDF: // batch read: [command, length, data] for each listed command that fits
-                    {
-                        var r = new List<byte>();
-                        foreach (byte c in data)
-                        {
-                            byte[] v = Answer(addr, true, c, new byte[0]);
-                            if (v != null && r.Count + 2 + v.Length <= 250)
-                            {
-                                r.Add(c);
-                                r.Add((byte)v.Length);
-                                r.AddRange(v);
-                            }
-                        }
-                        return r.Count > 0 ? r.ToArray() : new byte[] { 0xAA };
-                    }
+                    return Batch(addr, data);
                 case 0xd7:
                 case 0xd8:
                 case 0xd9:
@@ -223,6 +216,27 @@ namespace Stubs
                 return new byte[] { 0xAA };
             regs[cmd] = data;
             return data;
+        }
+
+        /// <summary>What the all-read (0x01) answers: pump currents 1-12 (0x50..), pump
+        /// temperatures 1-12 (0x60..), water flow, EWBT, OWBT, OMT, OMH, alarm word, status word.</summary>
+        static readonly byte[] LiveRegisters = Enumerable.Range(0x50, 12).Concat(Enumerable.Range(0x60, 17))
+            .Concat(new[] { 0x80, 0x87 }).Select(c => (byte)c).ToArray();
+
+        byte[] Batch(byte addr, IEnumerable<byte> cmds)
+        {
+            var r = new List<byte>();
+            foreach (byte c in cmds)
+            {
+                byte[] v = Answer(addr, true, c, new byte[0]);
+                if (v != null && r.Count + 2 + v.Length <= 250)
+                {
+                    r.Add(c);
+                    r.Add((byte)v.Length);
+                    r.AddRange(v);
+                }
+            }
+            return r.Count > 0 ? r.ToArray() : new byte[] { 0xAA };
         }
 
         public void StartTcp(int port = 4196)

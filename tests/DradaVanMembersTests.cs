@@ -155,11 +155,8 @@ namespace Tests
             var (_, laser) = Connect(stub);
             try
             {
-                laser.Get_G3_or_G4(ModuleEnum.Module_1);
-                Assert.Null(laser.dic_G4_Flag[ModuleEnum.Module_1]);
-                Assert.True(WaitFor(() => laser.dic_MachineType[ModuleEnum.Module_1] != null));
-                laser.Get_G3_or_G4(ModuleEnum.Module_1);
-                Assert.Equal(true, laser.dic_G4_Flag[ModuleEnum.Module_1]);
+                laser.Get_G3_or_G4(ModuleEnum.Module_1);          // type unknown: read, its answer fills the flag
+                Assert.True(WaitFor(() => laser.dic_G4_Flag[ModuleEnum.Module_1] == true));
 
                 // a G4 module's power-supply alarm word: bit 1 = AC2, bit 4 = DC1
                 var ps = new List<(ModuleEnum, bool)>();

@@ -328,7 +328,9 @@ namespace DradaVan
 
         public void Read_3000B_Power_AD(ModuleEnum mod)
         {
-            Send_3000B(mod, ReadWriteEnum.Read, CmmdEnum.CMD_TLD3, null);
+            // 与 FPGA 模块的 PD7 同码：应答按本请求解释为功率 AD
+            if (mod != ModuleEnum.MainCtrlBoard && IsFPGA(mod))
+                Read_Pending(mod, CmmdEnum.CMD_TLD3);
         }
         public void Read_3000B_Power_W(ModuleEnum mod)
         {

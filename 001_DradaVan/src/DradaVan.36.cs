@@ -183,7 +183,7 @@ namespace DradaVan
             return ALG.Round((data[0] + (data.Length > 1 ? data[1] * 256 : 0)) * 5 / 4095.0, 2);
         }
 
-        // 同一指令码在别的板上另有含义（0x32、0x36、0x45~0x49、0x53、0x79、0xc3）：记下本类的读请求，应答按请求解释
+        // 同一指令码在别的板上另有含义（0x32、0x36、0x45~0x49、0x53、0x62、0x79、0xc3）：记下本类的读请求，应答按请求解释
         readonly HashSet<int> pending_Reads = new HashSet<int>();
 
         void Read_Pending(ModuleEnum mod, CmmdEnum cmd)
@@ -453,6 +453,12 @@ namespace DradaVan
                 case CmmdEnum.CMD_3000B_PS_Alarm:
                     // 电源报警字，解释同 FPGA 模块
                     return Receive_FPGA(mod, cmd, data);
+                case CmmdEnum.CMD_TLD3:
+                    // FPGA 模块的功率 AD（Read_3000B_Power_AD；同码的 PD7 由 Receive 处理）
+                    dic_Module[mod].Power_AD = ArrayToInt(data);
+                    if (CallBack_Power_AD != null)
+                        CallBack_Power_AD(mod, ArrayToInt(data));
+                    break;
                 case CmmdEnum.CMD_EX_Pwr_Display_Calibration:
                     dic_Module[mod].EX_Pwr_Display_Calibration = data[0];
                     if (CallBack_EX_Pwr_Display_Calibration != null)

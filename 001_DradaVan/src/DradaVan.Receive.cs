@@ -365,11 +365,26 @@ namespace DradaVan
                     break;
                 case CmmdEnum.CMD_K:
                 case CmmdEnum.CMD_B:
-                    if (data.Length >= 4)
+                case CmmdEnum.CMD_MB_K:
+                case CmmdEnum.CMD_MB_B:
+                    // K/B 按各自的写入格式: 主控板 0x4e/0x4f ×100 (2字节, B 的第3字节 0xAA 为正, 0x55 为零或负);
+                    // FPGA 模块 ×10000 (4字节有符号); G3 为 float. 模块上的 0x4e/0x4f 是 FPGA 的 PD3 开/关时间
                     {
-                        double kb = BitConverter.ToSingle(data, 0);
-                        if (cmd == (byte)CmmdEnum.CMD_K) { dic_Module[mod].Line_K = kb; if (CallBack_K_value != null) CallBack_K_value(mod, kb); }
-                        else { dic_Module[mod].Line_B = kb; if (CallBack_B_value != null) CallBack_B_value(mod, kb); }
+                        bool isK = cmd == (byte)CmmdEnum.CMD_K || cmd == (byte)CmmdEnum.CMD_MB_K;
+                        double? kb = null;
+                        if (cmd == (byte)CmmdEnum.CMD_MB_K || cmd == (byte)CmmdEnum.CMD_MB_B)
+                        {
+                            if (mod == ModuleEnum.MainCtrlBoard)
+                                kb = ArrayToInt(data, 0, 2) / 100.0;
+                            if (kb != null && !isK && data.Length > 2 && data[2] != 0xAA)
+                                kb = 0 - kb;
+                        }
+                        else if (data.Length >= 4)
+                            kb = IsFPGA(mod) ? BitConverter.ToInt32(data, 0) / 10000.0 : BitConverter.ToSingle(data, 0);
+                        if (kb == null)
+                            break;
+                        if (isK) { dic_Module[mod].Line_K = kb; if (CallBack_K_value != null) CallBack_K_value(mod, kb.Value); }
+                        else { dic_Module[mod].Line_B = kb; if (CallBack_B_value != null) CallBack_B_value(mod, kb.Value); }
                     }
                     break;
                 case CmmdEnum.CMD_EX_Pwr_Display_Calibration:
@@ -566,6 +581,11 @@ namespace DradaVan
                         CallBack_InnerCtrl(mod, data[0] == (byte)SwitchEnum.ON);
                     break;
                 case CmmdEnum.CMD_Red_Switch:
+                    // 红光开关状态 (监控页红光指示灯读取), 主控板与模块分开记录, 同 Do_MST 的 Laser
+                    if (mod == ModuleEnum.MainCtrlBoard)
+                        mainBoard_AlarmTimes.RedSwitch = data[0] == (byte)SwitchEnum.ON;
+                    else
+                        alarmTimes[mod].RedSwitch = data[0] == (byte)SwitchEnum.ON;
                     if (CallBack_Red_Switch != null)
                         CallBack_Red_Switch(mod, data[0] == (byte)SwitchEnum.ON);
                     break;
@@ -620,9 +640,12 @@ namespace DradaVan
                 #endregion
 
                 #region 复合指令 波形程序
+                case CmmdEnum.CMD_All:
                 case CmmdEnum.CMD_Multiple_Instructions:
                     // 应答即表示支持复合指令; 数据为若干段 [指令, 长度, 数据], 每段按单条应答处理
-                    dic_Module[mod].Enable_Multiple_Instructions = true;
+                    // 参数查询 (Read_All, 0x01) 的应答格式代码中没有, 假定与复合指令相同 (README)
+                    if (cmd == (byte)CmmdEnum.CMD_Multiple_Instructions)
+                        dic_Module[mod].Enable_Multiple_Instructions = true;
                     for (int i = 0; i + 2 <= data.Length && i + 2 + data[i + 1] <= data.Length; i += 2 + data[i + 1])
                     {
                         if (data[i + 1] > 0)
@@ -755,6 +778,10 @@ namespace DradaVan
                     dic_Module[mod].SN = ArrayToText(data);
                     if (CallBack_SN != null)
                         CallBack_SN(mod, dic_Module[mod].SN);
+                    // 主控板或整机的 SN 与之前读到的不同: 连接的是另一台激光器
+                    if ((mod == ModuleEnum.MainCtrlBoard || mod == ModuleEnum.ALL) && dic_Module[mod].SN_Old != null
+                        && dic_Module[mod].SN_Old != dic_Module[mod].SN && ChangeMachine_CallBack != null)
+                        ChangeMachine_CallBack();
                     break;
                 case CmmdEnum.CMD_Type:
                     {
@@ -762,6 +789,12 @@ namespace DradaVan
                         if (Enum.IsDefined(typeof(TypeEnum), (int)data[0]))
                             type = (TypeEnum)data[0];
                         dic_MachineType[mod] = type;
+                        // 机型决定变体与代数: FPGA 模块为 MFSC_V2 (主程序轮询的变体, 其他变体没有应答能区分), G4 见 Get_G3_or_G4
+                        if (type != null)
+                        {
+                            dic_MFSC_3000W[mod] = IsFPGA(mod) ? MFSC_3000W_Type.MFSC_V2 : (MFSC_3000W_Type?)null;
+                            Get_G3_or_G4(mod);
+                        }
                         if (CallBack_Type != null)
                             CallBack_Type(mod, type);
                     }
@@ -870,7 +903,14 @@ namespace DradaVan
                     dic_Module[mod].PumpT2_Second = DoTemp_Punctate(mod, false, CallBack_PumpT2_35W, value);
                     return true;
                 case CmmdEnum.CMD_TLD9:
+                    // 泵浦温度; 泵浦温度平均值/最大值 (Refresh_PumpT_Avg/Max) 读取 FPGA 模块 buf_Temp 的第9个
                     dic_Module[mod].PumpT_Second = DoTemp_Punctate(mod, false, CallBack_PumpT_Second, value);
+                    {
+                        int i = mod == ModuleEnum.ALL ? 0 : (int)mod - 100;
+                        if (buf_Temp[i] == null)
+                            buf_Temp[i] = new double[12];
+                        buf_Temp[i][8] = dic_Module[mod].PumpT_Second ?? 0;
+                    }
                     return true;
                 case CmmdEnum.CMD_TLD10:
                     dic_Module[mod].WBT_First = Do_WBT(mod, CallBack_WBT_First, value);
@@ -1079,18 +1119,19 @@ namespace DradaVan
                     return true;
                 case CmmdEnum.CMD_FPGA_Risk_Value_PD_SD1:
                     // 风险值 (各2字节): 开, 关
-                    Do_Risk_Value(mod, data, CallBack_FPGA_Risk_Value_PD_SD1_Open, CallBack_FPGA_Risk_Value_PD_SD1_Close);
+                    Do_Risk_Value(mod, data, ref dic_Module[mod].FPGA_Risk_Value_PD_SD1_Open, ref dic_Module[mod].FPGA_Risk_Value_PD_SD1_Close, CallBack_FPGA_Risk_Value_PD_SD1_Open, CallBack_FPGA_Risk_Value_PD_SD1_Close);
                     return true;
                 case CmmdEnum.CMD_FPGA_Risk_Value_PD1:
-                    Do_Risk_Value(mod, data, CallBack_FPGA_Risk_Value_PD1_Open, CallBack_FPGA_Risk_Value_PD1_Close);
+                    Do_Risk_Value(mod, data, ref dic_Module[mod].FPGA_Risk_Value_PD1_Open, ref dic_Module[mod].FPGA_Risk_Value_PD1_Close, CallBack_FPGA_Risk_Value_PD1_Open, CallBack_FPGA_Risk_Value_PD1_Close);
                     return true;
                 case CmmdEnum.CMD_FPGA_Risk_Value_PD2:
-                    Do_Risk_Value(mod, data, CallBack_FPGA_Risk_Value_PD2_Open, CallBack_FPGA_Risk_Value_PD2_Close);
+                    Do_Risk_Value(mod, data, ref dic_Module[mod].FPGA_Risk_Value_PD2_Open, ref dic_Module[mod].FPGA_Risk_Value_PD2_Close, CallBack_FPGA_Risk_Value_PD2_Open, CallBack_FPGA_Risk_Value_PD2_Close);
                     return true;
                 case CmmdEnum.CMD_FPGA_Risk_Value_Bwd:
-                    Do_Risk_Value(mod, data, CallBack_FPGA_Risk_Value_Bwd, CallBack_FPGA_Risk_Value_Bwd_Strong);
+                    Do_Risk_Value(mod, data, ref dic_Module[mod].FPGA_Risk_Value_Bwd, ref dic_Module[mod].FPGA_Risk_Value_Bwd_Strong, CallBack_FPGA_Risk_Value_Bwd, CallBack_FPGA_Risk_Value_Bwd_Strong);
                     return true;
                 case CmmdEnum.CMD_FPGA_Ratio_Power_Attenuation:
+                    dic_Module[mod].FPGA_Ratio_Power_Attenuation = value;
                     if (CallBack_FPGA_Ratio_Power_Attenuation != null)
                         CallBack_FPGA_Ratio_Power_Attenuation(mod, value);
                     return true;
@@ -1173,14 +1214,18 @@ namespace DradaVan
         }
 
         /// <summary>
-        /// FPGA 风险值: 两个值各2字节小端
+        /// FPGA 风险值: 两个值各2字节小端, 存入 dic_Module (智能页读取)
         /// </summary>
-        void Do_Risk_Value(ModuleEnum mod, byte[] data, dReceive_Double first, dReceive_Double second)
+        void Do_Risk_Value(ModuleEnum mod, byte[] data, ref double? first, ref double? second, dReceive_Double firstCallBack, dReceive_Double secondCallBack)
         {
-            if (first != null)
-                first(mod, ArrayToInt(data, 0, 2));
-            if (data.Length >= 4 && second != null)
-                second(mod, ArrayToInt(data, 2, 2));
+            first = ArrayToInt(data, 0, 2);
+            if (firstCallBack != null)
+                firstCallBack(mod, first.Value);
+            if (data.Length < 4)
+                return;
+            second = ArrayToInt(data, 2, 2);
+            if (secondCallBack != null)
+                secondCallBack(mod, second.Value);
         }
 
         /// <summary>

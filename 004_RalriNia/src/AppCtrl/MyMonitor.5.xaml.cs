@@ -175,8 +175,9 @@ namespace RalriNia.AppCtrl
                                 row_WBT_Second.Height = new GridLength(0);
                                 row_PumpT_Second.Height = new GridLength(0);
                             }
-                            else if (t == MFSC_3000W_Type.MFSC_3000W_D)
+                            else if (t == MFSC_3000W_Type.MFSC_3000W_D || t == MFSC_3000W_Type.MFSC_V2)
                             {
+                                // MFSC_V2 (any FPGA module) is polled for the values of this layout.
                                 // In the P24 variant of the D type, the S version hides the MO
                                 // pump border and the others show it.
                                 if (FiberLaser.IsFPGA_P24(FiberLaser.selectedMod.Value))
@@ -978,9 +979,9 @@ namespace RalriNia.AppCtrl
                                     row_WBT_Second.Height = new GridLength(0);
                                     row_PumpT_Second.Height = new GridLength(0);
                                 }
-                                else if (t == MFSC_3000W_Type.MFSC_3000W_D)
+                                else if (t == MFSC_3000W_Type.MFSC_3000W_D || t == MFSC_3000W_Type.MFSC_V2)
                                 {
-                                    //MFSC 3000W D
+                                    //MFSC 3000W D, MFSC_V2
                                     if (FiberLaser.IsFPGA_P24(FiberLaser.selectedMod.Value))
                                     {
                                         border_3000C_Pump_First.Visibility = Visibility.Hidden;
