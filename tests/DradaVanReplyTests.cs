@@ -175,5 +175,84 @@ namespace Tests
                 stub.Stop();
             }
         }
+
+        [Fact]
+        public void Back_light_and_QBHT_lock_controls_are_read_then_unlocked_with_their_count_and_hour()
+        {
+            var stub = new LaserStub(false);
+            byte all = LaserStub.ALL;
+            stub.Set(all, 0x05, 7);                         // MFSC_3000W: FPGA
+            stub.Set(all, 0x8e, 0x01, 5, 24);               // back-light lock: locked, 5 times, 24 h
+            stub.Set(all, 0x8f, 0x01, 3, 12);               // QBHT lock: locked, 3 times, 12 h
+            var (_, laser) = Connect(stub);
+            var got = new List<string>();
+            void Add(string s) { lock (got) got.Add(s); }
+            laser.CallBack_Bwd_Lock_Count += (m, v) => Add("bwd count " + v);
+            laser.CallBack_Bwd_Lock_Cycle += (m, v) => Add("bwd hour " + v);
+            laser.CallBack_QBHT_Lock_Count += (m, v) => Add("qbht count " + v);
+            laser.CallBack_QBHT_Lock_Cycle += (m, v) => Add("qbht hour " + v);
+            try
+            {
+                laser.Read_Type(ModuleEnum.ALL);
+                Assert.True(WaitFor(() => laser.dic_MachineType[ModuleEnum.ALL] != null));
+                laser.Write_Bwd_LockFlag(ModuleEnum.ALL);              // nothing cached yet: nothing sent
+                laser.Read_3000B_Bwd_Lock_Ctrl(ModuleEnum.ALL);
+                laser.Read_MFSC_QBHT_Lock_Ctrl(ModuleEnum.ALL);
+                Assert.True(WaitFor(() => { lock (got) return got.Count == 4; }));
+                Assert.Equal(new[] { "bwd count 5", "bwd hour 24", "qbht count 3", "qbht hour 12" }, got);
+                Assert.Equal(new byte[] { 0x01, 5, 24 }, stub.Get(all, 0x8e));
+
+                laser.Write_Bwd_LockFlag(ModuleEnum.ALL);
+                laser.Write_QBHT_LockFlag(ModuleEnum.ALL);
+                Assert.True(WaitFor(() => stub.Get(all, 0x8e)[0] == 0 && stub.Get(all, 0x8f)[0] == 0));
+                Assert.Equal(new byte[] { 0x00, 5, 24 }, stub.Get(all, 0x8e));
+                Assert.Equal(new byte[] { 0x00, 3, 12 }, stub.Get(all, 0x8f));
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+
+        [Fact]
+        public void Main_board_base_info_and_FPGA_module_no_load_voltage_and_PD3_times_are_read_back()
+        {
+            var stub = new LaserStub(true, 1);
+            byte m1 = LaserStub.Module_1;
+            stub.Set(LaserStub.MainCtrlBoard, 0x9e, 0xAA);   // base info enabled
+            stub.Set(m1, 0x05, 7);                           // MFSC_3000W: FPGA
+            stub.Set(m1, 0xb5, 0x00, 0x08);                  // no-load voltage AD 2048 = 2.5 V
+            stub.Set(m1, 0x4e, 60);                          // PD3 open delay
+            stub.Set(m1, 0x4f, 10);                          // PD3 close delay
+            var (_, laser) = Connect(stub);
+            var got = new List<string>();
+            void Add(string s) { lock (got) got.Add(s); }
+            laser.CallBack_Enable_BaseInfo += (m, v) => Add(m + " base info " + v);
+            laser.CallBack_Bwd_no_load_Volt += (m, v) => Add("no-load " + v);
+            laser.CallBack_PD3_Open_Delay += (m, v) => Add("PD3 open " + v);
+            laser.CallBack_PD3_Close_Delay += (m, v) => Add("PD3 close " + v);
+            laser.CallBack_K_value += (m, v) => Add("K " + v);
+            laser.CallBack_B_value += (m, v) => Add("B " + v);
+            try
+            {
+                laser.Read_Type(ModuleEnum.Module_1);
+                Assert.True(WaitFor(() => laser.dic_MachineType[ModuleEnum.Module_1] != null));
+                laser.Read_Enable_BaseInfo_MB(ModuleEnum.MainCtrlBoard);
+                laser.Read_3000B_Bwd_no_load_Volt(ModuleEnum.Module_1);
+                laser.Read_3000B_PD_Open_Time(ModuleEnum.Module_1, 3);
+                laser.Read_3000B_PD_Close_Time(ModuleEnum.Module_1, 3);
+                Assert.True(WaitFor(() => { lock (got) return got.Count == 4; }));
+                Thread.Sleep(200);
+                Assert.Equal(new[] { "MainCtrlBoard base info True", "no-load 2.5", "PD3 open 60", "PD3 close 10" }, got);
+                Assert.Equal(2.5, laser.dic_Module[ModuleEnum.Module_1].Bwd_no_load_Volt);
+                Assert.Equal((byte?)10, laser.dic_Module[ModuleEnum.Module_1].PD3_Close_Delay);
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
     }
 }

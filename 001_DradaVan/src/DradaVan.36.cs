@@ -384,6 +384,12 @@ namespace DradaVan
                     if (CallBack_Iover_VRef_PA != null)
                         CallBack_Iover_VRef_PA(mod, Bytes_To_VRef(data));
                     return true;
+                case CmmdEnum.CMD_3000B_Bwd_no_load_Volt:
+                    // FPGA 模块的空载电压, 格式同 CMD_Bwd_no_load_Volt
+                    dic_Module[mod].Bwd_no_load_Volt = Bytes_To_VRef(data);
+                    if (CallBack_Bwd_no_load_Volt != null)
+                        CallBack_Bwd_no_load_Volt(mod, Bytes_To_VRef(data));
+                    return true;
                 case CmmdEnum.CMD_Pwr_Calibration_Outer:
                 case CmmdEnum.CMD_Pwr_Calibration_Inner:
                     // FPGA 模块上是 MO/PA 功率校准（Read_3000B_Pwr_Calibration_MO/PA）

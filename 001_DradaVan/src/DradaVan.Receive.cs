@@ -252,6 +252,7 @@ namespace DradaVan
                         CallBack_First_Leave_Factory_Lock(mod, data[0] == 0x5A);
                     break;
                 case CmmdEnum.CMD_Enable_BaseInfo:
+                case CmmdEnum.CMD_Enable_BaseInfo_MB:
                     dic_Module[mod].Enable_BaseInfo = data[0] == 0xAA;
                     if (CallBack_Enable_BaseInfo != null)
                         CallBack_Enable_BaseInfo(mod, data[0] == 0xAA);
@@ -368,7 +369,7 @@ namespace DradaVan
                 case CmmdEnum.CMD_MB_K:
                 case CmmdEnum.CMD_MB_B:
                     // K/B 按各自的写入格式: 主控板 0x4e/0x4f ×100 (2字节, B 的第3字节 0xAA 为正, 0x55 为零或负);
-                    // FPGA 模块 ×10000 (4字节有符号); G3 为 float. 模块上的 0x4e/0x4f 是 FPGA 的 PD3 开/关时间
+                    // FPGA 模块 ×10000 (4字节有符号); G3 为 float. FPGA 模块上的 0x4e/0x4f 是 PD3 开/关时间 (Receive_FPGA)
                     {
                         bool isK = cmd == (byte)CmmdEnum.CMD_K || cmd == (byte)CmmdEnum.CMD_MB_K;
                         double? kb = null;
@@ -461,6 +462,21 @@ namespace DradaVan
                     dic_Module[mod].Lock_Hour_QBHT = data[0];
                     if (CallBack_QBHT_Lock_Cycle != null)
                         CallBack_QBHT_Lock_Cycle(mod, data[0]);
+                    break;
+                case CmmdEnum.CMD_3000B_Backlight_Lock_Ctrl:
+                case CmmdEnum.CMD_MFSC_QBHT_Lock_Ctrl:
+                    // {标志, 次数, 小时}, 同 Write_3000B_Bwd_Lock_* / Write_MFSC_QBHT_Lock_*
+                    {
+                        bool bwd = cmd == (byte)CmmdEnum.CMD_3000B_Backlight_Lock_Ctrl;
+                        if (bwd) { dic_Module[mod].Lock_Count_Bwd = data[1]; dic_Module[mod].Lock_Hour_Bwd = data[2]; }
+                        else { dic_Module[mod].Lock_Count_QBHT = data[1]; dic_Module[mod].Lock_Hour_QBHT = data[2]; }
+                        dReceive_Int32 count = bwd ? CallBack_Bwd_Lock_Count : CallBack_QBHT_Lock_Count;
+                        dReceive_Int32 hour = bwd ? CallBack_Bwd_Lock_Cycle : CallBack_QBHT_Lock_Cycle;
+                        if (count != null)
+                            count(mod, data[1]);
+                        if (hour != null)
+                            hour(mod, data[2]);
+                    }
                     break;
                 case CmmdEnum.CMD_MB_QBH_Install_Alarm_Enable:
                     dic_Module[mod].QBH_Install_Alarm_Enable = data[0] == 0xAA ? true : data[0] == 0x55 ? false : (bool?)null;
@@ -1012,6 +1028,16 @@ namespace DradaVan
                     dic_Module[mod].PD1_Close_Delay = data[0];
                     if (CallBack_PD1_Close_Delay != null)
                         CallBack_PD1_Close_Delay(mod, data[0]);
+                    return true;
+                case CmmdEnum.CMD_3000B_PD3_Open_Time:
+                    dic_Module[mod].PD3_Open_Delay = data[0];
+                    if (CallBack_PD3_Open_Delay != null)
+                        CallBack_PD3_Open_Delay(mod, data[0]);
+                    return true;
+                case CmmdEnum.CMD_3000B_PD3_Close_Time:
+                    dic_Module[mod].PD3_Close_Delay = data[0];
+                    if (CallBack_PD3_Close_Delay != null)
+                        CallBack_PD3_Close_Delay(mod, data[0]);
                     return true;
                 case CmmdEnum.CMD_3000B_BoxT_Alarm_Enable_and_Thr:
                 case CmmdEnum.CMD_3000B_BoxH_Alarm_Enable_and_Thr:
