@@ -41,7 +41,7 @@ namespace DradaVan
                 bool? alarm = null;
                 // The high4 true mask includes bits 0-11, so any module communication fault marks
                 // the summary as true.
-                if ((high4 & 0xE0FF3FFF) != 0)
+                if ((high4 & 0xFFFF3FFF) != 0)
                 {
                     alarm = true;  //FPGA P段-t 可复位
                 }
