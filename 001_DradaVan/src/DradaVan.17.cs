@@ -439,9 +439,9 @@ namespace DradaVan
                                 isJudge = true;
                             }
                         }
-                        else if (dic_Ver_MCU[module].IsNewFormat() || IsFPGA_P24(module))
+                        else if (IsFPGA_P24(module))
                         {
-                            if ((Is_Version_Valid(dic_Ver_MCU[module], 0, 20)))
+                            if ((dic_Ver_MCU[module].IsNewFormat()) || (Is_Version_Valid(dic_Ver_MCU[module], 0, 20)))
                             {
                                 isJudge = true;
                             }
