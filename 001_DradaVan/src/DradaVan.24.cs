@@ -222,10 +222,12 @@ namespace DradaVan
                 }
 
                 int num = (int)pump - 1;
-                // PumpEnum values are taken as 1-based (pump_1 maps to bit 0). XOR toggles just
-                // that pump's bit in the last-read Pump_Switch. The isON argument is not used:
-                // calling this twice returns the bit to its original state.
-                var temp = (this.dic_Module[mod].Pump_Switch.Value) ^ (0x01 << num);
+                // PumpEnum values are taken as 1-based (pump_1 maps to bit 0). Only that pump's
+                // bit in the last-read Pump_Switch is changed: set when isON is true, cleared
+                // otherwise.
+                var temp = isON
+                    ? (this.dic_Module[mod].Pump_Switch.Value) | (0x01 << num)
+                    : (this.dic_Module[mod].Pump_Switch.Value) & ~(0x01 << num);
                 // FPGA P24 modules take a 24-pump mask in 4 bytes. Other modules take a 12-pump
                 // mask in 2 bytes, so only the low 16 bits of temp are sent.
                 if (IsFPGA_P24(mod))
