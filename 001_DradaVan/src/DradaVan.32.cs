@@ -212,6 +212,7 @@ namespace DradaVan
         /// </summary>
         private void ReceiveMessage()
         {
+            Socket sock = clientScoket;
             try
             {
 
@@ -255,15 +256,16 @@ namespace DradaVan
             catch (Exception ex)
             {
 
-                // On any failure the socket is closed and the field set to null. Later calls to
+                // On any failure this thread's socket is closed and the field set to null if it
+                // still refers to that socket. Later calls to
                 // Send_To_Socket then throw NullReferenceException until a reconnect is made.
                 try
                 {
-                    if (clientScoket != null)
+                    if (sock != null)
                     {
-                        clientScoket.Close();
-                        clientScoket.Dispose();
-                        clientScoket = null;
+                        sock.Close();
+                        sock.Dispose();
+                        if (clientScoket == sock) { clientScoket = null; }
                     }
                 }
                 catch (Exception exx)
