@@ -61,11 +61,8 @@ namespace DradaVan
                     // Models checked here report a single pump temperature at slot 8, so the
                     // buffer must hold at least 9 entries.
                     Temp_PumpT = solravio.buf_Temp[modIndex][8];
-                    // This tests the machine type of solravio.selectedMod, not of mod, so a
-                    // snapshot of a non-selected module follows the selected module's type.
-                    // selectedMod.Value throws InvalidOperationException when no module is
-                    // selected.
-                    if (solravio.dic_MachineType[solravio.selectedMod.Value] == DradaVan.TypeEnum.MFSC_6000C_G6_0 || solravio.dic_MachineType[solravio.selectedMod.Value] == DradaVan.TypeEnum.MFSC_6000C_G6_1)
+                    // This tests the machine type of mod itself, whichever module is selected.
+                    if (solravio.dic_MachineType[mod] == DradaVan.TypeEnum.MFSC_6000C_G6_0 || solravio.dic_MachineType[mod] == DradaVan.TypeEnum.MFSC_6000C_G6_1)
                     {
                         // Slot 7 is read as a second pump temperature only on the two listed
                         // machine types, and otherwise Temp_PumpT_2 keeps its prior value.
