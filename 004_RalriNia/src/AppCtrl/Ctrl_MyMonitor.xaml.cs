@@ -408,7 +408,7 @@ namespace RalriNia.AppCtrl
                         alarmNum = 0;
                     }
                     //如果不存在报警
-                    if (alarmNum >= 0)
+                    if (isAlarm == null && alarmNum >= 0)
                     {
                         // At least one unit answered false, so the result becomes orange rather
                         // than staying at null.
