@@ -105,8 +105,8 @@ namespace RalriNia.AppCtrl
             {
                 if (pInfo[i].Name == "SampleTime") continue;
                 // Case-sensitive match on the first four characters, so "Temp" keeps "TempHead"
-                // but not "tempHead". Any name shorter than four characters makes Substring throw.
-                if (pInfo[i].Name.Substring(0, 4) != nameTitle) continue;
+                // but not "tempHead". Any name shorter than four characters is skipped.
+                if (pInfo[i].Name.Length < 4 || pInfo[i].Name.Substring(0, 4) != nameTitle) continue;
                    
                 object[] itemArray = pInfo[i].GetCustomAttributes(typeof(DescriptionAttribute), true);
                 string showDesert;
