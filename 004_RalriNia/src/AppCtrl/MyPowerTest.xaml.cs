@@ -38,7 +38,7 @@ namespace RalriNia.AppCtrl
         }
         /// <summary>
         /// Subscribes to the device callbacks and starts the one-second poll. Pair each call with
-        /// Unbind. Unbind does not stop timer_Fast or detach it.
+        /// Unbind. Unbind stops timer_Fast and detaches it.
         /// </summary>
         public void Init(DradaVan fiberLaser)
         {
@@ -84,6 +84,8 @@ namespace RalriNia.AppCtrl
                 FiberLaser.CallBack_SIM_MOD_PW -= FiberLaser_CallBack_SIM_MOD_PW;
                 FiberLaser.SelectedModChanged -= FiberLaser_SelectedModChanged;
             }
+            timer_Fast.Stop();
+            timer_Fast.Elapsed -= timer_Fast_Elapsed;
         }
 
         #region 本控件独有的回调方法
@@ -562,7 +564,11 @@ namespace RalriNia.AppCtrl
                         // last stop is dropped, the boundary after the final cycle is never
                         // reached.
                         int position = usedTime % (runTimes + stopTimes);
-                        if (position == 0)
+                        if (usedTime == sumTimes)
+                        {
+                            FiberLaser.Write_Simulation_Ctrl(this.mod.Value, DradaVan.SwitchEnum.OFF);
+                        }
+                        else if (position == 0)
                         {
                             FiberLaser.Write_Simulation_Ctrl(this.mod.Value, DradaVan.SwitchEnum.ON);
                         }
