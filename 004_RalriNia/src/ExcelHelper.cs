@@ -50,7 +50,7 @@ namespace RalriNia
             // The file is opened or created before the extension is checked, so an unrecognised
             // extension still leaves a file behind and the method returns -1. The stream is not
             // closed here.
-            fs = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.ReadWrite);
+            fs = new FileStream(fileName, FileMode.Create, FileAccess.ReadWrite);
             // ".xlsx" must be tested first because ".xls" is also found inside ".xlsx". IndexOf
             // matches anywhere in the path, not only at the end.
             if (fileName.IndexOf(".xlsx") > 0) // 2007 Version
@@ -122,9 +122,10 @@ namespace RalriNia
             IWorkbook workbook = null;
             DataTable data = new DataTable();
             int startRow = 0;
+            FileStream fs = null;
             try
             {
-                FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 // With any other extension the workbook stays null, GetSheet throws, and the
                 // method returns null.
                 if (fileName.IndexOf(".xlsx") > 0) // 2007 Version
@@ -173,6 +174,8 @@ namespace RalriNia
                     }
                     else
                     {
+                        for (int j = 0; j < cellCount; ++j)
+                            data.Columns.Add(new DataColumn());
                         startRow = sheet.FirstRowNum;
                     }
 
@@ -206,6 +209,11 @@ namespace RalriNia
                 Console.WriteLine("Exception: " + ex.Message);
                 // Any failure returns null, never a partly filled table.
                 return null;
+            }
+            finally
+            {
+                if (fs != null)
+                    fs.Close();
             }
         }
         #endregion
