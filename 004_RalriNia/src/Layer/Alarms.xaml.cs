@@ -28,7 +28,7 @@ namespace RalriNia.Layer
             myLED_OverCurrent.Text = "Overcurrent";
             myLED_PumpT.Text = "Pump temperature";
             myLED_ForwardPD.Text = "Forward voltage";
-            myLED_ForwardPD_Lock.Text = "Reflected voltage locked";
+            myLED_ForwardPD_Lock.Text = "Forward voltage locked";
             myLED_BackPD.Text = "Reflected voltage";
             myLED_EWBT.Text = "Electrical cooling water temperature";
             myLED_OWBT.Text = "Optical cooling water temperature";
