@@ -33,7 +33,7 @@ namespace RalriNia
             // While a module switch is in progress, only the dedicated "ReadInfoThread" may poll.
             // Calls from any other thread return at once, so they don't interleave with the
             // switch.
-            if (Thread.CurrentThread.Name != "ReadInfoThread"&& FiberLaser.SwitchingMod)
+            if (Thread.CurrentThread.Name != "ReadInfoThread"&& FiberLaser != null && FiberLaser.SwitchingMod)
             {
                 return;
             }
