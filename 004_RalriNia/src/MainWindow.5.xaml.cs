@@ -545,6 +545,8 @@ namespace RalriNia
                                 return;
                             }
                             reConnecting = true;
+                            try
+                            {
                             gap = 0;
                             DradaVan.DradaVan.ModuleEnum? getMod = null;
                             if (FiberLaser.myGroup == DradaVan.DradaVan.GroupEnum.High_Power_高功率)
@@ -575,14 +577,18 @@ namespace RalriNia
                                         }
                                     }
 
-                                    // reConnecting is cleared on both exit paths. An exception
-                                    // between setting and clearing it would leave it true and
-                                    // block every later reconnect attempt.
+                                    // reConnecting is cleared on both exit paths, and also when an
+                                    // exception is thrown, so later reconnect attempts still run.
                                     reConnecting = false;
                                     return;
                                 }
                             }
                             reConnecting = false;
+                            }
+                            finally
+                            {
+                                reConnecting = false;
+                            }
                         }
                         if (FiberLaser.bufLen < 5000)
                         {
@@ -680,6 +686,8 @@ namespace RalriNia
                                 return;
                             }
                             reConnecting = true;
+                            try
+                            {
                             gap = 0;
                             //不管是3KW还是非3KW
                             //都连接主控
@@ -727,6 +735,11 @@ namespace RalriNia
                             // polling below.
                             reConnecting = false;
                             return;
+                            }
+                            finally
+                            {
+                                reConnecting = false;
+                            }
                         }
                         if (FiberLaser.bufLen < 5000)
                         {
