@@ -262,6 +262,7 @@ namespace RalriNia.MultiAge
 
                 }
             }
+            myAgeTime1_CallBack_TimeChange();
         }
     }
 
