@@ -133,8 +133,13 @@ namespace RalriNia
         [UnmanagedFunctionPointer(CallingConvention.StdCall)]
         public delegate void PFRcvMsgCallback(int nLaserID, string pMsg, int nLen);
 
-        [DllImport(@"LaserSocketList.dll", CallingConvention = CallingConvention.StdCall)]
-        public static extern bool LASERMNG_Start();
+        [DllImport(@"LaserSocketList.dll", EntryPoint = "LASERMNG_Start", CallingConvention = CallingConvention.StdCall)]
+        private static extern Int32 LASERMNG_StartNative();
+
+        public static bool LASERMNG_Start()
+        {
+            return LASERMNG_StartNative() == 1;
+        }
 
         [DllImport(@"LaserSocketList.dll", CallingConvention = CallingConvention.StdCall)]
         public static extern void LASERMNG_Stop();

@@ -7,8 +7,13 @@ namespace RalriNia.MyClass
     {
 
         //成功返回1，否则返回相应的出错编号
-        [DllImport("LaserSocketList.dll", CallingConvention = CallingConvention.StdCall)]
-        public static extern bool LASERMNG_Start();
+        [DllImport("LaserSocketList.dll", EntryPoint = "LASERMNG_Start", CallingConvention = CallingConvention.StdCall)]
+        private static extern Int32 LASERMNG_StartNative();
+
+        public static bool LASERMNG_Start()
+        {
+            return LASERMNG_StartNative() == 1;
+        }
 
         //关闭通讯管理
         [DllImport("LaserSocketList.dll", CallingConvention = CallingConvention.StdCall)]
