@@ -36,7 +36,7 @@ namespace RalriNia.UserCtrl
                 // message then stays the plain label without a module number.
                 if (FiberLaser.selectedMod != DradaVan.ModuleEnum.ALL)
                 {
-                    result = FiberLaser.IsAlarming(FiberLaser.selectedMod.Value); //当前模块的报警情况
+                    result = FiberLaser.selectedMod.HasValue ? FiberLaser.IsAlarming(FiberLaser.selectedMod.Value) : (bool?)null; //当前模块的报警情况
                 }
                 else
                 {
