@@ -538,6 +538,7 @@ namespace RalriNia.UserCtrl
                 end = "PS (mod";
             }
             bool isAlarm = false;
+            if (FiberLaser.selectedMod == null) { return; }
             // Only one cause is shown. The priority is outage, then over-voltage, then AC, then
             // DC. Over-voltage sets the alarm but adds no suffix to the label.
             if (FiberLaser.selectedMod != ModuleEnum.Module_ALL)
