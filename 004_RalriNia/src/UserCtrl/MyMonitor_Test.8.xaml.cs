@@ -480,6 +480,7 @@ namespace RalriNia.UserCtrl
             bool isAlarm = false;
             // Priority order for a selected module: outage, then over-voltage, then AC, then DC;
             // only the first match adds its suffix, and over-voltage adds none.
+            if (FiberLaser.selectedMod == null) return;
             if (FiberLaser.selectedMod != DradaVan.ModuleEnum.UnKnown)
             {
                 if (FiberLaser.alarmTimes[FiberLaser.selectedMod.Value].Outage_3000B == true)
@@ -553,6 +554,7 @@ namespace RalriNia.UserCtrl
         /// </summary>
         private void Refresh_Alarm_OMH()
         {
+            if (FiberLaser.selectedMod == null) return;
             if (FiberLaser.selectedMod != DradaVan.ModuleEnum.UnKnown)
             {
                 bool isAlarm = false;
@@ -618,6 +620,7 @@ namespace RalriNia.UserCtrl
         /// </summary>
         private void Refresh_Alarm_OWBT()
         {
+            if (FiberLaser.selectedMod == null) return;
             if (FiberLaser.selectedMod != DradaVan.ModuleEnum.UnKnown)
             {
                 bool isAlarm = false;
