@@ -1316,8 +1316,8 @@ namespace RalriNia.UserCtrl
                 }
                 // This step runs after the switch for every model family. P24 models show the 6000
                 // column and IT grids in place of the standard pair, so exactly one pair is
-                // visible. .Value requires a selected model at this point.
-                if (FiberLaser.IsFPGA_P24(FiberLaser.selectedMod.Value))
+                // visible. With no selected model, the standard pair is shown.
+                if (FiberLaser.selectedMod != null && FiberLaser.IsFPGA_P24(FiberLaser.selectedMod.Value))
                 {
                     this.grid_Column.Visibility = Visibility.Hidden;
                     this.grid_IT.Visibility = Visibility.Hidden;
