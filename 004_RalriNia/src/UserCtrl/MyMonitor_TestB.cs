@@ -17,6 +17,7 @@ namespace RalriNia.UserCtrl
 			{
 				return;
 			}
+			int rowStart = data_Buf.Length;
 			try
 			{
 				if (FiberLaser == null || !FiberLaser.Connected)
@@ -45,8 +46,7 @@ namespace RalriNia.UserCtrl
 								{
 									TextBox txt = grid_6000_IT.FindName("txt_6000_I" + i) as TextBox;
 									// A missing named box makes txt null, and the exception is
-									// swallowed by the outer catch, leaving a row without its line
-									// terminator.
+									// swallowed by the outer catch, which removes the partial row.
 									data_Buf.Append(txt.Text + ",");
 								}
 							}
@@ -86,10 +86,11 @@ namespace RalriNia.UserCtrl
 				}
 				else
 				{
-					// Broadcast rows are dropped entirely in non-MFSC groups, so nothing, not even
-					// the base fields already appended, gets a terminator.
+					// Broadcast rows are dropped entirely in non-MFSC groups, including the base
+					// fields already appended.
 					if (mod == DradaVan.ModuleEnum.Broadcast)
 					{
+						if (data_Buf.Length > rowStart) data_Buf.Length = rowStart;
 						return;
 					}
 					// Only Master appends the averaged readings; other modules get a row with just
@@ -121,12 +122,13 @@ namespace RalriNia.UserCtrl
 						}));
 					}
 				}
-				// Ends the row; any exception above skips this, so the next row would continue on
-				// the same line.
+				// Ends the row; any exception above skips this, and the catch removes the partial
+				// row.
 				data_Buf.Append("\r\n");
 			}
 			catch (Exception)
 			{
+				if (data_Buf.Length > rowStart) data_Buf.Length = rowStart;
 			}
 		}
 
@@ -136,7 +138,7 @@ namespace RalriNia.UserCtrl
 		/// </summary>
 		public void Save_Sampled_Data_Action()
 		{
-			if (FiberLaser.myGroup == DradaVan.GroupEnum.MFSC)
+			if (FiberLaser == null || FiberLaser.myGroup == DradaVan.GroupEnum.MFSC)
 			{
 				Action save = new Action(Save_Sampled_Data_MFSC_FPGA);
 				save.BeginInvoke(null, null);
