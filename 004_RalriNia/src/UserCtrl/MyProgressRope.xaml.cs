@@ -37,7 +37,7 @@ namespace RalriNia.UserCtrl
 
         /// <summary>
         /// The timer handler is attached on Loaded, so Start before load runs the timer with
-        /// nothing listening, and each further Loaded adds another handler.
+        /// nothing listening; a further Loaded leaves a single handler attached.
         /// </summary>
         void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
@@ -47,6 +47,7 @@ namespace RalriNia.UserCtrl
             // not move it.
             endPoint.Point = new Point(column_Mid.ActualWidth, 0);
             #region---Event add---
+            timer.Elapsed -= timer_Elapsed;
             timer.Elapsed += timer_Elapsed;
             #endregion
         }
