@@ -666,11 +666,6 @@ namespace RalriNia.UserCtrl
                                             string label2;
                                             MyClass.FindUI.ExistUI_Label(this.grid_Ref, rowIndex, 4, out label2);
 
-                                            for (int i = 0; i < this.FiberLaser.dic_Module[mod].PDs_Gain_MB.Length; i++)
-                                            {
-                                                this.FiberLaser.dic_Module[mod].PDs_Gain_MB[i] = (byte)(11 * (i + 1));
-                                            }
-
                                             // Item i reads PDs_Gain_MB[i], so combo_PD_No_MB must
                                             // not have more items than the array has elements. An
                                             // out-of-range index is not caught here and ends the
