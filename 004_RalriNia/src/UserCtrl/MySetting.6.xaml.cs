@@ -307,7 +307,10 @@ namespace RalriNia.UserCtrl
             // are always re-read, so the display returns to the device's state even when nothing
             // was written.
             combo.IsEnabled = false;
-            FiberLaser.Read_Alarm_Switch(FiberLaser.selectedMod.Value);
+            if (FiberLaser.selectedMod != null)
+            {
+                FiberLaser.Read_Alarm_Switch(FiberLaser.selectedMod.Value);
+            }
         }
 
         /// <summary>
