@@ -512,7 +512,12 @@ namespace RalriNia.UserCtrl
                 }
                 if (FiberLaser != null)
                 {
-                    double value = Convert.ToDouble(text_Version.Text);
+                    double value;
+                    if (!double.TryParse(text_Version.Text, out value))
+                    {
+                        myEditButton_Version.Edit();
+                        return;
+                    }
                     FiberLaser.Write_HardwareVersion(FiberLaser.selectedMod.Value, value);
                     SaveRecord(label_Version.Content.ToString(), buf_Version + "  ->  " + value.ToString());
                     isREad = true;
