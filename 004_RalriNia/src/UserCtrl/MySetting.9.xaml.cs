@@ -22,6 +22,9 @@ namespace RalriNia.UserCtrl
         {
             string str = "\n\n参考点,\n\n";
 
+            bool isMainCtrlBoard = FiberLaser.selectedMod != null && FiberLaser.selectedMod.Value == DradaVan.ModuleEnum.MainCtrlBoard;
+            bool isFPGA = FiberLaser.selectedMod != null && !isMainCtrlBoard && FiberLaser.dic_MachineType[FiberLaser.selectedMod.Value] != null && DradaVan.IsFPGA(FiberLaser.dic_MachineType[FiberLaser.selectedMod.Value]);
+
             for (int i = 0; i < grid_Ref.RowDefinitions.Count; i++)
             {
                 // A row is exported only while it is laid out with a non-zero height. Rows hidden
@@ -49,6 +52,13 @@ namespace RalriNia.UserCtrl
                     {
                         MyClass.FindUI.ExistUI_Label(grid_Ref, i, 1, out string itemHeader);
                         str += GetItemStr(i, itemHeader, num); ;
+                    }
+                    else if (!(isMainCtrlBoard && (i == 7 || i == 13 || i == 71)) && !(isFPGA && i == 61) &&
+                        MyClass.FindUI.ExistUI_ComboBox(grid_Ref, i, 2, out string numC) && MyClass.FindUI.ExistUI_MyNumericUpDown(grid_Ref, i, 3, out double valC))
+                    {
+                        MyClass.FindUI.ExistUI_Label(grid_Ref, i, 1, out string itemHeader);
+                        MyClass.FindUI.ExistUI_Label(grid_Ref, i, 4, out string unit);
+                        str += GetItemStr(i, itemHeader, numC, valC, unit);
                     }
                 }
             }
