@@ -45,9 +45,9 @@ namespace RalriNia.UserCtrl
                 {
                     recWidth = value;
                 }
-                // Fill width is a share of the control's Width, so 40 on a 200-wide control gives
+                // Fill width is a share of the control's actual width, so 40 on a 200-wide control gives
                 // 80.
-                rectangle1.Width = this.Width * recWidth / 100d;
+                rectangle1.Width = this.ActualWidth * recWidth / 100d;
             }
         }
 
