@@ -171,11 +171,14 @@ namespace RalriNia.UserCtrl
             if (secondTbx.Text.Length >= 2)
             {
                 // Unlike hours and minutes, seconds are committed as soon as two characters are
-                // typed. Non-numeric text here is not caught.
-                int temp = Convert.ToInt32(secondTbx.Text);
-                // Setting Second writes padded text back to the box, which raises this handler
-                // again with the same two characters.
-                Second = temp;
+                // typed. Non-numeric text here is left for the LostFocus handler to reset.
+                int temp;
+                if (int.TryParse(secondTbx.Text, out temp))
+                {
+                    // Setting Second writes padded text back to the box, which raises this handler
+                    // again with the same two characters.
+                    Second = temp;
+                }
             }
         }
 
