@@ -182,7 +182,7 @@ namespace RalriNia
 
                 string resultstr = null;
                 // The password is copied before the Invoke below clears the box.
-                string password_String = passwordBox1.Password;
+                string password_String = (string)this.Dispatcher.Invoke(new Func<string>(() => passwordBox1.Password));
                 // Invoke is synchronous. The log entry with the masked password and the clearing
                 // of the box both finish before any password is written.
                 this.Dispatcher.Invoke(new Action(
@@ -301,13 +301,13 @@ namespace RalriNia
                 }
 
                 // If an exception is caught below, this report is never sent: no result is shown
-                // and isDecoding stays true.
+                // and isDecoding is reset in the catch.
                 BackgroundWorkerUpdate.ReportProgress(50, resultstr);
             }
             catch (Exception e2)
             {
                 // 可能没有建立连接
-
+                isDecoding = false;
             }
         }
 
