@@ -99,7 +99,7 @@ namespace SD_Card_Reader
                 string str2 = "[ " + ProcName + " ] 正在运行中！";
 
                 MessageBox.Show(str1 + str2, Title, MessageBoxButton.OK, MessageBoxImage.Exclamation);
-                this.Close();
+                Environment.Exit(0);
             }
 
             //如果某程序正在运行，则不启动
@@ -746,6 +746,7 @@ namespace SD_Card_Reader
         {
             object ver = mcuVer;
             if (mcuVerStr != null) ver = mcuVerStr;
+            if (ver == null) return;
 
             if (lb_MCU.Content.ToString() != ver.ToString())
             {
@@ -1252,6 +1253,7 @@ namespace SD_Card_Reader
             missTimes = 0;
             if (data == null)
             {
+                queue_Data = new Queue<byte>();
                 if (FiberLaser.Read_SD)
                 {
                     FiberLaser.Read_SD_File(mod, time_Buff);
@@ -1401,12 +1403,15 @@ namespace SD_Card_Reader
                 return;
             }
 
+            if (FiberLaser == null) return;
+
             isReading = true;
 
             Reading();
 
             recordSum = 0;
             missTimes = 0;
+            queue_Data = new Queue<byte>();
 
             // A new read clears the old rows, and the row numbers restart from 1 (recordSum is 0).
             table.Rows.Clear();
