@@ -407,6 +407,7 @@ namespace WaveBoard_Lib
             {
                 try
                 {
+                    data_trans.Clear();
                     Send(data);
                     Thread.Sleep(delay);
                     byte[] data_Read = Receivd();
