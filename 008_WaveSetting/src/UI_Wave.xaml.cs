@@ -204,7 +204,10 @@ namespace WaveSetting
                         if (combo_Welding_Mode.SelectedIndex == 0)
                         {
                             //单点
-                            waveBoard.Write_Wave_Base(index_Wave, (int)start_Power, (int)freq, (double)releasing_Time, false, (int)pulses_Count, (int)front_Pulses_Count, (int)back_Pulses_Count);
+                            waveBoard.Write_Wave_Base(index_Wave, (int)start_Power, (int)freq, (double)releasing_Time, false,
+                                pulses_Count ?? Convert.ToInt32(waveBoard.waves[index_Wave].Pulses_Count.data),
+                                front_Pulses_Count ?? Convert.ToInt32(waveBoard.waves[index_Wave].Front_Pulses_Count.data),
+                                back_Pulses_Count ?? Convert.ToInt32(waveBoard.waves[index_Wave].Back_Pulses_Count.data));
                         }
                         else if (combo_Welding_Mode.SelectedIndex == 1)
                         {
