@@ -52,7 +52,7 @@ laser.CallBack_Read_SD_File += (m, n) =>
 };
 laser.CallBack_Read_Data_Block += (m, q) =>
 {
-    if (q == null) { laser.Read_SD_File(m, day); return; }
+    if (q == null) { log.Clear(); laser.Read_SD_File(m, day); return; }
     log.AddRange(q);
     if (++next < blocks) laser.Read_Data_Block(m, next);
     else
