@@ -206,7 +206,7 @@ namespace RalriNia
                     //设置首行冻结
                     sheet_Log.CreateFreezePane(0, 1);
                 }
-                using (FileStream fs = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.Write))
+                using (FileStream fs = new FileStream(fileName, FileMode.Create, FileAccess.Write))
                 {
                     work_book.Write(fs); //写入excel
                 }
@@ -323,7 +323,7 @@ namespace RalriNia
                     Add_Row(sheet_Log, cellStyle, now.ToString("yyyy/MM/dd"), now.ToString("HH:mm:ss"), MainWindow.userInfo, mod, temp_type, key, value);
                 }
 
-                    using (FileStream fs = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.Write))
+                    using (FileStream fs = new FileStream(fileName, FileMode.Create, FileAccess.Write))
                 {
                     work_book.Write(fs); //写入excel
                 }
