@@ -388,6 +388,7 @@ namespace Stubs
         struct PollFd { public int fd; public short events; public short revents; }
 
         const int O_RDWR = 2, O_NOCTTY = 0x100;
+        static readonly object ptsLock = new object();
         readonly int fd;
         readonly string link;
         public string SlaveName { get; }
@@ -397,7 +398,8 @@ namespace Stubs
             fd = posix_openpt(O_RDWR | O_NOCTTY);
             if (fd < 0 || grantpt(fd) != 0 || unlockpt(fd) != 0)
                 throw new IOException("no pseudo-terminal");
-            SlaveName = Marshal.PtrToStringAnsi(ptsname(fd));
+            lock (ptsLock)  // ptsname returns a buffer shared by all threads
+                SlaveName = Marshal.PtrToStringAnsi(ptsname(fd));
             link = Path.GetFullPath(name);
             File.Delete(link);
             File.CreateSymbolicLink(link, SlaveName);
