@@ -72,6 +72,52 @@ namespace Tests
         }
 
         [Fact]
+        public void Pump_select_sets_or_clears_only_the_chosen_pump_whatever_its_last_state()
+        {
+            var stub = new LaserStub(true, 1);
+            stub.Set(LaserStub.Module_1, 0x41, 0x01, 0x00);    // pump 1 on
+            var (_, laser) = Connect(stub);
+            var seen = new List<long>();
+            laser.CallBack_Pump_Select += (m, v) => { lock (seen) seen.Add(v); };
+            try
+            {
+                laser.Read_Pump_Select(ModuleEnum.Module_1);
+                Assert.True(WaitFor(() => { lock (seen) return seen.Count == 1; }));
+                laser.Write_Pump_Select(ModuleEnum.Module_1, PumpEnum.pump_1, true);     // already on: stays on
+                Assert.True(WaitFor(() => { lock (seen) return seen.Count == 2; }));
+                laser.Write_Pump_Select(ModuleEnum.Module_1, PumpEnum.pump_2, false);    // already off: stays off
+                Assert.True(WaitFor(() => { lock (seen) return seen.Count == 3; }));
+                laser.Write_Pump_Select(ModuleEnum.Module_1, PumpEnum.pump_1, false);
+                Assert.True(WaitFor(() => { lock (seen) return seen.Count == 4; }));
+                Assert.Equal(new long[] { 1, 1, 1, 0 }, seen);
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+
+        [Fact]
+        public void Power_supply_voltages_over_two_bytes_are_sent_as_the_largest_they_hold()
+        {
+            var (stub, laser) = Connect(new LaserStub(true, 1));
+            try
+            {
+                laser.Write_PS_Thr_Output_OverVoltage(ModuleEnum.Module_1, 398);
+                Assert.True(Stored(stub, LaserStub.Module_1, 0xec, 0x78, 0x9B));
+                laser.Write_PS_Thr_Output_OverVoltage(ModuleEnum.Module_1, 1000);
+                laser.Write_PS_Preset_Output_Voltage(ModuleEnum.Module_1, 700);
+                Assert.True(Stored(stub, LaserStub.Module_1, 0xec, 0xFF, 0xFF) && Stored(stub, LaserStub.Module_1, 0xed, 0xFF, 0xFF));
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+
+        [Fact]
         public void VRef_is_sent_in_12_bit_and_only_a_requested_reply_is_taken_as_VRef()
         {
             var (stub, laser) = Connect(new LaserStub());

@@ -1,4 +1,4 @@
-using System.Text;
+﻿using System.Text;
 using Stubs;
 using Xunit;
 using static DradaVan.DradaVan;
@@ -174,6 +174,24 @@ namespace Tests
                 Assert.True(WaitFor(() => { lock (seen) return seen.Count == 2; }));
                 Assert.False(seen[1]);
                 Assert.NotEqual(true, laser.IsAlarming(ModuleEnum.Module_1));
+            }
+            finally
+            {
+                laser.Close();
+                stub.Stop();
+            }
+        }
+
+        [Fact]
+        public void Main_board_forward_light_fault_of_any_module_marks_the_alarm_summary()
+        {
+            var (stub, laser) = Connect(new LaserStub(true));
+            try
+            {
+                stub.Set(LaserStub.MainCtrlBoard, 0x7c, 0, 0, 0, 0, 0, 0, 0, 0x01);     // high word bit 24: module 8
+                Assert.True(WaitFor(() => laser.dic_Ver_MCU[ModuleEnum.MainCtrlBoard] != null));
+                laser.Read_Alarm_Value(ModuleEnum.MainCtrlBoard);
+                Assert.True(WaitFor(() => laser.IsAlarmSummary() == true));
             }
             finally
             {
