@@ -26,6 +26,7 @@ namespace RalriNia.AppCtrl
         public void Recording_Sampled_Data(ModuleEnum mod)
         {
             if (MainWindow.userType != UserType.Manufacturer) return;
+            int rowStart = data_Buf.Length;
             try
             {
                 if (FiberLaser == null) return;
@@ -143,7 +144,11 @@ namespace RalriNia.AppCtrl
                 // Ends the row. This runs only after the Dispatcher work above has returned.
                 data_Buf.Append("\r\n");
             }
-            catch (Exception) { }
+            catch (Exception)
+            {
+                // A row cut short by an exception is removed, so the next row starts on its own line.
+                if (data_Buf.Length > rowStart) data_Buf.Length = rowStart;
+            }
         }
 
         /// <summary>
