@@ -291,7 +291,7 @@ namespace RalriNia.AppCtrl
                 {
                     // With a single module selected, its IsAlarming result is used directly and
                     // the label stays plain.
-                    isAlarm = FiberLaser.IsAlarming((DradaVan.ModuleEnum)FiberLaser.selectedMod);
+                    isAlarm = FiberLaser.selectedMod.HasValue ? FiberLaser.IsAlarming(FiberLaser.selectedMod.Value) : (bool?)null;
                 }
                 else
                 {

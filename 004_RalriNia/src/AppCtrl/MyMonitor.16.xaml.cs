@@ -918,6 +918,7 @@ namespace RalriNia.AppCtrl
                 end = "PS (mod";
             }
             bool isAlarm = false;
+            if (FiberLaser.selectedMod == null) { return; }
             // Only one cause is shown. The priority is outage, then over-voltage, then AC, then
             // DC. Over-voltage sets the alarm but adds no suffix to the label.
             if (FiberLaser.selectedMod != ModuleEnum.MainCtrlBoard)
@@ -991,6 +992,7 @@ namespace RalriNia.AppCtrl
 
         private void Refresh_Alarm_OMH()
         {
+            if (FiberLaser.selectedMod == null) { return; }
             bool isAlarm = false;
             // Humidity over the limit is shown in orange, as a warning, not red.
             if (FiberLaser.selectedMod != ModuleEnum.MainCtrlBoard)
@@ -1091,6 +1093,7 @@ namespace RalriNia.AppCtrl
 
         private void Refresh_Alarm_OWBT()
         {
+            if (FiberLaser.selectedMod == null) { return; }
             bool isAlarm = false;
             if (FiberLaser.selectedMod != ModuleEnum.MainCtrlBoard)
             {

@@ -612,6 +612,7 @@ namespace RalriNia.UserCtrl
 
         private void Refresh_Alarm_OMH()
         {
+            if (FiberLaser.selectedMod == null) { return; }
             bool isAlarm = false;
             // Humidity over the limit is shown in orange, as a warning, not red.
             if (FiberLaser.selectedMod != ModuleEnum.Module_ALL)
@@ -698,6 +699,7 @@ namespace RalriNia.UserCtrl
         }
         private void Refresh_Alarm_OWBT()
         {
+            if (FiberLaser.selectedMod == null) { return; }
             bool isAlarm = false;
             if (FiberLaser.selectedMod != ModuleEnum.Module_ALL)
             {

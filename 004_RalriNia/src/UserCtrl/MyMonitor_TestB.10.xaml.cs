@@ -33,7 +33,7 @@ namespace RalriNia.UserCtrl
                 // the whole unit, so every module is scanned.
                 if (FiberLaser.selectedMod != DradaVan.ModuleEnum.主控板)
                 {
-                    retv = FiberLaser.IsAlarming(FiberLaser.selectedMod.Value);
+                    retv = FiberLaser.selectedMod.HasValue ? FiberLaser.IsAlarming(FiberLaser.selectedMod.Value) : (bool?)null;
                 }
                 else
                 {
