@@ -170,13 +170,13 @@ namespace RalriNia.UserCtrl
         /// </summary>
         private PathGeometry GetGeometry(double gap)
         {
-            double r1 = this.Height / 2;
-            double width = this.Width - r1;
+            double r1 = this.ActualHeight / 2;
+            double width = this.ActualWidth - r1;
             double g1 = gap;
-            double height = this.Height - gap;
+            double height = this.ActualHeight - gap;
             // r2 is half the inset height, so each arc is an exact semicircle between the top and
             // bottom edges. The gap must stay below Height/2 to keep the radius positive.
-            double r2 = (this.Height - gap * 2) / 2;
+            double r2 = (this.ActualHeight - gap * 2) / 2;
 
             PathGeometry pg = new PathGeometry();
             PathFigure pf = new PathFigure();
