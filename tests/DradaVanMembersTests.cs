@@ -5,7 +5,7 @@ using static Tests.DradaVanTests;
 
 namespace Tests
 {
-    /// <summary>The members the programs call on DradaVan (issue 7), through the library against
+    /// <summary>The members the programs call on DradaVan, through the library against
     /// the laser stand-in: what each send puts on the wire (the stand-in stores it) and the reply
     /// read back.</summary>
     public class DradaVanMembersTests

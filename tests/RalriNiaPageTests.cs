@@ -6,7 +6,7 @@ using static Tests.DradaVanTests;
 
 namespace Tests
 {
-    /// <summary>What RalriNia's settings and charts pages take from DradaVan (issue 21), through
+    /// <summary>What RalriNia's settings and charts pages take from DradaVan, through
     /// the library against the laser stand-in of a high-power laser.</summary>
     public class RalriNiaPageTests
     {
