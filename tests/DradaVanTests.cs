@@ -157,7 +157,7 @@ namespace Tests
             stub.Set(LaserStub.Module_1, 0x80, 0x01, 0x00, 0x00, 0x00);
             var (_, laser) = Connect(stub);
             var seen = new List<bool>();
-            // as the monitor panel does (MyMonitor.9): the event sets the flag IsAlarming reads
+            // as the monitor panel does (MyMonitor.LaserAlarms): the event sets the flag IsAlarming reads
             laser.CallBack_Alarm_OverVoltage += (m, on) => { laser.alarmTimes[m].OverVoltage = on; lock (seen) seen.Add(on); };
             try
             {

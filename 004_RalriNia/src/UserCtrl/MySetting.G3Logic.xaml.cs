@@ -1,5 +1,5 @@
-  // MySetting.11 (G3 device API part): the G3_Setup/OEM/eIPG_*/IRS232 logic of the other version of
-  // MySetting, moved aside from MySetting.11.xaml.cs; kept out of the build (RalriNia.csproj Compile Remove).
+  // MySetting (G3 device API part): the G3_Setup/OEM/eIPG_*/IRS232 logic of the other version of
+  // MySetting, moved aside from MySetting.PageLayout.xaml.cs; kept out of the build (RalriNia.csproj Compile Remove).
   using System;
   using System.Collections.Generic;
   using System.Data;

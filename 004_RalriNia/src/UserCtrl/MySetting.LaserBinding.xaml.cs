@@ -1,4 +1,4 @@
-// MySetting.13: the piece that attaches the laser to the settings panel (Init/Unbind), clears it (ClearUI),
+// MySetting.LaserBinding: the piece that attaches the laser to the settings panel (Init/Unbind), clears it (ClearUI),
 // fills the machine-type list, and holds the fields the other pieces use.
 using System;
 using System.Collections.Generic;

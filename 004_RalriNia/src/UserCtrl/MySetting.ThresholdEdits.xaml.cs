@@ -1,4 +1,4 @@
-// MySetting.14: edit/apply of the threshold and reference rows whose edit buttons had no handler, after the
+// MySetting.ThresholdEdits: edit/apply of the threshold and reference rows whose edit buttons had no handler, after the
 // pattern of their siblings (edit unlocks the value, apply writes it to the selected module, logs it and reads it back).
 using System;
 using System.Windows.Controls;
