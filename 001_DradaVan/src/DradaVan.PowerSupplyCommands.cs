@@ -670,8 +670,8 @@ namespace DradaVan
             // 0.01 resolution. For example, 398 becomes 39800 = 155*256 + 120, sent as {0x78,
             // 0x9B}.
             double valueOri = ALG.Round(value * 100);
-            if (valueOri > 65535)
-                valueOri = 65535;
+            if (valueOri > ushort.MaxValue)
+                valueOri = ushort.MaxValue;
 
             byte valueLow = (byte)valueOri;
             byte valueHeight = (byte)(valueOri / 256);
@@ -702,8 +702,8 @@ namespace DradaVan
             // 0.01 resolution, two bytes low first. For example, 30 becomes 3000, sent as {0xB8,
             // 0x0B}.
             double valueOri = ALG.Round(value * 100);
-            if (valueOri > 65535)
-                valueOri = 65535;
+            if (valueOri > ushort.MaxValue)
+                valueOri = ushort.MaxValue;
 
             byte valueLow = (byte)valueOri;
             byte valueHeight = (byte)(valueOri / 256);
