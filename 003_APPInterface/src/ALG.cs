@@ -29,9 +29,7 @@ namespace APP_Interface
             StackTrace m_methodStackTrace = new StackTrace(true); //--1act为声明函数调用GetMethodInfo的函数的栈信息，2act为上2栈，依次向上
             MethodBase m_methodFatherMethod = m_methodStackTrace.GetFrame(1).GetMethod();  //--这里获取 1act,也就是调用此函数的父函数        
 
-            string Method = m_methodFatherMethod.DeclaringType.Name + "." + m_methodFatherMethod.Name;
-
-            return Method;
+            return m_methodFatherMethod.DeclaringType.Name + "." + m_methodFatherMethod.Name;
         }
     }
 }

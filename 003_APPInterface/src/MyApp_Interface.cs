@@ -232,7 +232,7 @@ namespace APP_Interface
                         ModuleEnum mod = (ModuleEnum)data[0];
                         if (Is_Mod_Undefined(mod))
                         {
-                            Respond_Set_SelectedMod(port, 0x01);
+                            Respond_Set_SelectedMod(port, ModuleEnum.Undefined);
                         }
                         else
                         {
@@ -246,7 +246,7 @@ namespace APP_Interface
                         ModuleEnum mod = (ModuleEnum)data[0];
                         if (Is_Mod_Undefined(mod))
                         {
-                            Respond_Set_ModInfo(port, 0x01, false);
+                            Respond_Set_ModInfo(port, ModuleEnum.Undefined, false);
                         }
                         else
                         {
@@ -865,8 +865,7 @@ namespace APP_Interface
 
                     if (receiveMessage.Length > 0)
                     {
-                        string buf2 = Encoding.UTF8.GetString(receiveMessage);
-                        AddTcpLog(string.Format("来自[{0}]:{1}", mySocket.client.Client.RemoteEndPoint, buf2));
+                        AddTcpLog(string.Format("来自[{0}]:{1}", mySocket.client.Client.RemoteEndPoint, Encoding.UTF8.GetString(receiveMessage)));
                         ImportTcpData(mySocket.client.Client.RemoteEndPoint.ToString(), receiveMessage);
                     }
                     else

@@ -311,15 +311,15 @@ namespace APP_Interface
         /// <summary>
         /// 使用推测的方案来设置本地IP：优先尾数200，否则依次尝试尾数2到253
         /// </summary>
-        /// <param name="Tid"></param>
+        /// <param name="adapterID"></param>
         /// <param name="referIP"></param>
         /// <returns></returns>
-        private static bool? SetLocalToSameSegmentIP_Uncheck(string Tid, string referIP)
+        private static bool? SetLocalToSameSegmentIP_Uncheck(string adapterID, string referIP)
         {
             string[] IPstrings = referIP.Split('.');
             string IPfirst3 = IPstrings[0] + "." + IPstrings[1] + "." + IPstrings[2] + ".";
             string presetIP = IPfirst3 + "200";//优先用200
-            bool? result = SetLocalToSameSegmentIP(Tid, referIP, presetIP);//生成的默认设置是否完成，指代推测
+            bool? result = SetLocalToSameSegmentIP(adapterID, referIP, presetIP);//生成的默认设置是否完成，指代推测
             if (result == true)
             {
                 return true;
@@ -331,7 +331,7 @@ namespace APP_Interface
                 for (int i = 2; i <= 253; i++)//尾数2到253
                 {
                     presetIP = IPfirst3 + i.ToString();
-                    result = SetLocalToSameSegmentIP(Tid, referIP, presetIP);
+                    result = SetLocalToSameSegmentIP(adapterID, referIP, presetIP);
                     if (result == true)
                     {
                         return true;
@@ -349,11 +349,11 @@ namespace APP_Interface
         /// <summary>
         /// 把本地IP设置为预设IP，与参考IP处于同一网段
         /// </summary>
-        /// <param name="Tid"></param>
+        /// <param name="adapterID"></param>
         /// <param name="referIP">参考IP（配置来源，匹配网段）</param>
         /// <param name="presetIP">本地IP（预设，生成子网掩码、网关，使本地IP更改）</param>
         /// <returns>true:已设置；null:预设IP不可用</returns>
-        private static bool? SetLocalToSameSegmentIP(string Tid, string referIP, string presetIP)
+        private static bool? SetLocalToSameSegmentIP(string adapterID, string referIP, string presetIP)
         {
             // A candidate that answers a ping is taken as already in use and skipped; one that is
             // not reached is assumed free.
@@ -363,8 +363,8 @@ namespace APP_Interface
                 string IPfirst3 = IPstrings[0] + "." + IPstrings[1] + "." + IPstrings[2] + ".";//获取前三个数
                 // The mask is always a /24, and the gateway is always suffix 1 in the reference's
                 // subnet.
-                SetIPAddress(Tid, presetIP, "255.255.255.0", IPfirst3 + "1");//预设IP，修改子网掩码、网关
-                SetDNS(Tid, new string[] { IPfirst3 + "1" });//修改DNS
+                SetIPAddress(adapterID, presetIP, "255.255.255.0", IPfirst3 + "1");//预设IP，修改子网掩码、网关
+                SetDNS(adapterID, new string[] { IPfirst3 + "1" });//修改DNS
                 // Five seconds for the adapter to apply the new settings before the reference
                 // device is pinged.
                 Thread.Sleep(5000);
@@ -411,8 +411,7 @@ namespace APP_Interface
                     // for example 001122334455 becomes 00:11:22:33:44:55; an empty MAC stays
                     // empty.
                     string str = Regex.Replace(mac.ToString(), ".{2}", "$0:");
-                    string Mac = str.Length > 0 ? str.Remove(str.Length - 1) : str;
-                    network.Mac = Mac;
+                    network.Mac = str.Length > 0 ? str.Remove(str.Length - 1) : str;
                     ns.Add(network);
                 }
             }

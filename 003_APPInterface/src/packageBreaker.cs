@@ -200,9 +200,9 @@ namespace APP_Interface
                                 // follows it.
                                 continue;
                             }
-                            int int2 = (int)len;
+                            int bodyLen = (int)len;
                             //检查长度
-                            if (queue_Byte_Input.Count < int2 + byte_Head + byte_Len)//数据不完整
+                            if (queue_Byte_Input.Count < bodyLen + byte_Head + byte_Len)//数据不完整
                             {
                                 // The packet is not complete yet; the queue keeps it and parsing
                                 // resumes on the next dataInport.
@@ -215,11 +215,11 @@ namespace APP_Interface
                                 // The checksum is the low byte of the sum of every byte before it,
                                 // head and length included; for example a sum of 0x1F3 must be
                                 // followed by 0xF3.
-                                for (int i = 0; i < (int2 + byte_Head + byte_Len - 1); i++)
+                                for (int i = 0; i < (bodyLen + byte_Head + byte_Len - 1); i++)
                                 {
                                     check += queue_Byte_Input.ElementAt(i);
                                 }
-                                if (!(queue_Byte_Input.ElementAt(int2 + byte_Head + byte_Len - 1) == (byte)check))//校验失败
+                                if (!(queue_Byte_Input.ElementAt(bodyLen + byte_Head + byte_Len - 1) == (byte)check))//校验失败
                                 {
                                     //弃用
                                     queue_Byte_Input.Dequeue();
@@ -239,7 +239,7 @@ namespace APP_Interface
                                     byte cmd = queue_Byte_Input.Dequeue();
                                     // Length counts the command and checksum, so the data is len
                                     // minus 2 bytes; len 2 gives an empty array.
-                                    byte[] data = new byte[int2 - 2];
+                                    byte[] data = new byte[bodyLen - 2];
                                     for (int i = 0; i < data.Length; i++)
                                     {
                                         data[i] = queue_Byte_Input.Dequeue();

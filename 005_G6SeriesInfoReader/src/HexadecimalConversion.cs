@@ -27,17 +27,15 @@ namespace G6SeriesInfoReader
         public static string HexToBinary(int nTen)
         {
             // Takes an int, not hex text, and does not truncate.
-            string strbin = Convert.ToString(nTen, 2);
-            return strbin;
+            return Convert.ToString(nTen, 2);
         }
 
         /// <summary>
         /// 2进制转10进制
         /// </summary>
-        public static int BinaryToDecimal(string strDec)
+        public static int BinaryToDecimal(string strBin)
         {
-            int srt = Convert.ToInt32(strDec, 2);
-            return srt;
+            return Convert.ToInt32(strBin, 2);
         }
 
         /// <summary>

@@ -115,7 +115,7 @@ namespace G6SeriesInfoReader
                             cell.SetCellValue(TableName.Rows[i][j].ToString());
                         }
                         nDT += 1;
-                        nPersent = (int)((100 * nDT) / n);
+                        nPersent = (100 * nDT) / n;
                         // Pumps the message loop so the window stays responsive during long
                         // exports.
                         Application.DoEvents();//处理事件
@@ -226,7 +226,7 @@ namespace G6SeriesInfoReader
                         cell.SetCellValue(TableName.Rows[i][j].ToString());
                     }
                     nDT += 1;
-                    nPersent = (int)((100 * nDT) / n);
+                    nPersent = (100 * nDT) / n;
                     Application.DoEvents();//处理事件
                 }
                 Application.DoEvents();//处理事件

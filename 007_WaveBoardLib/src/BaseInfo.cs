@@ -73,7 +73,7 @@ namespace WaveBoard_Lib
         {
             byte[] frame = new Byte[8];
             frame[0] = Device_Addr;                     //设备地址
-            frame[1] = 0x03;                            //读功能码
+            frame[1] = (byte)Func.Read;                            //读功能码
             frame[2] = register.Addr_High;              //寄存器地址 高8位
             frame[3] = register.Addr_Low;               //寄存器地址 低8位
             // Register count high byte is fixed at zero, so a count above 255 would be truncated;
@@ -147,7 +147,7 @@ namespace WaveBoard_Lib
             // one register gives 11 bytes and two registers give 13.
             byte[] frame = new Byte[9 + register.Count * 2];
             frame[0] = Device_Addr;                     //设备地址
-            frame[1] = 0x10;                            //批量写功能码
+            frame[1] = (byte)Func.Write_Mult;                            //批量写功能码
             frame[2] = register.Addr_High;              //寄存器地址 高8位
             frame[3] = register.Addr_Low;               //寄存器地址 低8位
             frame[4] = 0x00;                            //寄存器数量 高8位

@@ -33,7 +33,7 @@ namespace WaveBoard_Lib
             // Each waveform takes a 70-register block after a 32-register offset. For example,
             // waveNo 1 starts at 32+70 = 102. Register offsets inside the block must match the
             // byte offsets used by the frame builders and the read parser.
-            UInt32 startAddr = (UInt32)(32 + waveNo * 70);
+            UInt32 startAddr = 32 + waveNo * 70;
             Start_Power = new Register(startAddr + 0, 1);
             Freq = new Register(startAddr + 1, 1);
             Releasing_Time = new Register(startAddr + 2, 2);
@@ -282,7 +282,7 @@ namespace WaveBoard_Lib
             // and bytes 87..106 stay zero for the unused registers 30..49, so those registers are
             // written as zero.
             byte[] frame = new byte[149];//数据 长度 功能码 高位地址 低位地址 寄存器数量 寄存器字节数 数据x(7+10+10) 校验x2 = 149
-            frame[0] = (byte)Device_Addr;
+            frame[0] = Device_Addr;
             frame[1] = (byte)Func.Write_Mult;
             frame[2] = Start_Power.Addr_High;
             frame[3] = Start_Power.Addr_Low;
