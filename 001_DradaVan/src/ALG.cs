@@ -23,8 +23,7 @@ namespace DradaVan
                 sum += data[i];
             }
             // Only the low 8 bits of the sum are kept, e.g. a sum of 300 gives 44.
-            byte result = (byte)sum;
-            return result;
+            return (byte)sum;
         }
         public static byte Get_CheckSum(byte[] data, int index, int length)
         {
@@ -40,8 +39,7 @@ namespace DradaVan
             {
                 sum += data[i];
             }
-            byte result = (byte)sum;
-            return result;
+            return (byte)sum;
         }
         /** 
         * 获取CRC16高低字节 
@@ -132,9 +130,7 @@ namespace DradaVan
             decimal result = Math.Round(decimalValue, digits, MidpointRounding.AwayFromZero);
             // The result goes back through double, so values such as 0.1 come out as the nearest
             // double, not exactly.
-            double val = Convert.ToDouble(result);
-
-            return val;
+            return Convert.ToDouble(result);
         }
         #endregion
 
@@ -176,9 +172,7 @@ namespace DradaVan
             // 获取直接调用方法的信息
             StackTrace trace = new StackTrace(true);
             MethodBase method = trace.GetFrame(1).GetMethod();
-            string txt = method.DeclaringType.Name + "." + method.Name;
-
-            return txt;
+            return method.DeclaringType.Name + "." + method.Name;
         }
         #endregion 
     }

@@ -528,29 +528,29 @@ namespace DradaVan {
                 isPropogate = (value & 0x00020000) == 0x00020000;
                 if (CallBack_Alarm_PD != null) {
                     // The PD alarm uses slot 3 of PD_3000B_Times, so that array needs at least
-                    // four entries. The callback receives gl + 1 = 4, which is a one-based index,
+                    // four entries. The callback receives index + 1 = 4, which is a one-based index,
                     // while the array index is zero-based.
-                    int gl = 3;
+                    int index = 3;
                     if (isPropogate) {
-                        if (alarmTimes[module].PD_3000B_Times[gl] <= 0) {
-                            alarmTimes[module].PD_3000B_Times[gl] = 1;
+                        if (alarmTimes[module].PD_3000B_Times[index] <= 0) {
+                            alarmTimes[module].PD_3000B_Times[index] = 1;
                         }
-                        else if (alarmTimes[module].PD_3000B_Times[gl] <= maxAlarmTimes) {
-                            alarmTimes[module].PD_3000B_Times[gl]++;
+                        else if (alarmTimes[module].PD_3000B_Times[index] <= maxAlarmTimes) {
+                            alarmTimes[module].PD_3000B_Times[index]++;
                         }
-                        if (alarmTimes[module].PD_3000B_Times[gl] == maxAlarmTimes) {
-                            CallBack_Alarm_PD(module, gl + 1, true);
+                        if (alarmTimes[module].PD_3000B_Times[index] == maxAlarmTimes) {
+                            CallBack_Alarm_PD(module, index + 1, true);
                         }
                     }
                     else {
-                        if (alarmTimes[module].PD_3000B_Times[gl] >= 0) {
-                            alarmTimes[module].PD_3000B_Times[gl] = -1;
+                        if (alarmTimes[module].PD_3000B_Times[index] >= 0) {
+                            alarmTimes[module].PD_3000B_Times[index] = -1;
                         }
-                        else if ((alarmTimes[module].PD_3000B_Times[gl] * -1) <= maxAlarmTimes) {
-                            alarmTimes[module].PD_3000B_Times[gl]--;
+                        else if ((alarmTimes[module].PD_3000B_Times[index] * -1) <= maxAlarmTimes) {
+                            alarmTimes[module].PD_3000B_Times[index]--;
                         }
-                        if ((alarmTimes[module].PD_3000B_Times[gl] * -1) == maxAlarmTimes) {
-                            CallBack_Alarm_PD(module, gl + 1, false);
+                        if ((alarmTimes[module].PD_3000B_Times[index] * -1) == maxAlarmTimes) {
+                            CallBack_Alarm_PD(module, index + 1, false);
                         }
                     }
                 }

@@ -529,7 +529,7 @@ namespace DradaVan
                 // The interval is clamped to 1..65535 so it fits the 16-bit field. Zero and
                 // negative values become 1.
                 const int MIN_value = 1;
-                const int MAX_value = 65535;
+                const int MAX_value = ushort.MaxValue;
                 if (value > MAX_value)
                 {
                     value = MAX_value;

@@ -454,41 +454,41 @@ namespace DradaVan
             // version not listed here, or one that differs by a rounding step, sends every
             // command. Example: with version 7.03, a command numbered 0xC5 is dropped and 0xC4 is
             // sent.
-            if (dMucVersion == 0.17 && (int)cmd > (int)0x98)
+            if (dMucVersion == 0.17 && (int)cmd > 0x98)
                 return;
-            else if ((dMucVersion == 0.18 || dMucVersion == 6.18) && (int)cmd > (int)0x9B)
+            else if ((dMucVersion == 0.18 || dMucVersion == 6.18) && (int)cmd > 0x9B)
                 return;
-            else if ((dMucVersion == 0.19 || dMucVersion == 6.19) && (int)cmd > (int)0x9E)
+            else if ((dMucVersion == 0.19 || dMucVersion == 6.19) && (int)cmd > 0x9E)
                 return;
-            else if ((dMucVersion == 0.23 || dMucVersion == 6.23) && (int)cmd > (int)0xB7)
+            else if ((dMucVersion == 0.23 || dMucVersion == 6.23) && (int)cmd > 0xB7)
                 return;
-            else if ((dMucVersion == 0.25 || dMucVersion == 6.25) && (int)cmd > (int)0xBC)
+            else if ((dMucVersion == 0.25 || dMucVersion == 6.25) && (int)cmd > 0xBC)
                 return;
-            else if ((dMucVersion == 0.26 || dMucVersion == 6.26) && (int)cmd > (int)0xBC)
+            else if ((dMucVersion == 0.26 || dMucVersion == 6.26) && (int)cmd > 0xBC)
                 return;
-            else if ((dMucVersion == 0.27 || dMucVersion == 6.27) && (int)cmd > (int)0xC1)
+            else if ((dMucVersion == 0.27 || dMucVersion == 6.27) && (int)cmd > 0xC1)
                 return;
-            else if ((dMucVersion == 0.3 || dMucVersion == 6.3) && (int)cmd > (int)0xC5)
+            else if ((dMucVersion == 0.3 || dMucVersion == 6.3) && (int)cmd > 0xC5)
                 return;
-            else if ((dMucVersion == 0.31 || dMucVersion == 6.31) && (int)cmd > (int)0xC5)
+            else if ((dMucVersion == 0.31 || dMucVersion == 6.31) && (int)cmd > 0xC5)
                 return;
-            else if ((dMucVersion == 0.32 || dMucVersion == 6.32) && (int)cmd > (int)0xCB)
+            else if ((dMucVersion == 0.32 || dMucVersion == 6.32) && (int)cmd > 0xCB)
                 return;
-            else if ((dMucVersion == 0.33 || dMucVersion == 6.33) && (int)cmd > (int)0xCB)
+            else if ((dMucVersion == 0.33 || dMucVersion == 6.33) && (int)cmd > 0xCB)
                 return;
-            else if (dMucVersion == 7.01 && (int)cmd > (int)0xB8)
+            else if (dMucVersion == 7.01 && (int)cmd > 0xB8)
                 return;
-            else if (dMucVersion == 7.02 && (int)cmd > (int)0xBC)
+            else if (dMucVersion == 7.02 && (int)cmd > 0xBC)
                 return;
-            else if (dMucVersion == 7.03 && (int)cmd > (int)0xC4)
+            else if (dMucVersion == 7.03 && (int)cmd > 0xC4)
                 return;
-            else if (dMucVersion == 7.04 && (int)cmd > (int)0xC4)
+            else if (dMucVersion == 7.04 && (int)cmd > 0xC4)
                 return;
-            else if (dMucVersion == 7.05 && (int)cmd > (int)0xC4)
+            else if (dMucVersion == 7.05 && (int)cmd > 0xC4)
                 return;
-            else if (dMucVersion == 7.06 && (int)cmd > (int)0xC4)
+            else if (dMucVersion == 7.06 && (int)cmd > 0xC4)
                 return;
-            else if ((dMucVersion == 7.07 || dMucVersion == 7.08 || dMucVersion == 7.09 || dMucVersion == 7.10 || dMucVersion == 7.11 || dMucVersion == 7.12 || dMucVersion == 7.13 || dMucVersion == 7.14 || dMucVersion == 7.15) && (int)cmd > (int)0xCB)
+            else if ((dMucVersion == 7.07 || dMucVersion == 7.08 || dMucVersion == 7.09 || dMucVersion == 7.10 || dMucVersion == 7.11 || dMucVersion == 7.12 || dMucVersion == 7.13 || dMucVersion == 7.14 || dMucVersion == 7.15) && (int)cmd > 0xCB)
                 return;
 
             // Only commands addressed by ModuleEnum pass the version gate. The
@@ -834,8 +834,7 @@ namespace DradaVan
 
             if (myAddress == null)
                 myAddress = IPAddress.Parse("127.0.0.1");
-            string ipStr = myAddress.ToString();
-            return ipStr;
+            return myAddress.ToString();
         }
 
         public void Start_TCP()
@@ -1028,8 +1027,7 @@ namespace DradaVan
                 // becomes "AB05", so the output is twice the input length.
                 s += data[i].ToString("X2").ToUpper(); ;
             }
-            byte[] ret = Encoding.ASCII.GetBytes(s);
-            return ret;
+            return Encoding.ASCII.GetBytes(s);
         }
 
         /// <summary>

@@ -284,7 +284,7 @@ namespace DradaVan
             {
                 min = 0;
 
-                max = 65535;
+                max = ushort.MaxValue;
             }
             else
             {
@@ -334,7 +334,7 @@ namespace DradaVan
             {
                 min = 0;
 
-                max = 65535;
+                max = ushort.MaxValue;
             }
             else
             {

@@ -43,7 +43,7 @@ namespace DradaVan
             if (!Is_Func_Valid_Regular_Maintenance(mod))
                 return;
             int min = 1;
-            int max = 65535;
+            int max = ushort.MaxValue;
             if (value > max)
                 value = max;
             else if (value < min)

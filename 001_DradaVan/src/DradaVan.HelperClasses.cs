@@ -577,8 +577,8 @@ namespace DradaVan
                                     queue_Byte_Input.Dequeue();//包头
                                     queue_Byte_Input.Dequeue();//包头
                                     queue_Byte_Input.Dequeue();//包头
+                                    byte addr = queue_Byte_Input.Dequeue();//设备地址
                                     byte cmd = queue_Byte_Input.Dequeue();//设备回复指令
-                                    byte errcode = queue_Byte_Input.Dequeue();//设备回复是否成功
 
                                     byte[] packet = new byte[data_len - 3];
                                     for (int i = 0; i < packet.Length; i++)
@@ -590,7 +590,7 @@ namespace DradaVan
 
                                     if (PkgOut != null && Closing == false)
                                     {
-                                        PkgOut(port, cmd, errcode, packet);
+                                        PkgOut(port, addr, cmd, packet);
                                     }
                                 }
                                 else

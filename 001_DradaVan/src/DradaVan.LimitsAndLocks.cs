@@ -180,7 +180,7 @@ namespace DradaVan
             }
         }
 
-        // # issue "代理剩余时间的[X个月] VS [XXX天]"
+        // "代理剩余时间的[X个月] VS [XXX天]"
         /// <summary>
         /// 精度：tru：天  false：月 null：没有初始化
         /// </summary>

@@ -114,7 +114,7 @@ namespace DradaVan
             // 11. A mod value below 101 would give a negative shift count. C# masks int shift
             // counts to their low 5 bits, so the result would be a wrong bit rather than an
             // exception.
-            var a = (int)mod - 101; //当mod为每个模块时，需要将之转变为0,1,2...11的顺序
+            var a = (int)mod - (int)ModuleEnum.Module_1; //当mod为每个模块时，需要将之转变为0,1,2...11的顺序
             // XOR flips this module's bit in the last switch mask read back from the main board,
             // so every other module keeps its state. That is why the method returns early while
             // Mod_Switch has no value: there is nothing to flip yet. Example: mask 0x005 for
@@ -171,7 +171,7 @@ namespace DradaVan
                 throw new NotSupportedException("模块开关只能指向模块！");
             }
 
-            var a = (int)mod - 101; //当mod为每个模块时，需要将之转变为0,1,2...11的顺序
+            var a = (int)mod - (int)ModuleEnum.Module_1; //当mod为每个模块时，需要将之转变为0,1,2...11的顺序
             // Unlike Write_ModSwitch, this does not merge with the current mask. It sends a mask
             // with only this module's bit set, so every other module is switched off.
             long temp = (0x01 << a); //只置该模块的开关位

@@ -1338,25 +1338,25 @@ namespace DradaVan
             double tenth = ArrayToInt(data, 0, 2) / 10.0;
             switch (cmd)
             {
-                case 0x01:
+                case (byte)CmmdEnum.CMD_Air_Target_Temp:
                     if (CallBack_Air_Target_Temp != null) CallBack_Air_Target_Temp(mod, data[0]);
                     break;
-                case 0x02:
+                case (byte)CmmdEnum.CMD_Air_Target_Humi:
                     if (CallBack_Air_Target_Humi != null) CallBack_Air_Target_Humi(mod, data[0]);
                     break;
-                case 0x03:
+                case (byte)CmmdEnum.CMD_Air_Current_Temp:
                     if (CallBack_Air_Current_Temp != null) CallBack_Air_Current_Temp(mod, tenth);
                     break;
-                case 0x04:
+                case (byte)CmmdEnum.CMD_Air_Current_Humi:
                     if (CallBack_Air_Current_Humi != null) CallBack_Air_Current_Humi(mod, tenth);
                     break;
-                case 0x06:
+                case (byte)CmmdEnum.CMD_Chiller_High_Temp:
                     if (CallBack_Chiller_High_Temp != null) CallBack_Chiller_High_Temp(mod, tenth);
                     break;
-                case 0x07:
+                case (byte)CmmdEnum.CMD_Chiller_Low_Temp:
                     if (CallBack_Chiller_Low_Temp != null) CallBack_Chiller_Low_Temp(mod, tenth);
                     break;
-                case 0x08:
+                case (byte)CmmdEnum.CMD_Chiller_Flow:
                     // 低温回路流量, 高温回路流量; 不低于流量阈值为正常 (阈值未读到时未知)
                     if (CallBack_Chiller_Flow_Low != null) CallBack_Chiller_Flow_Low(mod, tenth);
                     if (CallBack_Chiller_Flow_Low_Normal != null) CallBack_Chiller_Flow_Low_Normal(mod, chiller_Thr_Flow == null ? null : tenth >= chiller_Thr_Flow);
@@ -1367,36 +1367,36 @@ namespace DradaVan
                         if (CallBack_Chiller_Flow_High_Normal != null) CallBack_Chiller_Flow_High_Normal(mod, chiller_Thr_Flow == null ? null : high >= chiller_Thr_Flow);
                     }
                     break;
-                case 0x0a:
+                case (byte)CmmdEnum.CMD_Chiller_Thr_Flow:
                     chiller_Thr_Flow = tenth;
                     if (CallBack_Chiller_Thr_Flow != null) CallBack_Chiller_Thr_Flow(mod, tenth);
                     break;
-                case 0x0b:
+                case (byte)CmmdEnum.CMD_Chiller_Thr_Temp:
                     if (CallBack_Chiller_Thr_Temp != null) CallBack_Chiller_Thr_Temp(mod, tenth);
                     break;
-                case 0x0c:
+                case (byte)CmmdEnum.CMD_Chiller_Target_High_Temp:
                     if (CallBack_Chiller_Target_High_Temp != null) CallBack_Chiller_Target_High_Temp(mod, tenth);
                     break;
-                case 0x0d:
+                case (byte)CmmdEnum.CMD_Chiller_Target_Low_Temp:
                     if (CallBack_Chiller_Target_Low_Temp != null) CallBack_Chiller_Target_Low_Temp(mod, tenth);
                     break;
-                case 0x0e:
+                case (byte)CmmdEnum.CMD_Dehumidifier_Run_State:
                     dic_Module[mod].Dehumidifier_Working = data[0] == (byte)SwitchEnum.ON;
                     if (CallBack_Dehumidifier_RunState != null) CallBack_Dehumidifier_RunState(mod, data[0] == (byte)SwitchEnum.ON);
                     break;
-                case 0x0f:
+                case (byte)CmmdEnum.CMD_Dehumidifier_Current_Temp:
                     if (CallBack_Dehumidifier_Current_Temp != null) CallBack_Dehumidifier_Current_Temp(mod, tenth);
                     break;
-                case 0x10:
+                case (byte)CmmdEnum.CMD_Dehumidifier_Current_Humi:
                     if (CallBack_Dehumidifier_Current_Humi != null) CallBack_Dehumidifier_Current_Humi(mod, tenth);
                     break;
-                case 0x11:
+                case (byte)CmmdEnum.CMD_Dehumidifier_Current_DewTemp:
                     if (CallBack_Dehumidifier_Current_DewTemp != null) CallBack_Dehumidifier_Current_DewTemp(mod, tenth);
                     break;
-                case 0x12:
+                case (byte)CmmdEnum.CMD_Dehumidifier_Alarm:
                     if (CallBack_Alarm_Dehumidifier != null) CallBack_Alarm_Dehumidifier(mod, data[0] != 0);
                     break;
-                case 0x13:
+                case (byte)CmmdEnum.CMD_Dehumidifier_Thr_DewTemp:
                     if (CallBack_Dehumidifier_Thr_DewTemp != null) CallBack_Dehumidifier_Thr_DewTemp(mod, tenth);
                     break;
             }

@@ -325,7 +325,7 @@ namespace DradaVan
         static byte Byte_Value(int value)
         {
             if (value < 0) { value = 0; }
-            if (value > 255) { value = 255; }
+            if (value > byte.MaxValue) { value = byte.MaxValue; }
             return (byte)value;
         }
         #endregion

@@ -958,9 +958,7 @@ namespace DradaVan
             month = Math.Max(month, 1);
             day = Math.Max(day, 1);
 
-            DateTime maxTime = new DateTime(year, month, day);
-
-            return maxTime;
+            return new DateTime(year, month, day);
 
         }
 
@@ -1021,8 +1019,7 @@ namespace DradaVan
 
             try
             {
-                String result = Encoding.ASCII.GetString(data);
-                return result;
+                return Encoding.ASCII.GetString(data);
             }
             catch
             {
