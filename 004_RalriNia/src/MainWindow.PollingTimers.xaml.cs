@@ -28,7 +28,7 @@ namespace RalriNia
             }
             else
             {
-                if (userType == DradaVan.DradaVan.UserType.Manufacturer && (bool)win_Running.myHeader1.myHeaderButton_Setting.IsChecked)
+                if (userType == DradaVan.DradaVan.UserType.Manufacturer && win_Running.myHeader1.myHeaderButton_Setting.IsChecked)
                 {
                     return true;
                 }
@@ -50,7 +50,7 @@ namespace RalriNia
             }
             else
             {
-                if (userType == DradaVan.DradaVan.UserType.Manufacturer && (bool)win_Running.myHeader1.myHeaderButton_Smart.IsChecked)
+                if (userType == DradaVan.DradaVan.UserType.Manufacturer && win_Running.myHeader1.myHeaderButton_Smart.IsChecked)
                 {
                     return true;
                 }

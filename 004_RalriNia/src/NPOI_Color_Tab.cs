@@ -22,10 +22,10 @@ namespace RalriNia
             {
                 var index = t.GetField("Index").GetValue(null);
                 IRow fir = sheet.CreateRow(row);
-                var font = hssfworkbook.CreateCellStyle();
+                var fontStyle = hssfworkbook.CreateCellStyle();
                 var f = hssfworkbook.CreateFont();
                 f.Color = (short)index;
-                font.SetFont(f);
+                fontStyle.SetFont(f);
 
                 var style = hssfworkbook.CreateCellStyle();
                 style.FillForegroundColor = (short)index;
@@ -33,7 +33,7 @@ namespace RalriNia
 
                 fir.CreateCell(0).CellStyle = style;
                 var cell = fir.CreateCell(1);
-                cell.CellStyle = font;
+                cell.CellStyle = fontStyle;
                 cell.SetCellValue("Test 颜色");
                 fir.CreateCell(2).SetCellValue(t.Name);
                 fir.CreateCell(3).SetCellValue(index.ToString());

@@ -580,8 +580,7 @@ namespace RalriNia.AppCtrl
                         if (detectionClass.isTestRed == false)//打开红光以便检测
                         {
                             detectionClass.isTestRed = true;
-                            DradaVan.ModuleEnum module1 = DradaVan.ModuleEnum.ALL;
-                            FiberLaser.Write_Red_Switch(module1, DradaVan.SwitchEnum.ON);
+                            FiberLaser.Write_Red_Switch(DradaVan.ModuleEnum.ALL, DradaVan.SwitchEnum.ON);
                         }
                     }
                     else

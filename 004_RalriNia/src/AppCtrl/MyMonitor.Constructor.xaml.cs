@@ -346,7 +346,7 @@ namespace RalriNia.AppCtrl
                     // A zero MBT row height marks "not laid out yet", so repeated callbacks do
                     // nothing once this layout is applied. This case always sets the DewTemp row
                     // to 0, which a later both-enabled callback uses to redo the layout.
-                    if ((double)row_MB_MBT.Height.Value == 0.0) //如果示波器没有布局，就去布局
+                    if (row_MB_MBT.Height.Value == 0.0) //如果示波器没有布局，就去布局
                     {
                         row_MB_QBHT.Height = new GridLength(20);
                         row_MB_MBT.Height = new GridLength(20);
@@ -387,7 +387,7 @@ namespace RalriNia.AppCtrl
                 {
                     // This case keys on the DewTemp row because it collapses the MBT and MBH rows
                     // itself. Checking MBT would make it lay out on every callback.
-                    if ((double)row_MB_DewTemp.Height.Value == 0.0) //如果示波器没有布局，就去布局
+                    if (row_MB_DewTemp.Height.Value == 0.0) //如果示波器没有布局，就去布局
                     {
                         // Smaller LEDs, fonts and margins let the extra environment rows fit in
                         // the space the MBT and MBH rows give up.
@@ -486,7 +486,7 @@ namespace RalriNia.AppCtrl
                     // This case needs both the MBT and DewTemp rows, and each of the other two
                     // cases leaves one of them at 0. It therefore re-lays out after either of
                     // them, and only stops once both rows have height.
-                    if ((double)row_MB_MBT.Height.Value == 0.0 || (double)row_MB_DewTemp.Height.Value == 0.0) //如果示波器没有布局，就去布局
+                    if (row_MB_MBT.Height.Value == 0.0 || row_MB_DewTemp.Height.Value == 0.0) //如果示波器没有布局，就去布局
                     {
                         // The progress grid is moved and shrunk to 170 to make room for the
                         // longest list: all rows, both MB rows included.

@@ -467,8 +467,7 @@ namespace RalriNia.AppCtrl
             }
             else
             {
-                double value = obj;
-                UpdateValue_N2(txt_Back_Single, value);
+                UpdateValue_N2(txt_Back_Single, obj);
             }
         }
 
@@ -491,8 +490,7 @@ namespace RalriNia.AppCtrl
             }
             else
             {
-                double value = obj;
-                UpdateValue_N2(txt_WaterFlow_Single, value);
+                UpdateValue_N2(txt_WaterFlow_Single, obj);
             }
         }
 
@@ -507,8 +505,7 @@ namespace RalriNia.AppCtrl
             }
             else
             {
-                double ret = obj;
-                UpdateValue(txt_Red_Single, ret);
+                UpdateValue(txt_Red_Single, obj);
             }
         }
 
@@ -524,8 +521,7 @@ namespace RalriNia.AppCtrl
             }
             else
             {
-                double value = obj;
-                Update_Humidity(bar_OMH_Single, value, lb_OMH_Single);
+                Update_Humidity(bar_OMH_Single, obj, lb_OMH_Single);
             }
         }
 
@@ -539,8 +535,7 @@ namespace RalriNia.AppCtrl
             }
             else
             {
-                double ret = obj;
-                Update_Temperature(bar_OMT_Single, ret, lb_OMT_Single);
+                Update_Temperature(bar_OMT_Single, obj, lb_OMT_Single);
             }
         }
 

@@ -188,8 +188,7 @@ namespace RalriNia.AppCtrl
                 }
                 // Strips the unit signs so the cell holds a bare number, for example "25.3℃"
                 // becomes "25.3" and "40%" becomes "40".
-                string v = _v.Replace("℃", "").Replace("%", "");
-                return v;
+                return _v.Replace("℃", "").Replace("%", "");
             }
             else
             {

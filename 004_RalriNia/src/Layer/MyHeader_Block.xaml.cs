@@ -47,7 +47,7 @@ namespace RalriNia.Layer
         public MenuItem menu_WaveSetting = new MenuItem();
         MenuItem menu_Autoboot = new MenuItem();
         MyClass.MyConfig myConfig = new MyClass.MyConfig();
-        MyClass.Shortcuts_to_auto_boot way1 = new MyClass.Shortcuts_to_auto_boot();
+        MyClass.Shortcuts_to_auto_boot autobootShortcut = new MyClass.Shortcuts_to_auto_boot();
         private long? modSwitch = null;
 
         public string selectedBlock = "";
@@ -119,7 +119,7 @@ namespace RalriNia.Layer
             if (value == null)
             {
                 menu_Autoboot.IsChecked = true;
-                way1.SetMeAutoStart(true);
+                autobootShortcut.SetMeAutoStart(true);
                 myConfig.SaveAutoboot(true);
             }
             else
@@ -209,7 +209,7 @@ namespace RalriNia.Layer
             // The checked state is flipped here by hand. The Windows startup entry and the saved
             // config are then both set from this new value so the three stay the same.
             menu_Autoboot.IsChecked = !menu_Autoboot.IsChecked;
-            way1.SetMeAutoStart(menu_Autoboot.IsChecked);
+            autobootShortcut.SetMeAutoStart(menu_Autoboot.IsChecked);
             myConfig.SaveAutoboot(menu_Autoboot.IsChecked);
         }
 

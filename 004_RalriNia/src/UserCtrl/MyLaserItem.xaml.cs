@@ -645,7 +645,7 @@ namespace RalriNia.UserCtrl
         private void Recording_Sampled_Data()
         {
             // Sampling is done only when MainWindow.userType is 0.
-            if (MainWindow.userType != 0)
+            if (MainWindow.userType != DradaVan.DradaVan.UserType.Manufacturer)
             {
                 return;
             }
@@ -712,7 +712,7 @@ namespace RalriNia.UserCtrl
 
         public void Do_Recording_Sampled_Data(DradaVan.DradaVan.ModuleEnum mod)
         {
-            if (MainWindow.userType != 0)
+            if (MainWindow.userType != DradaVan.DradaVan.UserType.Manufacturer)
             {
                 return;
             }

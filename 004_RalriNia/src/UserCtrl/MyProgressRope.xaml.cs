@@ -115,14 +115,12 @@ namespace RalriNia.UserCtrl
         {
             // Straight line from (0,0) to (width/2, row2 height); x=75, width 300, height 30 gives
             // 15.
-            double result = 2 * row2.ActualHeight * x / column_Mid.ActualWidth;
-            return result;
+            return 2 * row2.ActualHeight * x / column_Mid.ActualWidth;
         }
         private double Get_Y_Right(double x)
         {
             // Mirror of the left line, reaching 0 at x=width; x=225 with the same sizes gives 15.
-            double result = -2 * row2.ActualHeight * x / column_Mid.ActualWidth + 2 * row2.ActualHeight;
-            return result;
+            return -2 * row2.ActualHeight * x / column_Mid.ActualWidth + 2 * row2.ActualHeight;
         }
         #endregion
         #endregion

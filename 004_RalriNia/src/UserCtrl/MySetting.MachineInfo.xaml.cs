@@ -118,16 +118,16 @@ namespace RalriNia.UserCtrl
                     // old and new types.
                     DradaVan.DradaVan.TypeEnum? oldType = FiberLaser.dic_MachineType[FiberLaser.selectedMod.Value];
 
-                    string robj = combo_Type.Items[index].ToString();
+                    string typeText = combo_Type.Items[index].ToString();
                     // The enum name is the list text with '.' turned into '_'. Enum.Parse throws
                     // if no enum member has that name.
-                    string typeStr = robj.Replace('.', '_');
+                    string typeStr = typeText.Replace('.', '_');
                     // The enum name is the list text with '.' turned into '_'. Enum.Parse throws
                     // if no enum member has that name.
                     var index_type = (DradaVan.DradaVan.TypeEnum)Enum.Parse(typeof(DradaVan.DradaVan.TypeEnum), typeStr);
                     combo_Type.SelectedIndex = index;
                     FiberLaser.Write_Type(FiberLaser.selectedMod.Value, index_type);
-                    SaveRecord(label_Type.Content.ToString(), buf_Type + "  ->  " + robj + "（修改SN时自动同步）");
+                    SaveRecord(label_Type.Content.ToString(), buf_Type + "  ->  " + typeText + "（修改SN时自动同步）");
                     // Pauses the UI thread for one second after writing the type, before the
                     // restart check and the read-back.
                     Thread.Sleep(1000);
@@ -276,15 +276,15 @@ namespace RalriNia.UserCtrl
                     // old and new types.
                     DradaVan.DradaVan.TypeEnum? oldType = FiberLaser.dic_MachineType[FiberLaser.selectedMod.Value];
 
-                    string robj = combo_Type.Items[index].ToString();
+                    string typeText = combo_Type.Items[index].ToString();
                     // 写硬件型号
-                    string typeStr = robj.Replace('.', '_');
+                    string typeStr = typeText.Replace('.', '_');
                     // Enum.Parse throws if the list text, with '.' turned into '_', names no
                     // TypeEnum member.
                     var index_type = (DradaVan.DradaVan.TypeEnum)Enum.Parse(typeof(DradaVan.DradaVan.TypeEnum), typeStr);
                     combo_Type.SelectedIndex = index;
                     FiberLaser.Write_Type(FiberLaser.selectedMod.Value, index_type);
-                    SaveRecord(label_Type.Content.ToString(), buf_Type + "  ->  " + robj + "（修改SN时自动同步）");
+                    SaveRecord(label_Type.Content.ToString(), buf_Type + "  ->  " + typeText + "（修改SN时自动同步）");
                     // Pauses the UI thread for one second after writing the type, before the
                     // restart check and the read-back.
                     Thread.Sleep(1000);
@@ -399,7 +399,7 @@ namespace RalriNia.UserCtrl
                     var oldType = FiberLaser.dic_MachineType[FiberLaser.selectedMod.Value];
                     DradaVan.DradaVan.TypeEnum? type = null;
 
-                    var robj = combo_Type.Text;
+                    var typeText = combo_Type.Text;
                     // For the PLT logo the combo text does not name an enum member, so each text
                     // is mapped to a fixed enum value per module. Any other text leaves type null,
                     // and then nothing is written and no read-back happens.
@@ -408,40 +408,40 @@ namespace RalriNia.UserCtrl
 
                         if (FiberLaser.selectedMod.Value == DradaVan.DradaVan.ModuleEnum.ALL)
                         {
-                            if (robj == "PLT_3000P")
+                            if (typeText == "PLT_3000P")
                             {
-                                type = (DradaVan.DradaVan.TypeEnum)33;
+                                type = DradaVan.DradaVan.TypeEnum.MFMC_2500W;
                             }
                         }
                         else
                         {
-                            if (robj == "PLT_1000P")
+                            if (typeText == "PLT_1000P")
                             {
-                                type = (DradaVan.DradaVan.TypeEnum)0;
+                                type = DradaVan.DradaVan.TypeEnum.MFSC_800W;
                             }
-                            else if (robj == "PLT_1500P")
+                            else if (typeText == "PLT_1500P")
                             {
-                                type = (DradaVan.DradaVan.TypeEnum)2;
+                                type = DradaVan.DradaVan.TypeEnum.MFSC_1000W;
                             }
-                            else if (robj == "PLT_2000P")
+                            else if (typeText == "PLT_2000P")
                             {
-                                type = (DradaVan.DradaVan.TypeEnum)4;
+                                type = DradaVan.DradaVan.TypeEnum.MFSC_1500W;
                             }
-                            else if (robj == "PLT_3000P")
+                            else if (typeText == "PLT_3000P")
                             {
-                                type = (DradaVan.DradaVan.TypeEnum)7;
+                                type = DradaVan.DradaVan.TypeEnum.MFSC_3000W;
                             }
                         }
                     }
                     else
                     {
-                        string typeStr = robj.Replace('.', '_');
+                        string typeStr = typeText.Replace('.', '_');
                         type = (DradaVan.DradaVan.TypeEnum)Enum.Parse(typeof(DradaVan.DradaVan.TypeEnum), typeStr);
                     }
                     if (type != null)
                     {
                         FiberLaser.Write_Type(FiberLaser.selectedMod.Value, type.Value);
-                        SaveRecord(label_Type.Content.ToString(), buf_Type + "  ->  " + robj.ToString());
+                        SaveRecord(label_Type.Content.ToString(), buf_Type + "  ->  " + typeText.ToString());
                         isREad = true;
 
                         #region 编写 G3_UI 中的  SwitchType_NeedRestart 
@@ -834,7 +834,7 @@ namespace RalriNia.UserCtrl
                     {
                         buf_module = DradaVan.DradaVan.ModuleEnum.MainCtrlBoard;
                     }
-                    FiberLaser.Write_Simulation_Ctrl(buf_module, (DradaVan.DradaVan.SwitchEnum)0x55);
+                    FiberLaser.Write_Simulation_Ctrl(buf_module, DradaVan.DradaVan.SwitchEnum.OFF);
                 }
             }
             isCheckKB = false;

@@ -538,8 +538,7 @@ namespace RalriNia.UserCtrl
                     }
                     else
                     {
-                        Type GetType = obj.GetType();
-                        string[] names = Enum.GetNames(GetType);
+                        string[] names = Enum.GetNames(obj.GetType());
                         foreach (var name in names)
                         {
                             if (name == obj.ToString())
