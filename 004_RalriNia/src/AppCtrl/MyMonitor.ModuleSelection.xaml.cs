@@ -335,8 +335,8 @@ namespace RalriNia.AppCtrl
 
                                     // Indexed by selectedMod.Value, so the dictionary must hold an
                                     // entry for every module that reaches this branch.
-                                    TypeEnum? mte= FiberLaser.dic_MachineType[FiberLaser.selectedMod.Value];
-                                    if(DradaVan.IsG3_35W_C2(mte))
+                                    TypeEnum? machineType = FiberLaser.dic_MachineType[FiberLaser.selectedMod.Value];
+                                    if(DradaVan.IsG3_35W_C2(machineType))
                                     {//猛牛的合束器温度就是QBHT
                                         // These two elements are only ever hidden in this method.
                                         // Nothing here makes them visible again for a later
@@ -1036,8 +1036,7 @@ namespace RalriNia.AppCtrl
                                         grid_PD_Single.Height = 265;
                                         grid_PD_Single.Margin = new Thickness(414, 200, 0, 0);
 
-                                        GridLength g_height = new GridLength(40);
-                                        row_RedCurr_Single.Height = g_height;
+                                        row_RedCurr_Single.Height = new GridLength(40);
                                         row_Ford_Single.Height = new GridLength(0);
                                         row_Back_Single.Height = new GridLength(0);
 
