@@ -122,6 +122,28 @@ namespace Tests
         }
 
         [Fact]
+        public void Remote_app_that_hangs_up_is_dropped()
+        {
+            var app = new MyApp_Interface();
+            var removed = new List<string>();
+            app.CallBack_Remove_Socket += p => { lock (removed) removed.Add(p); };
+            app.CallBack_Get_Group += p => app.Respond_Get_Group(p, MyApp_Interface.GroupEnum.Mid_Power_中功率);
+            app.Start_TCP_Server(AppPeer.Loopback);
+            try
+            {
+                var peer = new TcpClient("127.0.0.1", 2018);
+                string port = "127.0.0.1:" + ((IPEndPoint)peer.Client.LocalEndPoint).Port;
+                Assert.Equal(new byte[] { 0x01, 0x00 }, AppPeer.Ask(peer, 0x01));
+                peer.Close();
+                Assert.True(DradaVanTests.WaitFor(() => { lock (removed) return removed.Contains(port); }));
+            }
+            finally
+            {
+                app.Close();
+            }
+        }
+
+        [Fact]
         public void Close_with_a_client_connected_stops_the_server()
         {
             var app = new MyApp_Interface();

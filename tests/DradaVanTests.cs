@@ -452,6 +452,33 @@ namespace Tests
             }
         }
 
+        /// <summary>A laser that reports at once after connecting is heard, and one that hangs
+        /// up is dropped from the user list.</summary>
+        [Fact]
+        public void Server_mode_hears_a_frame_sent_at_connect_and_drops_a_laser_that_hangs_up()
+        {
+            var laser = new global::DradaVan.DradaVan { singleServer = false };
+            var removed = new List<string>();
+            int? signal = null;
+            laser.CallBack_Signal_Strength += (p, v) => signal = v;
+            laser.CallBack_Remove_User += u => { lock (removed) removed.Add(u); };
+            try
+            {
+                StartServer(laser);
+                using var peer = new System.Net.Sockets.TcpClient(System.Net.Sockets.AddressFamily.InterNetwork);
+                peer.Connect(global::DradaVan.DradaVan.GetLocalIp(), 8889);
+                string name = peer.Client.LocalEndPoint.ToString();
+                peer.GetStream().Write(Encoding.ASCII.GetBytes(Convert.ToHexString(LaserStub.Frame(LaserStub.MainCtrlBoard, 0x2f, new byte[] { 23 }))));
+                Assert.True(DradaVanTests.WaitFor(() => signal == 23));
+                peer.Close();
+                Assert.True(DradaVanTests.WaitFor(() => { lock (removed) return removed.Contains(name); }));
+            }
+            finally
+            {
+                laser.Stop_TCP();
+            }
+        }
+
         [Fact]
         public void Server_mode_commands_only_the_selected_laser_and_restarts_after_stop()
         {

@@ -1056,8 +1056,6 @@ namespace DradaVan
                 if (newClient != null)
                 {
                     User user = new User(newClient);
-                    Thread thread_receive = new Thread(ReceiveData);
-                    thread_receive.Start(user); //开始接收客户端信息  
 
 
                     userList.Add(user);//用户登陆
@@ -1074,6 +1072,10 @@ namespace DradaVan
                     AddTcpLog(String.Format("当前连接用户数：{0}", userList.Count));
                     if (CallBack_Add_User != null)
                         CallBack_Add_User(user.userName);
+                    // Receiving starts once the breaker is ready and the user announced: what the
+                    // laser sent meanwhile waits in the socket, and a hang-up comes after the entry.
+                    Thread thread_receive = new Thread(ReceiveData);
+                    thread_receive.Start(user); //开始接收客户端信息  
                 }
                 else
                 {
@@ -1307,6 +1309,12 @@ namespace DradaVan
             {
                 if (user.client.Connected)
                 {
+                    // Readable with nothing to read: the laser has closed the connection.
+                    if (user.client.Client.Poll(0, SelectMode.SelectRead) && user.client.Available == 0)
+                    {
+                        receiveData = null;
+                        return;
+                    }
                     // Receives only what is already buffered, so the result can be an empty array
                     // when nothing has arrived.
                     int available = user.client.Available;

@@ -893,6 +893,12 @@ namespace APP_Interface
             {
                 if (socket.client.Connected)
                 {
+                    // 可读却无数据：对方已关闭连接
+                    if (socket.client.Client.Poll(0, SelectMode.SelectRead) && socket.client.Available == 0)
+                    {
+                        receiveData = null;
+                        return;
+                    }
                     int recv = socket.client.Available;
                     receiveData = new byte[recv];
                     socket.client.Client.Receive(receiveData);
