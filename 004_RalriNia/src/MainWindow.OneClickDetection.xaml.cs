@@ -89,9 +89,9 @@ namespace RalriNia
             this.Dispatcher.Invoke(new Action(() => { win_ResetID.myProgressBar1.Step(); }));
             for (int i = 0; i < 30; i++)
             {
-                string tempStr = "Module_" + resetID_Num;
-                var tempMod = (DradaVan.ModuleEnum)Enum.Parse(typeof(DradaVan.ModuleEnum), tempStr);
-                if (dic_ResetID[tempMod])
+                // Waits for the module opened here: the callback may already have moved
+                // resetID_Num on to the next module or cleared it.
+                if (dic_ResetID[mod])
                 {
                     break;
                 }

@@ -171,8 +171,7 @@ namespace RalriNia
                 MessageBox.Show("请输入密码！");
                 return;
             }
-            // Inputs stay hidden afterwards; neither outcome of the check makes them visible
-            // again.
+            // Inputs stay hidden while the check runs; a wrong password shows them again.
             COM_Control_Enable(false);
             label_Title.Content = "链接中...";
             myProgressBar1.Start();
@@ -203,6 +202,7 @@ namespace RalriNia
             {
                 MessageBox.Show("密码错误！");
                 image_Failed.Visibility = Visibility.Visible;
+                COM_Control_Enable(true);
                 return;
             }
             MessageBox.Show("密码验证通过！");

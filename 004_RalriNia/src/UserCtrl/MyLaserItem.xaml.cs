@@ -110,6 +110,10 @@ namespace RalriNia.UserCtrl
         public string TargetIP;
         public int laserID;
         bool inited = false;
+        /// <summary>
+        /// Set by Close, so a tick still running then does not start the timer again.
+        /// </summary>
+        bool closed = false;
         public bool selected = false;
 
         #endregion 资源声明
@@ -233,7 +237,10 @@ namespace RalriNia.UserCtrl
                     }
                     else
                     {
-                        timer.Start();
+                        if (!closed)
+                        {
+                            timer.Start();
+                        }
                         return;
                     }
                 }
@@ -279,7 +286,10 @@ namespace RalriNia.UserCtrl
             {
             }
 
-            timer.Start();
+            if (!closed)
+            {
+                timer.Start();
+            }
         }
         /// <summary>
         /// 读取所有信息
@@ -1026,7 +1036,12 @@ namespace RalriNia.UserCtrl
         /// <returns></returns>
         private bool CreateTCP()
         {
-            // Every call creates a new laser object and tries to connect to TargetIP.
+            // Every call creates a new laser object and tries to connect to TargetIP; the one made
+            // by the call before is closed first, so its link and receive thread end.
+            if (FiberLaser != null)
+            {
+                FiberLaser.Close();
+            }
             FiberLaser = new DradaVan.DradaVan();
             FiberLaser.CallBack_Alarm_MB_VersionError += new DradaVan.DradaVan.dReceive_Bool(FiberLaser_CallBack_Alarm_MB_VersionError);
             string exMsg = FiberLaser.ConnectToServer(TargetIP);
@@ -1116,6 +1131,7 @@ namespace RalriNia.UserCtrl
 
         public void Close()
         {
+            closed = true;
             if (FiberLaser != null)
             {
                 // The timer is stopped before unbinding and closing, so no tick uses a laser that

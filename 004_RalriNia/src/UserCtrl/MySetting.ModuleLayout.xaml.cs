@@ -2322,7 +2322,7 @@ namespace RalriNia.UserCtrl
                                             {
                                                 if (FiberLaser.dic_Version[FiberLaser.selectedMod.Value][2] != null)
                                                 {
-                                                    if (FiberLaser.dic_Version[DradaVan.ModuleEnum.MainCtrlBoard][2].Value >= 6.24 || FiberLaser.dic_VersionStr[DradaVan.ModuleEnum.MainCtrlBoard][2] != null)
+                                                    if (FiberLaser.dic_Version[FiberLaser.selectedMod.Value][2].Value >= 6.24 || FiberLaser.dic_VersionStr[FiberLaser.selectedMod.Value][2] != null)
                                                     {
                                                         label_WBT.Content = "电水冷板温度";
                                                         row_Thr_OWBT.Height = rowSize;

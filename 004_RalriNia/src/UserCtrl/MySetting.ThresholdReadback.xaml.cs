@@ -622,7 +622,8 @@ namespace RalriNia.UserCtrl {
                 return;
             }
 
-            UpdateValue(myNumericUpDown_OWBT, value);
+            // The electric water-plate threshold is the WBT row's (labelled 电水冷板温度).
+            UpdateValue(myNumericUpDown_WBT, value);
         }
 
         private void FiberLaser_CallBack_QBHT_Alarm_Value(DradaVan.DradaVan.ModuleEnum mod, double obj) {
