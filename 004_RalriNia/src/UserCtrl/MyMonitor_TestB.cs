@@ -221,9 +221,9 @@ namespace RalriNia.UserCtrl
 			using (StreamWriter writer = new StreamWriter(fileName))
 			{
 				string header = "Date,Time,Mod,SN,Power_AD,Power_W,";
-				// The header's current count follows the currently selected module, while each
-				// row's count followed the module it was sampled from, so the two can differ.
-				int currentCount = FiberLaser.IsFPGA_P24(FiberLaser.selectedMod.Value) ? 24 : 12;
+				// The header's current count follows Broadcast, the module the MFSC rows are sampled
+				// from and whose SN names the folder.
+				int currentCount = FiberLaser.IsFPGA_P24(DradaVan.ModuleEnum.Broadcast) ? 24 : 12;
 				for (int i = 1; i <= currentCount; i++)
 				{
 					header += "I" + i + ",";

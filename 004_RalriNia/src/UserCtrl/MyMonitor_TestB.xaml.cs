@@ -9,9 +9,7 @@ namespace RalriNia.UserCtrl
     /// </summary>
     public partial class MyMonitor_TestB : UserControl
     {
-        DradaVan FiberLaser;
         bool connected = false;
-        bool laser_ON = false;
         /// <summary>
         /// Read-only for callers; the value changes only through the private laser_ON field, so the
         /// host can observe emission state but never set it.

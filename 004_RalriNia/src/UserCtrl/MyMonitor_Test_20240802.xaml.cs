@@ -8,7 +8,6 @@ namespace RalriNia.UserCtrl
 {
     public partial class MyMonitor_TestB : UserControl, System.Windows.Markup.IComponentConnector
     {
-        private DradaVan FiberLaser;
         /// <summary>
         /// Detaches this panel from every controller event it listens to. These cover alarms,
         /// identity and date fields, temperatures, currents, power readings and module selection.

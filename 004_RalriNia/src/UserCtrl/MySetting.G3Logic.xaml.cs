@@ -72,6 +72,7 @@
           public MySetting()
           {
               InitializeComponent();    
+              Loaded += UserControl_Loaded;
           }
 
           private void UserControl_Loaded(object sender, RoutedEventArgs e)
@@ -783,7 +784,7 @@
           private void image_COM_MouseDown(object sender, MouseButtonEventArgs e)
           {
               this.Cursor = System.Windows.Input.Cursors.Wait;
-              if (sender == null || !(sender is Panel))
+              if (sender is Panel)
                   ChangeLan();
               this.Cursor = System.Windows.Input.Cursors.Arrow;
           }
@@ -889,10 +890,10 @@
                   {
                       do
                       {
-                           sn = cmd[count];
+                           sn = cmd[count++];
                           ComSend(sn, out replys);
-                      } while (replys[0].Contains("done") == false);
-                      processBar.Close();
+                      } while (replys != null && replys[0].Contains("done") == false && count < cmd.Count);
+                      processBar.Dispatcher.Invoke(new Action(() => processBar.Close()));
                   });
                   thread_Com.Start();
                   processBar.ShowDialog();
